@@ -1,0 +1,6 @@
+namespace CALVEVIK
+{
+    public partial class Chung
+    {
+    }
+}

@@ -1,0 +1,365 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Office.Tools.Ribbon;
+using Microsoft.Office.Interop.Excel;
+
+
+namespace CALVEVIK
+{
+    public partial class Ribbon1
+    {
+        private void btn_themSanPham_Click_1(object sender, RibbonControlEventArgs e)
+        {
+            try
+            {
+                // Screen updating is turned off here. The finally block always turns it back on,
+                // even after an error.
+                truyvan.offScr();
+                Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+                Worksheet ws = Globals.ThisAddIn.Application.ActiveSheet;
+                if (ws.Name == Bien.nameS_DoanhThu1 || ws.Name == Bien.nameS_DoanhThu2)
+                {
+                    int dongThongTinDuAn = 1,
+                         congNhomSanPhamDongBatDau = 1, dienTichCotCongThuc = 1,
+                         loaiDoanhThuMocThoiGianPhongThu = 1, loaiDoanhThuMocThoiGianBanGiao = 1, loaiDoanhThuMocThoiGianBaoHanh = 1, loaiDoanhThuMocThoiGianThanhToan = 1,
+                         loaiDoanhThuRowDau = 1, loaiDoanhThuColDau = 1,
+                         loaiDoanhThuGiaTriThanhToan = 1;
+
+                    truyvan.cacMocThoiGian(ref dongThongTinDuAn,
+                        ref congNhomSanPhamDongBatDau, ref dienTichCotCongThuc,
+                        ref loaiDoanhThuMocThoiGianPhongThu, ref loaiDoanhThuMocThoiGianBanGiao, ref loaiDoanhThuMocThoiGianBaoHanh, ref loaiDoanhThuMocThoiGianThanhToan,
+                        ref loaiDoanhThuRowDau, ref loaiDoanhThuColDau,
+                        ref loaiDoanhThuGiaTriThanhToan);
+
+                    int dtct_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "Dtct"), dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
+                    int giaTriThanhToanCol = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
+
+
+                    int lastRow = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", dtct_Dong + 1, dvat_Dong - 1);
+
+                    // An empty area below Dtct leaves lastRow under the first product row, so it
+                    // is clamped to that row.
+                    if (lastRow < dtct_Dong + 1) lastRow = dtct_Dong + 1;
+
+                    // When only the first product row holds data, nothing is inserted or copied.
+                    if (lastRow != dtct_Dong + 1)
+                    {
+                        int messRow = 0;
+                       
+                        // The scan starts one row below the first product row. The row before the
+                        // next numbered cell in column C closes the first product's block.
+                        for (int i = dtct_Dong + 2; i <= lastRow; i++)
+                        {
+                            if (ws.Range["C" + i].Value2 != null)
+                            {
+                                messRow = i - 1;
+                                break;
+                            }
+
+
+                        }
+                        // No second numbered row means the whole area down to lastRow is one
+                        // block.
+                        if (messRow == 0)
+                        {
+                            messRow = lastRow;
+
+                        }
+                        // The count is the template block height plus one, e.g. dtct_Dong = 10 and
+                        // messRow = 12 gives 12 - 11 + 1 + 1 = 3 rows, inserted above the D-vat
+                        // marker.
+                        truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(ws, messRow - (dtct_Dong + 1) + 1 + 1, lastRow + 1, dvat_Dong - 1, dvat_Dong, dvat_Dong + 2);
+
+
+                        // The source block runs from the first row under the Dtct marker to
+                        // messRow, across columns C to the last payment-value column.
+                        Range copySrc = ws.Range["C" + (dtct_Dong + 1).ToString(),
+                           Chung.chuCaiTenCotExcel(giaTriThanhToanCol + loaiDoanhThuGiaTriThanhToan - 1) + messRow.ToString()];
+                        // The insertion above shifted the D-vat marker down, so its row is looked
+                        // up again before the copy destination is built.
+                        dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
+                        Range copyDes = ws.Range["C" + (lastRow + 1).ToString(),
+                            Chung.chuCaiTenCotExcel(giaTriThanhToanCol + loaiDoanhThuGiaTriThanhToan - 1) + (dvat_Dong - 2).ToString()];
+
+
+                        copySrc.Copy(copyDes);
+
+                        // Numbering runs over the full range between the markers, so the new rows
+                        // continue the existing sequence.
+                        truyvan.danhSoThuTu(dtct_Dong + 1, dvat_Dong - 1, "C", "D");
+
+                        // Product codes depend on the sheet: the first revenue sheet uses "SP"
+                        // plus the number, and the second uses "SP.B" plus the number.
+                        if (ws.Name == Bien.nameS_DoanhThu1)
+                        {
+                            for (int i = dtct_Dong + 1; i <= dvat_Dong - 1; i++)
+                            {
+                                if (ws.Range["C" + i].Value != null)
+                                {
+                                    Range donGia = ws.Range["D" + i];
+                                    donGia.Value = "SP" + ws.Range["C" + i].Text;
+                                }
+
+                            }
+
+
+                        }
+                        else if (ws.Name == Bien.nameS_DoanhThu2)
+                        {
+                            for (int i = dtct_Dong + 1; i <= dvat_Dong - 1; i++)
+                            {
+                                if (ws.Range["C" + i].Value != null)
+                                {
+                                    Range donGia = ws.Range["D" + i];
+                                    donGia.Value = "SP.B" + ws.Range["C" + i].Text;
+                                }
+
+                            }
+
+
+                        }
+
+                    }
+                } 
+
+            }
+
+            catch (Exception ex)
+            {
+                // The error is logged with today's date in the tag before the message is shown.
+                Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+
+                System.Windows.Forms.MessageBox.Show("Đã xảy ra lỗi trong quá trình Thêm sản phẩm mới. Vui lòng liên hệ hotro.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath,
+                                         "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+
+            }
+            finally
+            {
+                truyvan.onScr(true);
+            }
+
+        }
+
+
+
+        private void btn_xoaSanPham_Click(object sender, RibbonControlEventArgs e)
+        {
+
+        }
+
+        private void btn_bangChiPhiSanXuatTimeline_Click(object sender, RibbonControlEventArgs e)
+        {
+            try
+            {
+                truyvan.offScr();
+                Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+                Worksheet wsCPSX = wb.Sheets[Bien.nameS_CPSX] as Worksheet, wsCPBH = wb.Sheets[Bien.nameS_CPBH] as Worksheet, wsThongTin = wb.Sheets[Bien.nameS_thongTin] as Worksheet;
+                // Revenue type 1 uses only the production cost sheet, and type 2 only the sales
+                // cost sheet. Type 3 rebuilds and shows both, then leaves the sales cost sheet
+                // active.
+                if (Bien.loaiDoanhThu() == 1)
+                {
+                    resetTinhChiPhi(wsCPSX);
+
+                    // Only very hidden sheets are made visible, and only visible sheets are
+                    // hidden. A sheet that is merely hidden is left as it is.
+                    if (wsCPSX.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    {
+                        wsCPSX.Visible = XlSheetVisibility.xlSheetVisible;
+                    }
+                    if (wsCPBH.Visible == XlSheetVisibility.xlSheetVisible)
+                    {
+                        wsCPBH.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                    }
+
+                    wsCPSX.Activate();
+
+                }
+                else if (Bien.loaiDoanhThu() == 2)
+                {
+                    resetTinhChiPhi(wsCPBH);
+
+                    if (wsCPBH.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    {
+                        wsCPBH.Visible = XlSheetVisibility.xlSheetVisible;
+                    }
+                    if (wsCPSX.Visible == XlSheetVisibility.xlSheetVisible)
+                    {
+                        wsCPSX.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                    }
+
+                    wsCPBH.Activate();
+                }
+                else if (Bien.loaiDoanhThu() == 3)
+                {
+                    resetTinhChiPhi(wsCPBH);
+
+                    resetTinhChiPhi(wsCPSX);
+
+                    if (wsCPBH.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    {
+                        wsCPBH.Visible = XlSheetVisibility.xlSheetVisible;
+                    }
+
+
+
+                    if (wsCPSX.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    {
+                        wsCPSX.Visible = XlSheetVisibility.xlSheetVisible;
+                    }
+
+                    wsCPBH.Activate();
+                }
+
+            }
+
+            catch (Exception ex)
+            {
+                Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+
+                System.Windows.Forms.MessageBox.Show("Đã xảy ra lỗi trong quá trình xác định các loại doanh thu của dự án. Bạn có thể thử lại hoặc liên hệ hotro.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath,
+                                         "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+
+            }
+            finally
+            {
+                truyvan.onScr(true);
+            }
+
+        }
+        /// <summary>
+        /// Rebuilds a cost sheet's timeline. It resizes the year columns to the payment-value
+        /// count, redraws the year header, then rewrites the subtotal, total, VAT and grand-total
+        /// formulas.
+        /// </summary>
+        private void resetTinhChiPhi(Worksheet ws)
+        {
+            Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+            Worksheet wsThongTin = wb.Sheets[Bien.nameS_thongTin];
+
+            int dongThongTinDuAn = 1,
+                         congNhomSanPhamDongBatDau = 1, dienTichCotCongThuc = 1,
+                         loaiDoanhThuMocThoiGianPhongThu = 1, loaiDoanhThuMocThoiGianBanGiao = 1, loaiDoanhThuMocThoiGianBaoHanh = 1, loaiDoanhThuMocThoiGianThanhToan = 1,
+                         loaiDoanhThuRowDau = 1, loaiDoanhThuColDau = 1,
+                         loaiDoanhThuGiaTriThanhToan = 1;
+
+            truyvan.cacMocThoiGian(ref dongThongTinDuAn,
+                        ref congNhomSanPhamDongBatDau, ref dienTichCotCongThuc,
+                        ref loaiDoanhThuMocThoiGianPhongThu, ref loaiDoanhThuMocThoiGianBanGiao, ref loaiDoanhThuMocThoiGianBaoHanh, ref loaiDoanhThuMocThoiGianThanhToan,
+                        ref loaiDoanhThuRowDau, ref loaiDoanhThuColDau,
+                        ref loaiDoanhThuGiaTriThanhToan);
+            // Data starts one row below the Bcpsx marker, and the marker row itself is the header
+            // row.
+            int cpsxRowBatDau = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bcpsx") + 1, cpsxRowKetThuc = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bcpsxend");
+
+
+            int colCN = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1, colCC = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");
+            // The timeline spans loaiDoanhThuGiaTriThanhToan columns from colCN, e.g. colCN = 5
+            // and 3 values gives columns 5 to 7.
+            int colCuoi = colCN + loaiDoanhThuGiaTriThanhToan - 1;
+
+            //////////thêm cột///////////
+
+            
+            truyvan.themXoaSoLuongCot(ws, loaiDoanhThuGiaTriThanhToan, colCN, colCC);
+
+            // The columns are added or removed before the header is drawn, so the header matches
+            // the new width.
+            truyvan.keBangNamDuAnNgang(ws, cpsxRowBatDau, colCN, colCuoi);
+
+
+
+
+            // The markers are looked up only after the column change, so the row numbers used in
+            // the formulas are current.
+            int cpsx_BD = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bphi"),
+                cpsx_DM = truyvan.timDong_TheoNoiDungCot(ws, 1, "Dphi"),
+                cpsx_ttn = truyvan.timDong_TheoNoiDungCot(ws, 1, "CP-vat"),
+                cpsx_vt = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Vat");
+
+
+
+            Range cpsx_r1 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_BD, Chung.chuCaiTenCotExcel(colCuoi) + cpsx_BD];
+            object[,] cpsx_r1_s1 = new object[1, loaiDoanhThuGiaTriThanhToan];
+            Range cpsx_r2 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_DM, Chung.chuCaiTenCotExcel(colCuoi) + cpsx_DM];
+            object[,] cpsx_r2_s1 = new object[1, loaiDoanhThuGiaTriThanhToan];
+
+            // This block covers three stacked rows starting at CP-vat: before-tax total, VAT, and
+            // total with VAT.
+            Range cpsx_r3 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_ttn, Chung.chuCaiTenCotExcel(colCuoi) + (cpsx_ttn + 2)];
+            object[,] cpsx_r3_s1 = new object[3, loaiDoanhThuGiaTriThanhToan];
+
+
+            for (int i = 0; i < loaiDoanhThuGiaTriThanhToan; i++)
+            {
+                // The SUMIF counts only rows whose column C is above zero, so numbered cost items
+                // are summed and headers or blank rows are skipped.
+                cpsx_r1_s1[0, i] = "=SUMIF(C" + (cpsx_BD + 1) + ":C" + (cpsx_DM - 1) + ",\">0\"," + Chung.chuCaiTenCotExcel(colCN + i) + (cpsx_BD + 1) + ":" + Chung.chuCaiTenCotExcel(colCN + i) + (cpsx_DM - 1) + ")";
+                cpsx_r2_s1[0, i] = "=SUMIF(C" + (cpsx_DM + 1) + ":C" + (cpsx_ttn - 1) + ",\">0\"," + Chung.chuCaiTenCotExcel(colCN + i) + (cpsx_DM + 1) + ":" + Chung.chuCaiTenCotExcel(colCN + i) + (cpsx_ttn - 1) + ")";
+
+
+                cpsx_r3_s1[0, i] = "=" + Chung.chuCaiTenCotExcel(colCN + i) + cpsx_BD + "+" + Chung.chuCaiTenCotExcel(colCN + i) + cpsx_DM;
+                // VAT is the before-tax total times the rate in the Vat column on the row just
+                // above the first data row.
+                cpsx_r3_s1[1, i] = "=" + Chung.chuCaiTenCotExcel(colCN + i) + cpsx_ttn + "*" + Chung.chuCaiTenCotExcel(cpsx_vt) + (cpsxRowBatDau - 1);
+                cpsx_r3_s1[2, i] = "=" + Chung.chuCaiTenCotExcel(colCN + i) + cpsx_ttn + "+" + Chung.chuCaiTenCotExcel(colCN + i) + (cpsx_ttn + 1);
+
+
+
+
+            }
+
+
+            // Each assignment of a 2D array writes a whole row block in one interop call instead
+            // of one call per cell.
+            cpsx_r1.Formula = cpsx_r1_s1;
+            cpsx_r2.Formula = cpsx_r2_s1;
+            cpsx_r3.Formula = cpsx_r3_s1;
+        }
+
+        private void btn_themChiPhi_Click(object sender, RibbonControlEventArgs e)
+        {
+
+            try
+            {
+
+                Microsoft.Office.Interop.Excel.Application wbA = Globals.ThisAddIn.Application;
+                ThisAddIn p = Globals.ThisAddIn;
+
+                // A new FormManager is made on first use or when the active workbook has changed,
+                // so the form is bound to the workbook in front.
+                if (p.FormManager == null || p.WorkbookA != wbA.ActiveWorkbook)
+                {
+                    p.WorkbookA = wbA.ActiveWorkbook;
+                    p.FormManager = new FormManager(wbA, p.WorkbookA); // Tạo mới FormManager nếu cần
+                }
+
+                p.FormManager.ShowForm(new frm_themChiPhi());
+            }
+            catch (System.Exception ex)
+            {
+                Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+
+                System.Windows.Forms.MessageBox.Show("Đã xảy ra lỗi trong quá trình xác định các loại doanh thu của dự án. Bạn có thể thử lại hoặc liên hệ hotro.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath,
+                                         "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+            }
+
+
+
+        }
+
+
+
+
+    }
+
+
+
+
+
+
+
+}

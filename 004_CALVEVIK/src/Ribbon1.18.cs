@@ -1,0 +1,355 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Office.Tools.Ribbon;
+using Excel = Microsoft.Office.Interop.Excel;
+using Office = Microsoft.Office.Core;
+
+namespace CALVEVIK
+{
+	public partial class Ribbon1
+    {
+		private void resetPhanBo_SanPham_3()
+		{
+			try
+			{
+				// Screen updating is switched off for the bulk edits. The finally block always
+				// switches it back on, even after an error.
+				truyvan.offScr();
+				Excel.Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+				Excel.Worksheet sMain = wb.Sheets[Bien.nameS_thongTin];
+				Excel.Worksheet sPBS = wb.Sheets[Bien.nameS_PBCPSP] as Excel.Worksheet;
+				int r, c=0, cc, cs, empty, nResult;
+				string matDatRange, dienTichRange, gpriceRange;
+				int total;
+				int summaryCol;
+				Excel.Worksheet sheet;
+
+				//	Truong hop co khu
+				Excel.Worksheet sheet1 = wb.Sheets[Bien.nameS_DoanhThu1] as Excel.Worksheet;
+				int firstR = truyvan.timDong_TheoNoiDungCot(sheet1, 1, "Dtct");
+				int lastR = truyvan.timDong_TheoNoiDungCot(sheet1, 1, "D-vat");
+				for (r = firstR + 1; r <= lastR-1; r++)
+				{
+					Excel.Range idxRange = null;
+					try
+					{
+						idxRange = (Excel.Range)sheet1.Range["C" + r.ToString()];
+						// Only rows strictly between the "Dtct" and "D-vat" marker rows are
+						// counted, and only if column C shows text.
+						if (idxRange.Text !="")
+						{
+							c++;
+						}
+
+					}
+					finally
+					{
+
+						if (idxRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(idxRange);
+					}
+				}
+
+				// At least one column is always kept, even with no products, so the merge and
+				// border ranges below never span zero columns.
+				if (c == 0)
+				{
+					c = 1;
+				}
+
+
+
+				// Them cot trong sheet Phan bo
+				Excel.Worksheet sheetS = wb.Sheets[Bien.nameS_DoanhThu1] as Excel.Worksheet;
+				int sumCreditR = truyvan.timDong_TheoNoiDungCot(sheetS, 1, "Dtct");
+				int firstPSP = truyvan.timDong_TheoNoiDungCot(sheetS, 1, "D-vat");
+				int totalColPbspRow1 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ctong") + 1;
+				int sumCol1 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Csp2") - 1;
+
+				// A block that is exactly one column wide gets one extra column before it is
+				// resized. The marker column shifts after the insert, so sumCol1 is looked up
+				// again below.
+				if (c > 1 && sumCol1 == totalColPbspRow1)
+				{
+					sPBS.Columns[sumCol1 + 1].Insert();
+				}
+
+				// This must be re-read after the possible insert, or the resize would use a stale
+				// column.
+				sumCol1 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Csp2") - 1;
+				truyvan.themXoaSoLuongCot(sPBS, c, totalColPbspRow1, sumCol1);
+
+				int totalColLast = totalColPbspRow1 + c - 1;
+				int rowProduct = truyvan.timDong_TheoNoiDungCot(sPBS, 1, "Dsp");
+
+				int count = 0;
+				// Nhap cong thuc P.B DT
+				for (int i = sumCreditR + 1; i <= firstPSP-1; i++)
+				{
+					// count advances only for rows with a value in C, so the linked columns are
+					// packed with no gaps for blank rows.
+					if ((sheetS.Range["C" + i.ToString(), Type.Missing].get_Value(Type.Missing) != null))
+					{
+						//Them cong thuc: tinh tong V
+						sPBS.Cells[rowProduct, totalColPbspRow1 + count].Formula = "='" + sheetS.Name + "'!D" + i.ToString();
+
+						//Them cong thuc tinh tong VAT
+						sPBS.Cells[rowProduct + 1, totalColPbspRow1 + count].Formula = "='" + sheetS.Name + "'!E" + i.ToString();
+						count++;
+					}
+
+				}
+
+				// Merge cac cot
+				Excel.Range merge1 = sPBS.Range[Chung.chuCaiTenCotExcel(totalColPbspRow1) + (rowProduct - 1).ToString(), Chung.chuCaiTenCotExcel(totalColPbspRow1 + c - 1) + (rowProduct - 1).ToString()];
+				truyvan.centerAcrossSelectionRange(merge1);
+				sPBS.Range[Chung.chuCaiTenCotExcel(totalColPbspRow1) + (rowProduct - 1).ToString(), Chung.chuCaiTenCotExcel(totalColPbspRow1 + c - 1) + (rowProduct + 1).ToString()].Borders.LineStyle = true;
+
+
+                //	Truong hop khong khu
+                nResult = 0;
+                Excel.Worksheet sheet2 = wb.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
+				int firstR2 = truyvan.timDong_TheoNoiDungCot(sheet2, 1, "Dtct");
+
+				int lastR2 = truyvan.timDong_TheoNoiDungCot(sheet2, 1, "D-vat");
+
+				for (int r2 = firstR2 + 1; r2 <= lastR2-1; r2++)
+				{
+					Excel.Range idxRange = null;
+					try
+					{
+						idxRange = (Excel.Range)sheet2.Range["C" + r2.ToString()];
+						if (idxRange.Text != "")
+						{
+							nResult++;
+						}
+
+					}
+					finally
+					{
+
+						if (idxRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(idxRange);
+					}
+				}
+				if (nResult == 0)
+				{
+					nResult = 1;
+				}
+
+				// Them cot trong sheet Phan bo
+				Excel.Worksheet sheetS2 = wb.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
+				int sumCreditR2 = truyvan.timDong_TheoNoiDungCot(sheetS2, 1, "Dtct");
+				int firstPSP2 = truyvan.timDong_TheoNoiDungCot(sheetS2, 1, "D-vat");
+				int totalColPbspRow1_0 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Csp2");
+				int sumCol1_0 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ccuoi") - 1;
+
+				// This is the same widening rule as the first block, applied between the "Csp2"
+				// and "Ccuoi" markers.
+				if (nResult > 1 && sumCol1_0 == totalColPbspRow1_0)
+				{
+					sPBS.Columns[sumCol1_0 + 1].Insert();
+				}
+
+				sumCol1_0 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ccuoi") - 1;
+				truyvan.themXoaSoLuongCot(sPBS, nResult, totalColPbspRow1_0, sumCol1_0);
+
+				int totalColLast2 = totalColPbspRow1_0 + nResult - 1;
+				int rowProduct2 = truyvan.timDong_TheoNoiDungCot(sPBS, 1, "Dsp");
+
+				int count1 = 0;
+				// Nhap cong thuc P.B DT
+				for (int i3 = sumCreditR2 + 1; i3 <= firstPSP2-1; i3++)
+				{
+					if ((sheetS2.Range["C" + i3.ToString(), Type.Missing].get_Value(Type.Missing) != null))
+					{
+						//Them cong thuc: tinh tong V
+						sPBS.Cells[rowProduct2, totalColPbspRow1_0 + count1].Formula = "='" + sheetS2.Name + "'!D" + i3.ToString();
+
+						//Them cong thuc tinh tong VAT
+						sPBS.Cells[rowProduct2 + 1, totalColPbspRow1_0 + count1].Formula = "='" + sheetS2.Name + "'!E" + i3.ToString();
+						count1++;
+					}
+
+				}
+
+				// Merge cac cot
+				Excel.Range merge2 = sPBS.Range[Chung.chuCaiTenCotExcel(totalColPbspRow1_0) + (rowProduct2 - 1).ToString(), Chung.chuCaiTenCotExcel(totalColPbspRow1_0 + nResult - 1) + (rowProduct2 - 1).ToString()];
+				truyvan.centerAcrossSelectionRange(merge2);
+				sPBS.Range[Chung.chuCaiTenCotExcel(totalColPbspRow1_0) + (rowProduct2 - 1).ToString(), Chung.chuCaiTenCotExcel(totalColPbspRow1_0 + nResult - 1) + (rowProduct2 + 1).ToString()].Borders.LineStyle = true;
+
+
+
+
+				int hariRow1 = truyvan.timDong_TheoNoiDungCot(sPBS, 1, "Gpbxd");
+				int resultRow = truyvan.timDong_TheoNoiDungCot(sPBS, 1, "Gpbdat");
+
+				// The two branches differ only in which allocation sheet they read. Both take rows
+				// 2 and 3 of the three-row block that starts at the "Dhm" row, between the columns
+				// just right of "Ctong" and just left of "Ccuoi".
+				if (Bien.loaiPP_TMDT() == 1)
+				{
+					Excel.Worksheet sDSPP = wb.Sheets[Bien.nameS_PhanBoHM] as Excel.Worksheet;
+					int sumPriceCol_01 = truyvan.timCotTheoNoiDungNameSheet(sDSPP.Name, 1, "Ctong") + 1;
+					int sumPriceCol_02 = truyvan.timCotTheoNoiDungNameSheet(sDSPP.Name, 1, "Ccuoi") - 1;
+
+					int firstCBHMDR = truyvan.timDong_TheoNoiDungCot(sDSPP, 1, "Dhm");
+
+					// IFERROR returns 0 when the product code in column D is missing from the
+					// header row, so an unmatched product shows zero instead of #N/A.
+					sPBS.Range["E" + (hariRow1 + 1).ToString()].Formula = "=IFERROR(HLOOKUP(D" + (hariRow1 + 1).ToString() + ",'" + sDSPP.Name
+		+ "'!" + "$" + Chung.chuCaiTenCotExcel(sumPriceCol_01) + "$" + firstCBHMDR + ":$" + Chung.chuCaiTenCotExcel(sumPriceCol_02) + "$" + (firstCBHMDR + 2) + ",2,FALSE),0)";
+
+					sPBS.Range["F" + (hariRow1 + 1).ToString()].Formula = "=IFERROR(HLOOKUP(D" + (hariRow1 + 1).ToString() + ",'" + sDSPP.Name
+		+ "'!" + "$" + Chung.chuCaiTenCotExcel(sumPriceCol_01) + "$" + firstCBHMDR + ":$" + Chung.chuCaiTenCotExcel(sumPriceCol_02) + "$" + (firstCBHMDR + 2) + ",3,FALSE),0)";
+				}
+				else if (Bien.loaiPP_TMDT() == 2)
+				{
+					Excel.Worksheet sDSPP = wb.Sheets[Bien.nameS_PhanBoHM_] as Excel.Worksheet;
+					int sumPriceCol_01_0 = truyvan.timCotTheoNoiDungNameSheet(sDSPP.Name, 1, "Ctong") + 1;
+					int sumPriceCol_02_0 = truyvan.timCotTheoNoiDungNameSheet(sDSPP.Name, 1, "Ccuoi") - 1;
+
+					int firstCBHMDR = truyvan.timDong_TheoNoiDungCot(sDSPP, 1, "Dhm");
+
+					sPBS.Range["E" + (hariRow1 + 1).ToString()].Formula = "=IFERROR(HLOOKUP(D" + (hariRow1 + 1).ToString() + ",'" + sDSPP.Name
+		+ "'!" + "$" + Chung.chuCaiTenCotExcel(sumPriceCol_01_0) + "$" + firstCBHMDR + ":$" + Chung.chuCaiTenCotExcel(sumPriceCol_02_0) + "$" + (firstCBHMDR + 2) + ",2,FALSE),0)";
+
+					sPBS.Range["F" + (hariRow1 + 1).ToString()].Formula = "=IFERROR(HLOOKUP(D" + (hariRow1 + 1).ToString() + ",'" + sDSPP.Name
+		+ "'!" + "$" + Chung.chuCaiTenCotExcel(sumPriceCol_01_0) + "$" + firstCBHMDR + ":$" + Chung.chuCaiTenCotExcel(sumPriceCol_02_0) + "$" + (firstCBHMDR + 2) + ",3,FALSE),0)";
+				}
+
+
+				//	Cong thuc tong
+
+				cc = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ctong") + 1;
+				// The columns from G to cs-1 hold the first group of products, and the columns
+				// from cs to empty hold the second.
+				cs = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Csp2");
+				empty = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ccuoi") - 1;
+
+				// The grand total on the row below spans both product groups, from G through
+				// empty.
+				sPBS.Range["F" + (hariRow1 + 2).ToString()].Formula = "=Sum(G" + (hariRow1 + 2).ToString()
+		+ ":" + Chung.chuCaiTenCotExcel(empty) + (hariRow1 + 2).ToString() + ")";
+
+				// The column after empty gets the first group's subtotal, and the column after
+				// that gets the second group's subtotal. For example, with G..H and I..K, these
+				// are H and K.
+				sPBS.Range[Chung.chuCaiTenCotExcel(empty + 1) + (hariRow1 + 1).ToString()].Formula = "=Sum(G" + (hariRow1 + 1).ToString()
+		+ ":" + Chung.chuCaiTenCotExcel(cs - 1) + (hariRow1 + 1).ToString() + ")";
+
+				sPBS.Range[Chung.chuCaiTenCotExcel(empty + 2) + (hariRow1 + 1).ToString()].Formula = "=Sum(" + Chung.chuCaiTenCotExcel(cs)
+		+ (hariRow1 + 1).ToString() + ":" + Chung.chuCaiTenCotExcel(empty) + (hariRow1 + 1) + ")";
+
+				dienTichRange = "$C" + (hariRow1 + 1).ToString() + ":$C" + (resultRow - 1).ToString();
+				matDatRange = "F" + (hariRow1 + 1).ToString() + ":F" + (resultRow - 1).ToString();
+				gpriceRange = "G" + (hariRow1 + 1).ToString() + ":G" + (resultRow - 1).ToString();
+
+				// Only rows with an area above 0 in C count toward the block header total, so
+				// blank or zero rows are left out.
+				sPBS.Range["F" + (hariRow1).ToString()].Formula = "=SUMIF(" + dienTichRange + ",\">0\"," + matDatRange + ")";
+				sPBS.Range["G" + (hariRow1).ToString()].Formula = "=SUMIF(" + dienTichRange + ",\">0\"," + gpriceRange + ")";
+				// total is the width of both product groups together. Each group counts as at
+				// least 1, because of the minimum set above.
+				total = c + nResult;
+				// The formulas in column G are copied across every product column. Relative
+				// references shift with each column, so one template serves all products. The row
+				// pair i-1..i and the row i+2 are copied together.
+				for (int i = hariRow1 + 1; i < resultRow; i++)
+				{
+					if ((sPBS.Range["C" + i.ToString(), Type.Missing].Value2 != null))
+					{
+						for (int j = 0; j < total; j++)
+						{
+							sPBS.Range["G" + (i - 1).ToString(), "G" + i.ToString()].Copy(
+								sPBS.Range[Chung.chuCaiTenCotExcel(cc + j) + (i - 1).ToString(),
+								Chung.chuCaiTenCotExcel(cc + j) + i.ToString()]);
+							sPBS.Range["G" + (i + 2).ToString(), Type.Missing].Copy(
+								sPBS.Range[Chung.chuCaiTenCotExcel(cc + j) + (i + 2).ToString(),
+								Type.Missing]);
+						}
+					}
+
+				}
+
+				//	Cong thuc cot Thue tinh tren tien thue:
+				summaryCol = truyvan.timDong_TheoNoiDungCot(sPBS, 1, "Gcuoi");
+
+				//	Cong thuc cot tien thue
+
+				sheet = (Excel.Worksheet)wb.Sheets[Bien.nameS_TienDat];
+				int startRoomHeader_1 = truyvan.timCotTheoNoiDungNameSheet(sheet.Name, 1, "Cdau") - 1;
+				int startRowData_1 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
+				int endCol_1 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
+				// The lookup table runs from column D, starting the row after "Motlan", to the
+				// column before "Cdau", ending the row before "Hnam". Column 2 and column 6 of
+				// that range feed E and F.
+				sPBS.Range["E" + (resultRow + 1).ToString(), Type.Missing].Formula =
+					"=IFERROR(VLOOKUP(D" + (resultRow + 1).ToString()
+					+ ",'" + sheet.Name + "'!"
+					+ "$D$" + (startRowData_1 + 1).ToString()
+					+ ":$" + Chung.chuCaiTenCotExcel(startRoomHeader_1) + "$" + (endCol_1 - 1).ToString()
+					+ ",2,FALSE),0)";
+
+				sPBS.Range["F" + (resultRow + 1).ToString(), Type.Missing].Formula =
+					"=IFERROR(VLOOKUP(D" + (resultRow + 1).ToString()
+					+ ",'" + sheet.Name + "'!"
+					+ "$D$" + (startRowData_1 + 1).ToString()
+					+ ":$" + Chung.chuCaiTenCotExcel(startRoomHeader_1) + "$" + (endCol_1 - 1).ToString() +
+					",6,FALSE),0)";
+
+				//	Cong thuc tong
+
+				sPBS.Range["F" + (resultRow + 2).ToString(), Type.Missing].Formula = "=Sum(G" + (resultRow + 2).ToString()
+		+ ":" + Chung.chuCaiTenCotExcel(empty) + (resultRow + 2).ToString() + ")";
+
+				sPBS.Range[Chung.chuCaiTenCotExcel(empty + 1) + (resultRow + 1).ToString()].Formula = "=Sum(G" + (resultRow + 1).ToString()
+		+ ":" + Chung.chuCaiTenCotExcel(cs - 1) + (resultRow + 1).ToString() + ")";
+
+				sPBS.Range[Chung.chuCaiTenCotExcel(empty + 2) + (resultRow + 1).ToString()].Formula = "=Sum(" + Chung.chuCaiTenCotExcel(cs)
+		+ (resultRow + 1).ToString() + ":" + Chung.chuCaiTenCotExcel(empty) + (resultRow + 1) + ")";
+
+				// The land block uses the same pattern as the construction block. Its rows run
+				// from after "Gpbdat" up to the row before "Gcuoi".
+				dienTichRange = "$C" + (resultRow + 1).ToString() + ":$C" + (summaryCol - 1).ToString();
+				matDatRange = "F" + (resultRow + 1).ToString() + ":F" + (summaryCol - 1).ToString();
+				gpriceRange = "G" + (resultRow + 1).ToString() + ":G" + (summaryCol - 1).ToString();
+
+				sPBS.Range["F" + (resultRow).ToString(), Type.Missing].Formula = "=SUMIF(" + dienTichRange + ",\">0\"," + matDatRange + ")";
+				sPBS.Range["G" + (resultRow).ToString(), Type.Missing].Formula = "=SUMIF(" + dienTichRange + ",\">0\"," + gpriceRange + ")";
+
+				for (int i = resultRow + 1; i < summaryCol; i++)
+				{
+					if ((sPBS.Range["C" + i.ToString(), Type.Missing].Value2 != null))
+					{
+						for (int j = 0; j < total; j++)
+						{
+							sPBS.Range["G" + (i - 1).ToString(), "G" + i.ToString()].Copy(
+								sPBS.Range[Chung.chuCaiTenCotExcel(cc + j) + (i - 1).ToString(),
+								Chung.chuCaiTenCotExcel(cc + j) + i.ToString()]);
+							sPBS.Range["G" + (i + 2).ToString(), Type.Missing].Copy(
+								sPBS.Range[Chung.chuCaiTenCotExcel(cc + j) + (i + 2).ToString(),
+								Type.Missing]);
+						}
+					}
+
+				}
+				// Column widths are fitted from F through the last product column, from the row
+				// above "Gpbxd" down to "Gcuoi".
+				Chung.AutoMoRongCotExcel(sPBS, "F", Chung.chuCaiTenCotExcel(empty), hariRow1 - 1, summaryCol);
+
+
+			}
+			catch (Exception ex)
+			{
+				// Any failure is logged and shown to the user, and nothing is rethrown. Edits made
+				// before the failure stay in the workbook.
+				Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+				MessageBox.Show("Đã xảy ra lỗi trong quá trình xử lý. Vui lòng liên hệ hotro.example và gửi file "
+					+ "error_log.txt trong thư mục " + Bien.error_logPath, "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				truyvan.onScr(true);
+			}
+		}
+	}
+}

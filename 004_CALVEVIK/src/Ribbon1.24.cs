@@ -1,0 +1,40 @@
+using Excel = Microsoft.Office.Interop.Excel;
+using Microsoft.Office.Tools.Ribbon;
+using System;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Excel;
+
+namespace CALVEVIK
+{
+    public partial class Ribbon1
+    {
+        /// <summary>
+        /// Resets the cash-flow sheet, reveals it if very hidden and brings it forward; any failure
+        /// is logged and the user is shown the error-log folder.
+        /// </summary>
+        private void btn_dongTien1_Click(object sender, RibbonControlEventArgs e)
+        {
+            try
+            {
+                truyvan.offScr();
+                Excel.Worksheet sheet = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_DongTien] as Excel.Worksheet;
+                resetDongTien();
+                // Only the very-hidden state is changed, so a sheet hidden the ordinary way stays
+                // hidden before Activate.
+                if (sheet.Visible == XlSheetVisibility.xlSheetVeryHidden) sheet.Visible = XlSheetVisibility.xlSheetVisible;
+                sheet.Activate();
+            }
+            catch (Exception ex)
+            {
+                Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+                MessageBox.Show("Đã xảy ra lỗi trong quá trình lập dòng tiền và phân tích hiệu quả tài chính. Bạn hãy thử lập lại hoặc liên hệ hotro.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath, "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                // Runs on success and failure alike, so screen state changed by offScr is always
+                // handed back.
+                truyvan.onScr(true);
+            }
+        }
+    }
+}
