@@ -1,0 +1,225 @@
+// Stand-in for Excel's Application, its events (AppEvents_Event), Workbooks, Workbook, Sheets and
+// Window from Excel's interop assembly. Only the members the add-in calls, plus what a host
+// program needs to open, show, edit and save a workbook. The workbook data lives in ClosedXML.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using ClosedXML.Excel;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    public delegate void AppEvents_WorkbookOpenEventHandler(Workbook Wb);
+    public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
+    public delegate void AppEvents_NewWorkbookEventHandler(Workbook Wb);
+    public delegate void AppEvents_SheetChangeEventHandler(object Sh, Range Target);
+    public delegate void AppEvents_WindowActivateEventHandler(Workbook Wb, Window Wn);
+    public delegate void AppEvents_WindowDeactivateEventHandler(Workbook Wb, Window Wn);
+
+    public interface AppEvents_Event
+    {
+        event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
+        event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
+        event AppEvents_NewWorkbookEventHandler NewWorkbook;
+        event AppEvents_SheetChangeEventHandler SheetChange;
+        event AppEvents_WindowActivateEventHandler WindowActivate;
+        event AppEvents_WindowDeactivateEventHandler WindowDeactivate;
+    }
+
+    public class Application : AppEvents_Event
+    {
+        public event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
+        public event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
+        public event AppEvents_NewWorkbookEventHandler NewWorkbook;
+        public event AppEvents_SheetChangeEventHandler SheetChange;
+        public event AppEvents_WindowActivateEventHandler WindowActivate;
+        public event AppEvents_WindowDeactivateEventHandler WindowDeactivate;
+
+        public Application() { Workbooks = new Workbooks(this); }
+
+        public Workbooks Workbooks { get; }
+        public Workbook ActiveWorkbook { get; private set; }
+        public dynamic ActiveSheet => ActiveWorkbook?.ActiveSheet;
+        public Range ActiveCell => ActiveWorkbook == null ? null : ActiveWorkbook.ActiveSheet.Selected.Cell(1, 1);
+        public dynamic Selection => ActiveWorkbook?.ActiveSheet.Selected;
+        public Sheets Worksheets => ActiveWorkbook?.Worksheets;
+
+        // Plain state: nothing here draws, asks or iterates, so these are only kept.
+        public bool ScreenUpdating { get; set; } = true;
+        public bool EnableEvents { get; set; } = true;
+        public bool DisplayAlerts { get; set; } = true;
+        public bool Interactive { get; set; } = true;
+        public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
+        public object StatusBar { get; set; } = false;
+        public bool Iteration { get; set; }
+        public int MaxIterations { get; set; } = 100;
+        public double MaxChange { get; set; } = 0.001;
+        public XlCutCopyMode CutCopyMode { get; set; }
+        /// <summary>The host window's handle; the host program sets it.</summary>
+        public int Hwnd { get; set; }
+        public XlWindowState WindowState { get; set; } = XlWindowState.xlNormal;
+
+        public void Calculate()
+        {
+            foreach (Workbook wb in Workbooks) wb.X.RecalculateAllFormulas();
+        }
+
+        public void CalculateFullRebuild() { Calculate(); }
+
+        public Range Union(Range Arg1, Range Arg2, params object[] Args)
+        {
+            var areas = new List<IXLRange>(Arg1.Areas);
+            areas.AddRange(Arg2.Areas);
+            foreach (var a in Args) if (a is Range r) areas.AddRange(r.Areas);
+            return new Range(Arg1.Worksheet, areas, 'c');
+        }
+
+        /// <summary>Raises SheetChange as Excel does after an edit, unless EnableEvents is off. The
+        /// stand-in's own writes call it; a host calls it (or writes through Range.Value) for grid edits.</summary>
+        public void RaiseSheetChange(object Sh, Range Target)
+        {
+            if (EnableEvents) SheetChange?.Invoke(Sh, Target);
+        }
+
+        internal void Opened(Workbook wb, bool isNew)
+        {
+            if (EnableEvents)
+            {
+                if (isNew) NewWorkbook?.Invoke(wb);
+                else WorkbookOpen?.Invoke(wb);
+            }
+            Activate(wb);
+        }
+
+        internal void Activate(Workbook wb)
+        {
+            var old = ActiveWorkbook;
+            if (old == wb) return;
+            if (old != null && EnableEvents) WindowDeactivate?.Invoke(old, old.Window);
+            ActiveWorkbook = wb;
+            if (!EnableEvents) return;
+            WorkbookActivate?.Invoke(wb);
+            WindowActivate?.Invoke(wb, wb.Window);
+        }
+    }
+
+    public class Workbooks : IEnumerable
+    {
+        readonly Application app;
+        readonly List<Workbook> list = new List<Workbook>();
+        internal Workbooks(Application app) { this.app = app; }
+
+        public int Count => list.Count;
+
+        /// <summary>Opens an .xlsx file; one already open is only activated, as in Excel.</summary>
+        public Workbook Open(string Filename)
+        {
+            string full = System.IO.Path.GetFullPath(Filename);
+            var wb = list.FirstOrDefault(w => w.FullName == full);
+            if (wb != null) { wb.Activate(); return wb; }
+            wb = new Workbook(app, new XLWorkbook(full), full);
+            list.Add(wb);
+            app.Opened(wb, false);
+            return wb;
+        }
+
+        /// <summary>A new workbook: a copy of the Template file when one is given, else one empty sheet.</summary>
+        public Workbook Add(object Template = null)
+        {
+            var x = Template is string path ? new XLWorkbook(path) : new XLWorkbook();
+            if (x.Worksheets.Count == 0) x.AddWorksheet("Sheet1");
+            var wb = new Workbook(app, x, "Book" + (list.Count + 1));
+            list.Add(wb);
+            app.Opened(wb, true);
+            return wb;
+        }
+
+        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
+    }
+
+    public class Window
+    {
+        internal Window() { }
+    }
+
+    public class Workbook
+    {
+        internal readonly XLWorkbook X;
+        readonly Dictionary<IXLWorksheet, _Worksheet> sheets = new Dictionary<IXLWorksheet, _Worksheet>();
+        internal _Worksheet activeSheet;
+
+        internal Workbook(Application app, XLWorkbook x, string fullName)
+        {
+            Application = app;
+            X = x;
+            FullName = fullName;
+            Worksheets = new Sheets(this);
+            activeSheet = Wrap(x.Worksheets.FirstOrDefault(w => w.TabActive) ?? x.Worksheet(1));
+        }
+
+        public Application Application { get; }
+        public Sheets Sheets => Worksheets;
+        public Sheets Worksheets { get; }
+        public string FullName { get; private set; }
+        public string Name => System.IO.Path.GetFileName(FullName);
+        internal Window Window { get; } = new Window();
+        internal _Worksheet ActiveSheet => activeSheet;
+
+        public void Activate() { Application.Activate(this); }
+
+        public void Save() { SaveAs(FullName); }
+
+        public void SaveAs(string Filename)
+        {
+            foreach (var w in X.Worksheets) w.TabActive = w.TabSelected = w == activeSheet.X;
+            X.SaveAs(Filename);
+            FullName = System.IO.Path.GetFullPath(Filename);
+        }
+
+        internal _Worksheet Wrap(IXLWorksheet w)
+        {
+            if (!sheets.TryGetValue(w, out var ws)) sheets[w] = ws = new _Worksheet(this, w);
+            return ws;
+        }
+    }
+
+    public class Sheets : IEnumerable
+    {
+        readonly Workbook wb;
+        internal Sheets(Workbook wb) { this.wb = wb; }
+
+        public int Count => wb.X.Worksheets.Count;
+
+        /// <summary>A sheet by name or by 1-based position; a missing one throws, as in Excel.</summary>
+        public dynamic this[object Index]
+        {
+            get
+            {
+                if (Index is string name)
+                {
+                    if (!wb.X.TryGetWorksheet(name, out var w)) throw new COMException("Subscript out of range: " + name);
+                    return wb.Wrap(w);
+                }
+                return wb.Wrap(wb.X.Worksheet(Convert.ToInt32(Index)));
+            }
+        }
+
+        /// <summary>A new sheet before Before, after After, or before the active sheet; it becomes active.</summary>
+        public dynamic Add(object Before = null, object After = null, object Count = null, object Type = null)
+        {
+            int n = wb.X.Worksheets.Count + 1;
+            while (wb.X.TryGetWorksheet("Sheet" + n, out _)) n++;
+            int pos = After is Worksheet a ? a.X.Position + 1
+                : Before is Worksheet b ? b.X.Position : wb.ActiveSheet.X.Position;
+            var ws = wb.Wrap(wb.X.Worksheets.Add("Sheet" + n, pos));
+            ws.Activate();
+            return ws;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return wb.X.Worksheets.OrderBy(w => w.Position).Select(w => (Worksheet)wb.Wrap(w)).ToList().GetEnumerator();
+        }
+    }
+}
