@@ -46,6 +46,36 @@ namespace CALVEVIK
         public static string nameS_PBCPSP1 = "7.PB.SP1";
         public static string nameS_PBCPSP2 = "7.PB.SP2";
 
+        /// <summary>
+        /// Markers read by resetThemChiPhi: the cost blocks in column A of 8.CPSX / 8.CPBH, the
+        /// linked rows of the allocation sheets, and the labels written on a new cost line.
+        /// </summary>
+        public static class TieuChiSX
+        {
+            public const string cpsxNhap = "Bcpsx";
+            public const string cpbhNhap = "Bphi";
+            public const string cpqlNhap = "Dphi";
+            public const string cpkhNhap = "CP-vat";
+            public const string hQuaKD = "Dsp";
+            public const string hheMua = "Ghm";
+            public const string cpKhac = "Gpbxd";
+        }
+        public static class PTTieuChi
+        {
+            public const string Cdau = "Cdau";
+            public const string Ccuoi = "Ccuoi";
+            public const string Ctong = "Ctong";
+            public const string loai_Bphi_Dphi = "Chi phí ";
+            public const string c_ngan_Bphi = "biến đổi";
+            public const string c_ngan_Dphi = "cố định";
+            public const string thong_tinNOI_DUNG = "Giá trị";
+            public const string thong_tinDATEN_DUNG = "Hệ số sử dụng";
+            public const string nhanTenDong = "Tỷ lệ";
+            public const string doanhThu = "Doanh thu";
+            public const string cpdtxd = "Chi phí đầu tư xây dựng";
+            public const string nhan_tenDoiTuong = "Đối tượng";
+        }
+
         public static string nameS_CPSX = "8.CPSX";
         public static string nameS_CPBH = "8.CPBH";
         /// <summary>
@@ -207,6 +237,13 @@ namespace CALVEVIK
         {
             Worksheet ws = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[nameS_thongTin] as Worksheet;
             return Convert.ToInt32(ws.Range[CellLoaiThoiGian].Value2);
+        }
+        /// <summary>
+        /// True when the project's revenue type (ThongTin!D18) is the given one.
+        /// </summary>
+        public static bool dataLoai_CPhi_doanhThu(int loai)
+        {
+            return loaiDoanhThu() == loai;
         }
         public static int CheckTaoBangChiPhiSX()
         {

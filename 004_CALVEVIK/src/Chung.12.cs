@@ -1,5 +1,4 @@
 using Microsoft.Office.Interop.Excel;
-using Microsoft.TeamFoundation.Framework.Common;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using System;
@@ -282,7 +281,6 @@ namespace CALVEVIK
             return mapCot.ContainsKey(key) ? mapCot[key] : 0;
         }
 
-        private static int _depth = 0;
         /// <summary>
         /// These read Bien at type initialisation, so its paths must be set before Chung is first
         /// touched.

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using System;
 using System.Linq;
-using DMU = CALVEVIK.DataManager.UI;
 using Microsoft.Office.Interop.Excel;
 using System.Security.Cryptography;
 using System.Windows.Forms;
@@ -14,7 +13,7 @@ namespace CALVEVIK
     /// The saved settings and the nesting depth are static, so every instance shares one pause
     /// state.
     /// </summary>
-    public class Chung
+    public partial class Chung
     {
         static bool _oldScreenUpdating = true;
         static bool _oldEnableEvents = true;

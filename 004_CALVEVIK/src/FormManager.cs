@@ -11,6 +11,14 @@ namespace CALVEVIK
         private readonly Excel.Workbook workbookA;
         private readonly List<Form> trackedForms = new List<Form>();
 
+        public FormManager(Excel.Application app, Excel.Workbook workbookA)
+        {
+            this.app = app;
+            this.workbookA = workbookA;
+            app.WindowActivate += App_WindowActivate;
+            app.WindowDeactivate += App_WindowDeactivate;
+        }
+
         public void ShowForm(Form form)
         {
             // Repeated ShowForm calls for the same form add it only once.

@@ -9,8 +9,6 @@ namespace CALVEVIK
 {
     public partial class Ribbon1
     {
-        Chung truyvan;
-
         private void resetPhanBoHM_1()
         {
             try

@@ -9,8 +9,6 @@ namespace CALVEVIK
 {
     public partial class Ribbon1
     {
-        Chung truyvan = new Chung();
-
         private void btn_themHangMucPhanBo_Click(object sender, RibbonControlEventArgs e)
         {
             try

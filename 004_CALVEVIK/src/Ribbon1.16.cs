@@ -68,7 +68,7 @@ namespace CALVEVIK
                 int cDaunn = truyvan.timDong_TheoNoiDungCot(sPhanBo2, 1, Bien.TieuChiSX.hQuaKD);
                 int cDautr = truyvan.timCotTheoNoiDungNameSheet(sPhanBo2.Name, 1, Bien.PTTieuChi.Cdau) + 1;
 
-                Worksheet sPhanBo3 = wb.Sheets[Bien.nameS_PBCPSP3] as Worksheet;
+                Worksheet sPhanBo3 = wb.Sheets[Bien.nameS_PBCPSP1] as Worksheet;
                 // This row and column are looked up on sPhanBo2 using the same keys as cDaunn and
                 // cDautr, so they hold the same values. The case 2 cross-sheet link reads them as
                 // a position on sPhanBo3.
@@ -83,16 +83,16 @@ namespace CALVEVIK
 
                 // sPhanBoHM is set only for methods 1 and 2. With any other value it stays null,
                 // and case 3 then reads its Name when dataLoai_CPhi_doanhThu(3) is false.
-                if (options.loaiPPTinhToanGiaThanh() == 1)
+                if (Bien.loaiPP_TMDT() == 1)
                 {
-                    sPhanBoHM = wb.Sheets[Bien.nameS_PBCPSP_HM1] as Worksheet;
+                    sPhanBoHM = wb.Sheets[Bien.nameS_PhanBoHM] as Worksheet;
                     dr_ = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
                     dc_ = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
 
                 }
-                else if (options.loaiPPTinhToanGiaThanh() == 2)
+                else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    sPhanBoHM = wb.Sheets[Bien.nameS_PBCPSP_HM2] as Worksheet;
+                    sPhanBoHM = wb.Sheets[Bien.nameS_PhanBoHM_] as Worksheet;
                     dr_ = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
                     dc_ = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
                 }
@@ -102,7 +102,7 @@ namespace CALVEVIK
                 int dCDau = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Cdau);
                 int dCuoi = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Ccuoi);
 
-                int loaiPP_tc = options.PP_tinhChiPhi();
+                int loaiPP_tc = Bien.PP_tinhChiPhi();
 
                 // phan add hang moi
 
@@ -267,7 +267,7 @@ namespace CALVEVIK
                                     // The helper row links to the revenue row on the allocation
                                     // sheet, unless that revenue type is flagged. In that case it
                                     // stays empty for the user to fill in.
-                                    if (!options.dataLoai_CPhi_doanhThu(2))
+                                    if (!Bien.dataLoai_CPhi_doanhThu(2))
                                         odt[1, x] = $"='{sPhanBo2.Name}'!{Chung.chuCaiTenCotExcel(cDautr + x)}{cDaunn}";
                                     else
                                         odt[1, x] = "";
@@ -289,7 +289,7 @@ namespace CALVEVIK
                                 {
                                     odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                 }
-                                if (!options.dataLoai_CPhi_doanhThu(1))
+                                if (!Bien.dataLoai_CPhi_doanhThu(1))
                                     odt[1, x] = $"='{sPhanBo3.Name}'!{Chung.chuCaiTenCotExcel(dCTDtlp + x)}{dCDTtrp}";
                                 else
                                 {
@@ -353,7 +353,7 @@ namespace CALVEVIK
                                     // method's allocation sheet. When the flag is set, it links
                                     // instead to the other-costs row, taking the first column for
                                     // production and the last column for sales.
-                                    if (!options.dataLoai_CPhi_doanhThu(3))
+                                    if (!Bien.dataLoai_CPhi_doanhThu(3))
                                         odt[1, x] = $"='{sPhanBoHM.Name}'!{Chung.chuCaiTenCotExcel(dc_)}{dr_}";
                                     else if (acCell.Worksheet.Name == Bien.nameS_CPSX)
                                         odt[1, x] = $"='{sPhanBo_Khac_.Name}'!{Chung.chuCaiTenCotExcel(dCDau)}{dr_1}";

@@ -1,7 +1,6 @@
 using System;
 using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
-using CALVEVIK.Classes;
 using System.Windows.Forms;
 using System.Collections.Generic;
 

@@ -18,7 +18,7 @@ namespace CALVEVIK
             int vang = 1, ket = 1, tdkh = 1, tdkh_ = 1, luyKe_ = 1, ttth_ = 1, nganXdu = 1, namXdu = 1;
             int CTDT_gk = 1, CTDT_Thang = 1, CTDT_Quy_Thang = 1, CTDT_Nam = 1, CTDT_LuyKe = 1, neuNonDungCotBatDau = 1;
             truyvan.cacMocThoiGian(ref vang, ref ket, ref tdkh, ref tdkh_, ref luyKe_, ref ttth_, ref nganXdu,
-                                             ref namXdu, ref CTDT_gk, ref CTDT_Thang, ref CTDT_Quy_Thang, ref CTDT_Nam, ref CTDT_LuyKe, ref neuNonDungCotBatDau);
+                                             ref namXdu, ref CTDT_gk, ref neuNonDungCotBatDau);
             truyvan.themXoaSoLuongDong(sVDT, demHMXD, dongDauHM, dongCuoiHM);
 
             int dongdau2 = truyvan.timDongDauNameSheet(sXD.Name, "C", 2, "Gdtxd");

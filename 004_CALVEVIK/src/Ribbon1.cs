@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using System.Linq;
-using Microsoft.TeamFoundation.Common;
 using System.Data.SQLite;
 
 
@@ -19,15 +18,6 @@ namespace CALVEVIK
         private int soLanKiemTraNhanh = 0;
 
         private System.ComponentModel.IContainer components = null;
-        internal Microsoft.Office.Tools.Ribbon.RibbonTab tab1;
-        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group1;
-        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group2;
-        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group3;
-        internal Microsoft.Office.Tools.Ribbon.RibbonGroup group4;
-        private System.Windows.Forms.OpenFileDialog openFileDialog1;
-        internal Microsoft.Office.Tools.Ribbon.RibbonSeparator separator1;
-        internal Microsoft.Office.Tools.Ribbon.RibbonSeparator separator2;
-        internal Microsoft.Office.Tools.Ribbon.RibbonSeparator separator4;
 
         private void Ribbon1_Load(object sender, RibbonUIEventArgs e)
         {

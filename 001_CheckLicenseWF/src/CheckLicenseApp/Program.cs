@@ -29,7 +29,7 @@ namespace CheckLicenseApp
                 // The update check runs before the mutex is taken, so an updater-launched restart
                 // is not blocked by this process.
                 var result = CheckLicenseWF.UpdateService.CheckAndUpdateIfNeeded(
-                    AppPaths.VersionTxtUrl,
+                    System.Configuration.ConfigurationManager.AppSettings["VersionTxtUrl"] ?? AppPaths.VersionTxtUrl,
                     CALVEVIK.Bien.pathSetup,
                     AppPaths.CurrentExeName
                 );
