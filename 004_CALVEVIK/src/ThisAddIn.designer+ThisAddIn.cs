@@ -126,7 +126,7 @@ namespace CALVEVIK {
                         if (Target.Text != "" && Target.Text != " " && Target.Value != null) {
                             Boolean f = false;
                             for (int i = a; i <= OC; i++) {
-                                if (Convert.ToString(shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
+                                if (Convert.ToString((object)shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
                                     f = true;
                                 }
                             }
@@ -241,7 +241,7 @@ namespace CALVEVIK {
                         if (Target.Text != "" && Target.Text != " " && Target.Value != null) {
                             Boolean f = false;
                             for (int i = a; i <= OC; i++) {
-                                if (Convert.ToString(shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
+                                if (Convert.ToString((object)shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
                                     f = true;
                                 }
                             }

@@ -39,7 +39,7 @@ namespace CALVEVIK
 
         private void frm_chiPhiKhac_Load(object sender, EventArgs e)
         {
-            this.txt_timKiem.Text = Ribbon1.ma;
+            this.txt_timKiem.Text = ThisAddIn.ma;
             try
             {
                 // A search text of exactly one space loads the partial list. Anything else,
@@ -107,11 +107,12 @@ namespace CALVEVIK
                     int rowdGtbpm = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
                     int rowdVtm = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Vtm");
 
-                    // If the active cell sits directly above the Gdp row, a blank row is pushed in
-                    // first, so the item lands above the Gdp row instead of overwriting it.
+                    // If the typed row is the block's last free row, a blank row is pushed in
+                    // below the numbered row under it, so the block grows while the typed row and
+                    // activeCell stay where they are.
                     if (row1 == rowcTMDT - 1)
                     {
-                        excelSheet.Rows[rowcTMDT - 1, Type.Missing].Insert(Excel.XlInsertShiftDirection.xlShiftDown);
+                        excelSheet.Rows[rowcTMDT, Type.Missing].Insert(Excel.XlInsertShiftDirection.xlShiftDown);
                     }
                     // The first row whose check cell has ever been set, true or false, ends the
                     // loop at the break below. So at most one item is written per click. Only a

@@ -273,11 +273,12 @@ namespace CALVEVIK
                             //Ghi viết tắt tóm lược phương pháp tính
                             wsCurrent.Range[o_SVDT_sauHSDN + (dong - 1), Type.Missing].set_Value(Type.Missing, "=\"[13]=[5]*...*[9]\"");
 
-                            // Inserting at dong - 1 pushes the Gtb row down. rCell moves down with
-                            // it, so the offsets switch from -1 to -2 to reach the inserted row.
+                            // Inserting at dong pushes the Gtb row down. rCell moves down with
+                            // it, so the offsets switch from -1 to -2 to reach the typed row, and
+                            // a free row stays below it inside the block.
                             if (dong - 1 == dongCuoiTenCot)
                             {
-                                wsCurrent.Rows[dong - 1].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
+                                wsCurrent.Rows[dong].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
                                 rCell.get_Offset(-2, 1).set_Value(Type.Missing, dataGridViewRow.Cells[2].Value);
                                 rCell.get_Offset(-2, 2).set_Value(Type.Missing, dataGridViewRow.Cells[3].Value);
                                 rCell.get_Offset(-2, 2).Rows.AutoFit();
@@ -625,7 +626,7 @@ namespace CALVEVIK
                             // 5), the bounds are Gdtxd..Gtc, and no equipment row is written.
                             if (dong - 1 == dongCuoiTenCot)
                             {
-                                wsCurrent.Rows[dong - 1].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
+                                wsCurrent.Rows[dong].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
                                 rCell.get_Offset(-2, 1).set_Value(Type.Missing, dataGridViewRow.Cells[2].Value);
                                 rCell.get_Offset(-2, 2).set_Value(Type.Missing, dataGridViewRow.Cells[3].Value);
                                 rCell.get_Offset(-2, 2).Rows.AutoFit();
