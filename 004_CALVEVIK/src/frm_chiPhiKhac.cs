@@ -113,6 +113,8 @@ namespace CALVEVIK
                     if (row1 == rowcTMDT - 1)
                     {
                         excelSheet.Rows[rowcTMDT, Type.Missing].Insert(Excel.XlInsertShiftDirection.xlShiftDown);
+                        // Vtm lies below the inserted row.
+                        rowdVtm = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Vtm");
                     }
                     // The first row whose check cell has ever been set, true or false, ends the
                     // loop at the break below. So at most one item is written per click. Only a
