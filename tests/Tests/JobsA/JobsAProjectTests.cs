@@ -28,8 +28,9 @@ public class JobsAProjectTests
             {
                 Assert.Equal(folder, Path.GetDirectoryName(wb.FullName));
                 Assert.Matches(@"^FS_DuAn_\d{8}_\d{6}(_\d+)?\.xlsx$", wb.Name);
-                Assert.True(File.Exists(wb.FullName));
             }
+            // Only the five newest FS_DuAn_ files are kept before each copy.
+            Assert.True(File.Exists(b.FullName));
             Assert.NotEqual(a.FullName, b.FullName);
             Assert.Equal(2, host.App.Workbooks.Count);
             Assert.Equal("Loại công trình", b.Sheets[Bien.nameS_TMDT].Range["C3"].Value2);
