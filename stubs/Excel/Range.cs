@@ -228,10 +228,44 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Delete(object Shift = null)
         {
             bool up = Omitted(Shift) ? X.RowCount() <= X.ColumnCount() : Convert.ToInt32(Shift) == (int)XlDeleteShiftDirection.xlShiftUp;
+            if (WholeRows || WholeColumns) RefsBeforeDelete(WholeRows, WholeRows ? R1 : C1, WholeRows ? R2 : C2);
             if (WholeRows) Worksheet.X.Rows(R1, R2).Delete();
             else if (WholeColumns) Worksheet.X.Columns(C1, C2).Delete();
             else X.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
             return true;
+        }
+
+        static readonly Regex refA1 = new Regex(@"(?<![\w.$!])(?:('(?:[^']|'')+'|[\w.]+)!)?(\$?)([A-Z]{1,3})(\$?)(\d+)(?::(\$?)([A-Z]{1,3})(\$?)(\d+))?(?![\w(!])");
+
+        // ClosedXML moves every reference at or past the first deleted row (column) up (left) by
+        // the count, where Excel makes a reference into the deleted band #REF! and clips a range
+        // that starts or ends in it. So, as Excel does: a cell or a whole range in the band becomes
+        // #REF!, a range's end in the band moves to the row before it, a range's start in the band
+        // to the row after it (which ClosedXML then moves onto the first deleted row).
+        void RefsBeforeDelete(bool rows, int first, int last)
+        {
+            foreach (var ws in Worksheet.X.Workbook.Worksheets)
+                foreach (var cell in ws.CellsUsed(c => c.HasFormula).ToList())
+                {
+                    string[] parts = cell.FormulaA1.Split('"');
+                    for (int i = 0; i < parts.Length; i += 2)
+                        parts[i] = refA1.Replace(parts[i], m =>
+                        {
+                            string sheet = m.Groups[1].Success ? m.Groups[1].Value.Trim('\'').Replace("''", "'") : ws.Name;
+                            if (!string.Equals(sheet, Worksheet.X.Name, StringComparison.OrdinalIgnoreCase)) return m.Value;
+                            Func<int, int> at = g => rows ? int.Parse(m.Groups[g + 3].Value) : XLHelper.GetColumnNumberFromLetter(m.Groups[g + 1].Value);
+                            Func<int, bool> cut = k => k >= first && k <= last;
+                            int a = at(2), b = m.Groups[7].Success ? at(6) : a;
+                            if (cut(a) && cut(b)) return "#REF!";
+                            if (!cut(a) && !cut(b)) return m.Value;
+                            int k2 = cut(a) ? last + 1 : first - 1, g2 = cut(a) ? 2 : 6;
+                            var grp = m.Groups[rows ? g2 + 3 : g2 + 1];
+                            string v = rows ? k2.ToString() : XLHelper.GetColumnLetterFromNumber(k2);
+                            return m.Value.Substring(0, grp.Index - m.Index) + v + m.Value.Substring(grp.Index - m.Index + grp.Length);
+                        });
+                    string f = string.Join("\"", parts);
+                    if (f != cell.FormulaA1) cell.FormulaA1 = f;
+                }
         }
 
         /// <summary>Copies values, formulas (relative references shifted) and formats to Destination's first cell.</summary>
