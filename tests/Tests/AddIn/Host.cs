@@ -31,6 +31,8 @@ public sealed class Host : IDisposable
     public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
     /// <summary>Called with each modal dialog that is not a MessageBox, before it is closed (fill a file dialog, say).</summary>
     public Action<Form> OnDialog;
+    /// <summary>Excel's main window: ExcelHost hands its own form's handle to App.Hwnd, which the jobs' forms take as their owner.</summary>
+    public readonly Form Window = new Form();
     private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
 
     static Host()
@@ -47,6 +49,7 @@ public sealed class Host : IDisposable
         closer.Start();
         var services = new ServiceContainer();
         services.AddService(typeof(Excel.Application), App);
+        App.Hwnd = (int)Window.Handle; // as ExcelHost does
         addIn = new ThisAddIn(new ApplicationFactory(), services);
         addIn.Initialize();
         addIn.InitializeDataBindings();
@@ -118,6 +121,7 @@ public sealed class Host : IDisposable
         closer.Stop();
         foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close();
         addIn.OnShutdown();
+        Window.Dispose(); // the owner window made above
         Chung.XoaTicket();
     }
 }
