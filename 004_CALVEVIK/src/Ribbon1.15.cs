@@ -145,7 +145,71 @@ namespace CALVEVIK
 
         private void btn_xoaSanPham_Click(object sender, RibbonControlEventArgs e)
         {
+            try
+            {
+                truyvan.offScr();
+                Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+                Worksheet ws = Globals.ThisAddIn.Application.ActiveSheet;
+                if (ws.Name == Bien.nameS_DoanhThu1 || ws.Name == Bien.nameS_DoanhThu2)
+                {
+                    int rgRow = Globals.ThisAddIn.Application.ActiveCell.Row;
+                    int dtct_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "Dtct"), dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
+                    int lastRow = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", dtct_Dong + 1, dvat_Dong - 1);
 
+                    // The active row must lie inside a product block, between the first product
+                    // row and the last row with a label in column E.
+                    if (rgRow > dtct_Dong && rgRow <= lastRow)
+                    {
+                        // A block runs from its numbered row in column C to the row before the
+                        // next numbered row, or to the last labelled row.
+                        int dongDau = rgRow;
+                        while (dongDau > dtct_Dong + 1 && ws.Range["C" + dongDau].Value2 == null)
+                        {
+                            dongDau--;
+                        }
+                        int dongCuoi = lastRow;
+                        for (int i = dongDau + 1; i <= lastRow; i++)
+                        {
+                            if (ws.Range["C" + i].Value2 != null)
+                            {
+                                dongCuoi = i - 1;
+                                break;
+                            }
+                        }
+
+                        // btn_themSanPham copies the first block, so the last product is kept.
+                        if (dongDau == dtct_Dong + 1 && dongCuoi == lastRow)
+                        {
+                            MessageBox.Show("Dự án cần có ít nhất một sản phẩm, không thể xóa sản phẩm cuối cùng.", "Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            return;
+                        }
+
+                        ws.Range["C" + dongDau, "C" + dongCuoi].EntireRow.Delete();
+                        dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
+                        truyvan.danhSoThuTu(dtct_Dong + 1, dvat_Dong - 1, "C", "D");
+
+                        // The product codes follow the new numbers, as btn_themSanPham writes them.
+                        string maSP = ws.Name == Bien.nameS_DoanhThu1 ? "SP" : "SP.B";
+                        for (int i = dtct_Dong + 1; i <= dvat_Dong - 1; i++)
+                        {
+                            if (ws.Range["C" + i].Value != null)
+                            {
+                                ws.Range["D" + i].Value = maSP + ws.Range["C" + i].Text;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Chung.ghiLoi(ex, "CALVEVIK" + DateTime.Today.ToShortDateString());
+                System.Windows.Forms.MessageBox.Show("Đã xảy ra lỗi trong quá trình Xóa sản phẩm. Vui lòng liên hệ hotro.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath,
+                                         "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                truyvan.onScr(true);
+            }
         }
 
         private void btn_bangChiPhiSanXuatTimeline_Click(object sender, RibbonControlEventArgs e)
