@@ -272,7 +272,17 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Copy(object Destination = null)
         {
             var dest = (Range)Destination;
-            var copied = X.CopyTo(dest.X.FirstCell());
+            IXLRange src = X;
+            IXLWorksheet tmp = null;
+            // ClosedXML clears the destination before it reads the source: a source that overlaps
+            // its destination (or is the same range) is first copied aside, as Excel copies from a snapshot.
+            if (dest.Worksheet == Worksheet && src.Intersects(Block(dest.R1, dest.C1, dest.R1 + X.RowCount() - 1, dest.C1 + X.ColumnCount() - 1).X))
+            {
+                tmp = Worksheet.X.Workbook.AddWorksheet("~copy" + Guid.NewGuid().ToString("N").Substring(0, 8));
+                src = X.CopyTo(tmp.Cell(R1, C1));
+            }
+            var copied = src.CopyTo(dest.X.FirstCell());
+            tmp?.Delete();
             App.RaiseSheetChange(dest.Worksheet, new Range(dest.Worksheet, copied, 'c'));
             return true;
         }
