@@ -57,6 +57,12 @@ namespace CALVEVIK
                 {
                     sp.Columns[cDSP + 1].Insert();
                 }
+                // And back: themXoaSoLuongCot keeps both end columns of the block, so a block of
+                // several columns is brought down to the single product column here.
+                else if (soChu_tieuDe == 1 && cDSP > cSP)
+                {
+                    sp.Range[sp.Columns[cSP + 1], sp.Columns[cDSP]].Delete();
+                }
 
                 cDSP = truyvan.timCotTheoNoiDungNameSheet(sp.Name, 1, "Ccuoi") - 1;
 

@@ -72,6 +72,12 @@ namespace CALVEVIK
 				{
 					sPBS.Columns[sumCol1 + 1].Insert();
 				}
+				// And back: themXoaSoLuongCot keeps both end columns of the block, so a block of
+				// several columns is brought down to a single product column here.
+				else if (c == 1 && sumCol1 > totalColPbspRow1)
+				{
+					sPBS.Range[sPBS.Columns[totalColPbspRow1 + 1], sPBS.Columns[sumCol1]].Delete();
+				}
 
 				// This must be re-read after the possible insert, or the resize would use a stale
 				// column.
@@ -147,6 +153,10 @@ namespace CALVEVIK
 				if (nResult > 1 && sumCol1_0 == totalColPbspRow1_0)
 				{
 					sPBS.Columns[sumCol1_0 + 1].Insert();
+				}
+				else if (nResult == 1 && sumCol1_0 > totalColPbspRow1_0)
+				{
+					sPBS.Range[sPBS.Columns[totalColPbspRow1_0 + 1], sPBS.Columns[sumCol1_0]].Delete();
 				}
 
 				sumCol1_0 = truyvan.timCotTheoNoiDungNameSheet(sPBS.Name, 1, "Ccuoi") - 1;
