@@ -229,9 +229,14 @@ namespace Microsoft.Office.Interop.Excel
         {
             bool up = Omitted(Shift) ? X.RowCount() <= X.ColumnCount() : Convert.ToInt32(Shift) == (int)XlDeleteShiftDirection.xlShiftUp;
             if (WholeRows || WholeColumns) RefsBeforeDelete(WholeRows, WholeRows ? R1 : C1, WholeRows ? R2 : C2);
+            var sel = Worksheet.Selected;
+            int[] at = { sel.R1, sel.C1, sel.R2, sel.C2 };
+            bool selCut = sel.X.Intersects(X);
             if (WholeRows) Worksheet.X.Rows(R1, R2).Delete();
             else if (WholeColumns) Worksheet.X.Columns(C1, C2).Delete();
             else X.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
+            // As in Excel, a selection in the deleted cells stays where it was, on the cells moved there.
+            if (selCut) Worksheet.Selected = Block(at[0], at[1], at[2], at[3]);
             return true;
         }
 
