@@ -14,14 +14,16 @@ public class JobsALookupTests
     internal static T F<T>(object form, string name) =>
         (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
-    /// <summary>Types code at row, column B; ticks grid row pick of the form it opens and presses OK. Returns the grid's item count.</summary>
-    internal static int Pick<TF>(Host host, Excel.Worksheet ws, int row, string code, string grid, int pick = 0) where TF : Form
+    /// <summary>Types code at row, column B; ticks the grid row holding the text chon (else the first; the search
+    /// gives its matches in no set order) in the form it opens and presses OK. Returns the grid's item count.</summary>
+    internal static int Pick<TF>(Host host, Excel.Worksheet ws, int row, string code, string grid, string chon = null) where TF : Form
     {
         host.Type(ws, row, 2, code);
         TF f = host.Form<TF>();
         Assert.NotNull(f);
         var dgv = F<DataGridView>(f, grid);
         int n = dgv.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
+        int pick = chon == null ? 0 : dgv.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value) == chon)).Index;
         dgv.Rows[pick].Cells[0].Value = true;
         F<Button>(f, "btn_dongY").PerformClick();
         Application.DoEvents();
@@ -39,7 +41,7 @@ public class JobsALookupTests
             host.NewProject();
             Excel.Worksheet ws = host.Sheet(Bien.nameS_XD);
             // Gxd (11), work item HM 1 (12), free rows 13-14, Gtb (15), HM 1 (16), Gtc (19).
-            Assert.Equal(2, Pick<frm_traSuatVonDauTu>(host, ws, 13, "M.11", "dgv_suatVDT", 1));
+            Assert.Equal(2, Pick<frm_traSuatVonDauTu>(host, ws, 13, "M.11", "dgv_suatVDT", "M.11.02"));
             Assert.Equal("M.11.02", ws.Range["C13"].Value2);
             Assert.Equal("1.000 đ/m2 sàn", ws.Range["E13"].Value2);
             Assert.Equal("=9460*N6/L6", Fx(ws, "G13"));
@@ -108,7 +110,7 @@ public class JobsALookupTests
             host.NewProject();
             Excel.Worksheet ws = host.Sheet(Bien.nameS_TMDT);
             // Column D: Gqlda 12, Gtv 15, Gk 18, Gdp 24 (Lvay 23).
-            Pick<frm_traChiPhiTuVan>(host, ws, 13, "thiết kế", "dgv_chiPhiTuVan");
+            Pick<frm_traChiPhiTuVan>(host, ws, 13, "thiết kế", "dgv_chiPhiTuVan", "Chi phí thiết kế xây dựng công trình");
             Assert.Equal(1.0, ws.Range["B13"].Value2);
             Assert.Equal("Chi phí thiết kế xây dựng công trình", ws.Range["C13"].Value2);
             Assert.Equal("Gqlda1", ws.Range["D13"].Text);
@@ -117,7 +119,7 @@ public class JobsALookupTests
             Assert.Equal("=VLOOKUP(E3,K.3,2,FALSE)/100", Fx(ws, "G13"));
             Assert.Equal("=I13*E5", Fx(ws, "J13"));
             // The block's last row: a row is added and the typed text below is cleared.
-            Pick<frm_traChiPhiTuVan>(host, ws, 14, "giám sát", "dgv_chiPhiTuVan", 1);
+            Pick<frm_traChiPhiTuVan>(host, ws, 14, "giám sát", "dgv_chiPhiTuVan", "Chi phí giám sát lắp đặt thiết bị");
             Assert.Equal("Chi phí giám sát lắp đặt thiết bị", ws.Range["C14"].Value2);
             Assert.Equal("Gqlda2", ws.Range["D14"].Text);
             Assert.Null(ws.Range["B15"].Value2);
@@ -162,7 +164,7 @@ public class JobsALookupTests
             Assert.Equal(1375000.0, ws.Range["G20"].Value2);
             Assert.Equal(990000.0, ws.Range["H20"].Value2);
             Assert.Equal(308000.0, ws.Range["I20"].Value2);
-            Pick<frm_traSVDT_HMR>(host, ws, 21, "M.11", "dgv_suatVDT", 1);
+            Pick<frm_traSVDT_HMR>(host, ws, 21, "M.11", "dgv_suatVDT", "M.11.02");
             Assert.Equal(9460.0, ws.Range["H21"].Value2);
 
             host.Type(ws, 22, 2, "TT");
