@@ -76,10 +76,13 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>Raises SheetChange as Excel does after an edit, unless EnableEvents is off. The
-        /// stand-in's own writes call it; a host calls it (or writes through Range.Value) for grid edits.</summary>
+        /// stand-in's own writes call it; a host calls it (or writes through Range.Value) for grid edits.
+        /// A handler's exception goes back to Excel through COM, which drops it: the write that raised
+        /// the event goes on.</summary>
         public void RaiseSheetChange(object Sh, Range Target)
         {
-            if (EnableEvents) SheetChange?.Invoke(Sh, Target);
+            try { if (EnableEvents) SheetChange?.Invoke(Sh, Target); }
+            catch (Exception) { }
         }
 
         internal void Opened(Workbook wb, bool isNew)

@@ -228,16 +228,45 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Delete(object Shift = null)
         {
             bool up = Omitted(Shift) ? X.RowCount() <= X.ColumnCount() : Convert.ToInt32(Shift) == (int)XlDeleteShiftDirection.xlShiftUp;
-            if (WholeRows) Worksheet.X.Rows(R1, R2).Delete();
-            else if (WholeColumns) Worksheet.X.Columns(C1, C2).Delete();
+            if (WholeRows) { KeepRangeStarts(true, R1, R2); Worksheet.X.Rows(R1, R2).Delete(); }
+            else if (WholeColumns) { KeepRangeStarts(false, C1, C2); Worksheet.X.Columns(C1, C2).Delete(); }
             else X.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
             return true;
         }
 
-        /// <summary>Copies values, formulas (relative references shifted) and formats to Destination's first cell.</summary>
+        static readonly Regex RangeRef = new Regex(@"(?<s>(?:'(?:[^']|'')+'|[A-Za-z_][\w.]*)!)?(?<a>\$?[A-Z]{1,3}\$?)(?<b>\d+):(?<c>\$?[A-Z]{1,3}\$?)(?<d>\d+)");
+
+        /// <summary>In Excel a range reference whose first rows (columns) are deleted keeps its first
+        /// row at the deleted position, e.g. =SUM(K12:K15) becomes =SUM(K12:K14) when row 12 goes;
+        /// ClosedXML moves that first row up with the rest. So, before the delete, such references
+        /// start past the deleted block, and ClosedXML's shift brings them back to where Excel puts them.</summary>
+        void KeepRangeStarts(bool rows, int from, int to)
+        {
+            foreach (var ws in Worksheet.X.Workbook.Worksheets)
+                foreach (var cell in ws.CellsUsed(c => c.HasFormula).ToList())
+                {
+                    string f = cell.FormulaA1, g = RangeRef.Replace(f, m =>
+                    {
+                        string sheet = m.Groups["s"].Success ? m.Groups["s"].Value.TrimEnd('!').Trim('\'').Replace("''", "'") : ws.Name;
+                        if (!string.Equals(sheet, Worksheet.X.Name, StringComparison.OrdinalIgnoreCase)) return m.Value;
+                        string a = m.Groups["a"].Value, c = m.Groups["c"].Value;
+                        int r1 = int.Parse(m.Groups["b"].Value), r2 = int.Parse(m.Groups["d"].Value);
+                        int c1 = XLHelper.GetColumnNumberFromLetter(a.Replace("$", "")), c2 = XLHelper.GetColumnNumberFromLetter(c.Replace("$", ""));
+                        if (rows && r1 >= from && r1 <= to && r2 > to) r1 = to + 1;
+                        else if (!rows && c1 >= from && c1 <= to && c2 > to) a = a.Replace(XLHelper.GetColumnLetterFromNumber(c1), XLHelper.GetColumnLetterFromNumber(to + 1));
+                        else return m.Value;
+                        return m.Groups["s"].Value + a + r1 + ":" + c + r2;
+                    });
+                    if (g != f) cell.FormulaA1 = g;
+                }
+        }
+
+        /// <summary>Copies values, formulas (relative references shifted) and formats to Destination's first cell;
+        /// a copy onto itself leaves the cells as they are, as in Excel.</summary>
         public dynamic Copy(object Destination = null)
         {
             var dest = (Range)Destination;
+            if (dest.Worksheet == Worksheet && dest.R1 == R1 && dest.C1 == C1) return true;
             var copied = X.CopyTo(dest.X.FirstCell());
             App.RaiseSheetChange(dest.Worksheet, new Range(dest.Worksheet, copied, 'c'));
             return true;
