@@ -225,7 +225,7 @@ namespace CALVEVIK
                     // = 110 and a VAT rate of 0.1, I = 100 and J = 10.
                     ws2.Range["I" + dung1_QLDA, Type.Missing].Formula = "=K" + dung1_QLDA + "/(1+" + chu_Vat_noiSuy_bang5 + ")";
                     ws2.Range["J" + dung1_QLDA, Type.Missing].Formula = "=I" + dung1_QLDA + "*" + chu_Vat_noiSuy_bang5 + "";
-                    ws2.Range["K" + dung1_QLDA, Type.Missing].Formula = "=product(F" + dung1_QLDA + ":H" + dung1_QLDA + "";
+                    ws2.Range["K" + dung1_QLDA, Type.Missing].Formula = "=product(F" + dung1_QLDA + ":H" + dung1_QLDA + ")";
                     ws2.Range["I" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(I" + dung1_QLDA + ":I" + dung2_QLDA + ")";
                     ws2.Range["J" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(J" + dung1_QLDA + ":J" + dung2_QLDA + ")";
                     ws2.Range["K" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(K" + dung1_QLDA + ":K" + dung2_QLDA + ")";
