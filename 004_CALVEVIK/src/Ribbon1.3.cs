@@ -338,8 +338,103 @@ namespace CALVEVIK
             wsChiDinhKhoiLuong.Range[col_CPVL + (Gdtxd - 1).ToString()].Value = "=Subtotal(9," + col_CPVL + Gdtxd.ToString() + ":" + col_CPVL + GTC.ToString() + ")";
             wsChiDinhKhoiLuong.Range[col_ThanhTien + (Gdtxd - 1).ToString()].Value = "=Subtotal(9," + col_ThanhTien + Gdtxd.ToString() + ":" + col_ThanhTien + GTC.ToString() + ")";
         }
+        /// <summary>
+        /// Deletes the work item at the active row, the inverse of btn_themHangMuc: its heading row
+        /// (the nearest row at or above the cursor with a number in column B) and its lines. On the
+        /// construction sheet the equipment item linked to it is deleted too. Any other sheet, or a
+        /// row outside the blocks, is left unchanged.
+        /// </summary>
         private void btn_xoaHangMuc_Click(object sender, RibbonControlEventArgs e)
         {
+            try
+            {
+                truyvan.offScr();
+                Excel.Worksheet activeWorksheet = Globals.ThisAddIn.Application.ActiveSheet;
+                int Dong_HienTai = Globals.ThisAddIn.Application.ActiveCell.Row;
+                if (activeWorksheet.Name == Bien.nameS_XD) // Bảng tính giá XD
+                {
+                    int Dong_Gxd = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gxd");
+                    int Dong_Gtb = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtb");
+                    int Dong_Gtc = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtc");
+                    if (Dong_HienTai > Dong_Gxd && Dong_HienTai < Dong_Gtb)
+                    {
+                        int Dong_HangMuc = timDongHangMuc(activeWorksheet, Dong_Gxd, Dong_HienTai);
+                        if (Dong_HangMuc > 0)
+                        {
+                            // The equipment item that btn_themHangMuc linked to this one (column D
+                            // "=D<row>") lies below, so it is deleted first.
+                            for (int i = Dong_Gtb + 1; i < Dong_Gtc; i++)
+                            {
+                                if (Convert.ToString(activeWorksheet.Range["D" + i].Formula) == "=D" + Dong_HangMuc)
+                                {
+                                    xoaDongHangMuc(activeWorksheet, i, Dong_Gtc);
+                                    break;
+                                }
+                            }
+                            xoaDongHangMuc(activeWorksheet, Dong_HangMuc, Dong_Gtb);
+                        }
+                    }
+                    else if (Dong_HienTai > Dong_Gtb && Dong_HienTai < Dong_Gtc)
+                    {
+                        int Dong_HangMuc = timDongHangMuc(activeWorksheet, Dong_Gtb, Dong_HienTai);
+                        if (Dong_HangMuc > 0) xoaDongHangMuc(activeWorksheet, Dong_HangMuc, Dong_Gtc);
+                    }
+                    resetBanTinhXayDung();
+                    resetBanTinhThietBi();
+                }
+                else if (activeWorksheet.Name == Bien.nameS_XD_) // Bảng tính giá XDTB
+                {
+                    int Dong_Gdtxd = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gdtxd");
+                    int Dong_Gtc = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtc");
+                    if (Dong_HienTai > Dong_Gdtxd && Dong_HienTai < Dong_Gtc)
+                    {
+                        int Dong_HangMuc = timDongHangMuc(activeWorksheet, Dong_Gdtxd, Dong_HienTai);
+                        if (Dong_HangMuc > 0) xoaDongHangMuc(activeWorksheet, Dong_HangMuc, Dong_Gtc);
+                    }
+                    resetBanTinhXayDungThietBi();
+                }
+            }
+            catch (Exception error)
+            {
+                Chung.ghiLoi(error, "CALVEVIK" + DateTime.Today.ToShortDateString());
+                MessageBox.Show("Đã xảy ra lỗi trong quá trình Xóa hạng mục. Vui lòng liên hệ support.example và gửi file error_log.txt trong thư mục " + Bien.error_logPath, "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            finally
+            {
+                truyvan.onScr(true);
+            }
+        }
+
+        // The heading row of the item holding row dong: the nearest row at or above it, below the
+        // marker row dongMuc, with a number in column B. 0 when there is none.
+        private int timDongHangMuc(Excel.Worksheet ws, int dongMuc, int dong)
+        {
+            for (int i = dong; i > dongMuc; i--)
+            {
+                if (ws.Range["B" + i].Text != "") return i;
+            }
+            return 0;
+        }
+
+        // Deletes an item's heading row and its lines, up to the next heading or the marker row
+        // dongKetThuc. Blank rows after its last line stay, and a last line just above the marker
+        // is emptied instead, so the block keeps a free row for btn_themHangMuc.
+        private void xoaDongHangMuc(Excel.Worksheet ws, int dongHangMuc, int dongKetThuc)
+        {
+            int dongCuoi = dongHangMuc;
+            for (int i = dongHangMuc + 1; i < dongKetThuc && ws.Range["B" + i].Text == ""; i++)
+            {
+                if (ws.Range["D" + i].Text != "") dongCuoi = i;
+            }
+            if (dongCuoi == dongKetThuc - 1)
+            {
+                Excel.Range dongTrong = ws.Rows[dongCuoi];
+                dongTrong.ClearContents();
+                dongTrong.Interior.ColorIndex = -4142;
+                dongTrong.Font.Bold = false;
+                dongCuoi--;
+            }
+            if (dongCuoi >= dongHangMuc) ws.Range["A" + dongHangMuc, "A" + dongCuoi].EntireRow.Delete();
         }
     }
 }
