@@ -240,7 +240,7 @@ namespace CALVEVIK
                     // "Vtm" in column 1. The result is rounded to thousands with the -3 argument.
                     int sttTho_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
                     int sttTho_bang2 = truyvan.timDong_TheoNoiDungCot(ws2, 1, "Vtm");
-                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + ws2.Name + "'!K" + sttTho_bang2 + "*'" + ws2_2.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
+                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + ws2.Name + "'!K" + sttTho_bang2 + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
                     ws2.Activate();
 
                 }

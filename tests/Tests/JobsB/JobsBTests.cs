@@ -75,4 +75,73 @@ public class JobsBTests
             Assert.Empty(h.Dialogs);
         }
     }
+
+    [Fact]
+    public void X11_X15_X35_InvestmentChainMethod1()
+    {
+        using (var h = new Host())
+        {
+            var xd = HaiHangMuc(h, 1);
+            var tmdt = h.Sheet("TMDT");
+            tmdt.Range["K2"].Value = 1000; // Dvi: the table's figures are in thousands of đồng
+
+            // X11: construction and equipment lines linked from 2.XDTB, subtotals, QLDA row, NoiSuy, TM.
+            h.Click("btn_TMDT");
+            Assert.Equal("TMDT", ((Excel.Worksheet)h.App.ActiveSheet).Name);
+            Assert.Equal(new[] { "='2.XDTB'!C12", "='2.XDTB'!C14", "='2.XDTB'!K14" }, new[] { F(tmdt, "D9"), F(tmdt, "D10"), F(tmdt, "I10") });
+            Assert.Equal(new[] { "HM 2", "Nhà B" }, new[] { T(tmdt, "D10"), T(tmdt, "C10") });
+            Assert.Equal(300e6, V(tmdt, "I8"));
+            Assert.Equal(55e6, V(tmdt, "K11"), 3);
+            Assert.Equal(350e6 * 0.02, V(tmdt, "K15"), 3); // (Gxd + Gtb) × the QLDA rate of NoiSuy's sample table
+            Assert.Equal(300e6 * 1000 / 1e9, V(h.Sheet("NoiSuy"), "D4"), 6);
+            Assert.Equal(Math.Round(V(tmdt, "K30")) * 1000, V(h.Sheet("TM"), "C5"));
+
+            // X12: the spread of each item over the periods (its start and end periods in F and G),
+            // the amounts by period before VAT and VAT, with both contingencies, linked back to TMDT.
+            var dp = h.Sheet("3.DP");
+            h.Click("btn_tienDoSuDungVon");
+            Assert.Equal(new[] { "HM 1", "HM 2" }, new[] { T(dp, "D11"), T(dp, "D12") });
+            dp.Range["F12:G12"].Value = new object[] { 2, 2 };
+            Assert.Equal(new[] { 0.5, 0.5, 1 }, new[] { V(dp, "K11"), V(dp, "L11"), V(dp, "K12") });
+            Assert.Equal(250e6, V(dp, "H25")); // HM 2: construction 200 + equipment 50
+            Assert.Equal(250e6, V(dp, "K25"));
+            Assert.Equal("='3.DP'!H32", F(tmdt, "I27"));
+            Assert.Equal(V(dp, "H30") * 0.05, V(tmdt, "I27"), 3);
+            Assert.Equal(V(dp, "H52"), V(tmdt, "J28"), 3);
+
+            // X13: capital by period = contingency amounts × (1 + rate) × (1 + escalation); the
+            // grand total row equals the total investment.
+            var vdt = h.Sheet("4.1.VonDTXD");
+            h.Click("btn_phanBoVDTXDtheoTienDo");
+            Assert.Equal("='3.DP'!K25*(1+'3.DP'!K31)*(1+'3.DP'!K33)", F(vdt, "I14"));
+            Assert.Equal("HM 2", T(vdt, "D14"));
+            Assert.Equal(V(tmdt, "K30"), V(vdt, "F10"), 3);
+
+            // X14: item columns, the item values and the shared costs spread in proportion.
+            var pb = h.Sheet("4.2.PB.HM");
+            h.Click("btn_lapBangPhanBoTheoHM");
+            Assert.Equal(new[] { "HM 1", "HM 2" }, new[] { T(pb, "G5"), T(pb, "H5") });
+            Assert.Equal(V(vdt, "F14"), V(pb, "H9"), 3);
+            Assert.Equal(V(vdt, "F15") * V(pb, "H9") / V(pb, "F9"), V(pb, "H10"), 3);
+            Assert.Equal(V(tmdt, "I30"), V(pb, "F8"), 3);
+            // The allocation block spreads HM 2 by the criteria typed in its middle row.
+            pb.Range["D15"].Value = "HM 2";
+            pb.Range["G16:H16"].Value = new object[] { 1, 3 };
+            Assert.Equal("Nhà B", T(pb, "E15"));
+            Assert.Equal(V(pb, "H8") * 0.75, V(pb, "H15"), 3);
+
+            // X15: a second allocation block below the first, numbered, with its criteria cleared,
+            // and SUMIF totals on the Gpb row.
+            h.Click("btn_themHangMucPhanBo");
+            Assert.Equal(new[] { "2", "HM 2", "" }, new[] { T(pb, "C18"), T(pb, "D18"), T(pb, "G19") });
+            Assert.Equal("=SUMIF($C15:$C20,\">0\",H15:H20)", F(pb, "H14"));
+            Assert.Equal(V(pb, "H15"), V(pb, "H14"), 3);
+
+            // X35: the TMDT total before VAT is rebuilt from the VAT column's formula.
+            tmdt.Range["I30"].Value = "";
+            h.Click("btn_loiRepTMDT");
+            Assert.Equal("=I7+I8+I11+I14+I17+I20+I26", F(tmdt, "I30"));
+            Assert.Empty(h.Dialogs);
+        }
+    }
 }
