@@ -18,14 +18,14 @@ public class JobsBTests
     {
         h.NewProject();
         h.Sheet("ThongTin").Range["C22"].Value = pp;
-        var ws = h.Sheet(pp == 1 ? "2.XDTB" : "_2.XDTB");
+        var ws = h.Sheet(pp == 2 ? "_2.XDTB" : "2.XDTB");
         ws.Activate();
         ws.Range["D14"].Select();
         h.Click("btn_themHangMucXD");
         ws.Range["D14"].Value = "Nhà B";
         // K/L/M = "12"/"13"/"14": before VAT, VAT, total; one line under each item.
         foreach (var (r, k) in new[] { (13, 100e6), (15, 200e6), (19, 50e6) })
-            if (pp == 1 || r < 19)
+            if (pp != 2 || r < 19)
             {
                 ws.Range["D" + r].Value = "Phần việc " + r;
                 ws.Range["K" + r + ":M" + r].Value = new object[] { k, k / 10, k * 1.1 };
@@ -141,6 +141,105 @@ public class JobsBTests
             tmdt.Range["I30"].Value = "";
             h.Click("btn_loiRepTMDT");
             Assert.Equal("=I7+I8+I11+I14+I17+I20+I26", F(tmdt, "I30"));
+            Assert.Empty(h.Dialogs);
+        }
+    }
+
+    [Fact]
+    public void Method2Sheets_AndSixPeriods()
+    {
+        using (var h = new Host())
+        {
+            var xd = HaiHangMuc(h, 2);
+            h.Sheet("ThongTin").Range["B17"].Value = 6;
+            foreach (var b in new[] { "btn_TMDT", "btn_tienDoSuDungVon", "btn_phanBoVDTXDtheoTienDo", "btn_lapBangPhanBoTheoHM" }) h.Click(b);
+            Excel.Worksheet tmdt = h.Sheet("_TMDT"), dp = h.Sheet("_3.DP"), vdt = h.Sheet("4.1.VonDTXD_"), pb = h.Sheet("4.2.PB.HM_");
+            Assert.Equal(Excel.XlSheetVisibility.xlSheetVisible, tmdt.Visible);
+            Assert.Equal(Excel.XlSheetVisibility.xlSheetVeryHidden, h.Sheet("TMDT").Visible);
+            Assert.Equal(Excel.XlSheetVisibility.xlSheetVeryHidden, h.Sheet("4.1.VonDTXD").Visible);
+            Assert.Equal(new[] { "='_2.XDTB'!C14", "HM 2" }, new[] { F(tmdt, "D10"), T(tmdt, "D10") });
+            Assert.Equal(300e6, V(tmdt, "I8"));
+            Assert.Equal("=round('_TMDT'!K18*'_TMDT'!$K$5,-3)", F(h.Sheet("TM"), "C5"));
+            // Six periods: 3.DP keeps columns I..N, the capital table G..L.
+            Assert.Equal(new[] { "Kỳ 5", "" }, new[] { T(dp, "N9"), T(dp, "O9") });
+            Assert.Equal(200e6, V(dp, "H23"));
+            Assert.Equal("='_3.DP'!H28", F(tmdt, "I16"));
+            Assert.Equal("=sum(G14:L14)", F(vdt, "F14"));
+            Assert.Equal("='_3.DP'!N23*(1+'_3.DP'!N27)*(1+'_3.DP'!N29)", F(vdt, "L14"));
+            Assert.Equal("", F(vdt, "M14"));
+            Assert.Equal(V(tmdt, "K18"), V(vdt, "F10"), 3);
+            Assert.Equal(V(vdt, "F14"), V(pb, "H9"), 3);
+            Assert.Equal("='_TMDT'!I13", F(pb, "F11")); // interest: the row after Gkbs+1
+
+            pb.Activate();
+            h.Click("btn_themHangMucPhanBo");
+            Assert.Equal(new[] { "2", "HM 1" }, new[] { T(pb, "C18"), T(pb, "D18") });
+            // The TMDT repair is for method 1 only.
+            tmdt.Range["I18"].Value = "";
+            h.Click("btn_loiRepTMDT");
+            Assert.Equal("", F(tmdt, "I18"));
+            Assert.Empty(h.Dialogs);
+        }
+    }
+
+    [Fact]
+    public void X34_ExtendedBasement()
+    {
+        using (var h = new Host())
+        {
+            h.NewProject();
+            var xd = h.Sheet("2.XDTB");
+            var hmr = h.Sheet("2.1.HMR");
+            xd.Activate();
+            // The mistake its code checks: no item above the cursor yet.
+            xd.Range["B12"].Value = "";
+            xd.Range["D13"].Select();
+            h.Click("btn_hamMoRong");
+            Assert.Contains("TẠO HẠNG MỤC", Assert.Single(h.Dialogs));
+            Assert.Equal("", T(xd, "C13"));
+            xd.Range["B12"].Value = 1;
+
+            // Under item HM 1: the parameter table on 2.1.HMR (below its last used row, 16), the
+            // basement line priced from it, and its equipment line.
+            xd.Range["D13"].Select();
+            h.Click("btn_hamMoRong");
+            Assert.Equal("2.1.HMR", ((Excel.Worksheet)h.App.ActiveSheet).Name);
+            Assert.Equal(new[] { "HM 1", "Kdc" }, new[] { T(hmr, "C17"), T(hmr, "E25") });
+            Assert.Equal(new[] { "HamMR", "Hầm mở rộng", "='2.1.HMR'!K17*N6" }, new[] { T(xd, "C13"), T(xd, "D13"), F(xd, "G13") });
+            Assert.Equal(new[] { "HamMR", "Hầm mở rộng" }, new[] { T(xd, "C17"), T(xd, "D17") });
+            // Floor areas N, Nnoi, Nnoiham; rates with and without basement (H construction, I
+            // equipment); land areas Nxdham/Nxdnoi = 1.5, so Kdc = 1 - (1 - 0.9) / 0.5 × 0.5 = 0.9.
+            hmr.Range["F18:F20"].Value = new object[,] { { 1000 }, { 800 }, { 200 } };
+            hmr.Range["H21:I22"].Value = new object[,] { { 10, 2 }, { 9, 1.5 } };
+            hmr.Range["F23:F24"].Value = new object[,] { { 300 }, { 200 } };
+            xd.Range["F13"].Value = 200;
+            Assert.Equal(0.9, V(hmr, "F25"), 9);
+            Assert.Equal((1000 * 10 - 800 * 9) / 200.0 * 0.9, V(xd, "G13"), 9);
+            Assert.Equal(200 * 12.6, V(xd, "M13"), 9);
+            Assert.Equal(200 * 12.6 / 1.1, V(xd, "K13"), 9);
+            Assert.Equal(200 * 3.6, V(xd, "M17"), 9);
+            Assert.Single(h.Dialogs);
+        }
+    }
+
+    [Fact]
+    public void NoMethodOrOutsideTheBlocks_ChangesNothing()
+    {
+        using (var h = new Host())
+        {
+            var xd = HaiHangMuc(h, 0); // ThongTin!C22 = 0: no TMDT method chosen
+            foreach (var b in new[] { "btn_TMDT", "btn_tienDoSuDungVon", "btn_phanBoVDTXDtheoTienDo", "btn_lapBangPhanBoTheoHM", "btn_loiRepTMDT" }) h.Click(b);
+            Assert.Equal("", F(h.Sheet("TMDT"), "D9"));
+            Assert.Equal("", F(h.Sheet("3.DP"), "H10"));
+            Assert.Equal("", F(h.Sheet("4.1.VonDTXD"), "F10"));
+            Assert.Equal("HM 1", T(h.Sheet("4.2.PB.HM"), "G5"));
+            Assert.Equal("2.XDTB", ((Excel.Worksheet)h.App.ActiveSheet).Name);
+            // An allocation block is added only on the allocation sheet, an item only inside a block.
+            h.Click("btn_themHangMucPhanBo");
+            Assert.Equal("", T(h.Sheet("4.2.PB.HM"), "C18"));
+            xd.Range["D22"].Select();
+            h.Click("btn_themHangMucXD");
+            Assert.Equal(new[] { "", "Gtc" }, new[] { T(xd, "C22"), T(xd, "A21") });
             Assert.Empty(h.Dialogs);
         }
     }
