@@ -228,9 +228,14 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic Delete(object Shift = null)
         {
             bool up = Omitted(Shift) ? X.RowCount() <= X.ColumnCount() : Convert.ToInt32(Shift) == (int)XlDeleteShiftDirection.xlShiftUp;
+            // As in Excel, a selection in the deleted cells stays where it was (ClosedXML would drop it).
+            var sel = Worksheet.Selected;
+            bool keep = sel.X.RangeAddress.Intersects(X.RangeAddress);
+            int sr = sel.R1, sc = sel.C1;
             if (WholeRows) { KeepRangeStarts(true, R1, R2); Worksheet.X.Rows(R1, R2).Delete(); }
             else if (WholeColumns) { KeepRangeStarts(false, C1, C2); Worksheet.X.Columns(C1, C2).Delete(); }
             else X.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
+            if (keep) Worksheet.Selected = Block(sr, sc, sr, sc);
             return true;
         }
 
