@@ -62,7 +62,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Calculate()
         {
-            foreach (Workbook wb in Workbooks) wb.X.RecalculateAllFormulas();
+            foreach (Workbook wb in Workbooks) wb.Recalculate();
         }
 
         public void CalculateFullRebuild() { Calculate(); }
@@ -167,6 +167,45 @@ namespace Microsoft.Office.Interop.Excel
         internal _Worksheet ActiveSheet => activeSheet;
 
         public void Activate() { Application.Activate(this); }
+
+        // ClosedXML's own calculation stores a result beside the formula, and marks the formula done,
+        // through these members; storing a result this way marks no other formula for recalculation.
+        const System.Reflection.BindingFlags Inner = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+        static void SetResult(IXLCell c, XLCellValue v)
+        {
+            var t = c.GetType();
+            object cells = t.GetField("_cellsCollection", Inner).GetValue(c);
+            object slice = cells.GetType().GetProperty("ValueSlice", Inner).GetValue(cells);
+            slice.GetType().GetMethod("SetCellValue", Inner).Invoke(slice, new[] { t.GetProperty("SheetPoint", Inner).GetValue(c), v });
+        }
+        static void MarkDone(IXLCell c)
+        {
+            object f = c.GetType().GetProperty("Formula", Inner).GetValue(c);
+            f.GetType().GetProperty("IsDirty", Inner).SetValue(f, false);
+        }
+
+        /// <summary>Recalculates every formula. ClosedXML stops at a circular reference; Excel with
+        /// Iteration on (the add-in turns it on) goes round it: each formula is worked out in turn,
+        /// sheet by sheet and row by row, from the values the others hold, until no value moves by
+        /// more than MaxChange or MaxIterations rounds have passed.</summary>
+        internal void Recalculate()
+        {
+            try { X.RecalculateAllFormulas(); return; }
+            catch (InvalidOperationException) when (Application.Iteration) { }
+            var cells = X.Worksheets.SelectMany(w => w.CellsUsed(c => c.HasFormula && !c.HasArrayFormula)).ToList();
+            foreach (var c in cells) MarkDone(c);
+            for (int k = 0; k < Application.MaxIterations; k++)
+            {
+                double change = 0;
+                foreach (var c in cells)
+                {
+                    XLCellValue old = c.CachedValue, v = c.Worksheet.Evaluate(c.FormulaA1, c.Address.ToString());
+                    SetResult(c, v);
+                    change = Math.Max(change, old.IsNumber && v.IsNumber ? Math.Abs(old.GetNumber() - v.GetNumber()) : old.Equals(v) ? 0 : double.MaxValue);
+                }
+                if (change <= Application.MaxChange) break;
+            }
+        }
 
         public void Save() { SaveAs(FullName); }
 

@@ -286,7 +286,8 @@ namespace Microsoft.Office.Interop.Excel
         /// top-left cell's formula result is stored; the inputs are put back afterwards.</summary>
         public dynamic Table(object RowInput = null, object ColumnInput = null)
         {
-            var wb = Worksheet.Parent.X;
+            var book = Worksheet.Parent;
+            var wb = book.X;
             IXLCell ri = ((Range)RowInput).X.FirstCell(), ci = ((Range)ColumnInput).X.FirstCell();
             XLCellValue oldR = ri.Value, oldC = ci.Value;
             int rows = X.RowCount(), cols = X.ColumnCount();
@@ -296,14 +297,14 @@ namespace Microsoft.Office.Interop.Excel
                 {
                     ri.Value = X.Cell(1, j).Value;
                     ci.Value = X.Cell(i, 1).Value;
-                    wb.RecalculateAllFormulas();
+                    book.Recalculate();
                     res[i, j] = X.Cell(1, 1).Value;
                 }
             ri.Value = oldR;
             ci.Value = oldC;
             for (int i = 2; i <= rows; i++)
                 for (int j = 2; j <= cols; j++) X.Cell(i, j).Value = res[i, j];
-            wb.RecalculateAllFormulas();
+            book.Recalculate();
             return true;
         }
 

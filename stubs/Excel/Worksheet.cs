@@ -86,7 +86,7 @@ namespace Microsoft.Office.Interop.Excel
             X.Position = pos;
         }
 
-        public void Calculate() { X.RecalculateAllFormulas(); }
+        public void Calculate() { Parent.Recalculate(); }
     }
 
     /// <summary>Every sheet object is a _Worksheet, so a _Worksheet passes where a Worksheet is

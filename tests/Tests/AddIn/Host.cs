@@ -32,6 +32,8 @@ public sealed class Host : IDisposable
     /// <summary>Called with each modal dialog that is not a MessageBox, before it is closed (fill a file dialog, say).</summary>
     public Action<Form> OnDialog;
     private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
+    /// <summary>Excel's main window: its handle is App.Hwnd, which owns the jobs' forms (as ExcelHost sets it).</summary>
+    private readonly Form excelWindow = new Form();
 
     static Host()
     {
@@ -45,6 +47,7 @@ public sealed class Host : IDisposable
         if (ticket) Chung.GhiTicketMoi();
         closer.Tick += (s, e) => DongHopThoai();
         closer.Start();
+        App.Hwnd = (int)excelWindow.Handle; // as ExcelHost does
         var services = new ServiceContainer();
         services.AddService(typeof(Excel.Application), App);
         addIn = new ThisAddIn(new ApplicationFactory(), services);
@@ -119,5 +122,6 @@ public sealed class Host : IDisposable
         foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close();
         addIn.OnShutdown();
         Chung.XoaTicket();
+        excelWindow.Dispose(); // Excel's main window goes last
     }
 }
