@@ -52,8 +52,8 @@ namespace CALVEVIK
         /// </summary>
         public static class TieuChiSX
         {
-            public const string cpsxNhap = "Bcpsx";
-            public const string cpbhNhap = "Bphi";
+            public const string cpsxNhap = "Bphi";
+            public const string cpbhNhap = "Dphi";
             public const string cpqlNhap = "Dphi";
             public const string cpkhNhap = "CP-vat";
             public const string hQuaKD = "Dsp";

@@ -16,9 +16,9 @@ namespace CALVEVIK
             Worksheet sht_TT = wb.Sheets[Bien.nameS_thongTin];
             // phan lap bang cps
             int cBd = 1, cKh = 1, cSl = 1, cTh = 1, cQl = 1, cDt = 1, cConn = 1, cBh = 1, cKHL = 1, cGheoH = 1;
-            // All ten counts are set by the call, and the range sizes below depend on them. The
-            // starting value 1 is replaced by whatever the call gives back.
-            truyvan.cacMocThoiGian(ref cBd, ref cKh, ref cSl, ref cTh, ref cQl, ref cDt, ref cConn, ref cBh, ref cKHL, ref cGheoH);
+            // cKh, cBd and cSl take the periods before operation (study to preparation, preparation,
+            // construction) and cDt the number of period columns; the range sizes below depend on them.
+            truyvan.cacMocThoiGian(ref cTh, ref cQl, ref cConn, ref cBh, ref cKHL, ref cGheoH, ref cKh, ref cBd, ref cSl, ref cDt);
 
 
             int bangSX = truyvan.timDong_TheoNoiDungCot(ws, 1, Bien.TieuChiSX.cpsxNhap);
@@ -56,10 +56,9 @@ namespace CALVEVIK
                 // dau_cSL = 10 that is D..I, six columns, which is dau_cSL - 1 - 3 = 6, so the
                 // array fits the range exactly.
                 object[,] oKH = new object[2, dau_cSL - 1 - 3];
-                Range range_ = sht_KH.Range[$"{Chung.chuCaiTenCotExcel(dau_cSL)}{dr}", $"{Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr + 1)}"];
-                // The formula array holds only cDt columns, starting at dau_cSL. If range_
-                // (dau_cSL..cuoi_cTyle) is wider, Excel fills the extra cells by repeating the
-                // array, so cuoi_cTyle - dau_cSL + 1 is expected to equal cDt.
+                Range range_ = sht_KH.Range[$"{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{dr}", $"{Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr + 1)}"];
+                // The formula array holds cDt columns, one for each period column from dau_cSL + 1
+                // (dau_cSL holds the row totals) to cuoi_cTyle.
                 object[,] odt = new object[2, cDt];
 
                 // phan truy xuat dieu kien tinh % KH BH QL
@@ -171,13 +170,13 @@ namespace CALVEVIK
                                         // minus the first-period index, and the result is
                                         // multiplied by the helper row. With rate 5% and a gap of
                                         // 2 periods, the factor is 1.05^2 = 1.1025.
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + cSl + cTh + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + cSl + x)}{dr+1}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + cKh + cBd + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
                                         // This is the same growth formula without the column C
                                         // factor, used for the second block (below cpsc_DauDM).
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + cSl + cTh + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + cSl + x)}{dr+1}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + cKh + cBd + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
                                     }
                                     odt[1, x] = "";
                                 }
@@ -191,16 +190,14 @@ namespace CALVEVIK
                             {
                                 if (dr > duPhong_DauDM && dr < bangBH)
                                 {
-                                    // On the sales sheet the period columns come after the sales,
-                                    // depreciation, build, management and connection groups, so
-                                    // every offset is shifted by those counts. No leading periods
-                                    // are skipped here.
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + cDt + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + cDt)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + x)}{dr+1}";
+                                    // On the sales sheet no leading periods are skipped: the
+                                    // growth counts from the first period column.
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
 
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + cDt + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + cDt)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + cSl + cKh + cTh + cQl + cConn + x)}{dr+1}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
                                 }
                                 odt[1, x] = "";
                             }
@@ -258,11 +255,11 @@ namespace CALVEVIK
                                         // Formula for this method: helper row times the percentage
                                         // in column dau_cSL-3, times the C{dCDTtrp} factor for the
                                         // first block only.
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                     }
                                     // The helper row links to the revenue row on the allocation
                                     // sheet, unless that revenue type is flagged. In that case it
@@ -282,12 +279,12 @@ namespace CALVEVIK
                             {
                                 if (dr > duPhong_DauDM && dr < bangBH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
 
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                 }
                                 if (!Bien.dataLoai_CPhi_doanhThu(1))
                                     odt[1, x] = $"='{sPhanBo3.Name}'!{Chung.chuCaiTenCotExcel(dCTDtlp + x)}{dCDTtrp}";
@@ -343,11 +340,11 @@ namespace CALVEVIK
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                     }
                                     // The helper row normally links to the total column of the
                                     // method's allocation sheet. When the flag is set, it links
@@ -417,11 +414,11 @@ namespace CALVEVIK
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                     }
                                     odt[1, x] = "";
                                 }
@@ -435,11 +432,11 @@ namespace CALVEVIK
                             {
                                 if (dr > duPhong_DauDM && dr < bangBH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x )}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                 }
                                 odt[1, x] = "";
                             }
