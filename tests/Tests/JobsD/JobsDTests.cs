@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CALVEVIK;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+// Jobs of group D (X6, X25-X31, X37-X39) run from their ribbon buttons on a project made by the
+// new-project button, on a small yearly project: 10 periods (2024..2033), study 1, preparation 1,
+// construction 2, so operation starts at period index 4.
+public class JobsDTests
+{
+    static readonly Excel.XlSheetVisibility Hien = Excel.XlSheetVisibility.xlSheetVisible, An = Excel.XlSheetVisibility.xlSheetVeryHidden;
+
+    static double So(Excel.Worksheet ws, string o) => Convert.ToDouble(ws.Range[o].Value2 ?? 0.0);
+    static string F(Excel.Worksheet ws, string o) => (string)ws.Range[o].Formula;
+    static void Dat(Excel.Worksheet ws, string o, object v) => ws.Range[o].Value2 = v;
+
+    /// <summary>A new project of the given revenue type (ThongTin!D18) with numbers a user enters:
+    /// investment 300/400/300 in periods 1..3 (VAT 10%), operating revenue 500 a period from period 4
+    /// (VAT 50), two cost items on 8.CPSX from period 4: variable 200 and fixed 100.</summary>
+    static void DuAn(Host host, int loaiDoanhThu)
+    {
+        host.NewProject();
+        Dat(host.Sheet(Bien.nameS_thongTin), "D18", loaiDoanhThu);
+        Excel.Worksheet v = host.Sheet(Bien.nameS_VonDTXD), dt = host.Sheet(Bien.nameS_DoanhThu1), cp = host.Sheet(Bien.nameS_CPSX);
+        Dat(v, "H10:J10", new object[] { 300, 400, 300 });
+        Dat(v, "H19:J19", new object[] { 30, 40, 30 });
+        foreach (string c in new[] { "Q", "R", "S", "T", "U", "V" })
+        {
+            Dat(dt, c + "14", 500); Dat(dt, c + "15", 50); Dat(dt, c + "16", 550);
+        }
+        foreach (string c in new[] { "O", "P", "Q", "R", "S", "T" })
+        {
+            Dat(cp, c + "11", 200); Dat(cp, c + "14", 100);
+        }
+    }
+
+    [Fact]
+    public void X25_CostTableFollowsTimelineAndSumsNumberedItems()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            Excel.Worksheet cp = host.Sheet(Bien.nameS_CPSX), tt = host.Sheet(Bien.nameS_thongTin);
+            // A second variable item, and a note row the user left unnumbered (column C empty): it is not summed.
+            host.Type(cp, 12, 3, "2"); host.Type(cp, 12, 4, "Điện năng"); host.Type(cp, 12, 15, "50");
+            cp.Range["E15"].Value2 = "Ghi chú"; cp.Range["O15"].Value2 = 999;
+            Dat(tt, "B17", 12);
+
+            Assert.True(host.Click("btn_bangChiPhiSanXuatTimeline"));
+
+            Assert.Empty(host.Dialogs);
+            Assert.Equal("Ccuoi", cp.Range["V1"].Value2);
+            Assert.Equal(2035, So(cp, "V7"));
+            Assert.Equal(11, So(cp, "V9"));
+            Assert.Equal(250, So(cp, "O10"));
+            Assert.Equal(100, So(cp, "O13"));
+            Assert.Equal(350, So(cp, "O16"));
+            Assert.Equal(35, So(cp, "O17"), 6);
+            Assert.Equal(385, So(cp, "O18"), 6);
+            Assert.Equal(0, So(cp, "N16"));
+            Assert.Equal(Hien, cp.Visible);
+            Assert.Equal(An, host.Sheet(Bien.nameS_CPBH).Visible);
+            Assert.Equal(Bien.nameS_CPSX, host.App.ActiveSheet.Name);
+        }
+    }
+
+    [Theory]
+    [InlineData(2, false, true, "8.CPBH")]
+    [InlineData(3, true, true, "8.CPBH")]
+    public void X25_RevenueTypeChoosesTheCostSheets(int loai, bool cpsx, bool cpbh, string active)
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, loai);
+            Assert.True(host.Click("btn_bangChiPhiSanXuatTimeline"));
+            Assert.Equal(cpsx ? Hien : An, host.Sheet(Bien.nameS_CPSX).Visible);
+            Assert.Equal(cpbh ? Hien : An, host.Sheet(Bien.nameS_CPBH).Visible);
+            Assert.Equal(active, host.App.ActiveSheet.Name);
+            Assert.Equal("=SUMIF(C11:C12,\">0\",K11:K12)", F(host.Sheet(Bien.nameS_CPBH), "K10"));
+        }
+    }
+
+    /// <summary>With the cell sel of ws active, clicks btn_themChiPhi and, in its form, method pp (none for 0) and OK.</summary>
+    static Form ThemChiPhi(Host host, Excel.Worksheet ws, string sel, int pp)
+    {
+        ws.Activate();
+        ws.Range[sel].Select();
+        Assert.True(host.Click("btn_themChiPhi"));
+        Form f = host.Form<frm_themChiPhi>();
+        if (pp > 0) ((RadioButton)f.Controls.Find("rdb_PP" + pp, true)[0]).Checked = true;
+        ((Button)f.Controls.Find("btn_dongY", true)[0]).PerformClick();
+        return f;
+    }
+
+    [Fact]
+    public void X26_AddsAGrowingCostLineThatTheTableSums()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            Excel.Worksheet cp = host.Sheet(Bien.nameS_CPSX), tt = host.Sheet(Bien.nameS_thongTin);
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+
+            Form f = ThemChiPhi(host, cp, "E12", 1);
+
+            Assert.True(f.IsDisposed);
+            Assert.Equal(1, So(tt, "B64"));
+            Assert.Equal("Dphi", cp.Range["A15"].Value2);
+            Assert.Equal(new object[] { 1.0, 2.0, null }, new[] { cp.Range["C11"].Value2, cp.Range["C12"].Value2, cp.Range["C13"].Value2 });
+            Assert.Equal("Chi phí biến đổi", cp.Range["D12"].Value2);
+            Assert.Equal("Giá trị", cp.Range["E12"].Value2);
+            Assert.Equal("Hệ số sử dụng", cp.Range["E13"].Value2);
+            Assert.Null(cp.Range["N12"].Value2);
+            Assert.Equal("=G12*C3*(1+H12)^(P9-O9)*P13", F(cp, "P12"));
+
+            // Base 100 growing 10% a period, used fully from operation on.
+            host.Type(cp, 12, 7, "100"); host.Type(cp, 12, 8, "0.1");
+            Dat(cp, "O13:T13", 1);
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+            Assert.Equal(110, So(cp, "P12"), 6);
+            Assert.Equal(121, So(cp, "Q12"), 6);
+            Assert.Equal(310, So(cp, "P10"), 6);
+            Assert.Equal(410, So(cp, "P18"), 6);
+
+            // A click outside the blocks' free rows adds nothing; no method chosen: the form says so and stays.
+            ThemChiPhi(host, cp, "E19", 1);
+            Assert.Equal("CP-vat", cp.Range["A18"].Value2);
+            Assert.Null(cp.Range["D19"].Value2);
+            Dat(tt, "B64", 0);
+            f = ThemChiPhi(host, cp, "E14", 0);
+            Assert.False(f.IsDisposed);
+            Assert.Contains("Bạn cần chọn phương pháp tính chi phí", host.Dialogs.Last());
+            Assert.Null(cp.Range["D14"].Value2);
+        }
+    }
+
+    [Theory]
+    [InlineData("8.CPSX", 3, 1, "O", "Chi phí đầu tư xây dựng", "=O16*G15", "='4.2.PB.HM'!F8")]
+    [InlineData("8.CPSX", 3, 3, "O", "Chi phí đầu tư xây dựng", "=O16*G15", "='7.PB.SP'!G6")]
+    [InlineData("8.CPSX", 4, 1, "O", "Đối tượng", "=O16*G15", null)]
+    [InlineData("8.CPSX", 2, 2, "O", "Doanh thu", "=O16*G15", null)]
+    [InlineData("8.CPBH", 4, 3, "K", "Đối tượng", "=K16*G15", null)]
+    public void X26_MethodsLabelAndLinkTheHelperRow(string sheet, int pp, int loai, string cot, string nhan, string giaTri, string heSo)
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, loai);
+            Excel.Worksheet cp = host.Sheet(sheet);
+            cp.Visible = Hien;
+            ThemChiPhi(host, cp, "E15", pp);
+            Assert.Equal("Chi phí cố định", cp.Range["D15"].Value2);
+            Assert.Equal("Tỷ lệ", cp.Range["E15"].Value2);
+            Assert.Equal(nhan, cp.Range["E16"].Value2);
+            Assert.Equal(giaTri, F(cp, cot + "15"));
+            Assert.Equal(heSo ?? "", F(cp, cot + "16"));
+            Assert.Equal("0%", cp.Range["G15"].NumberFormat);
+            Assert.Equal("CP-vat", cp.Range["A18"].Value2);
+        }
+    }
+}
