@@ -20,7 +20,7 @@ public class JobsDTests
     /// <summary>A new project of the given revenue type (ThongTin!D18) with numbers a user enters:
     /// investment 300/400/300 in periods 1..3 (VAT 10%), operating revenue 500 a period from period 4
     /// (VAT 50), two cost items on 8.CPSX from period 4: variable 200 and fixed 100.</summary>
-    static void DuAn(Host host, int loaiDoanhThu)
+    internal static void DuAn(Host host, int loaiDoanhThu)
     {
         host.NewProject();
         Dat(host.Sheet(Bien.nameS_thongTin), "D18", loaiDoanhThu);
@@ -158,6 +158,57 @@ public class JobsDTests
             Assert.Equal(heSo ?? "", F(cp, cot + "16"));
             Assert.Equal("0%", cp.Range["G15"].NumberFormat);
             Assert.Equal("CP-vat", cp.Range["A18"].Value2);
+        }
+    }
+
+    [Fact]
+    public void X27_VatAndIncomeTaxCarryTheFirstLossForward()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            // The first operating period costs 800 (a loss); the construction cost of 500 is amortised over 5 periods.
+            Dat(host.Sheet(Bien.nameS_CPSX), "O11", 700);
+            Dat(host.Sheet(Bien.nameS_PhanBoHM), "F8", 500);
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+
+            Assert.True(host.Click("btn_thueVAT"));
+
+            Excel.Worksheet t = host.Sheet(Bien.nameS_VatTNDN1);
+            Assert.Empty(host.Dialogs);
+            Assert.Equal(Bien.nameS_VatTNDN1, host.App.ActiveSheet.Name);
+            Assert.Equal(An, host.Sheet(Bien.nameS_VatTNDN).Visible);
+            Assert.Equal(An, host.Sheet(Bien.nameS_VatTNDN2).Visible);
+            Assert.Equal(300, So(t, "J7"));
+            Assert.Equal(30, So(t, "L10"));
+            Assert.Equal(-30, So(t, "O12"), 6);
+            Assert.Equal(0, So(t, "J14"));
+            Assert.Equal(-400, So(t, "O29"), 6);
+            Assert.Equal(100, So(t, "P29"), 6);
+            Assert.Equal(-400, So(t, "J35"), 6);
+            Assert.Equal(new[] { -100.0, -100, -100, -100, 0 }, new[] { "P", "Q", "R", "S", "T" }.Select(c => Math.Round(So(t, c + "30"), 6)));
+            Assert.Equal(0, So(t, "S43"), 6);
+            Assert.Equal(40, So(t, "T43"), 6);
+            Assert.False((bool)t.Range["A35"].EntireRow.Hidden);
+            Assert.True((bool)t.Range["A34"].EntireRow.Hidden);
+            Assert.True((bool)t.Range["A36"].EntireRow.Hidden);
+        }
+    }
+
+    [Theory]
+    [InlineData(2, "9.Vat+TNDN2", "Tnhap", "='6.Dthu2'!K14")]
+    [InlineData(3, "9.Vat+TNDN", "Tnhap1", "='6.Dthu1'!M14")]
+    public void X27_RevenueTypeChoosesTheTaxSheet(int loai, string sheet, string dongThuNhap, string lienKet)
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, loai);
+            Assert.True(host.Click("btn_thueVAT"));
+            Excel.Worksheet t = host.Sheet(sheet);
+            Assert.Equal(sheet, host.App.ActiveSheet.Name);
+            Assert.Equal(1, new[] { Bien.nameS_VatTNDN, Bien.nameS_VatTNDN1, Bien.nameS_VatTNDN2 }.Count(n => host.Sheet(n).Visible == Hien));
+            int d = new Chung().timDong_TheoNoiDungCot(t, 1, dongThuNhap);
+            Assert.Equal(lienKet, F(t, "K" + (d + 1)));
         }
     }
 }
