@@ -308,12 +308,13 @@ namespace CALVEVIK
                 s_tmdt.Range["I" + td_Gdp.ToString()].Value2 = 0;
             }
             //III. Hạch toán
-            int td_tncTuoc2 = truyvan.timDong_TheoNoiDungCot(s_vat, 1, "Tnct1") - 1;
-            // Type 2 skips this, because the combined tax sheet row is only linked for types 1 and
-            // 3.
+            // Type 1 books the interest on its own tax sheet (9.Vat+TNDN1), type 3 on the combined one.
+            Excel.Worksheet s_vatLai = Bien.loaiDoanhThu() == 1 ? s_vat1 : s_vat;
+            int td_tncTuoc2 = truyvan.timDong_TheoNoiDungCot(s_vatLai, 1, "Tnct1") - 1;
+            // Type 2 skips this: only the TNDN1 block (types 1 and 3) has this row.
             if (Bien.loaiDoanhThu() != 2)
             {
-                Excel.Range rTnct = s_vat.Range[Chung.chuCaiTenCotExcel(tcCdau) + td_tncTuoc2.ToString(), Chung.chuCaiTenCotExcel(tcCcuoi) + td_tncTuoc2.ToString()];
+                Excel.Range rTnct = s_vatLai.Range[Chung.chuCaiTenCotExcel(tcCdau) + td_tncTuoc2.ToString(), Chung.chuCaiTenCotExcel(tcCcuoi) + td_tncTuoc2.ToString()];
                 object[,] lTnct = new object[1, kh1];
                 for (int i = 0; i < kh1; i++)
                 {

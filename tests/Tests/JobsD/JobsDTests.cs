@@ -211,4 +211,48 @@ public class JobsDTests
             Assert.Equal(lienKet, F(t, "K" + (d + 1)));
         }
     }
+
+    /// <summary>Clicks btn_laiVay and, in frm_PPtinhLaiVay, the interest method (1 average balance, 2 opening balance) and OK.</summary>
+    static void LaiVay(Host host, int cach)
+    {
+        Assert.True(host.Click("btn_laiVay"));
+        Form f = host.Form<frm_PPtinhLaiVay>();
+        ((RadioButton)f.Controls.Find(cach == 1 ? "rdb_duNoBinhQuan" : "rdb_duNoDauKy", true)[0]).Checked = true;
+        ((Button)f.Controls.Find("btn_dongY", true)[0]).PerformClick();
+        Assert.True(f.IsDisposed);
+    }
+
+    [Fact]
+    public void X28_LoanInterestOnTheAverageBalanceReachesInvestmentAndTax()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+            host.Click("btn_thueVAT");
+
+            LaiVay(host, 1);
+
+            Excel.Worksheet lv = host.Sheet(Bien.nameS_LaiVay), tt = host.Sheet(Bien.nameS_thongTin);
+            Assert.Empty(host.Dialogs);
+            Assert.Equal(1, So(tt, "C26"));
+            Assert.Equal(Bien.nameS_LaiVay, host.App.ActiveSheet.Name);
+            // Period 1: need 300, equity 30% (BAOCAO!E47), loan 210; 9% (BAOCAO!E48) on the average of
+            // 210 and 210 + interest, which is circular: interest = 18.9 / 0.955.
+            Assert.Equal("='BAOCAO'!E47", F(lv, "I12"));
+            Assert.Equal(210, So(lv, "L14"), 6);
+            Assert.Equal(18.9 / 0.955, So(lv, "L16"), 3);
+            Assert.Equal(So(lv, "J17"), So(host.Sheet(Bien.nameS_TMDT), "I23"), 6);
+            Assert.True(So(lv, "J17") > 0);
+            // Interest in operation is an expense of the type-1 income tax sheet.
+            Excel.Worksheet t = host.Sheet(Bien.nameS_VatTNDN1);
+            Assert.Equal("='10.LaiVay'!O18", F(t, "O28"));
+            Assert.Equal(So(lv, "O16"), So(t, "O28"), 6);
+            Assert.Equal(500 - 300 - So(lv, "O16"), So(t, "O29"), 3);
+
+            LaiVay(host, 2);
+            Assert.Equal(2, So(tt, "C26"));
+            Assert.Equal(18.9, So(lv, "L16"), 3);
+        }
+    }
 }
