@@ -187,11 +187,33 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Recalculates every formula. ClosedXML stops at a circular reference; Excel with
         /// Iteration on (the add-in turns it on) goes round it: each formula is worked out in turn,
         /// sheet by sheet and row by row, from the values the others hold, until no value moves by
-        /// more than MaxChange or MaxIterations rounds have passed.</summary>
+        /// more than MaxChange or MaxIterations rounds have passed. Formulas calling NPV or IRR,
+        /// which ClosedXML lacks, are worked out by Financial, again until their values settle.</summary>
         internal void Recalculate()
         {
-            try { X.RecalculateAllFormulas(); return; }
-            catch (InvalidOperationException) when (Application.Iteration) { }
+            bool cycle = false;
+            try { X.RecalculateAllFormulas(); }
+            catch (InvalidOperationException) when (Application.Iteration) { cycle = true; }
+            if (!cycle)
+            {
+                var calls = X.Worksheets.SelectMany(w => w.CellsUsed(c => c.HasFormula && Financial.Calls(c.FormulaA1))).ToList();
+                for (int k = 0; k < 100 && calls.Count > 0; k++)
+                {
+                    bool changed = false;
+                    foreach (var c in calls)
+                    {
+                        XLCellValue old = c.CachedValue, v = Financial.Evaluate(c);
+                        if (Change(old, v) == 0) continue;
+                        c.GetType().GetMethod("SetOnlyValue", Inner).Invoke(c, new object[] { v }); // marks the cells that use it
+                        MarkDone(c);
+                        changed = true;
+                    }
+                    if (!changed) break;
+                    object engine = X.GetType().GetProperty("CalcEngine", Inner).GetValue(X);
+                    engine.GetType().GetMethod("Recalculate", Inner).Invoke(engine, new object[] { X, null });
+                }
+                return;
+            }
             var cells = X.Worksheets.SelectMany(w => w.CellsUsed(c => c.HasFormula && !c.HasArrayFormula)).ToList();
             foreach (var c in cells) MarkDone(c);
             for (int k = 0; k < Application.MaxIterations; k++)
@@ -199,13 +221,16 @@ namespace Microsoft.Office.Interop.Excel
                 double change = 0;
                 foreach (var c in cells)
                 {
-                    XLCellValue old = c.CachedValue, v = c.Worksheet.Evaluate(c.FormulaA1, c.Address.ToString());
+                    XLCellValue old = c.CachedValue, v = Financial.Calls(c.FormulaA1) ? Financial.Evaluate(c) : c.Worksheet.Evaluate(c.FormulaA1, c.Address.ToString());
                     SetResult(c, v);
-                    change = Math.Max(change, old.IsNumber && v.IsNumber ? Math.Abs(old.GetNumber() - v.GetNumber()) : old.Equals(v) ? 0 : double.MaxValue);
+                    change = Math.Max(change, Change(old, v));
                 }
                 if (change <= Application.MaxChange) break;
             }
         }
+
+        static double Change(XLCellValue old, XLCellValue v) =>
+            old.IsNumber && v.IsNumber ? Math.Abs(old.GetNumber() - v.GetNumber()) : old.Equals(v) ? 0 : double.MaxValue;
 
         public void Save() { SaveAs(FullName); }
 

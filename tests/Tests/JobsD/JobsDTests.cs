@@ -255,4 +255,41 @@ public class JobsDTests
             Assert.Equal(18.9, So(lv, "L16"), 3);
         }
     }
+
+    [Fact]
+    public void X29_CashFlowGivesNpvIrrBenefitCostAndPayback()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            Excel.Worksheet dt = host.Sheet(Bien.nameS_DoanhThu1);
+            foreach (string c in new[] { "Q", "R", "S", "T", "U", "V" }) Dat(dt, c + "16", 900);
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+            host.Click("btn_thueVAT");
+            LaiVay(host, 1);
+
+            Assert.True(host.Click("btn_dongTien1"));
+
+            Excel.Worksheet d = host.Sheet(Bien.nameS_DongTien), lv = host.Sheet(Bien.nameS_LaiVay);
+            Assert.Empty(host.Dialogs);
+            Assert.Equal(Bien.nameS_DongTien, host.App.ActiveSheet.Name);
+            // Net flow by period: -300, -400, -300 in construction, then 900 - 330 for six periods; 10% (BAOCAO!E45).
+            double[] dong = { 0, -300, -400, -300, 570, 570, 570, 570, 570, 570 };
+            Func<double, double> npv = r => dong.Select((v, i) => v / Math.Pow(1 + r, i)).Sum();
+            Assert.Equal(0.1, So(d, "H22"));
+            Assert.Equal("/năm", d.Range["I22"].Value2);
+            Assert.Equal(npv(0.1), So(d, "J22"), 6);
+            Assert.Equal(0, npv(So(d, "J23")), 6);
+            double thu = dong.Select((v, i) => (i > 3 ? 900 : 0) / Math.Pow(1.1, i)).Sum();
+            Assert.Equal(thu / (thu - npv(0.1)), So(d, "J24"), 6);
+            // The discounted flows turn positive during period 6: payback = 5 periods + the part of period 6 needed.
+            double den5 = dong.Take(6).Select((v, i) => v / Math.Pow(1.1, i)).Sum();
+            Assert.Equal(5 + Math.Abs(den5 / (570 / Math.Pow(1.1, 6))), So(d, "J25"), 6);
+            // With the loan: the loan comes in, its repayment goes out.
+            Assert.Equal("='10.LaiVay'!L14", F(d, "L29"));
+            Assert.Equal(So(lv, "L14"), So(d, "L29"), 6);
+            Assert.Equal(So(lv, "O19"), So(d, "O32"), 6);
+            Assert.Equal(0.12, So(d, "H40"));
+        }
+    }
 }
