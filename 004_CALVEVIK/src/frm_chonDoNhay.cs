@@ -280,7 +280,7 @@ namespace CALVEVIK
             wsThongTin.Range[Bien.CellCheckDthu2].Value = ckb_Dthu2.Checked ? 1 : 0;
             wsThongTin.Range[Bien.CellCheckCPSX].Value = ckb_CPSX.Checked ? 1 : 0;
             wsThongTin.Range[Bien.CellCheckCPBH].Value = ckb_CPBH.Checked ? 1 : 0;
-            wsThongTin.Range[Bien.CellLoaiLaiVay].Value = ckb_laiVay.Checked ? 1 : 0;
+            wsThongTin.Range[Bien.CellCheckLaiVay].Value = ckb_laiVay.Checked ? 1 : 0;
         }
 
         private void btn_Thoat_Click(object sender, EventArgs e)

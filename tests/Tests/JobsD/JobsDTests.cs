@@ -320,4 +320,58 @@ public class JobsDTests
             Assert.Equal("Một tỷ hai trăm ba mươi tư triệu năm trăm sáu mươi tám nghìn đồng chẵn", tm.Range["C7"].Value2);
         }
     }
+
+    /// <summary>Clicks btn_chayDoNhay, ticks the named factors in frm_chonDoNhay (and no others) and clicks OK.</summary>
+    static Form DoNhay(Host host, params string[] yeuTo)
+    {
+        Assert.True(host.Click("btn_chayDoNhay"));
+        Form f = host.Form<frm_chonDoNhay>();
+        foreach (CheckBox c in f.Controls.Find("grb_Chekbox", true)[0].Controls.OfType<CheckBox>()) c.Checked = yeuTo.Contains(c.Name);
+        ((Button)f.Controls.Find("btn_dongY", true)[0]).PerformClick();
+        return f;
+    }
+
+    [Fact]
+    public void X31_SensitivityTableRecomputesNpvForEachPairOfFactors()
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, 1);
+            Excel.Worksheet dt = host.Sheet(Bien.nameS_DoanhThu1), cp = host.Sheet(Bien.nameS_CPSX), tt = host.Sheet(Bien.nameS_thongTin);
+            // Revenue 900 a period, scaled by the sheet's sensitivity multiplier C3; an added cost line of 100 a period, which scales by 8.CPSX!C3.
+            foreach (string c in new[] { "Q", "R", "S", "T", "U", "V" }) Dat(dt, c + "16", "=900*$C$3");
+            host.Click("btn_bangChiPhiSanXuatTimeline");
+            ThemChiPhi(host, cp, "E12", 1);
+            Dat(cp, "G12", 100); Dat(cp, "H12", 0); Dat(cp, "O13:T13", 1);
+            host.Click("btn_thueVAT");
+            host.Click("btn_dongTien1");
+
+            Form f = DoNhay(host, "ckb_Dthu1", "ckb_CPSX");
+
+            Excel.Worksheet bc = host.Sheet(Bien.nameS_BaoCao);
+            Assert.True(f.IsDisposed);
+            Assert.Equal(Bien.nameS_BaoCao, host.App.ActiveSheet.Name);
+            Assert.Equal("='BAOCAO'!M20", F(cp, "C3"));
+            Assert.Equal("='BAOCAO'!F24", F(dt, "C3"));
+            Assert.Equal("=100%", F(host.Sheet(Bien.nameS_LaiVay), "C3"));
+            Assert.Equal("CHI PHÍ SẢN XUẤT VẬN HÀNH", bc.Range["I21"].Value2);
+            Assert.Equal("DOANH THU TỪ HOẠT ĐỘNG SẢN XUẤT VẬN HÀNH", bc.Range["J22"].Value2);
+            Assert.Equal(new object[] { 0.0, 0.0, 1.0, 0.0, 1.0, 0.0, 0.0 }, new[] { "B52", "B53", "B54", "B55", "B56", "B57", "B58" }.Select(o => tt.Range[o].Value2));
+            Assert.Equal(1, So(tt, "C26"));
+            // NPV at 10% with revenue x a and the added cost (with VAT) x b: periods 4..9 net 900a - 330 - 110b.
+            Func<double, double, double> npv = (a, b) => -300 / 1.1 - 400 / Math.Pow(1.1, 2) - 300 / Math.Pow(1.1, 3)
+                + Enumerable.Range(4, 6).Sum(i => (900 * a - 330 - 110 * b) / Math.Pow(1.1, i));
+            string[] cot = { "I", "J", "K", "L", "M" };
+            for (int r = 24; r <= 28; r++)
+                foreach (string c in cot)
+                    Assert.Equal(npv(So(bc, "H" + r), So(bc, c + "23")), So(bc, c + r), 6);
+            Assert.NotEqual(So(bc, "I24"), So(bc, "M28"));
+            Assert.Equal(npv(1, 1), So(host.Sheet(Bien.nameS_DongTien), "J22"), 6);
+
+            // One factor only: the form says two are needed and stays open.
+            f = DoNhay(host, "ckb_XD");
+            Assert.False(f.IsDisposed);
+            Assert.Equal(1, So(tt, "B54"));
+        }
+    }
 }
