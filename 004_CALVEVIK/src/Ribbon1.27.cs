@@ -68,7 +68,7 @@ namespace CALVEVIK
                     // with the capital sheets.
                     nhomTimeLine_VonDauTu.Add(Bien.nameS_DoanhThu2);
                     nhomTimeLine_VonDauTu.Add(Bien.nameS_CPBH);
-                    nhomTimeLine_VonDauTu.Add(Bien.nameS_VatTNDN);
+                    nhomTimeLine_VonDauTu.Add(Bien.nameS_VatTNDN2);
                     nhomTimeLine_VonDauTu.Add(Bien.nameS_LaiVay);
                     nhomTimeLine_VonDauTu.Add(Bien.nameS_DongTien);
                 }

@@ -374,4 +374,81 @@ public class JobsDTests
             Assert.Equal(1, So(tt, "B54"));
         }
     }
+
+    [Theory]
+    [InlineData(1, new[] { "8.CPSX", "6.Dthu1", "9.Vat+TNDN1", "10.LaiVay", "11.D.TIEN", "4.1.VonDTXD", "5.Dat" }, new[] { "S", "U", "S", "S", "S", "O", "V" })]
+    [InlineData(2, new[] { "8.CPBH", "6.Dthu2", "9.Vat+TNDN2", "10.LaiVay" }, new[] { "S", "S", "S", "S" })]
+    public void X39_FarTimelineColumnsHideAndShowAgain(int loai, string[] sheets, string[] cot)
+    {
+        using (var host = new Host())
+        {
+            DuAn(host, loai);
+            host.Click("btn_thueVAT");
+            Excel.Worksheet tt = host.Sheet(Bien.nameS_thongTin);
+            // Study 1 + preparation 1 + construction 2 + 5 operating periods stay shown; of 10 periods the last hides.
+            Assert.True(host.Click("btn_AnHienCotTimline"));
+            Assert.Empty(host.Dialogs);
+            Assert.Equal(1, So(tt, "B63"));
+            for (int i = 0; i < sheets.Length; i++)
+            {
+                Excel.Worksheet ws = host.Sheet(sheets[i]);
+                Assert.True((bool)ws.Columns[cot[i]].Hidden, sheets[i]);
+                Assert.False((bool)ws.Range[cot[i] + "1"].Offset[0, -1].EntireColumn.Hidden, sheets[i]);
+                Assert.False((bool)ws.Range[cot[i] + "1"].Offset[0, 1].EntireColumn.Hidden, sheets[i]);
+            }
+            Assert.True(host.Click("btn_AnHienCotTimline"));
+            Assert.Equal(2, So(tt, "B63"));
+            Assert.All(sheets, n => Assert.False((bool)host.Sheet(n).Columns[cot[Array.IndexOf(sheets, n)]].Hidden));
+
+            // A construction of 9 periods leaves nothing to hide: the message lists the sheets.
+            Dat(tt, "B14", 9);
+            host.Click("btn_AnHienCotTimline");
+            Assert.Contains("Sheet " + sheets[0] + ": cotDauAn > cotCuoiAn", host.Dialogs.Last());
+        }
+    }
+
+    [Theory]
+    [InlineData("btn_hienBangNoiSuy", "btn_anBangNoiSuy", "NoiSuy")]
+    [InlineData("btn_hienBangHeSoVung", "btn_anBangHeSoVung", "Vung")]
+    public void X37_X38_TableShowsAndHidesAgain(string hien, string an, string sheet)
+    {
+        using (var host = new Host())
+        {
+            host.NewProject();
+            Excel.Worksheet ws = host.Sheet(sheet);
+            Assert.Equal(An, ws.Visible);
+            Assert.True(host.Click(hien));
+            Assert.Equal(Hien, ws.Visible);
+            Assert.Equal(sheet, host.App.ActiveSheet.Name);
+            Assert.True(host.Click(hien));
+            Assert.Equal(Hien, ws.Visible);
+            Assert.True(host.Click(an));
+            Assert.Equal(An, ws.Visible);
+            Assert.True(host.Click(an));
+            Assert.Equal(An, ws.Visible);
+            Assert.Empty(host.Dialogs);
+        }
+    }
+
+    [Fact]
+    public void X6_ShowsTheInstalledVersion()
+    {
+        string thuMuc = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "TELTAREN-FS");
+        string exe = Path.Combine(thuMuc, "CheckLicenseWF.exe");
+        using (var host = new Host())
+        {
+            Assert.False(File.Exists(exe));
+            Assert.True(host.Click("button1"));
+            Assert.Equal("Không tìm thấy file CheckLicenseWF.exe trong thư mục cài đặt TELTAREN-FS.", host.Dialogs.Last());
+
+            Directory.CreateDirectory(thuMuc);
+            File.Copy(typeof(CheckLicenseWF.Data.QuanLyData).Assembly.Location, exe);
+            try
+            {
+                Assert.True(host.Click("button1"));
+                Assert.Equal("Version hiện tại của phần mềm là: 1.0.0.0", host.Dialogs.Last());
+            }
+            finally { Directory.Delete(thuMuc, true); }
+        }
+    }
 }
