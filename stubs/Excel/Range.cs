@@ -195,7 +195,7 @@ namespace Microsoft.Office.Interop.Excel
             switch (v)
             {
                 case null: case DBNull _: c.Value = Blank.Value; break;
-                case string s when s.Length > 1 && s[0] == '=': c.FormulaA1 = s; break;
+                case string s when s.Length > 1 && s[0] == '=': Parse(c, s); c.FormulaA1 = s; break;
                 case string s when s.Length > 0 && s[0] == '\'': c.Value = s.Substring(1); break;
                 case string s when s.Length == 0: c.Value = Blank.Value; break;
                 case string s: c.Value = double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : (XLCellValue)s; break;
@@ -205,6 +205,17 @@ namespace Microsoft.Office.Interop.Excel
                 case IConvertible n when !(v is char): c.Value = Convert.ToDouble(n); break;
                 default: c.Value = v.ToString(); break;
             }
+        }
+
+        /// <summary>Excel refuses to write a formula it cannot read (say ='Sheet'!3): the write throws.
+        /// ClosedXML would take it and fail only when it calculates, so the formula is read first.</summary>
+        static void Parse(IXLCell c, string formula)
+        {
+            const BindingFlags inner = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            var wb = c.Worksheet.Workbook;
+            object engine = wb.GetType().GetProperty("CalcEngine", inner).GetValue(wb);
+            try { engine.GetType().GetMethod("Parse", inner).Invoke(engine, new object[] { formula.Substring(1) }); }
+            catch (TargetInvocationException e) { throw new COMException("Exception from HRESULT: 0x800A03EC (" + formula + ": " + e.InnerException.Message + ")"); }
         }
 
         public void ClearContents()

@@ -143,6 +143,7 @@ public class JobsDTests
     [InlineData("8.CPSX", 4, 1, "O", "Đối tượng", "=O16*G15", null)]
     [InlineData("8.CPSX", 2, 2, "O", "Doanh thu", "=O16*G15", null)]
     [InlineData("8.CPBH", 4, 3, "K", "Đối tượng", "=K16*G15", null)]
+    [InlineData("8.CPBH", 2, 3, "K", "Doanh thu", "=K16*G15", "='7.PB.SP1'!H3")]
     public void X26_MethodsLabelAndLinkTheHelperRow(string sheet, int pp, int loai, string cot, string nhan, string giaTri, string heSo)
     {
         using (var host = new Host())
