@@ -40,8 +40,18 @@ namespace Microsoft.Office.Interop.Excel
         {
             get => X.Visibility == XLWorksheetVisibility.Visible ? XlSheetVisibility.xlSheetVisible
                 : X.Visibility == XLWorksheetVisibility.Hidden ? XlSheetVisibility.xlSheetHidden : XlSheetVisibility.xlSheetVeryHidden;
-            set => X.Visibility = value == XlSheetVisibility.xlSheetVisible ? XLWorksheetVisibility.Visible
-                : value == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden;
+            set
+            {
+                X.Visibility = value == XlSheetVisibility.xlSheetVisible ? XLWorksheetVisibility.Visible
+                    : value == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden;
+                // As in Excel, hiding the active sheet makes the next visible sheet (or else the one before) active.
+                if (value != XlSheetVisibility.xlSheetVisible && Parent.activeSheet == this)
+                {
+                    var shown = Parent.X.Worksheets.Where(w => w.Visibility == XLWorksheetVisibility.Visible).OrderBy(w => w.Position).ToList();
+                    var next = shown.FirstOrDefault(w => w.Position > X.Position) ?? shown.LastOrDefault();
+                    if (next != null) Parent.activeSheet = Parent.Wrap(next);
+                }
+            }
         }
 
         public Indexed Range { get; }

@@ -425,6 +425,7 @@ public class JobsDTests
             Assert.Equal(Hien, ws.Visible);
             Assert.True(host.Click(an));
             Assert.Equal(An, ws.Visible);
+            Assert.NotEqual(sheet, host.App.ActiveSheet.Name);
             Assert.True(host.Click(an));
             Assert.Equal(An, ws.Visible);
             Assert.Empty(host.Dialogs);
