@@ -47,8 +47,10 @@ namespace CALVEVIK
         public static string nameS_PBCPSP2 = "7.PB.SP2";
 
         /// <summary>
-        /// Markers read by resetThemChiPhi: the cost blocks in column A of 8.CPSX / 8.CPBH, the
-        /// linked rows of the allocation sheets, and the labels written on a new cost line.
+        /// Markers read by resetThemChiPhi: the cost blocks in column A of 8.CPSX / 8.CPBH (the
+        /// variable costs run from Bphi, under the period-index row, to Dphi; the fixed costs from
+        /// Dphi to CP-vat, so the block between cpbhNhap and cpqlNhap is empty), the linked rows of
+        /// the allocation sheets, and the labels written on a new cost line.
         /// </summary>
         public static class TieuChiSX
         {

@@ -150,6 +150,23 @@ namespace ExcelHost
             ribbonView.Visible = pages.Count > 0;
             status.Text = app.StatusBar as string ?? "Ready";
             if (app.ActiveWorkbook == null ? shown != null : shown != (Excel.Worksheet)app.ActiveSheet) ShowWorkbook();
+            // What the add-in's forms write shows at once, as Excel repaints its grid.
+            else if (shown != null && grid.CurrentCell?.IsInEditMode != true) { ShowHidden(); grid.Invalidate(); }
+        }
+
+        /// <summary>Rows and columns the sheet hides are not shown, as in Excel.</summary>
+        void ShowHidden()
+        {
+            for (int c = 1; c < grid.ColumnCount; c++)
+            {
+                bool show = !(bool)shown.Columns[c].Hidden;
+                if (grid.Columns[c].Visible != show && grid.CurrentCell?.ColumnIndex != c) grid.Columns[c].Visible = show;
+            }
+            for (int r = 0; r < grid.RowCount; r++)
+            {
+                bool show = !(bool)shown.Rows[r + 1].Hidden;
+                if (grid.Rows[r].Visible != show && grid.CurrentCell?.RowIndex != r) grid.Rows[r].Visible = show;
+            }
         }
 
         /// <summary>Shows the active workbook: its sheet tabs (the visible sheets) and the active sheet in the grid.</summary>
@@ -179,6 +196,7 @@ namespace ExcelHost
                 grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = c == 0 ? "" : ColumnName(c), Width = c == 0 ? 40 : 90, SortMode = DataGridViewColumnSortMode.NotSortable });
             if (cols > 0) grid.Columns[0].ReadOnly = grid.Columns[0].Frozen = true;
             grid.RowCount = rows;
+            if (sheet != null) ShowHidden();
             var active = sheet == null ? null : app.ActiveCell;
             if (active != null && active.Row <= rows && active.Column < cols) grid.CurrentCell = grid[active.Column, active.Row - 1];
             loading = false;
