@@ -34,8 +34,6 @@ public sealed class Host : IDisposable
     /// <summary>Excel's main window: ExcelHost hands its own form's handle to App.Hwnd, which the jobs' forms take as their owner.</summary>
     public readonly Form Window = new Form();
     private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-    /// <summary>Excel's main window: its handle is App.Hwnd, which owns the jobs' forms (as ExcelHost sets it).</summary>
-    private readonly Form excelWindow = new Form();
 
     static Host()
     {
@@ -49,7 +47,6 @@ public sealed class Host : IDisposable
         if (ticket) Chung.GhiTicketMoi();
         closer.Tick += (s, e) => DongHopThoai();
         closer.Start();
-        App.Hwnd = (int)excelWindow.Handle; // as ExcelHost does
         var services = new ServiceContainer();
         services.AddService(typeof(Excel.Application), App);
         App.Hwnd = (int)Window.Handle; // as ExcelHost does
@@ -126,6 +123,5 @@ public sealed class Host : IDisposable
         addIn.OnShutdown();
         Window.Dispose(); // the owner window made above
         Chung.XoaTicket();
-        excelWindow.Dispose(); // Excel's main window goes last
     }
 }
