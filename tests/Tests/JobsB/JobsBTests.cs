@@ -61,17 +61,19 @@ public class JobsBTests
             Assert.Equal(new[] { "HM 1", "1", "Nhà B" }, new[] { T(ws, "C12"), T(ws, "B12"), T(ws, "D12") });
             Assert.Equal(200e6, V(ws, "K11"));
             Assert.Equal("Gtb", T(ws, "A14"));
+            // The deleted item's equipment mirror goes too; the remaining one still links to it.
+            Assert.Equal(new[] { "HM 1", "=D12" }, new[] { T(ws, "C15"), F(ws, "D15") });
 
             // Deleting HM 1 (formerly HM 2) from its heading takes its linked equipment item too;
             // the emptied block keeps one free row, where X32 adds a new item.
             ws.Range["B12"].Select();
             h.Click("btn_xoaHangMuc");
             Assert.Equal(new[] { "", "", "Gtb" }, new[] { T(ws, "B12"), T(ws, "D12"), T(ws, "A13") });
-            Assert.Equal(new[] { "HM 1", "Hạng mục 1", "Gtc" }, new[] { T(ws, "C14"), T(ws, "D14"), T(ws, "A16") });
+            Assert.Equal(new[] { "", "", "Gtc" }, new[] { T(ws, "C14"), T(ws, "D14"), T(ws, "A15") });
             Assert.Equal(0, V(ws, "K11"));
             ws.Range["D12"].Select();
             h.Click("btn_themHangMucXD");
-            Assert.Equal(new[] { "HM 1", "Gtb" }, new[] { T(ws, "C12"), T(ws, "A14") });
+            Assert.Equal(new[] { "HM 1", "Gtb", "=D12" }, new[] { T(ws, "C12"), T(ws, "A14"), F(ws, "D15") });
             Assert.Empty(h.Dialogs);
         }
     }
