@@ -59,17 +59,23 @@ public class CheckLicenseTests
 
     [Fact]
     public void L1_DeploysTheDataFilesOnceForTheSameSet() {
+        string thuMuc = QuanLyData.ThuMucData;
         QuanLyData.ThuMucData = Path.Combine(Path.GetTempPath(), "l1-" + Guid.NewGuid());
-        QuanLyData.DamBaoTaiNguyenDaSanSang();
-        var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        foreach (string f in TepDuLieu) {
-            Assert.True(new FileInfo(QuanLyData.LayDuongDan(f)).Length > 0, f);
-            File.SetLastWriteTimeUtc(QuanLyData.LayDuongDan(f), old);
+        try {
+            QuanLyData.DamBaoTaiNguyenDaSanSang();
+            var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            foreach (string f in TepDuLieu) {
+                Assert.True(new FileInfo(QuanLyData.LayDuongDan(f)).Length > 0, f);
+                File.SetLastWriteTimeUtc(QuanLyData.LayDuongDan(f), old);
+            }
+            // A second start with the same embedded files writes none of them.
+            QuanLyData.DamBaoTaiNguyenDaSanSang();
+            foreach (string f in TepDuLieu)
+                Assert.Equal(old, File.GetLastWriteTimeUtc(QuanLyData.LayDuongDan(f)));
+        } finally {
+            // The add-in's tests deploy into the real data folder, which the add-in reads.
+            QuanLyData.ThuMucData = thuMuc;
         }
-        // A second start with the same embedded files writes none of them.
-        QuanLyData.DamBaoTaiNguyenDaSanSang();
-        foreach (string f in TepDuLieu)
-            Assert.Equal(old, File.GetLastWriteTimeUtc(QuanLyData.LayDuongDan(f)));
     }
 
     [Fact]
