@@ -123,7 +123,8 @@ public class CheckLicenseTests
 
     [Fact]
     public void L4_LicenseFormRefusesAKey() {
-        // A well-formed key for this machine; with no key from the maker no signature verifies.
+        // A well-formed key for this machine. The maker's public key is not shipped, so the check
+        // fails with the program's error box and the key is refused.
         string json = "{\"DeviceId\":\"" + LicenseChecker.GetDeviceID() + "\",\"ExpiryDate\":\"31122099\"}";
         string key = Convert.ToBase64String(Encoding.UTF8.GetBytes(json)) + "|" + Convert.ToBase64String(new byte[256]);
         using (var f = new LicenseForm()) {
@@ -131,6 +132,7 @@ public class CheckLicenseTests
             Assert.Equal(LicenseChecker.GetDeviceID(), f.Controls.Find("txt_maThietBi", true)[0].Text);
             f.Controls.Find("txt_maKichHoat", true)[0].Text = key;
             var shown = DongHopThoai(() => ((Button)f.Controls.Find("btn_dangKy", true)[0]).PerformClick());
+            Assert.Contains(shown, s => s.Contains("Đã xảy ra lỗi"));
             Assert.Contains(shown, s => s.Contains("Mã kích hoạt không hợp lệ"));
             Assert.True(f.Visible);
             Assert.False(LicenseChecker.IsValid());

@@ -35,6 +35,13 @@ public class JobsAProjectTests
             Assert.Equal(2, host.App.Workbooks.Count);
             Assert.Equal("Loại công trình", b.Sheets[Bien.nameS_TMDT].Range["C3"].Value2);
             Assert.Empty(host.Dialogs);
+            // Every sheet that Bien names is in the copy, visible or very hidden (never merely hidden).
+            string[] names = typeof(Bien).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .Where(f => f.Name.StartsWith("nameS_") && f.FieldType == typeof(string))
+                .Select(f => (string)f.GetValue(null)).ToArray();
+            Assert.True(names.Length > 40);
+            foreach (string name in names)
+                Assert.NotEqual(Excel.XlSheetVisibility.xlSheetHidden, ((Excel.Worksheet)b.Sheets[name]).Visible);
         }
     }
 
