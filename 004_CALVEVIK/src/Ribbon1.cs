@@ -237,9 +237,8 @@ namespace CALVEVIK
         { 
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                // Workbooks.Add with a file name creates a new unsaved workbook based on that
-                // file, so the chosen file is used as a template and is not edited in place.
-                Globals.ThisAddIn.Application.Workbooks.Add(openFileDialog1.FileName);
+                // The chosen file itself is opened, so saving it updates the saved project.
+                Globals.ThisAddIn.Application.Workbooks.Open(openFileDialog1.FileName);
             }
         }
         //================================================================

@@ -53,6 +53,8 @@ public class JobsAProjectTests
             Excel.Workbook cu = host.NewProject();
             cu.Sheets[Bien.nameS_TMDT].Range["C3"].Value2 = "Nhà ở";
             cu.Save();
+            string tep = Path.Combine(Path.GetTempPath(), "DuAnCu.xlsx"); // a project saved earlier, not open now
+            File.Copy(cu.FullName, tep, true);
             // Cancel in the dialog opens nothing.
             host.Answers.Enqueue(DialogResult.Cancel);
             host.Click("btn_openDuAnCu");
@@ -62,14 +64,18 @@ public class JobsAProjectTests
             host.OnDialog = d =>
             {
                 var all = d.Controls.Cast<Control>();
-                all.OfType<ComboBox>().Single(c => c.Text == "openFileDialog1").Text = cu.FullName;
+                all.OfType<ComboBox>().Single(c => c.Text == "openFileDialog1").Text = tep;
                 all.OfType<Button>().Single(c => c.Text == "Open").PerformClick();
             };
             host.Click("btn_openDuAnCu");
             Host.Cho(() => host.App.Workbooks.Count == 2);
             Excel.Workbook mo = host.App.ActiveWorkbook;
-            Assert.NotSame(cu, mo);
+            // The chosen file itself is open: its value is there, and a value saved goes back into it.
+            Assert.Equal(tep, mo.FullName);
             Assert.Equal("Nhà ở", mo.Sheets[Bien.nameS_TMDT].Range["C3"].Value2);
+            mo.Sheets[Bien.nameS_TMDT].Range["C3"].Value2 = "Nhà xưởng";
+            mo.Save();
+            Assert.Equal("Nhà xưởng", host.App.Workbooks.Add(tep).Sheets[Bien.nameS_TMDT].Range["C3"].Value2);
         }
     }
 
