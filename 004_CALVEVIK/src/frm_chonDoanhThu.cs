@@ -273,7 +273,7 @@ namespace CALVEVIK
 
             // This is three rows from the D-vat row, one column per year: the sum, the VAT, and
             // the sum plus VAT.
-            Microsoft.Office.Interop.Excel.Range cellcc = ws.Cells[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dvat).ToString()
+            Microsoft.Office.Interop.Excel.Range cellcc = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dvat).ToString()
                 , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dvat + 2).ToString()
                 ];
 
@@ -317,7 +317,7 @@ namespace CALVEVIK
                     + "*"
                     + "$C$" + (dong_bdt).ToString()
                     ;
-                Microsoft.Office.Interop.Excel.Range cell = ws.Cells[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
+                Microsoft.Office.Interop.Excel.Range cell = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
                     , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 4).ToString()
                     ];
 
@@ -387,13 +387,13 @@ namespace CALVEVIK
                     ;
 
 
-                Microsoft.Office.Interop.Excel.Range cellcc2 = ws.Cells[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
+                Microsoft.Office.Interop.Excel.Range cellcc2 = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
                     , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 1).ToString()
                     ];
 
                 object[,] ccArray2 = new object[1, o_ctnovonhom];
 
-                Microsoft.Office.Interop.Excel.Range cellc = ws.Cells[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 3).ToString()
+                Microsoft.Office.Interop.Excel.Range cellc = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 3).ToString()
                     , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 3).ToString()
                     ];
 

@@ -59,8 +59,8 @@ namespace Microsoft.Office.Interop.Excel
         public Range MergeArea => X.FirstCell().MergedRange() is IXLRange m ? new Range(Worksheet, m, 'c') : Cell(1, 1);
 
         /// <summary>Cells[row, column] (column as number or letters), Rows[i] / Rows["5:10"],
-        /// Columns[i] / Columns["E"] / Columns["O:Z"], Cells[i] counted across the rows;
-        /// Cells["X12", "Y14"] is taken as Range["X12", "Y14"]. Setting it sets the Value.</summary>
+        /// Columns[i] / Columns["E"] / Columns["O:Z"], Cells[i] counted across the rows. Setting it
+        /// sets the Value.</summary>
         public dynamic this[object RowIndex, object ColumnIndex = null]
         {
             get => At(RowIndex, ColumnIndex);
@@ -71,7 +71,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (!Omitted(b))
             {
-                if (a is string sa && !int.TryParse(sa, out _)) return Worksheet.get_Range(a, b);
                 return Cell(Convert.ToInt32(a), b is string sb && !int.TryParse(sb, out _) ? XLHelper.GetColumnNumberFromLetter(sb) : Convert.ToInt32(b));
             }
             if (kind == 'c')
