@@ -125,8 +125,8 @@ namespace CALVEVIK
                 }
 
                 // From the period held in roQuarterChuyenKyTruoc onward, the c1-1 total is spread
-                // over the periods that remain up to the last column.
-                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (tpln + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu - 1) + "-" + roQuarterChuyenKyTruoc + "),0)";
+                // evenly over that period and the ones that remain, up to and including the last.
+                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (tpln + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu - 1) + "-" + roQuarterChuyenKyTruoc + "+1),0)";
                 B1[6, i] = "='" + ws6.Name + "'!" + Chung.chuCaiTenCotExcel(cotDatDauTien_TienDat + 2 + i) + dongNamDB;
                 // An empty string clears the eighth row instead of leaving an old formula behind.
                 B1[7, i] = "";

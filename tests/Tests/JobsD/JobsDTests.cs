@@ -193,6 +193,10 @@ public class JobsDTests
             Assert.False((bool)t.Range["A35"].EntireRow.Hidden);
             Assert.True((bool)t.Range["A34"].EntireRow.Hidden);
             Assert.True((bool)t.Range["A36"].EntireRow.Hidden);
+            // The land cost (5.Dat) is booked from the start period in I26 (4) to the last (9): 6 periods, all of it.
+            Dat(host.Sheet(Bien.nameS_TienDat), "L8", 600);
+            Assert.Equal(600, So(t, "J26"));
+            Assert.Equal(new[] { 0.0, 100, 100 }, new[] { "N", "O", "T" }.Select(c => Math.Round(So(t, c + "26"), 6)));
         }
     }
 
