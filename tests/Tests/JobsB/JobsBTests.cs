@@ -85,7 +85,6 @@ public class JobsBTests
         {
             var xd = HaiHangMuc(h, 1);
             var tmdt = h.Sheet("TMDT");
-            tmdt.Range["K2"].Value = 1000; // Dvi: the table's figures are in thousands of đồng
 
             // X11: construction and equipment lines linked from 2.XDTB, subtotals, QLDA row, NoiSuy, TM.
             h.Click("btn_TMDT");
@@ -95,7 +94,8 @@ public class JobsBTests
             Assert.Equal(300e6, V(tmdt, "I8"));
             Assert.Equal(55e6, V(tmdt, "K11"), 3);
             Assert.Equal(350e6 * 0.02, V(tmdt, "K15"), 3); // (Gxd + Gtb) × the QLDA rate of NoiSuy's sample table
-            Assert.Equal(300e6 * 1000 / 1e9, V(h.Sheet("NoiSuy"), "D4"), 6);
+            // The figures are in thousands of đồng (TMDT!K2 = 1000): the bracket takes Gxd in billions.
+            Assert.Equal(300, V(h.Sheet("NoiSuy"), "D4"), 6);
             Assert.Equal(Math.Round(V(tmdt, "K30")) * 1000, V(h.Sheet("TM"), "C5"));
 
             // X12: the spread of each item over the periods (its start and end periods in F and G),

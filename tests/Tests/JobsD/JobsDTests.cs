@@ -304,7 +304,7 @@ public class JobsDTests
         using (var host = new Host())
         {
             DuAn(host, 1);
-            Dat(host.Sheet(Bien.nameS_TMDT), "K8", 1234567890);
+            Dat(host.Sheet(Bien.nameS_TMDT), "K8", 1234567); // thousands of đồng (TMDT!K2)
             Dat(host.Sheet(Bien.nameS_TienDat), "L8", 250000);
             host.Click("btn_bangChiPhiSanXuatTimeline");
             host.Click("btn_thueVAT");
@@ -315,14 +315,14 @@ public class JobsDTests
             Excel.Worksheet bc = host.Sheet(Bien.nameS_BaoCao), tm = host.Sheet(Bien.nameS_ThuyetMinh), d = host.Sheet(Bien.nameS_DongTien);
             Assert.Empty(host.Dialogs);
             Assert.Equal(Bien.nameS_BaoCao, host.App.ActiveSheet.Name);
-            Assert.Equal(1234567.89, So(bc, "G5"), 6);
+            Assert.Equal(1234.567, So(bc, "G5"), 6); // millions
             Assert.Equal(250, So(bc, "G6"), 6);
             Assert.Equal(So(d, "J22") / 1000, So(bc, "G10"), 9);
             Assert.Equal(So(d, "J23"), So(bc, "G11"), 9);
             Assert.Equal("/năm", bc.Range["H11"].Value2);
             Assert.Equal(So(d, "J41"), So(bc, "G16"), 9);
-            Assert.Equal(1234568000, So(tm, "C5"));
-            Assert.Equal("Một tỷ hai trăm ba mươi tư triệu năm trăm sáu mươi tám nghìn đồng chẵn", tm.Range["C7"].Value2);
+            Assert.Equal(1234567000, So(tm, "C5"));
+            Assert.Equal("Một tỷ hai trăm ba mươi tư triệu năm trăm sáu mươi bảy nghìn đồng chẵn", tm.Range["C7"].Value2);
         }
     }
 
