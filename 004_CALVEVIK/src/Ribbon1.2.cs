@@ -66,8 +66,9 @@ namespace CALVEVIK
                         // directly under it.
                         int Dong_HangMucCuoi_New = activeWorksheet.Cells[Dong_ThietbiCuoi + 1, 4].End[Excel.XlDirection.xlUp].Row;
 
-                        // Locate second row to change it
-                        HangMucMoi_Excel = activeWorksheet.Rows[Dong_HangMucCuoi_New + 2];
+                        // Locate the row after the last equipment line, which lies inside the
+                        // section even when no free row is left before Gtc
+                        HangMucMoi_Excel = activeWorksheet.Rows[Dong_HangMucCuoi_New + 1];
 
                         // Đếm số hạng mục từ đầu mục Xây dựng đến dòng hiện tại
                         int love = 0;
