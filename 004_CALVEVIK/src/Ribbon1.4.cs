@@ -202,15 +202,20 @@ namespace CALVEVIK
 							// then takes the second amount, from column L of the table header.
 							// Because the insert at 158 comes after lastRow1 was written, lastRow1
 							// is still valid only when o1+1 lies below it.
-							shCongTrinh.Range["D"+(o1+1)].Value="="+Bien.nameS_XD+"!D"+lastRow1;
-							shCongTrinh.Range["E"+(o1+1)].Value="="+Bien.nameS_XD+"!E"+lastRow1;
-							shCongTrinh.Range["F"+(o1+1)].Value="="+Bien.nameS_XD+"!F"+lastRow1;
+							shCongTrinh.Range["D"+(o1+1)].Value="='"+Bien.nameS_XD+"'!D"+lastRow1;
+							shCongTrinh.Range["E"+(o1+1)].Value="='"+Bien.nameS_XD+"'!E"+lastRow1;
+							shCongTrinh.Range["F"+(o1+1)].Value="='"+Bien.nameS_XD+"'!F"+lastRow1;
 							shCongTrinh.Range["G"+(o1+1)].Formula="='"+Bien.nameS_HamMR+"'!L"+(lastRow+1)+"*"+khamthem;
 
 							// cập nhật giá trị của cột đơn giá VL, nhân công, máy
 							shCongTrinh.Range[kgtxl+(o1+1)].Value= "=F"+(o1+1)+"*G"+(o1+1);
 							shCongTrinh.Range[kof+(o1+1)].Value= "="+kgtxl+(o1+1)+"/(1+"+vat+")";
 							shCongTrinh.Range[kxdtd+(o1+1)].Value= "="+kof+(o1+1)+"*"+vat;
+
+							// The inserts above can leave the new lines outside the item
+							// subtotals, so both sections are rebuilt, as adding an item does.
+							resetBanTinhXayDung();
+							resetBanTinhThietBi();
 						}
 						
 						else

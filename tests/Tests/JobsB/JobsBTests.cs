@@ -74,6 +74,17 @@ public class JobsBTests
             ws.Range["D12"].Select();
             h.Click("btn_themHangMucXD");
             Assert.Equal(new[] { "HM 1", "Gtb", "=D12" }, new[] { T(ws, "C12"), T(ws, "A14"), F(ws, "D15") });
+
+            // With no free row left in the equipment block (two lines under HM 1), X32 still puts
+            // HM 2's header inside it, after HM 1's lines and above Gtc.
+            h.NewProject();
+            ws = h.Sheet("2.XDTB");
+            ws.Range["D17:D18"].Value = new object[,] { { "Máy bơm" }, { "Thang máy" } };
+            ws.Activate();
+            ws.Range["B13"].Select();
+            h.Click("btn_themHangMucXD");
+            Assert.Equal(new[] { "HM 2", "Gtb", "=D12" }, new[] { T(ws, "C13"), T(ws, "A16"), F(ws, "D17") });
+            Assert.Equal(new[] { "2", "HM 2", "=D13", "Gtc" }, new[] { T(ws, "B20"), T(ws, "C20"), F(ws, "D20"), T(ws, "A21") });
             Assert.Empty(h.Dialogs);
         }
     }
@@ -201,25 +212,29 @@ public class JobsBTests
             Assert.Equal("", T(xd, "C13"));
             xd.Range["B12"].Value = 1;
 
-            // Under item HM 1: the parameter table on 2.1.HMR (below its last used row, 16), the
-            // basement line priced from it, and its equipment line.
-            xd.Range["D13"].Select();
+            // On HM 1's last line (the row before Gtb, where a row is inserted first): the parameter
+            // table on 2.1.HMR (below its last used row, 16), the basement line priced from it, and
+            // its equipment line.
+            xd.Range["D14"].Select();
             h.Click("btn_hamMoRong");
             Assert.Equal("2.1.HMR", ((Excel.Worksheet)h.App.ActiveSheet).Name);
             Assert.Equal(new[] { "HM 1", "Kdc" }, new[] { T(hmr, "C17"), T(hmr, "E25") });
-            Assert.Equal(new[] { "HamMR", "Hầm mở rộng", "='2.1.HMR'!K17*N6" }, new[] { T(xd, "C13"), T(xd, "D13"), F(xd, "G13") });
-            Assert.Equal(new[] { "HamMR", "Hầm mở rộng" }, new[] { T(xd, "C17"), T(xd, "D17") });
+            Assert.Equal(new[] { "HamMR", "Hầm mở rộng", "='2.1.HMR'!K17*N6", "Gtb" }, new[] { T(xd, "C14"), T(xd, "D14"), F(xd, "G14"), T(xd, "A16") });
+            Assert.Equal(new[] { "HamMR", "='2.XDTB'!D14", "Hầm mở rộng" }, new[] { T(xd, "C18"), F(xd, "D18"), T(xd, "D18") });
             // Floor areas N, Nnoi, Nnoiham; rates with and without basement (H construction, I
             // equipment); land areas Nxdham/Nxdnoi = 1.5, so Kdc = 1 - (1 - 0.9) / 0.5 × 0.5 = 0.9.
             hmr.Range["F18:F20"].Value = new object[,] { { 1000 }, { 800 }, { 200 } };
             hmr.Range["H21:I22"].Value = new object[,] { { 10, 2 }, { 9, 1.5 } };
             hmr.Range["F23:F24"].Value = new object[,] { { 300 }, { 200 } };
-            xd.Range["F13"].Value = 200;
+            xd.Range["F14"].Value = 200;
             Assert.Equal(0.9, V(hmr, "F25"), 9);
-            Assert.Equal((1000 * 10 - 800 * 9) / 200.0 * 0.9, V(xd, "G13"), 9);
-            Assert.Equal(200 * 12.6, V(xd, "M13"), 9);
-            Assert.Equal(200 * 12.6 / 1.1, V(xd, "K13"), 9);
-            Assert.Equal(200 * 3.6, V(xd, "M17"), 9);
+            Assert.Equal((1000 * 10 - 800 * 9) / 200.0 * 0.9, V(xd, "G14"), 9);
+            Assert.Equal(200 * 12.6, V(xd, "M14"), 9);
+            Assert.Equal(200 * 12.6 / 1.1, V(xd, "K14"), 9);
+            Assert.Equal(200 * 3.6, V(xd, "M18"), 9);
+            // The item's subtotal and the equipment item's subtotal include the two lines.
+            Assert.Equal(new[] { 200 * 12.6, 200 * 12.6 }, new[] { V(xd, "M12"), V(xd, "M11") });
+            Assert.Equal(new[] { 200 * 3.6, 200 * 3.6 }, new[] { V(xd, "M17"), V(xd, "M16") });
             Assert.Single(h.Dialogs);
         }
     }
