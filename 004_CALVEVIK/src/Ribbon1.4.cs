@@ -184,15 +184,16 @@ namespace CALVEVIK
 							
 							// Searching up in column D from the closing row finds the last filled
 							// estimate row. The linked line goes right below it, and a row is
-							// inserted when that would otherwise land on the closing row.
-							int o1= shCongTrinh.Cells[lastRow3,4].End[Excel.XlDirection.xlUp].Row;// tìm dòng cuối của dự toán
+							// inserted when that would land on the last row before the closing
+							// row or on the closing row itself.
+							int o1= shCongTrinh.Cells[lastRow3+1,4].End[Excel.XlDirection.xlUp].Row;// tìm dòng cuối của dự toán
 							Excel.Range r1 = shCongTrinh.Rows[o1+1] as Excel.Range;  // tạo dòng bổ sung 
 
 							// AutoFit is applied to the ten rows starting at oBD, with 20 as the
 							// minimum height.
 							truyvan.ChieuCaoDong_AutoFitToiThieu(shHamMoRong,oBD,oBD+9,20);
 							
-							if (o1 == (lastRow3-1)) {
+							if (o1 >= (lastRow3-1)) {
 								r1.Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);// đó là dòng cuối 
 							}
 							

@@ -235,6 +235,14 @@ public class JobsBTests
             // The item's subtotal and the equipment item's subtotal include the two lines.
             Assert.Equal(new[] { 200 * 12.6, 200 * 12.6 }, new[] { V(xd, "M12"), V(xd, "M11") });
             Assert.Equal(new[] { 200 * 3.6, 200 * 3.6 }, new[] { V(xd, "M17"), V(xd, "M16") });
+
+            // With the equipment block full, a second basement line's mirror goes after its last
+            // line, above Gtc, and HM 1's equipment header keeps its link.
+            xd.Range["D19"].Value = "Máy bơm";
+            xd.Activate();
+            xd.Range["D13"].Select();
+            h.Click("btn_hamMoRong");
+            Assert.Equal(new[] { "=D12", "='2.XDTB'!D13", "Gtc" }, new[] { F(xd, "D17"), F(xd, "D20"), T(xd, "A21") });
             Assert.Single(h.Dialogs);
         }
     }
