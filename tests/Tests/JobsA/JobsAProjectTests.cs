@@ -53,8 +53,13 @@ public class JobsAProjectTests
             Excel.Workbook cu = host.NewProject();
             cu.Sheets[Bien.nameS_TMDT].Range["C3"].Value2 = "Nhà ở";
             cu.Save();
-            string tep = Path.Combine(Path.GetTempPath(), "DuAnCu.xlsx"); // a project saved earlier, not open now
+            string thuMuc = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DuAnCu")).FullName;
+            string tep = Path.Combine(thuMuc, "DuAnCu.xlsx"); // a project saved earlier, not open now
             File.Copy(cu.FullName, tep, true);
+            // The dialog shows that folder, which holds no pictures: Mono's dialog draws a folder's
+            // pictures on a thread that deadlocks with the dialog's closing.
+            ((OpenFileDialog)typeof(Ribbon1).GetField("openFileDialog1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(host.Ribbon)).InitialDirectory = thuMuc;
             // Cancel in the dialog opens nothing.
             host.Answers.Enqueue(DialogResult.Cancel);
             host.Click("btn_openDuAnCu");
