@@ -34,8 +34,8 @@ namespace CheckLicenseWF
             {
                 // Version hiện tại: đọc từ file thật mình sắp mở (installFolder\mainExe)
                 Version local = GetLocalVersionFromInstalledExeOrZero(installFolder, mainExeFileName);
-                // A download or parse failure for the published value yields 0.0.0 or throws into
-                // the catch below, so an unreachable server never offers an update.
+                // An unreachable server or an unreadable published value yields 0.0.0, so no update
+                // is offered and loading goes on.
                 Version server = ParseDateVersionOrZero(DownloadString(serverVersionUrl));
 
                 // Version compares component by component, so "5.1.4" against "20260128" compares
@@ -168,12 +168,20 @@ namespace CheckLicenseWF
             // loop.
             using (HttpClient c = new HttpClient())
             {
-                // Caps the wait at ten seconds; a timeout throws and ends up in the caller's error
-                // dialog.
+                // Caps the wait at ten seconds.
                 c.Timeout = TimeSpan.FromSeconds(10);
-                // Blocks the calling thread until the text arrives; trimming removes a trailing
-                // newline from the published file.
-                return c.GetStringAsync(url).GetAwaiter().GetResult().Trim();
+                try
+                {
+                    // Blocks the calling thread until the text arrives; trimming removes a trailing
+                    // newline from the published file.
+                    return c.GetStringAsync(url).GetAwaiter().GetResult().Trim();
+                }
+                catch (Exception ex) when (ex is HttpRequestException || ex is System.Threading.Tasks.TaskCanceledException)
+                {
+                    // Server unreachable, refusing or timed out: there is no published version to offer.
+                    BienWF.ghiLoi(ex, "Update_" + DateTime.Today.ToString("yyyyMMdd"));
+                    return null;
+                }
             }
         }
 

@@ -93,6 +93,12 @@ public class CheckLicenseTests
             Assert.Equal(UpdateCheckResult.UserSkipped, result);
             Assert.Contains("Phát hiện bản cập nhật mới: 1.0.1", Assert.Single(shown));
         }
+        // With the server gone there is nothing to offer: no error box, and loading goes on.
+        string gone = null;
+        using (PhucVuPhienBan(() => version, out gone)) { }
+        UpdateCheckResult offline = 0;
+        Assert.Empty(DongHopThoai(() => offline = UpdateService.CheckAndUpdateIfNeeded(gone, AppDomain.CurrentDomain.BaseDirectory, "CheckLicenseWF.exe")));
+        Assert.Equal(UpdateCheckResult.NoUpdate, offline);
     }
 
     // Runs the program's Main in the domain it is created in, closing and recording its dialogs.
