@@ -165,8 +165,9 @@ namespace CALVEVIK
                 truyvan.ChieuCaoDong_AutoFitToiThieu(ws_vdtxd, dongDauVon, dongDauVon + 7 + demXD + 4 + demXD + 2, 20);
                 // Period columns past cotDauKeBang + thHoiCuu + thHuongDuong + thThangPhuKhang +
                 // 5, up to the last period column, are hidden. Only the header row range is used
-                // to select the columns.
-                ws_vdtxd.Range[Chung.chuCaiTenCotExcel(cotDauKeBang + thHoiCuu + thHuongDuong + thThangPhuKhang + 5) + dongDauVon, Chung.chuCaiTenCotExcel(timCotCuoiMoi) + dongDauVon].Columns.Hidden = true;
+                // to select the columns. When the periods end before that column nothing is hidden.
+                if (cotDauKeBang + thHoiCuu + thHuongDuong + thThangPhuKhang + 5 <= timCotCuoiMoi)
+                    ws_vdtxd.Range[Chung.chuCaiTenCotExcel(cotDauKeBang + thHoiCuu + thHuongDuong + thThangPhuKhang + 5) + dongDauVon, Chung.chuCaiTenCotExcel(timCotCuoiMoi) + dongDauVon].Columns.Hidden = true;
                 ws_vdtxd.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongGbt1 - 4), Chung.chuCaiTenCotExcel(cotDauKeBang + thTrungThu - 1) + (dongGbt2_3 + 1 + demXD + 2)].Columns.AutoFit();
             }
             catch (Exception ex)

@@ -119,8 +119,10 @@ namespace CALVEVIK
                 Chung.AutoMoRongCotExcel(s_dp, Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1), Chung.chuCaiTenCotExcel(cotCuoi), dongDau_bangnam_dp1, dongDau_bangnam_dp1 + 4 + soCongTrinh + 5);
                 s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1) + (dongDau_bangnam_dp1 + 2), Chung.chuCaiTenCotExcel(cotCuoi) + (dongDau_bangnam_dp1 + 4 + soCongTrinh + 5)].Columns.AutoFit();
                 // Columns from the period count given by the three cach values plus five onward
-                // are hidden; this relies on the timeline values read above.
-                s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1 + cach1_dsg + cach2_dsg + cach3_dsg + 5) + dongDau_bangnam_dp1, Chung.chuCaiTenCotExcel(cotCuoi) + dongDau_bangnam_dp1].Columns.Hidden = true;
+                // are hidden; this relies on the timeline values read above. When the periods end
+                // before that column there is nothing to hide.
+                if (cotDau_bangnam_dp1 + cach1_dsg + cach2_dsg + cach3_dsg + 5 <= cotCuoi)
+                    s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1 + cach1_dsg + cach2_dsg + cach3_dsg + 5) + dongDau_bangnam_dp1, Chung.chuCaiTenCotExcel(cotCuoi) + dongDau_bangnam_dp1].Columns.Hidden = true;
                 string cotCanChinh1 = "I"; int cachCanChinh1 = 6;
                 int dongDauDG1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "BVat_") + 1, dongGpmb1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Gpmb2") + 1, dongQlda1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Qlda2") - 1;
                 tinhChiPhiDuPhong1(cotCanChinh1, cachCanChinh1, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi, dongDauDG1, soCongTrinh, dongGpmb1, dongQlda1);

@@ -108,7 +108,8 @@ namespace CALVEVIK
                 //do mức độ phức tạp thêm dòng làm ảnh hưởng tới size ngang trên 2 bên nên phải fit lại.
                 S_DuPhong.Range[Chung.chuCaiTenCotExcel(cot_bt) + (hang_bt + 2), Chung.chuCaiTenCotExcel(s_luongTiendo) + (hang_bt + 4 + mucDoPhucTap + 3)].Columns.AutoFit();
                 //Ẩn cột năm tổng cộng
-                S_DuPhong.Range[Chung.chuCaiTenCotExcel(cot_bt + c_9_1 + c_10_1 + c_11_1 + 5) + hang_bt, Chung.chuCaiTenCotExcel(s_luongTiendo) + hang_bt].Columns.Hidden = true;
+                if (cot_bt + c_9_1 + c_10_1 + c_11_1 + 5 <= s_luongTiendo)
+                    S_DuPhong.Range[Chung.chuCaiTenCotExcel(cot_bt + c_9_1 + c_10_1 + c_11_1 + 5) + hang_bt, Chung.chuCaiTenCotExcel(s_luongTiendo) + hang_bt].Columns.Hidden = true;
 
                 truyvan.ChieuCaoDong_AutoFitToiThieu(S_DuPhong, hang_bt, hang_bt + 4 + mucDoPhucTap + 4 + 5, 20);
                 #region"Theo biến con đồ án" Lặp code 3 style => đưa vào hàm

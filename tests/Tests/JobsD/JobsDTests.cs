@@ -409,6 +409,12 @@ public class JobsDTests
             Dat(tt, "B14", 9);
             host.Click("btn_AnHienCotTimline");
             Assert.Contains("Sheet " + sheets[0] + ": cotDauAn > cotCuoiAn", host.Dialogs.Last());
+            // Nor do the contingency and capital tables of either method (C22) hide their last period column then.
+            Dat(tt, "C22", loai);
+            host.Click("btn_tienDoSuDungVon");
+            host.Click("btn_phanBoVDTXDtheoTienDo");
+            Assert.False((bool)host.Sheet(loai == 1 ? "3.DP" : "_3.DP").Columns["R"].Hidden);
+            Assert.False((bool)host.Sheet(loai == 1 ? "4.1.VonDTXD" : "4.1.VonDTXD_").Columns["P"].Hidden);
         }
     }
 
