@@ -213,11 +213,11 @@ namespace CALVEVIK
                     ref sl_dnc, ref sl_cbdu, ref sl_dtxd,
                     ref sl_tong);
             // This is the first row after the 5 operation rows set up by keBangNamDuAnXayDung. If
-            // sl_tong does not go past that row, ck_dong is smaller and the range reads upward, so
-            // Excel still hides rows between the two.
+            // sl_tong does not go past that row, ck_dong is smaller and nothing is hidden.
             int kh_dong = dongDau + sl_dnc + sl_cbdu + sl_dtxd + 5;
             int ck_dong = dongDau + sl_tong - 1;
-            ws.Range["C" + kh_dong.ToString(), "C" + ck_dong.ToString()].EntireRow.Hidden = true;
+            if (kh_dong <= ck_dong)
+                ws.Range["C" + kh_dong.ToString(), "C" + ck_dong.ToString()].EntireRow.Hidden = true;
         }
         public void themXoaSoLuongCot(Excel.Worksheet ws, int soCotCanCo, int cotDau, int cotCuoi)
         {
