@@ -116,7 +116,7 @@ namespace CALVEVIK {
         private void Application_SheetChange(object Sh, Excel.Range Target) {
             Excel.Workbook wbd = Globals.ThisAddIn.Application.ActiveWorkbook;
             Excel.Worksheet shd = (Excel.Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
-            int OC = Globals.ThisAddIn.Application.ActiveCell.Row;
+            int OC = Target.Row;
 
             if (shd.Name ==Bien.nameS_XD) {
                 if (Target.Column == 2) {

@@ -77,6 +77,14 @@ public class JobsALookupTests
             Assert.Null(host.Form<frm_traSuatVonDauTu>());
             Assert.Contains(host.Dialogs, d => d.StartsWith("Bạn cần phải thêm hạng mục công trình trước"));
             Assert.Null(ws.Range["C13"].Value2);
+
+            // With HM 1 back, a code committed by clicking a cell above the block opens the lookup and no warning.
+            ws.Range["C12"].Value2 = "HM 1";
+            host.Dialogs.Clear();
+            ws.Range["D5"].Select();
+            ws.Range["B13"].Value2 = "M.11";
+            Assert.NotNull(host.Form<frm_traSuatVonDauTu>());
+            Assert.Empty(host.Dialogs);
         }
     }
 
