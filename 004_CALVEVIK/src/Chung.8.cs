@@ -423,9 +423,9 @@ namespace CALVEVIK
                 number = number % 1000;
             }
 
-            // The units group after a higher group is always three places. For example, 2 005 ends
-            // in "không trăm linh năm".
-            if (i > 0)
+            // The units group after a higher group is three places unless it is zero. For example,
+            // 2 005 ends in "không trăm linh năm" and 2 000 in "nghìn".
+            if (i > 0 && number > 0)
             {
                 // Hàng trăm
                 if (number / 100 > 0)
@@ -435,8 +435,6 @@ namespace CALVEVIK
                 }
                 else
                     temp += "không trăm ";
-
-                MessageBox.Show(" Biến số a: " + temp + " , số cuối: " + number.ToString(), "thông báo");
 
                 // Hàng chục, đơn vị
                 if (number > 0)
@@ -464,7 +462,6 @@ namespace CALVEVIK
                     number %= 100;
                 }
 
-                MessageBox.Show(" Biến số a: " + temp + " , số cuối: " + number.ToString(), "thông báo");
                 if (i2 > 0)
                 {
                     if (number > 0)
@@ -494,7 +491,7 @@ namespace CALVEVIK
                     }
                 }
             }
-            return temp.Trim();
+            return temp.Trim().TrimEnd(',');
         }
 
         /// <summary>
