@@ -75,12 +75,13 @@ namespace CALVEVIK
             Microsoft.Office.Interop.Excel.Worksheet sheetDanhSach = wb.Worksheets[nameSheet];
 
             Microsoft.Office.Interop.Excel.Range rowRange = sheetDanhSach.Rows[sttDong];
-            // Wildcard Find over the row gives the first and last non-empty columns; on an empty
-            // row both become -1 and the loop never runs.
-            int colStart = rowRange.Find("*", Type.Missing, Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart, Excel.XlSearchOrder.xlByColumns, Excel.XlSearchDirection.xlNext, false)?.Column ?? -1;
+            // Wildcard Find over the row gives the first and last non-empty columns (the forward
+            // search starts after the row's last cell, so column A is found too); on an empty row
+            // both become -1 and the loop never runs.
+            int colStart = rowRange.Find("*", rowRange.Cells[1, rowRange.Columns.Count], Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart, Excel.XlSearchOrder.xlByColumns, Excel.XlSearchDirection.xlNext, false)?.Column ?? -1;
             int colEnd = rowRange.Find("*", Type.Missing, Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart, Excel.XlSearchOrder.xlByColumns, Excel.XlSearchDirection.xlPrevious, false)?.Column ?? -1;
             string target = (ndDau ?? "").Trim().ToUpperInvariant();
-            for (int colIndex = colStart; colIndex <= colEnd; colIndex++)
+            for (int colIndex = colStart; colIndex >= 1 && colIndex <= colEnd; colIndex++)
             {
                 Microsoft.Office.Interop.Excel.Range cell = sheetDanhSach.Cells[sttDong, colIndex];
                 object cellValue = null;

@@ -48,10 +48,10 @@ namespace CALVEVIK
             Excel.Worksheet sheet = (Excel.Worksheet)wb.Worksheets[nameSheet];
             Excel.Range dong = (Excel.Range)sheet.Rows[sttDong];
 
-            // Searching "*" forward and backward over the row gives the first and last non-empty
-            // columns; an empty row yields -1 for both, so the loop below never runs and the
-            // method returns 1.
-            int cotDau = dong.Find("*", Missing.Value, Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart,
+            // Searching "*" forward (from after the row's last cell, so column 1 is found too) and
+            // backward over the row gives the first and last non-empty columns; an empty row
+            // yields -1 for both, so the loop below never runs and the method returns 1.
+            int cotDau = dong.Find("*", dong.Cells[1, dong.Columns.Count], Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart,
                 Excel.XlSearchOrder.xlByColumns, Excel.XlSearchDirection.xlNext, false, Missing.Value, Missing.Value)?.Column ?? -1;
             int cotCuoiDong = dong.Find("*", Missing.Value, Excel.XlFindLookIn.xlValues, Excel.XlLookAt.xlPart,
                 Excel.XlSearchOrder.xlByColumns, Excel.XlSearchDirection.xlPrevious, false, Missing.Value, Missing.Value)?.Column ?? -1;
