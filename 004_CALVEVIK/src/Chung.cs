@@ -145,6 +145,8 @@ namespace CALVEVIK
             Worksheet ws121 = (Worksheet)Globals.ThisAddIn.Application.Worksheets.Add(After: wb.Worksheets["I.TMDT"]);
             ws121.Name = "1.GPMB";
         }
+        // The sheet an_Sheet hid last; once hidden it can no longer be the active sheet.
+        static Worksheet _sheetDaAn;
         public void an_Sheet()
         {
             var wb = Globals.ThisAddIn.Application.ActiveWorkbook;
@@ -154,12 +156,13 @@ namespace CALVEVIK
                 // A very hidden sheet cannot be unhidden from the normal Excel interface, only
                 // through code such as hien_Sheet.
                 ws.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                _sheetDaAn = ws;
             }
         }
         public void hien_Sheet()
         {
             var wb = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Worksheet ws = (Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
+            Worksheet ws = _sheetDaAn ?? (Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
             // Only a very hidden sheet is made visible. A sheet hidden the ordinary way is left as
             // it is.
             if (ws.Visible == XlSheetVisibility.xlSheetVeryHidden)
