@@ -29,10 +29,11 @@ namespace CALVEVIK
 
             // Disposed forms stay in trackedForms, so every loop checks IsDisposed before calling
             // Show or Hide.
-            if (!form.IsDisposed)
+            if (!form.IsDisposed && !form.Visible)
             {
                 // Owning the form by the spreadsheet application's window handle keeps it above
-                // that window; later Show calls reuse this owner.
+                // that window; later Show calls reuse this owner. A form already shown is left
+                // as it is, as Show with an owner refuses a visible form.
                 form.Show(new WindowWrapper(new IntPtr(app.Hwnd)));
             }
         }
