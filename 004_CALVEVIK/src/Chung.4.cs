@@ -15,10 +15,10 @@ namespace CALVEVIK
         public void keBangNamDuAn(string nameSheet, int dongDau)
         {
             Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Worksheet wss_ThongTin = wb.Sheets[Bien.nameS_thongTin] as Worksheet;
-            Worksheet cttt = wb.Sheets[nameSheet] as Worksheet;
             try
             {
+                Worksheet wss_ThongTin = wb.Sheets[Bien.nameS_thongTin] as Worksheet;
+                Worksheet cttt = wb.Sheets[nameSheet] as Worksheet;
                 // Screen updating is switched off for the many cell writes below. The finally
                 // block turns it back on even when an error is thrown.
                 offScr();

@@ -15,10 +15,10 @@ namespace CALVEVIK
         public void keBangNamDuAnXayDung(string nameSheet, int dongDau, int dongCuoi)
         {
             Excel.Workbook wbook = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Excel.Worksheet ws_base = wbook.Sheets[Bien.nameS_thongTin] as Excel.Worksheet;
-            Excel.Worksheet ws_input = wbook.Sheets[nameSheet] as Excel.Worksheet;
             try
             {
+                Excel.Worksheet ws_base = wbook.Sheets[Bien.nameS_thongTin] as Excel.Worksheet;
+                Excel.Worksheet ws_input = wbook.Sheets[nameSheet] as Excel.Worksheet;
                 offScr();
                 int d_dnc = 1, q_dnc = 1, m_dnc = 1, //đầu của Nghiên cứu
                 d_cuoi = 1, q_cuoi = 1, m_cuoi = 1,
