@@ -78,6 +78,7 @@ namespace CALVEVIK
                         // There are empty rows left inside the block, so nothing is inserted and
                         // the region is adjusted starting from the row after the last filled one.
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dde - 1, dde, dg);
+                        dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         Excel.Range rangeCopy = sh.Range["C" + (dcd + 1), Chung.chuCaiTenCotExcel(cce) + (dcd + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -129,6 +130,7 @@ namespace CALVEVIK
                         dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dde - 1, dde, dg);
+                        dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         Excel.Range rangeCopy = sh.Range["C" + (dcd + 1), Chung.chuCaiTenCotExcel(cce) + (dcd + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -203,6 +205,7 @@ namespace CALVEVIK
                     else
                     {
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dg - 1, dg, dg);
+                        dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         Excel.Range rangeCopy = sh.Range["C" + (dde + 1), Chung.chuCaiTenCotExcel(cce) + (dde + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -242,6 +245,7 @@ namespace CALVEVIK
                     else
                     {
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dg - 1, dg, dg);
+                        dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         Excel.Range rangeCopy = sh.Range["C" + (dde + 1), Chung.chuCaiTenCotExcel(cce) + (dde + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);

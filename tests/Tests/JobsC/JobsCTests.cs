@@ -281,6 +281,13 @@ public class JobsCTests
             host.Sheet(Bien.nameS_TienDat).Activate();
             host.Click("btn_themHM_PhanBo");
             Assert.Equal("Gpbdat", T(sp, "A17"));
+
+            // Two items cleared by hand leave seven blank rows, so adding one deletes three: the
+            // numbering stops at the moved Gpbdat row and the first plot keeps its number.
+            sp.Activate();
+            sp.Range["C10:H15"].ClearContents();
+            host.Click("btn_themHM_PhanBo");
+            Assert.Equal(new[] { "2", "Gpbdat", "1" }, new[] { T(sp, "C10"), T(sp, "A14"), T(sp, "C15") });
             Assert.Empty(host.Dialogs);
         }
     }
