@@ -37,8 +37,7 @@ namespace CALVEVIK
                         }
                     }
                     // At least one allocation column is always produced, even when no items are
-                    // found. The second branch has no such floor, so there a count of zero copies
-                    // only the base columns.
+                    // found, as the table built for the items always has one.
                     if (sl_dong_hmpb == 0)
                     {
                         sl_dong_hmpb = 1;
@@ -96,6 +95,10 @@ namespace CALVEVIK
                         {
                             sl_dong_hmpb = sl_dong_hmpb + 1;
                         }
+                    }
+                    if (sl_dong_hmpb == 0)
+                    {
+                        sl_dong_hmpb = 1;
                     }
 
                     //Thêm cột
