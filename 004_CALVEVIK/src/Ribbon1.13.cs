@@ -153,7 +153,7 @@ namespace CALVEVIK
                 Worksheet ws_Td = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_TienDat] as Worksheet;
                 resetTienDat();
 
-                if (ws_Td.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (ws_Td.Visible != XlSheetVisibility.xlSheetVisible)
                 {
                     ws_Td.Visible = XlSheetVisibility.xlSheetVisible;
                 }

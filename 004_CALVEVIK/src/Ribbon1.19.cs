@@ -289,9 +289,9 @@ namespace CALVEVIK
                     case 1:
                         resetVat(wsVatTNDN1);
                         resetThueTNDN1(wsVatTNDN1);
-                        // Only a very-hidden sheet is made visible here. A sheet that is merely
-                        // hidden stays hidden and is still activated.
-                        if (wsVatTNDN1.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        // A hidden or very-hidden sheet is made visible here, so it can be
+                        // activated below.
+                        if (wsVatTNDN1.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN1.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }
@@ -313,7 +313,7 @@ namespace CALVEVIK
                     case 2:
                         resetVat(wsVatTNDN2);
                         resetThueTNDN2(wsVatTNDN2);
-                        if (wsVatTNDN2.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (wsVatTNDN2.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN2.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }
@@ -333,7 +333,7 @@ namespace CALVEVIK
                         // routines run on it.
                         resetThueTNDN1(wsVatTNDN);
                         resetThueTNDN2(wsVatTNDN);
-                        if (wsVatTNDN.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (wsVatTNDN.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }

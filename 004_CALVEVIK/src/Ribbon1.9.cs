@@ -184,7 +184,7 @@ namespace CALVEVIK
             if (Bien.loaiPP_TMDT() == 1)
             {
                 resetPhanBoVDTXDtheoTienDo1();
-                if (shVonDTXD.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (shVonDTXD.Visible != XlSheetVisibility.xlSheetVisible)
                 {
                     shVonDTXD.Visible = XlSheetVisibility.xlSheetVisible;
                 }
@@ -198,7 +198,7 @@ namespace CALVEVIK
             else if (Bien.loaiPP_TMDT() == 2)
             {
                 resetPhanBoVDTXDtheoTienDo2();
-                if (shVonDTXD_.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (shVonDTXD_.Visible != XlSheetVisibility.xlSheetVisible)
                 {
                     shVonDTXD_.Visible = XlSheetVisibility.xlSheetVisible;
                 }
