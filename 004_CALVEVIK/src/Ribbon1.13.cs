@@ -37,8 +37,7 @@ namespace CALVEVIK
                         }
                     }
                     // At least one allocation column is always produced, even when no items are
-                    // found. The second branch has no such floor, so there a count of zero copies
-                    // only the base columns.
+                    // found, as the table built for the items always has one.
                     if (sl_dong_hmpb == 0)
                     {
                         sl_dong_hmpb = 1;
@@ -97,6 +96,10 @@ namespace CALVEVIK
                             sl_dong_hmpb = sl_dong_hmpb + 1;
                         }
                     }
+                    if (sl_dong_hmpb == 0)
+                    {
+                        sl_dong_hmpb = 1;
+                    }
 
                     //Thêm cột
                     //TimCot
@@ -150,7 +153,7 @@ namespace CALVEVIK
                 Worksheet ws_Td = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_TienDat] as Worksheet;
                 resetTienDat();
 
-                if (ws_Td.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (ws_Td.Visible != XlSheetVisibility.xlSheetVisible)
                 {
                     ws_Td.Visible = XlSheetVisibility.xlSheetVisible;
                 }

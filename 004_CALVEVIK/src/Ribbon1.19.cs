@@ -78,6 +78,7 @@ namespace CALVEVIK
                         // There are empty rows left inside the block, so nothing is inserted and
                         // the region is adjusted starting from the row after the last filled one.
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dde - 1, dde, dg);
+                        dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         Excel.Range rangeCopy = sh.Range["C" + (dcd + 1), Chung.chuCaiTenCotExcel(cce) + (dcd + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -129,6 +130,7 @@ namespace CALVEVIK
                         dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dde - 1, dde, dg);
+                        dde = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gpbdat");
                         Excel.Range rangeCopy = sh.Range["C" + (dcd + 1), Chung.chuCaiTenCotExcel(cce) + (dcd + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -203,6 +205,7 @@ namespace CALVEVIK
                     else
                     {
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dg - 1, dg, dg);
+                        dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         Excel.Range rangeCopy = sh.Range["C" + (dde + 1), Chung.chuCaiTenCotExcel(cce) + (dde + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -242,6 +245,7 @@ namespace CALVEVIK
                     else
                     {
                         truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(sh, 4, dp + 1, dg - 1, dg, dg);
+                        dg = truyvan.timDong_TheoNoiDungCot(sh, 1, "Gcuoi");
                         Excel.Range rangeCopy = sh.Range["C" + (dde + 1), Chung.chuCaiTenCotExcel(cce) + (dde + 3)];
                         Excel.Range rangePaste = sh.Range["C" + (dp + 1), Chung.chuCaiTenCotExcel(cce) + (dp + 3)];
                         rangeCopy.Copy(Destination: rangePaste);
@@ -285,9 +289,9 @@ namespace CALVEVIK
                     case 1:
                         resetVat(wsVatTNDN1);
                         resetThueTNDN1(wsVatTNDN1);
-                        // Only a very-hidden sheet is made visible here. A sheet that is merely
-                        // hidden stays hidden and is still activated.
-                        if (wsVatTNDN1.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        // A hidden or very-hidden sheet is made visible here, so it can be
+                        // activated below.
+                        if (wsVatTNDN1.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN1.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }
@@ -309,7 +313,7 @@ namespace CALVEVIK
                     case 2:
                         resetVat(wsVatTNDN2);
                         resetThueTNDN2(wsVatTNDN2);
-                        if (wsVatTNDN2.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (wsVatTNDN2.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN2.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }
@@ -329,7 +333,7 @@ namespace CALVEVIK
                         // routines run on it.
                         resetThueTNDN1(wsVatTNDN);
                         resetThueTNDN2(wsVatTNDN);
-                        if (wsVatTNDN.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (wsVatTNDN.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             wsVatTNDN.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                         }
