@@ -206,8 +206,8 @@ namespace CALVEVIK
 
                         // The value row and the helper row both get the thousands format. A zero
                         // shows as "-".
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat =  "#.##0;-#.##0;-";
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + (dr+1), Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr+1)].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat =  "#,##0;-#,##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + (dr+1), Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr+1)].NumberFormat = "#,##0;-#,##0;-";
 
 
                         break;
@@ -295,7 +295,7 @@ namespace CALVEVIK
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         // For the percentage methods, the base column holds a share and is
                         // formatted as a percent.
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
@@ -373,7 +373,7 @@ namespace CALVEVIK
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
                         break;
                     case 4:
@@ -442,7 +442,7 @@ namespace CALVEVIK
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
                         break;
                 }

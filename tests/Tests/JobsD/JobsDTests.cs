@@ -121,6 +121,7 @@ public class JobsDTests
             Dat(cp, "O13:T13", 1);
             host.Click("btn_bangChiPhiSanXuatTimeline");
             Assert.Equal(110, So(cp, "P12"), 6);
+            Assert.Equal("110", cp.Range["P12"].Text); // the thousands format shows no decimals
             Assert.Equal(121, So(cp, "Q12"), 6);
             Assert.Equal(310, So(cp, "P10"), 6);
             Assert.Equal(410, So(cp, "P18"), 6);
