@@ -27,7 +27,7 @@ namespace CALVEVIK
             int bangKH = truyvan.timDong_TheoNoiDungCot(ws, 1, Bien.TieuChiSX.cpkhNhap);
 
             int dr = acCell.Row;
-            int duPhong_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangBH + 1, bangQL - 1);
+            int duPhong_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangSX + 1, bangBH - 1);
             int cpsc_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangQL + 1, bangKH - 1);
             int dau_cSL = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau");
             int cuoi_cTyle = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");

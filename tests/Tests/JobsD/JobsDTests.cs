@@ -130,6 +130,10 @@ public class JobsDTests
             ThemChiPhi(host, cp, "E19", 1);
             Assert.Equal("CP-vat", cp.Range["A18"].Value2);
             Assert.Null(cp.Range["D19"].Value2);
+            // Nor does a click on a filled line of the first block: the line keeps its values.
+            ThemChiPhi(host, cp, "E11", 1);
+            Assert.Equal(200, So(cp, "O11"));
+            Assert.Equal("=G12*C3*(1+H12)^(P9-O9)*P13", F(cp, "P12"));
             Dat(tt, "B64", 0);
             f = ThemChiPhi(host, cp, "E14", 0);
             Assert.False(f.IsDisposed);
