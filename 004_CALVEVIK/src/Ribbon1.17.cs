@@ -79,7 +79,7 @@ namespace CALVEVIK
                 // dDSP and dDSP+1.
                 for (int i = dtct + 1; i <= dvat - 1; i++)
                 {
-                    if (dt.Range[("C" + i), Type.Missing].Value != null)
+                    if (dt.Range[("C" + i), Type.Missing].Text != "")
                     {
                         sp.Cells[dDSP, cSP + demCot].Formula = "='" + dt.Name + "'!D" + i;
                         sp.Cells[dDSP + 1, cSP + demCot].Formula = "='" + dt.Name + "'!E" + i;

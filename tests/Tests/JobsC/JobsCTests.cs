@@ -222,11 +222,13 @@ public class JobsCTests
             sp.Range["G8"].Value = 1; sp.Range["H8"].Value = 3; sp.Range["I8"].Value = 4;
             Assert.Equal(new[] { 1000.0, 125.0, 375.0, 500.0, 1000.0 }, new[] { V(sp, "F7"), V(sp, "G7"), V(sp, "H7"), V(sp, "I7"), V(sp, "J6") });
 
-            // Back to one product: the three product columns become one.
+            // Back to one product: the three product columns become one. A code formula that gives
+            // nothing (row 13) is not a product: it gets no column, and the total column keeps clear.
             Pick(d2, 13, "btn_xoaSanPham", host);
             Pick(d2, 13, "btn_xoaSanPham", host);
+            d2.Range["C13"].Formula = "=IF(D13=\"\",\"\",1)";
             host.Click("btn_lapBangTinh");
-            Assert.Equal(new[] { "SP.B1", "Ccuoi" }, new[] { T(sp, "G3"), T(sp, "H1") });
+            Assert.Equal(new[] { "SP.B1", "Ccuoi", "" }, new[] { T(sp, "G3"), T(sp, "H1"), T(sp, "H3") });
             Assert.Equal(new[] { 1000.0, 1000.0 }, new[] { V(sp, "G7"), V(sp, "H6") });
             Assert.Empty(host.Dialogs);
         }
