@@ -366,10 +366,10 @@ namespace CALVEVIK
                             else if (acCell.Worksheet.Name == Bien.nameS_CPBH)
                             {
                                 // For a sales sheet under method 3 no formula is built, so odt
-                                // stays null and the range is cleared. This message appears once
-                                // for each period column.
+                                // stays null and the range is cleared. The message appears once.
                                 MessageBox.Show(@"Đối với chi phí bán hàng sản phẩm BĐS thì không có chi phí bảo trì"
                                 , @"Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                break;
                             }
                         }
                         range_.Value = odt;
