@@ -96,7 +96,7 @@ namespace CALVEVIK
             // The annual rate in report column E is turned into a per-period rate. It is used as
             // is for type 1, divided by 4 for type 2 and divided by 12 for type 3. For any other
             // value the cell keeps whatever it held before.
-            if (Bien.loaiThoiGian() == 1)//theo thang
+            if (Bien.loaiThoiGian() == 1)//theo nam
             {
                 sLaiVay.Range[Chung.chuCaiTenCotExcel(tcCdau - 2) + tdLvay.ToString()].Formula = "='" + Bien.nameS_BaoCao + "'!E" + td_lxVayCD;
             }
@@ -106,14 +106,14 @@ namespace CALVEVIK
                 sLaiVay.Range[Chung.chuCaiTenCotExcel(tcCdau - 2) + tdLvay.ToString()].Formula = "='" + Bien.nameS_BaoCao + "'!E" + td_lxVayCD + "/4";
             }
             else
-                    if (Bien.loaiThoiGian() == 3)//theo Nam
+                    if (Bien.loaiThoiGian() == 3)//theo thang
             {
                 sLaiVay.Range[Chung.chuCaiTenCotExcel(tcCdau - 2) + tdLvay.ToString()].Formula = "='" + Bien.nameS_BaoCao + "'!E" + td_lxVayCD + "/12";
             }
 
             string sBTC = "C" + tdBLVB.ToString();
-            // This is the rate cell times cell C of the row below BlvB, and it is shared by every
-            // interest formula below.
+            // This is the rate cell times cell C of the BlvB marker row (C3, the sensitivity
+            // multiplier), and it is shared by every interest formula below.
             string tapHop = Chung.chuCaiTenCotExcel(tcCdau - 2) + tdLvay.ToString() + "*" + sBTC;
             for (int i = 0; i < kh1; i++)
             {

@@ -69,7 +69,7 @@ namespace CALVEVIK
                 // Apply Excel’s Data Table (2-variable).
                 rngTable.Table(rngRowInput, rngColInput);
 
-                // Force a recalc of the result cells only
+                // Freeze the table's results as values
                 rngResult.Value2 = rngResult.Value2;
             }
             catch (Exception ex)
