@@ -27,7 +27,7 @@ namespace CALVEVIK
             int bangKH = truyvan.timDong_TheoNoiDungCot(ws, 1, Bien.TieuChiSX.cpkhNhap);
 
             int dr = acCell.Row;
-            int duPhong_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangBH + 1, bangQL - 1);
+            int duPhong_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangSX + 1, bangBH - 1);
             int cpsc_DauDM = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", bangQL + 1, bangKH - 1);
             int dau_cSL = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau");
             int cuoi_cTyle = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");
@@ -206,8 +206,8 @@ namespace CALVEVIK
 
                         // The value row and the helper row both get the thousands format. A zero
                         // shows as "-".
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat =  "#.##0;-#.##0;-";
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + (dr+1), Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr+1)].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat =  "#,##0;-#,##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + (dr+1), Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr+1)].NumberFormat = "#,##0;-#,##0;-";
 
 
                         break;
@@ -295,7 +295,7 @@ namespace CALVEVIK
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         // For the percentage methods, the base column holds a share and is
                         // formatted as a percent.
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
@@ -366,14 +366,14 @@ namespace CALVEVIK
                             else if (acCell.Worksheet.Name == Bien.nameS_CPBH)
                             {
                                 // For a sales sheet under method 3 no formula is built, so odt
-                                // stays null and the range is cleared. This message appears once
-                                // for each period column.
+                                // stays null and the range is cleared. The message appears once.
                                 MessageBox.Show(@"Đối với chi phí bán hàng sản phẩm BĐS thì không có chi phí bảo trì"
                                 , @"Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                break;
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
                         break;
                     case 4:
@@ -442,7 +442,7 @@ namespace CALVEVIK
                             }
                         }
                         range_.Value = odt;
-                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#.##0;-#.##0;-";
+                        wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL) + dr, Chung.chuCaiTenCotExcel(cuoi_cTyle) + dr].NumberFormat = "#,##0;-#,##0;-";
                         wb.Sheets[ws.Name].Range[Chung.chuCaiTenCotExcel(dau_cSL - 3) + dr].NumberFormat = "0%";
                         break;
                 }
