@@ -91,9 +91,9 @@ namespace CALVEVIK
 				// Nhap cong thuc P.B DT
 				for (int i = sumCreditR + 1; i <= firstPSP-1; i++)
 				{
-					// count advances only for rows with a value in C, so the linked columns are
-					// packed with no gaps for blank rows.
-					if ((sheetS.Range["C" + i.ToString(), Type.Missing].get_Value(Type.Missing) != null))
+					// count advances only for rows whose C shows text, as the column count above,
+					// so the linked columns are packed with no gaps for blank rows.
+					if ((sheetS.Range["C" + i.ToString(), Type.Missing].Text != ""))
 					{
 						//Them cong thuc: tinh tong V
 						sPBS.Cells[rowProduct, totalColPbspRow1 + count].Formula = "='" + sheetS.Name + "'!D" + i.ToString();
@@ -169,7 +169,7 @@ namespace CALVEVIK
 				// Nhap cong thuc P.B DT
 				for (int i3 = sumCreditR2 + 1; i3 <= firstPSP2-1; i3++)
 				{
-					if ((sheetS2.Range["C" + i3.ToString(), Type.Missing].get_Value(Type.Missing) != null))
+					if ((sheetS2.Range["C" + i3.ToString(), Type.Missing].Text != ""))
 					{
 						//Them cong thuc: tinh tong V
 						sPBS.Cells[rowProduct2, totalColPbspRow1_0 + count1].Formula = "='" + sheetS2.Name + "'!D" + i3.ToString();
