@@ -104,7 +104,7 @@ namespace CALVEVIK
                 {
                     DataTable tblGoc = new DataTable();
                     chung.selectDbSQLite(Bien.nameDb_SVDT, Bien.nameTb_SVDT, tblGoc);
-
+                    dgv_suatVDT.DataSource = tblGoc;
                 }
                 else
                 {
@@ -223,6 +223,10 @@ namespace CALVEVIK
             Excel.Range rCell = Globals.ThisAddIn.Application.ActiveCell;
 
             int dong = rCell.Row;
+            // The typed code is cleared below only where the form writes: above an active cell in
+            // the block of 2.XDTB (Gxd..Gtb) or of _2.XDTB (Gdtxd..Gtc).
+            bool trongKhoi = (wsCurrent.Name == Bien.nameS_XD && dong - 1 >= chung.timDongDau("C", 2, "Gxd") && dong - 1 <= chung.timDongCuoi("C", 2, "Gtb"))
+                || (wsCurrent.Name == Bien.nameS_XD_ && dong - 1 >= chung.timDongDau("C", 2, "Gdtxd") && dong - 1 <= chung.timDongCuoi("C", 2, "Gtc"));
 
             foreach (DataGridViewRow dataGridViewRow in dgv_suatVDT.Rows)
             {
@@ -255,10 +259,11 @@ namespace CALVEVIK
                         var o_SVDT_chuaHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "14");
                         var o_SVDT_sauHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "15");
 
-                        // For example, with Gxd at row 10 and Gtb at row 20, active rows 10 to 21
-                        // pass. At row 21 the target row is the Gtb row itself, which takes the
-                        // insert branch.
-                        if (dong >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
+                        // For example, with Gxd at row 10 and Gtb at row 20, dongDauTenCot is 11
+                        // and dongCuoiTenCot 19, so active rows 12 to 20 pass, as in SheetChange. At
+                        // row 20 the target row is 19, the last row above Gtb, which takes the insert
+                        // branch.
+                        if (dong - 1 >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
                         {
                             // Điều chỉnh cho SVDT Xây dựng (xd)
                             wsCurrent.Range[o_SVDT_chuaHSDN + (dong - 1), Type.Missing].set_Value(Type.Missing, "=F" + (dong - 1) + "*PRODUCT(G" + (dong - 1) + ":J" + (dong - 1) + ")");
@@ -610,7 +615,7 @@ namespace CALVEVIK
                         var o_SVDT_chuaHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "14");
                         var o_SVDT_sauHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "15");
 
-                        if (dong >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
+                        if (dong - 1 >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
                         {
                             // Điều chỉnh cho SVDT Xây dựng (xd)
                             wsCurrent.Range[o_SVDT_chuaHSDN + (dong - 1), Type.Missing].set_Value(Type.Missing, "=F" + (dong - 1) + "*PRODUCT(G" + (dong - 1) + ":J" + (dong - 1) + ")");
@@ -657,9 +662,12 @@ namespace CALVEVIK
                         }
                     }
                 }
-                // This runs for every grid row that did not break out, unchecked rows included. It
-                // uses rCell's current position, which an earlier row insert may have moved.
-                rCell.get_Offset(-1, 0).Value2 = "";
+                // This runs for every grid row that did not break out, unchecked rows included. An
+                // active cell outside the block, or on another sheet, leaves the cell above it as is.
+                if (trongKhoi)
+                {
+                    rCell.get_Offset(-1, 0).Value2 = "";
+                }
             }
 
 

@@ -80,6 +80,40 @@ public class JobsALookupTests
         }
     }
 
+    [Fact]
+    public void X2_RateFormWritesAndClearsOnlyInsideItsBlock()
+    {
+        using (var host = new Host())
+        {
+            host.NewProject();
+            Excel.Worksheet ws = host.Sheet(Bien.nameS_XD);
+            // The placeholder text as a code: the whole list is shown.
+            host.Type(ws, 13, 2, "Tìm kiếm");
+            var f = host.Form<frm_traSuatVonDauTu>();
+            Assert.NotEqual(0, F<DataGridView>(f, "dgv_suatVDT").Rows.Count);
+            f.Close();
+
+            // OK with the active cell moved to another sheet, to row 1, or onto the row below Gxd (11).
+            Excel.Worksheet tt = host.Sheet(Bien.nameS_thongTin);
+            host.Type(ws, 13, 2, "M.11");
+            tt.Activate();
+            tt.Range["C6"].Select();
+            F<Button>(host.Form<frm_traSuatVonDauTu>(), "btn_dongY").PerformClick();
+            Assert.Equal(2025.0, tt.Range["C5"].Value2);
+            host.Type(ws, 13, 2, "M.11");
+            ws.Range["B1"].Select();
+            F<Button>(host.Form<frm_traSuatVonDauTu>(), "btn_dongY").PerformClick();
+            Assert.Null(host.Form<frm_traSuatVonDauTu>());
+            host.Type(ws, 13, 2, "M.11");
+            ws.Range["B12"].Select();
+            f = host.Form<frm_traSuatVonDauTu>();
+            F<DataGridView>(f, "dgv_suatVDT").Rows[0].Cells[0].Value = true;
+            F<Button>(f, "btn_dongY").PerformClick();
+            Assert.Equal("Gxd", ws.Range["C11"].Value2);
+            Assert.Equal("I", ws.Range["B11"].Value2);
+        }
+    }
+
     // ThongTin!C22 = 2 (one overall rate) looks up on _2.XDTB and writes suatVDT, with no
     // equipment row; ThongTin!C5 picks the year's database.
     [Theory]
