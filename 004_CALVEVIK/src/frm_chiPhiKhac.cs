@@ -116,11 +116,10 @@ namespace CALVEVIK
                         // Vtm lies below the inserted row.
                         rowdVtm = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Vtm");
                     }
-                    // The first row whose check cell has ever been set, true or false, ends the
-                    // loop at the break below. So at most one item is written per click. Only a
-                    // true value writes item data, while the renumbering and row sizing run for
-                    // both.
-                    if (row.Cells[0].Value != null)
+                    // The first ticked row ends the loop at the break below, so at most one item
+                    // is written per click; the renumbering and row sizing follow it. A row
+                    // ticked and then unticked is passed over like one never ticked.
+                    if (row.Cells[0].Value != null && Convert.ToBoolean(row.Cells[0].Value) == true)
                     {
                         if (Convert.ToBoolean(row.Cells[0].Value) == true)
                         {
@@ -274,8 +273,8 @@ namespace CALVEVIK
                         break;
                     }
 
-                    // This is reached only for rows whose check cell was never set. It blanks the
-                    // number cell above the active cell before moving to the next grid row.
+                    // This is reached only for rows that are not ticked. It blanks the number cell
+                    // above the active cell before moving to the next grid row.
                     activeCell.get_Offset(-1, 0).Value2 = "";
                 }
             }

@@ -186,6 +186,26 @@ public class JobsALookupTests
     }
 
     [Fact]
+    public void X2_OtherCostWrittenFromTheTickedRowAfterAnUnticked()
+    {
+        using (var host = new Host())
+        {
+            host.NewProject();
+            Excel.Worksheet ws = host.Sheet(Bien.nameS_TMDT);
+            host.Type(ws, 19, 2, "thẩm");
+            var f = host.Form<frm_chiPhiKhac>();
+            var dgv = F<DataGridView>(f, "dgv_chiPhiKhac");
+            dgv.Rows[0].Cells[0].Value = true;
+            dgv.Rows[0].Cells[0].Value = false;
+            dgv.Rows[1].Cells[0].Value = true;
+            object chon = dgv.Rows[1].Cells[1].Value;
+            F<Button>(f, "btn_dongY").PerformClick();
+            Assert.Equal(chon, ws.Range["C19"].Value2);
+            Assert.Equal(1.0, ws.Range["B19"].Value2);
+        }
+    }
+
+    [Fact]
     public void X2_BasementRateFillsTheRateColumns()
     {
         using (var host = new Host())
