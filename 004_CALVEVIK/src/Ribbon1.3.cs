@@ -58,9 +58,9 @@ namespace CALVEVIK
                 // other text containing those letters is also treated as a heading.
                 if (text.Contains("HM"))
                 {
-                    // A heading on the first row of the range only opens a group. There is no
-                    // earlier group to close.
-                    if (i == GXD)
+                    // The first heading only opens a group. There is no earlier group to close,
+                    // and rows above it, blank or not, belong to no group.
+                    if (firstRowSum == 1)
                     {
                         firstRowSum = i + 1;
                         continue;
@@ -172,9 +172,10 @@ namespace CALVEVIK
                 text = text.ToUpper();
                 if (text.Contains("HM"))
                 {
-                    // Unlike the building section, there is no continue here. The first heading
-                    // falls through and is still recorded in the address lists.
-                    if (i == GTB)
+                    // Unlike the building section, there is no continue here. The first heading,
+                    // wherever it lies in the range, falls through and is still recorded in the
+                    // address lists.
+                    if (firstRowSum == 1)
                     {
                         firstRowSum = i + 1;
                     }
@@ -278,8 +279,9 @@ namespace CALVEVIK
                 text = text.ToUpper();
                 if (text.Contains("HM"))
                 {
-                    // A heading on the first range row only sets the start of its item rows.
-                    if (i == Gdtxd)
+                    // The first heading only sets the start of its item rows, even when rows
+                    // come before it.
+                    if (firstRowSum == 1)
                     {
                         firstRowSum = i + 1;
                     }

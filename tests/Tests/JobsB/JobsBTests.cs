@@ -90,6 +90,36 @@ public class JobsBTests
     }
 
     [Fact]
+    public void X33_BlankRowLeftAtTheTopOfTheBlocks()
+    {
+        using (var h = new Host())
+        {
+            // HM 2 added two rows below HM 1, and an equipment line of HM 1 typed then cleared:
+            // deleting HM 1 leaves a blank row at the top of both sections, above the new HM 1.
+            h.NewProject();
+            var ws = h.Sheet("2.XDTB");
+            ws.Activate();
+            ws.Range["D17"].Value = "Máy bơm";
+            ws.Range["D14"].Select();
+            h.Click("btn_themHangMucXD");
+            ws.Range["D18"].Value = "";
+            ws.Range["B12"].Select();
+            h.Click("btn_xoaHangMuc");
+            Assert.Equal(new[] { "", "HM 1", "", "HM 1" }, new[] { T(ws, "C12"), T(ws, "C13"), T(ws, "C16"), T(ws, "C17") });
+            Assert.Equal(new[] { "=SUBTOTAL(9,K14:K14)", "=SUBTOTAL(9,K18:K18)" }, new[] { F(ws, "K13").ToUpper(), F(ws, "K17").ToUpper() });
+            // The same on the combined sheet of method 2.
+            ws = h.Sheet("_2.XDTB");
+            ws.Activate();
+            ws.Range["D14"].Select();
+            h.Click("btn_themHangMucXD");
+            ws.Range["B12"].Select();
+            h.Click("btn_xoaHangMuc");
+            Assert.Equal(new[] { "", "HM 1", "=SUBTOTAL(9,K14:K14)" }, new[] { T(ws, "C12"), T(ws, "C13"), F(ws, "K13").ToUpper() });
+            Assert.Empty(h.Dialogs);
+        }
+    }
+
+    [Fact]
     public void X11_X15_X35_InvestmentChainMethod1()
     {
         using (var h = new Host())
