@@ -128,17 +128,30 @@ namespace CALVEVIK
                     int dongDauTenTB = truyvan.timDongDauNameSheet(Bien.nameS_XD, "C", 3, "Gtb");
                     int dongCuoiTenTB = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 3, "Gtc");
 
+                    // The equipment items are counted the same way: an equipment item deleted on
+                    // its own leaves fewer of them than construction items.
+                    int dongCuoiTenTB__ = 0;
+                    if (dongDauTenTB > 0 && dongCuoiTenTB >= dongDauTenTB)
+                    {
+                        for (int i = dongDauTenTB; i <= dongCuoiTenTB; i++)
+                        {
+                            if (ws1.Cells[i, "B"].Value != null)
+                            {
+                                dongCuoiTenTB__++;
+                            }
+                        };
+                    };
+
                     int dong1TenTB_Bang2_ = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
                     int dongCuoiTenTB_Bang2_ = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
-                    // The equipment block is resized to the item count taken from the construction
-                    // range, not to a count of the equipment rows themselves.
-                    if (dongCuoiTenXD__ > 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) > dongCuoiTenXD__)
+                    // The equipment block is resized to the equipment item count.
+                    if (dongCuoiTenTB__ > 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) > dongCuoiTenTB__)
                     {
-                        ws2.Rows[(dong1TenTB_Bang2_ + dongCuoiTenXD__) + ":" + dongCuoiTenTB_Bang2_, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
+                        ws2.Rows[(dong1TenTB_Bang2_ + dongCuoiTenTB__) + ":" + dongCuoiTenTB_Bang2_, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
                     }
-                    else if ((dongCuoiTenXD__ > 0) && (dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) >= 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) < dongCuoiTenXD__)
+                    else if ((dongCuoiTenTB__ > 0) && (dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) >= 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) < dongCuoiTenTB__)
                     {
-                        ws2.Rows[(dongCuoiTenTB_Bang2_ + 1) + ":" + (dongCuoiTenTB_Bang2_ + dongCuoiTenXD__ - ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
+                        ws2.Rows[(dongCuoiTenTB_Bang2_ + 1) + ":" + (dongCuoiTenTB_Bang2_ + dongCuoiTenTB__ - ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
                     }
 
                     // The boundaries are found again after resizing, for the same reason as the
@@ -148,7 +161,7 @@ namespace CALVEVIK
 
                     // The guard and the loop walk the equipment range found between "Gtb" and
                     // "Gtc" in the source sheet. The writes start at the block's first row.
-                    if (dongCuoiTenXD__ > 0 && dongTenXD_Tam2_2 >= dongTenXD_Tam_2_ && dongCuoiTenTB >= dongDauTenTB && dongCuoiTenXD__ <= (dongTenXD_Tam2_2 - dongTenXD_Tam_2_ + 1))
+                    if (dongCuoiTenTB__ > 0 && dongTenXD_Tam2_2 >= dongTenXD_Tam_2_ && dongCuoiTenTB >= dongDauTenTB && dongCuoiTenTB__ <= (dongTenXD_Tam2_2 - dongTenXD_Tam_2_ + 1))
                     {
                         int k = 0;
                         for (int i = dongDauTenTB; i <= dongCuoiTenTB; i++)

@@ -189,6 +189,26 @@ public class JobsBTests
     }
 
     [Fact]
+    public void X11_FewerEquipmentItemsThanConstructionItems()
+    {
+        using (var h = new Host())
+        {
+            var xd = HaiHangMuc(h, 1);
+            var tmdt = h.Sheet("TMDT");
+            h.Click("btn_TMDT");
+            // X33 on HM 1's equipment item deletes it alone; X11 again lists the one left.
+            xd.Activate();
+            xd.Range["D17"].Select();
+            h.Click("btn_xoaHangMuc");
+            h.Click("btn_TMDT");
+            Assert.Equal(new[] { "='2.XDTB'!K17", "Gqlda" }, new[] { F(tmdt, "I12"), T(tmdt, "A13") });
+            Assert.Equal(50e6, V(tmdt, "I11"));
+            Assert.Equal(300e6, V(tmdt, "I8"));
+            Assert.Empty(h.Dialogs);
+        }
+    }
+
+    [Fact]
     public void Method2Sheets_AndSixPeriods()
     {
         using (var h = new Host())
