@@ -19,11 +19,11 @@ namespace CALVEVIK
 		{
             Excel.Workbook wb =Globals.ThisAddIn.Application.ActiveWorkbook;
 			Excel.Worksheet shHienHanh = Globals.ThisAddIn.Application.ActiveSheet; // worksheet đang chọn
-			Excel.Worksheet shCongTrinh = wb.Sheets[Bien.nameS_XD]; // worksheet Dự toán
-			Excel.Worksheet shCongTrinh_=wb.Sheets[Bien.nameS_XD_];
-			Excel.Worksheet shHamMoRong = wb.Sheets[Bien.nameS_HamMR]; // worksheet Hầm mở rộng
 			
 			try {
+				Excel.Worksheet shCongTrinh = wb.Sheets[Bien.nameS_XD]; // worksheet Dự toán
+				Excel.Worksheet shCongTrinh_=wb.Sheets[Bien.nameS_XD_];
+				Excel.Worksheet shHamMoRong = wb.Sheets[Bien.nameS_HamMR]; // worksheet Hầm mở rộng
                 truyvan.offScr();
 				if(shHienHanh.Name== Bien.nameS_XD) {
 					Excel.Range cl=Globals.ThisAddIn.Application.ActiveCell;
@@ -38,7 +38,7 @@ namespace CALVEVIK
 
                     if (cl.Row >= ohCuoi && cl.Row <= ohDau)
                     {
-						if(shHamMoRong.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden) { // khi sheet được ẩn
+						if(shHamMoRong.Visible != Excel.XlSheetVisibility.xlSheetVisible) { // khi sheet được ẩn
 							shHamMoRong.Visible=Excel.XlSheetVisibility.xlSheetVisible;
 						}
 						
@@ -242,7 +242,7 @@ namespace CALVEVIK
 
                     if (cl.Row >= ohCuoi && cl.Row <= ohDau)
                     {
-						if(shHamMoRong.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden) { // khi sheet được ẩn
+						if(shHamMoRong.Visible != Excel.XlSheetVisibility.xlSheetVisible) { // khi sheet được ẩn
 							shHamMoRong.Visible=Excel.XlSheetVisibility.xlSheetVisible;
 						}
 						

@@ -35,7 +35,7 @@ namespace CALVEVIK
                 // changes nothing.
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    if (ws2.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (ws2.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         ws2.Visible = XlSheetVisibility.xlSheetVisible;
                     }
@@ -259,7 +259,7 @@ namespace CALVEVIK
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    if (ws2_2.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (ws2_2.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         ws2_2.Visible = XlSheetVisibility.xlSheetVisible;
                     }
