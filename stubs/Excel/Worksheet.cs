@@ -80,6 +80,8 @@ namespace Microsoft.Office.Interop.Excel
             var p = s.Split(':');
             if (int.TryParse(p[0], out int r1)) return X.Range(r1, 1, int.Parse(p[1]), XLHelper.MaxColumnNumber);
             if (!p[0].Any(char.IsDigit)) return X.Range(1, XLHelper.GetColumnNumberFromLetter(p[0]), XLHelper.MaxRowNumber, XLHelper.GetColumnNumberFromLetter(p[1]));
+            // As in Excel, an address outside the sheet (row 0, say) is refused.
+            if (!XLHelper.IsValidA1Address(p[0]) || !XLHelper.IsValidA1Address(p[1])) throw new System.Runtime.InteropServices.COMException("Exception from HRESULT: 0x800A03EC", unchecked((int)0x800A03EC));
             return X.Range(p[0] + ":" + p[1]);
         }
 
