@@ -226,9 +226,9 @@ namespace CALVEVIK
                 {
                     resetTinhChiPhi(wsCPSX);
 
-                    // Only very hidden sheets are made visible, and only visible sheets are
-                    // hidden. A sheet that is merely hidden is left as it is.
-                    if (wsCPSX.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    // A hidden or very hidden sheet is made visible, and only visible sheets are
+                    // hidden.
+                    if (wsCPSX.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         wsCPSX.Visible = XlSheetVisibility.xlSheetVisible;
                     }
@@ -244,7 +244,7 @@ namespace CALVEVIK
                 {
                     resetTinhChiPhi(wsCPBH);
 
-                    if (wsCPBH.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (wsCPBH.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         wsCPBH.Visible = XlSheetVisibility.xlSheetVisible;
                     }
@@ -261,14 +261,14 @@ namespace CALVEVIK
 
                     resetTinhChiPhi(wsCPSX);
 
-                    if (wsCPBH.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (wsCPBH.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         wsCPBH.Visible = XlSheetVisibility.xlSheetVisible;
                     }
 
 
 
-                    if (wsCPSX.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (wsCPSX.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         wsCPSX.Visible = XlSheetVisibility.xlSheetVisible;
                     }

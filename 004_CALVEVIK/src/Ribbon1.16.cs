@@ -490,7 +490,7 @@ namespace CALVEVIK
 
                     // A sheet can be activated only while it is visible, so visibility is restored
                     // before calling Activate.
-                    if (sht_PBHmm.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (sht_PBHmm.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         sht_PBHmm.Visible = XlSheetVisibility.xlSheetVisible;
                     }
@@ -505,7 +505,7 @@ namespace CALVEVIK
 
                     resetPhanBo_SanPham_3();
 
-                    if (sht_PBHm.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (sht_PBHm.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         sht_PBHm.Visible = XlSheetVisibility.xlSheetVisible;
                     }

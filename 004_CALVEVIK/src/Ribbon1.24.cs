@@ -9,7 +9,7 @@ namespace CALVEVIK
     public partial class Ribbon1
     {
         /// <summary>
-        /// Resets the cash-flow sheet, reveals it if very hidden and brings it forward; any failure
+        /// Resets the cash-flow sheet, reveals it if hidden and brings it forward; any failure
         /// is logged and the user is shown the error-log folder.
         /// </summary>
         private void btn_dongTien1_Click(object sender, RibbonControlEventArgs e)
@@ -19,9 +19,8 @@ namespace CALVEVIK
                 truyvan.offScr();
                 Excel.Worksheet sheet = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_DongTien] as Excel.Worksheet;
                 resetDongTien();
-                // Only the very-hidden state is changed, so a sheet hidden the ordinary way stays
-                // hidden before Activate.
-                if (sheet.Visible == XlSheetVisibility.xlSheetVeryHidden) sheet.Visible = XlSheetVisibility.xlSheetVisible;
+                // A sheet hidden in either way is made visible before Activate.
+                if (sheet.Visible != XlSheetVisibility.xlSheetVisible) sheet.Visible = XlSheetVisibility.xlSheetVisible;
                 sheet.Activate();
             }
             catch (Exception ex)

@@ -290,9 +290,8 @@ namespace CALVEVIK
         private void btn_hienBangNoiSuy_Click(object sender, RibbonControlEventArgs e)
         {
             Worksheet ws = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_noiSuy] as Worksheet;
-            // This only toggles between very hidden and visible. A sheet that is merely hidden is
-            // activated without being made visible.
-            if (ws.Visible == XlSheetVisibility.xlSheetVeryHidden)
+            // A hidden or very hidden sheet is made visible before it is activated.
+            if (ws.Visible != XlSheetVisibility.xlSheetVisible)
             {
                 ws.Visible = XlSheetVisibility.xlSheetVisible;
                 ws.Activate();
@@ -315,7 +314,7 @@ namespace CALVEVIK
         private void btn_hienBangHeSoVung_Click(object sender, RibbonControlEventArgs e)
         {
             Worksheet ws = Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_Vung] as Worksheet;
-            if (ws.Visible == XlSheetVisibility.xlSheetVeryHidden)
+            if (ws.Visible != XlSheetVisibility.xlSheetVisible)
             {
                 ws.Visible = XlSheetVisibility.xlSheetVisible;
                 ws.Activate();

@@ -184,7 +184,7 @@ namespace CALVEVIK
                     ws2.Range["K" + (dongTenXD_Tam_2_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_2_ + ":K" + dongTenXD_Tam2_2 + ")";
 
                     //---noi suy
-                    if (wsNoiSuy.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                    if (wsNoiSuy.Visible != XlSheetVisibility.xlSheetVisible)
                     {
                         wsNoiSuy.Visible = XlSheetVisibility.xlSheetVisible;
                     }

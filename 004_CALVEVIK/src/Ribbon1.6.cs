@@ -19,7 +19,7 @@ namespace CALVEVIK
             if (Bien.loaiPP_TMDT() == 1)
             {
                 resetChiPhiDuPhong1();
-                if (s_dp.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (s_dp.Visible != XlSheetVisibility.xlSheetVisible)
                     s_dp.Visible = XlSheetVisibility.xlSheetVisible;
                 if (s_dp_.Visible == XlSheetVisibility.xlSheetVisible)
                     s_dp_.Visible = XlSheetVisibility.xlSheetVeryHidden;
@@ -29,7 +29,7 @@ namespace CALVEVIK
             if (Bien.loaiPP_TMDT() == 2)
             {
                 resetChiPhiDuPhong2();
-                if (s_dp_.Visible == XlSheetVisibility.xlSheetVeryHidden)
+                if (s_dp_.Visible != XlSheetVisibility.xlSheetVisible)
                     s_dp_.Visible = XlSheetVisibility.xlSheetVisible;
                 if (s_dp.Visible == XlSheetVisibility.xlSheetVisible)
                     s_dp.Visible = XlSheetVisibility.xlSheetVeryHidden;

@@ -89,7 +89,7 @@ namespace CALVEVIK
                 if (Bien.loaiPP_TMDT() == 1)
                 {
                     resetPhanBoHM_1();
-                    if (s1HM.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                    if (s1HM.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                     {
                         s1HM.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                     }
@@ -103,7 +103,7 @@ namespace CALVEVIK
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
                     resetPhanBoHM_2();
-                    if (s2HM.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                    if (s2HM.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                     {
                         s2HM.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                     }

@@ -271,7 +271,7 @@ namespace CALVEVIK
                 Excel.Worksheet wsMucLuc = (Excel.Worksheet)Globals.ThisAddIn.Application.ActiveWorkbook.Sheets[Bien.nameS_MucLuc];
 
                 // Kiểm tra nếu sheet "MucLuc" bị ẩn, thì hiển thị nó
-                if (wsMucLuc.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                if (wsMucLuc.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                 {
                     wsMucLuc.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                 }
@@ -374,7 +374,7 @@ namespace CALVEVIK
                 Excel.Worksheet wsTMDT_ = wb.Sheets[Bien.nameS_TMDT_] as Excel.Worksheet;
 
                 // Hiện sheet GPMB
-                if (wsGPMB.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                if (wsGPMB.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                 {
                     wsGPMB.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                 }
@@ -439,7 +439,7 @@ namespace CALVEVIK
                 if (Bien.loaiPP_TMDT() == 1)
                 {
                     // Chuyển tiếp tục vào sheet "XD"
-                    if (ws.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                    if (ws.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                     {
                         ws.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                     }
@@ -467,7 +467,7 @@ namespace CALVEVIK
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
                     // Chuyển tiếp tục vào sheet "XD_"
-                    if (ws_.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                    if (ws_.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                     {
                         ws_.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                     }

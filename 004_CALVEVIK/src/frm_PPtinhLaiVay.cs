@@ -72,7 +72,7 @@ namespace CALVEVIK
                 // lập lại bảng lãi vay theo phương pháp vừa chọn
                 Globals.Ribbons.Ribbon1.resetLaiVay();
 
-                if (sheet_laiVay.Visible == Excel.XlSheetVisibility.xlSheetVeryHidden)
+                if (sheet_laiVay.Visible != Excel.XlSheetVisibility.xlSheetVisible)
                 {
                     sheet_laiVay.Visible = Excel.XlSheetVisibility.xlSheetVisible;
                 }
