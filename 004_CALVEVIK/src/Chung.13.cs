@@ -1,6 +1,0 @@
-namespace CALVEVIK
-{
-    public partial class Chung
-    {
-    }
-}
