@@ -15,7 +15,7 @@ namespace CheckLicenseWF.Data
     internal class QuanLyData
     {
         /// <summary>
-        /// Not used by the shown code; the data folder comes from CALVEVIK.Bien.PathThuMucData.
+        /// Not used; the data folder comes from CALVEVIK.Bien.PathThuMucData.
         /// </summary>
         private const string TenThuMucGoc = "CheckLicenseTELTAREN-FS";
         private const string TenThuMucDuLieu = "Data";
@@ -196,8 +196,8 @@ namespace CheckLicenseWF.Data
                     // Files in ChiTaoKhiThieu mode are written only when absent, so user edits
                     // survive an update; all current entries use the other mode and are always
                     // overwritten.
-                    bool coCauTrucDachBuoc = mt.CheDo == CheDoCapNhat.ChiTaoKhiThieu;
-                    if (coCauTrucDachBuoc && File.Exists(duongDanDich))
+                    bool chiTaoKhiThieu = mt.CheDo == CheDoCapNhat.ChiTaoKhiThieu;
+                    if (chiTaoKhiThieu && File.Exists(duongDanDich))
                     {
                         continue;
                     }
@@ -352,9 +352,9 @@ namespace CheckLicenseWF.Data
                     return ketQua;
                 }
 
-                byte[] batLoai = new byte[daDoc];
-                Buffer.BlockCopy(ketQua, 0, batLoai, 0, daDoc);
-                return batLoai;
+                byte[] phanDaDoc = new byte[daDoc];
+                Buffer.BlockCopy(ketQua, 0, phanDaDoc, 0, daDoc);
+                return phanDaDoc;
             }
             catch
             {
@@ -366,9 +366,9 @@ namespace CheckLicenseWF.Data
         {
             string tenResource = TimTenTaiNguyenDayDu(asm, duoiTaiNguyen);
 
-            using (Stream ngu = asm.GetManifestResourceStream(tenResource))
+            using (Stream nguon = asm.GetManifestResourceStream(tenResource))
             {
-                if (ngu == null)
+                if (nguon == null)
                 {
                     throw new InvalidOperationException("Stream null: " + tenResource);
                 }
@@ -382,7 +382,7 @@ namespace CheckLicenseWF.Data
                 // marker is written.
                 using (FileStream fs = new FileStream(duongDanDich, FileMode.Create, FileAccess.Write, FileShare.None))
                 {
-                    ngu.CopyTo(fs);
+                    nguon.CopyTo(fs);
                 }
             }
         }
