@@ -9,7 +9,7 @@ namespace CALVEVIK
         /// <summary>
         /// Draws a four-row header over columns cotDau..cotCuoi starting at row dongDau: phase
         /// labels, year, quarter or month, then period index. Nothing is drawn unless the column
-        /// count equals timeKthacToanBo from cacMocThoiGian.
+        /// count equals tongThoiGian from cacMocThoiGian.
         /// </summary>
         public void keBangNamDuAnNgang(Excel.Worksheet wsX, int dongDau, int cotDau, int cotCuoi)
         {
@@ -19,25 +19,25 @@ namespace CALVEVIK
             if (dongDau < 1 || cotDau < 1) return;
             if (cotCuoi < cotDau) return;
 
-            int nam_dauKH = 1;
-            int quy_dauKH = 1;
-            int thang_dauKH = 1;
+            int namLapDuAn = 1;
+            int quyLapDuAn = 1;
+            int thangLapDuAn = 1;
 
-            int nam_time25 = 1;
-            int quy_time25 = 1;
-            int thang_time25 = 1;
-            int timeKhac = 1;
+            int namCB = 1;
+            int quyChuanBi = 1;
+            int thangChuanBi = 1;
+            int timeFS_DenCB = 1;
 
-            int timeUocThienHien = 1;
-            int timeVuotTmdt = 1;
-            int timeKthacToanBo = 1;
+            int timeCB = 1;
+            int timeXD = 1;
+            int tongThoiGian = 1;
 
-            cacMocThoiGian(ref nam_dauKH, ref quy_dauKH, ref thang_dauKH, ref nam_time25, ref quy_time25, ref thang_time25, ref
-                timeKhac, ref timeUocThienHien, ref timeVuotTmdt, ref timeKthacToanBo);
+            cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref
+                timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
             // Guard: one column per period. For example, cotDau = 5 with 20 periods requires
             // cotCuoi = 24.
-            if (cotCuoi - cotDau + 1 != timeKthacToanBo) return;
+            if (cotCuoi - cotDau + 1 != tongThoiGian) return;
 
             // B10 on the settings sheet picks the unit: 1 is year, 2 is quarter, 3 is month. Any
             // other value leaves the header cleared, with only the period row filled.
@@ -49,31 +49,31 @@ namespace CALVEVIK
             if (rOld.MergeCells == true) rOld.UnMerge();
             rOld.ClearContents();
 
-            object[,] arrayTimeKhai = new object[1, timeKthacToanBo];
-            for (int k = 0; k < timeKthacToanBo; k++)
+            object[,] arrayTimeKhai = new object[1, tongThoiGian];
+            for (int k = 0; k < tongThoiGian; k++)
                 arrayTimeKhai[0, k] = k;
             Excel.Range rTimeKhai = wsX.Range[wsX.Cells[dongDau + 3, cotDau], wsX.Cells[dongDau + 3, cotCuoi]] as Excel.Range; rTimeKhai.Value2 = arrayTimeKhai;
             rTimeKhai.NumberFormat = "0";
 
-            object[,] arrayNoi = new object[1, timeKthacToanBo];
-            object[,] arrayNgoai = new object[1, timeKthacToanBo];
+            object[,] arrayNoi = new object[1, tongThoiGian];
+            object[,] arrayNgoai = new object[1, tongThoiGian];
 
             switch (optionKeBang)
             {
                 case 1:
                     // Năm
-                    for (int i = 0; i < timeKthacToanBo; i++)
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
-                        arrayNgoai[0, i] = nam_dauKH + i;
+                        arrayNgoai[0, i] = namLapDuAn + i;
                         arrayNoi[0, i] = "";
                     }
                     break;
                 case 2:
                     // Quý
-                    int _noic = quy_dauKH;
-                    int _ngoaic = nam_dauKH;
+                    int _noic = quyLapDuAn;
+                    int _ngoaic = namLapDuAn;
 
-                    for (int i = 0; i < timeKthacToanBo; i++)
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
                         arrayNgoai[0, i] = _ngoaic;
                         arrayNoi[0, i] = _noic;
@@ -89,10 +89,10 @@ namespace CALVEVIK
                     break;
                 case 3:
                     // Tháng
-                    int _noic2 = thang_dauKH;
-                    int _ngoaic2 = nam_dauKH;
+                    int _noic2 = thangLapDuAn;
+                    int _ngoaic2 = namLapDuAn;
 
-                    for (int i = 0; i < timeKthacToanBo; i++)
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
                         arrayNgoai[0, i] = _ngoaic2;
                         arrayNoi[0, i] = _noic2;
@@ -123,28 +123,28 @@ namespace CALVEVIK
                 int first = cotDau;
                 // Year row: consecutive cells with the same year are grouped and centred across.
                 // The loop runs one step past cotCuoi so the last group is flushed.
-                string _optionAcross = Convert.ToString(wsX.Cells[dongDau + 1, cotDau].Value2);
+                string namNhom = Convert.ToString(wsX.Cells[dongDau + 1, cotDau].Value2);
 
                 for (int i = cotDau; i <= cotCuoi + 1; i++)
                 {
-                    string _optionAcrossI = "";
+                    string namCot = "";
 
                     if (i <= cotCuoi)
-                        _optionAcrossI = Convert.ToString(wsX.Cells[dongDau + 1, i].Value2);
+                        namCot = Convert.ToString(wsX.Cells[dongDau + 1, i].Value2);
 
-                    if (i > cotCuoi || _optionAcrossI != _optionAcross)
+                    if (i > cotCuoi || namCot != namNhom)
                     {
                         int last = i - 1;
 
                         if (last >= first)
                         {
                             Excel.Range rAcross = wsX.Range[wsX.Cells[dongDau + 1, first], wsX.Cells[dongDau + 1, last]] as Excel.Range;
-                            datTextCenterAcross(rAcross, _optionAcross);
+                            datTextCenterAcross(rAcross, namNhom);
                             rAcross.NumberFormat = "\"Năm \"#";
                         }
 
                         first = i;
-                        _optionAcross = _optionAcrossI;
+                        namNhom = namCot;
                     }
                 }
             }
@@ -153,16 +153,16 @@ namespace CALVEVIK
             switch (optionKeBang)
             {
                 case 1:
-                    cotBat = cotDau + (nam_time25 - nam_dauKH);
+                    cotBat = cotDau + (namCB - namLapDuAn);
                     break;
                 case 2:
                     // Column where the preparation phase starts, counted in quarters from the
-                    // first plan period. For example, plan Q2 of 2020 and time25 Q3 of 2021 give
+                    // first plan period. For example, plan Q2 of 2020 and preparation Q3 of 2021 give
                     // cotDau + 4 - 1 + 2 = cotDau + 5.
-                    cotBat = cotDau + (nam_time25 - nam_dauKH) * 4 - (quy_dauKH - 1) + (quy_time25 - 1);
+                    cotBat = cotDau + (namCB - namLapDuAn) * 4 - (quyLapDuAn - 1) + (quyChuanBi - 1);
                     break;
                 case 3:
-                    cotBat = cotDau + (nam_time25 - nam_dauKH) * 12 - (thang_dauKH - 1) + (thang_time25 - 1);
+                    cotBat = cotDau + (namCB - namLapDuAn) * 12 - (thangLapDuAn - 1) + (thangChuanBi - 1);
                     break;
                 default:
                     break;
@@ -175,28 +175,28 @@ namespace CALVEVIK
 
             if (cotBat > cotDau)
             {
-                Excel.Range rQDNC = wsX.Range[wsX.Cells[dongDau, cotDau], wsX.Cells[dongDau, cotBat - 1]] as Excel.Range;
-                datTextCenterAcross(rQDNC, "GĐ_ N.cứu");
+                Excel.Range rNghienCuu = wsX.Range[wsX.Cells[dongDau, cotDau], wsX.Cells[dongDau, cotBat - 1]] as Excel.Range;
+                datTextCenterAcross(rNghienCuu, "GĐ_ N.cứu");
             }
 
-            // Phases are laid out back to back: preparation for timeUocThienHien columns, then
-            // construction for timeVuotTmdt columns. Each span is cut off at cotCuoi.
-            int cotBat2 = cotBat + timeUocThienHien;
-            if (timeUocThienHien > 0 && cotBat <= cotCuoi)
+            // Phases are laid out back to back: preparation for timeCB columns, then
+            // construction for timeXD columns. Each span is cut off at cotCuoi.
+            int cotBat2 = cotBat + timeCB;
+            if (timeCB > 0 && cotBat <= cotCuoi)
             {
-                int last2 = cotBat + timeUocThienHien - 1;
+                int last2 = cotBat + timeCB - 1;
                 if (last2 > cotCuoi) last2 = cotCuoi;
-                Excel.Range rQDPD = wsX.Range[wsX.Cells[dongDau, cotBat], wsX.Cells[dongDau, last2]] as Excel.Range;
-                datTextCenterAcross(rQDPD, "GĐ_ C.BỊ");
+                Excel.Range rChuanBi = wsX.Range[wsX.Cells[dongDau, cotBat], wsX.Cells[dongDau, last2]] as Excel.Range;
+                datTextCenterAcross(rChuanBi, "GĐ_ C.BỊ");
             }
 
-            int cotBat3 = cotBat2 + timeVuotTmdt;
-            if (timeVuotTmdt > 0 && cotBat2 <= cotCuoi)
+            int cotBat3 = cotBat2 + timeXD;
+            if (timeXD > 0 && cotBat2 <= cotCuoi)
             {
-                int last3 = cotBat2 + timeVuotTmdt - 1;
+                int last3 = cotBat2 + timeXD - 1;
                 if (last3 > cotCuoi) last3 = cotCuoi;
-                Excel.Range rVuotTMĐT = wsX.Range[wsX.Cells[dongDau, cotBat2], wsX.Cells[dongDau, last3]] as Excel.Range;
-                datTextCenterAcross(rVuotTMĐT, "GĐ_ Đầu tư XD");
+                Excel.Range rDauTuXD = wsX.Range[wsX.Cells[dongDau, cotBat2], wsX.Cells[dongDau, last3]] as Excel.Range;
+                datTextCenterAcross(rDauTuXD, "GĐ_ Đầu tư XD");
             }
 
             if (cotBat3 <= cotCuoi)
