@@ -20,15 +20,15 @@ namespace CALVEVIK
                 Excel.Worksheet ws_base = wbook.Sheets[Bien.nameS_thongTin] as Excel.Worksheet;
                 Excel.Worksheet ws_input = wbook.Sheets[nameSheet] as Excel.Worksheet;
                 offScr();
-                int d_dnc = 1, q_dnc = 1, m_dnc = 1, //đầu của Nghiên cứu
-                d_cuoi = 1, q_cuoi = 1, m_cuoi = 1,
-                sl_dnc = 1, sl_cbdu = 1, sl_dtxd = 1, //số kỳ của Nghiên cứu, Chuẩn bị đầu tư, Đầu tư xây dựng
-                sl_tong = 1;
+                int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, //đầu của Nghiên cứu
+                namCB = 1, quyChuanBi = 1, thangChuanBi = 1,
+                timeFS_DenCB = 1, timeCB = 1, timeXD = 1, //số kỳ của Nghiên cứu, Chuẩn bị đầu tư, Đầu tư xây dựng
+                tongThoiGian = 1;
                 cacMocThoiGian(
-                    ref d_dnc, ref q_dnc, ref m_dnc,
-                    ref d_cuoi, ref q_cuoi, ref m_cuoi,
-                    ref sl_dnc, ref sl_cbdu, ref sl_dtxd,
-                    ref sl_tong);
+                    ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn,
+                    ref namCB, ref quyChuanBi, ref thangChuanBi,
+                    ref timeFS_DenCB, ref timeCB, ref timeXD,
+                    ref tongThoiGian);
                 // Merges must be undone before the new values are written, or Excel will not
                 // accept an array over merged cells.
                 Excel.Range rng = ws_input.Range["B" + dongDau.ToString(), "E" + dongCuoi.ToString()];
@@ -43,7 +43,7 @@ namespace CALVEVIK
 
                 // The B10 value on the info sheet picks the period unit: 1 year, 2 quarter, 3
                 // month. Any other value fills only the row numbers.
-                int tg = Convert.ToInt32(ws_base.Range["B10"].Value);//1 năm; 2 quý; 3 tháng
+                int loaiThoiGian = Convert.ToInt32(ws_base.Range["B10"].Value);//1 năm; 2 quý; 3 tháng
                 // The four columns map to B..E. Column 0 holds the row number, 2 holds the year
                 // and 3 holds the quarter or month; column 1 stays empty here and is filled later
                 // by MergeCotC.
@@ -51,23 +51,23 @@ namespace CALVEVIK
                 for (int i = 0; i < dongCuoi - dongDau + 1; i++)
                 {
                     giaTri[i, 0] = i + 1;
-                    if (tg == 1)
+                    if (loaiThoiGian == 1)
                     {
-                        // In yearly mode each row is one year, counting up from d_dnc. Column E
+                        // In yearly mode each row is one year, counting up from namLapDuAn. Column E
                         // stays empty.
-                        giaTri[i, 2] = d_dnc + i;
+                        giaTri[i, 2] = namLapDuAn + i;
                     }
-                    if (tg == 2)
+                    if (loaiThoiGian == 2)
                     {
-                        // Quarter labels wrap 4 to 1. Starting at q_dnc = 3, rows 0..3 give 3, 4,
+                        // Quarter labels wrap 4 to 1. Starting at quyLapDuAn = 3, rows 0..3 give 3, 4,
                         // 1, 2.
-                        giaTri[i, 3] = (q_dnc - 1 + i) % 4 + 1;
+                        giaTri[i, 3] = (quyLapDuAn - 1 + i) % 4 + 1;
                     }
-                    else if (tg == 3)
+                    else if (loaiThoiGian == 3)
                     {
-                        // Month labels wrap 12 to 1 the same way. Starting at m_dnc = 11, rows
+                        // Month labels wrap 12 to 1 the same way. Starting at thangLapDuAn = 11, rows
                         // 0..2 give 11, 12, 1.
-                        giaTri[i, 3] = (m_dnc - 1 + i) % 12 + 1;
+                        giaTri[i, 3] = (thangLapDuAn - 1 + i) % 12 + 1;
                     }
                 }
                 aRng.Value2 = giaTri;
@@ -77,22 +77,22 @@ namespace CALVEVIK
                 rngCotD.NumberFormat = "\"Năm \"#";
                 rngCotD.WrapText = true;
                 //cột E timeline
-                if (tg == 2)
+                if (loaiThoiGian == 2)
                 {
                     ws_input.Range["E" + dongDau.ToString(), "E" + dongCuoi.ToString()].NumberFormat = "\"Quý \"#";
                 }
-                if (tg == 3)
+                if (loaiThoiGian == 3)
                 {
                     ws_input.Range["E" + dongDau.ToString(), "E" + dongCuoi.ToString()].NumberFormat = "\"Tháng \"#";
                 }
 
                 //merged cột D
-                if (tg == 2 || tg == 3)
+                if (loaiThoiGian == 2 || loaiThoiGian == 3)
                 {
-                    int slSotrongMocNam = ((tg == 2) ? 4 : 12);
-                    int slSoConLaiTrongNamDauTien = (tg == 2) ? q_dnc : m_dnc;
+                    int slSotrongMocNam = ((loaiThoiGian == 2) ? 4 : 12);
+                    int kyBatDauNamDau = (loaiThoiGian == 2) ? quyLapDuAn : thangLapDuAn;
                     int dongHTai = dongDau;
-                    int dauMocNamTai = d_dnc;
+                    int dauMocNamTai = namLapDuAn;
                     // Rows still to fill in column D; each pass of the loop merges one calendar
                     // year's block and takes its rows off this count.
                     int hanhConLaiMoc = dongCuoi - dongDau + 1;
@@ -104,7 +104,7 @@ namespace CALVEVIK
                             // The first year holds only the periods from the start quarter or
                             // month to year end. Starting in quarter 3 gives 4 - 3 + 1 = 2 rows;
                             // starting in month 5 gives 12 - 5 + 1 = 8 rows.
-                            slDongCanHopNhat = slSotrongMocNam - slSoConLaiTrongNamDauTien + 1;
+                            slDongCanHopNhat = slSotrongMocNam - kyBatDauNamDau + 1;
                         }
                         else
                         {
@@ -121,27 +121,27 @@ namespace CALVEVIK
                         rngCotDTai.VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
                         dongHTai += slDongCanHopNhat;
                         hanhConLaiMoc -= slDongCanHopNhat;
-                        // Each merged block is the next calendar year, counting up from d_dnc.
+                        // Each merged block is the next calendar year, counting up from namLapDuAn.
                         dauMocNamTai += 1;
                     }
                 }
 
                 //Merged cột C Timeline
 
-                int wb = dongDau;
+                int dongBatDauNC = dongDau;
                 // Phase start rows follow one another: research, then preparation, then
                 // construction, then operation. Each starts right after the previous phase's
                 // period count.
-                int wn = wb + sl_dnc;
-                int ws = wn + sl_cbdu;
-                int add = ws + sl_dtxd;
+                int dongBatDauCB = dongBatDauNC + timeFS_DenCB;
+                int dongBatDauXD = dongBatDauCB + timeCB;
+                int dongBatDauKT = dongBatDauXD + timeXD;
 
-                MergeCotC(ws_input, wb, sl_dnc, "GĐ_ N.cứu");
-                MergeCotC(ws_input, wn, sl_cbdu, "GĐ_ C.BỊ");
-                MergeCotC(ws_input, ws, sl_dtxd, "GĐ_ Đầu tư XD");
+                MergeCotC(ws_input, dongBatDauNC, timeFS_DenCB, "GĐ_ N.cứu");
+                MergeCotC(ws_input, dongBatDauCB, timeCB, "GĐ_ C.BỊ");
+                MergeCotC(ws_input, dongBatDauXD, timeXD, "GĐ_ Đầu tư XD");
                 // The operation phase always gets 5 rows here. anNhomDongSauKhaiThac hides rows
                 // from the same offset (+5) on, so the two must change together.
-                MergeCotC(ws_input, add, 5, "GĐ_ Khai thác");
+                MergeCotC(ws_input, dongBatDauKT, 5, "GĐ_ Khai thác");
             }
             catch (Exception ex)
             {
@@ -203,19 +203,19 @@ namespace CALVEVIK
         {
             Excel.Workbook wbook = Globals.ThisAddIn.Application.ActiveWorkbook;
             Excel.Worksheet ws_base = wbook.Sheets[Bien.nameS_thongTin] as Excel.Worksheet;
-            int d_dnc = 1, q_dnc = 1, m_dnc = 1, //đầu của Nghiên cứu
-            d_cuoi = 1, q_cuoi = 1, m_cuoi = 1,
-            sl_dnc = 1, sl_cbdu = 1, sl_dtxd = 1, //số kỳ của Nghiên cứu, Chuẩn bị đầu tư, Đầu tư xây dựng
-            sl_tong = 1;
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, //đầu của Nghiên cứu
+            namCB = 1, quyChuanBi = 1, thangChuanBi = 1,
+            timeFS_DenCB = 1, timeCB = 1, timeXD = 1, //số kỳ của Nghiên cứu, Chuẩn bị đầu tư, Đầu tư xây dựng
+            tongThoiGian = 1;
             cacMocThoiGian(
-                    ref d_dnc, ref q_dnc, ref m_dnc,
-                    ref d_cuoi, ref q_cuoi, ref m_cuoi,
-                    ref sl_dnc, ref sl_cbdu, ref sl_dtxd,
-                    ref sl_tong);
+                    ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn,
+                    ref namCB, ref quyChuanBi, ref thangChuanBi,
+                    ref timeFS_DenCB, ref timeCB, ref timeXD,
+                    ref tongThoiGian);
             // This is the first row after the 5 operation rows set up by keBangNamDuAnXayDung. If
-            // sl_tong does not go past that row, ck_dong is smaller and nothing is hidden.
-            int kh_dong = dongDau + sl_dnc + sl_cbdu + sl_dtxd + 5;
-            int ck_dong = dongDau + sl_tong - 1;
+            // tongThoiGian does not go past that row, ck_dong is smaller and nothing is hidden.
+            int kh_dong = dongDau + timeFS_DenCB + timeCB + timeXD + 5;
+            int ck_dong = dongDau + tongThoiGian - 1;
             if (kh_dong <= ck_dong)
                 ws.Range["C" + kh_dong.ToString(), "C" + ck_dong.ToString()].EntireRow.Hidden = true;
         }
@@ -257,9 +257,9 @@ namespace CALVEVIK
                 // Columns are inserted at cotCuoi, so the last column is pushed right and keeps
                 // its place as the closing column. Adding 3 columns with cotCuoi = 10 inserts
                 // columns 10..12.
-                int chenDau = cotCuoi + soCotCanThemOrXoa - 1;
+                int chenCuoi = cotCuoi + soCotCanThemOrXoa - 1;
 
-                ws.Range[ws.Columns[chenTai], ws.Columns[chenDau]]
+                ws.Range[ws.Columns[chenTai], ws.Columns[chenCuoi]]
                   .Insert(Excel.XlInsertShiftDirection.xlShiftToRight, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);
             }
             else if (soCotCanThemOrXoa < 0)
@@ -301,12 +301,12 @@ namespace CALVEVIK
 
             try
             {
-                int here = dongCuoi - dongDau + 1;
+                int soDongHienCo = dongCuoi - dongDau + 1;
 
                 // ===== TĂNG SỐ DÒNG =====
-                if (soDongCanCo > here)
+                if (soDongCanCo > soDongHienCo)
                 {
-                    int soDongCanThem = soDongCanCo - here;
+                    int soDongCanThem = soDongCanCo - soDongHienCo;
                     for (int i = 1; i <= soDongCanThem; i++)
                     {
                         // Each row is inserted below the current last row, copying formatting from
@@ -319,7 +319,7 @@ namespace CALVEVIK
                 }
 
                 // ===== GIẢM SỐ DÒNG =====
-                if (soDongCanCo < here)
+                if (soDongCanCo < soDongHienCo)
                 {
                     // Rows from dongDau + soDongCanCo through dongCuoi are deleted. If soDongCanCo
                     // = 0, the whole block goes.
