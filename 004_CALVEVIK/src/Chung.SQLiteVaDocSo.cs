@@ -495,11 +495,11 @@ namespace CALVEVIK
         }
 
         /// <summary>
-        /// a &lt;= 1 marks the leading group, which is spelled without leading zeros and may carry
-        /// a thousands digit (the billions quotient). a &gt; 1 marks a later group, which always
+        /// thuTuLop &lt;= 1 marks the leading group, which is spelled without leading zeros and may carry
+        /// a thousands digit (the billions quotient). thuTuLop &gt; 1 marks a later group, which always
         /// starts with a hundreds word, "không trăm" when that digit is 0.
         /// </summary>
-        public static string IntLopTram(int a, long number)
+        public static string IntLopTram(int thuTuLop, long number)
         {
             string[] chuSo = { "không", "một", "hai", "ba", "bốn", "năm", "sáu", "bảy", "tám", "chín" };
             string[] chuSoHangChuc = { "không", "mười", "hai mươi", "ba mươi", "bốn mươi", "năm mươi", "sáu mươi", "bảy mươi", "tám mươi", "chín mươi" };
@@ -508,7 +508,7 @@ namespace CALVEVIK
 
             // number / 1000 indexes the ten-entry chuSo table, so the leading group must stay
             // below 10 000.
-            if (a <= 1)
+            if (thuTuLop <= 1)
             {
                 if (number / 1000 > 0)
                 {
@@ -536,7 +536,7 @@ namespace CALVEVIK
                     }
                 }
             }
-            if (a > 1)
+            if (thuTuLop > 1)
             {
 
                 if ((number / 100) > 0)

@@ -11,7 +11,7 @@ namespace CALVEVIK
     {
         public void danhSoThuTu(int dongDau, int dongCuoi, string tenCotTT, string tenCotCheck)
         {
-            var ws = Globals.ThisAddIn.Application.ActiveWorkbook;
+            var wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Worksheet workSheet = Globals.ThisAddIn.Application.ActiveSheet;
             int i = 0;
             for (int dong = dongDau; dong <= dongCuoi; dong++)

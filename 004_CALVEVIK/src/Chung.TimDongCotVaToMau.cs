@@ -28,11 +28,11 @@ namespace CALVEVIK
             for (; i <= rowMax; i++)
             {
                 Microsoft.Office.Interop.Excel.Range r = sheetDanhSach.Range[nameCot + i.ToString()];
-                string j = r.Text.ToUpper();
+                string noiDung = r.Text.ToUpper();
                 // Comparison uses Text, the displayed string, so number formatting changes what
                 // matches; ToUpper is culture-sensitive, unlike the column searches below.
                 ndCuoi = ndCuoi.ToUpper();
-                if (j == ndCuoi)
+                if (noiDung == ndCuoi)
                 {
                     // Returns the row above the match, so a marker text in row 10 gives 9; with no
                     // match, or a match in row 1, the result is 1 or 0.
@@ -55,9 +55,9 @@ namespace CALVEVIK
             for (; i <= rowMax; i++)
             {
                 Microsoft.Office.Interop.Excel.Range r = sheetDanhSach.Range[nameCot + i.ToString()];
-                string j = r.Text.ToUpper();
+                string noiDung = r.Text.ToUpper();
                 ndCuoi = ndCuoi.ToUpper();
-                if (j == ndCuoi)
+                if (noiDung == ndCuoi)
                 {
                     // Same scan as timDongCuoiNameSheet but returns the matching row itself; 1 is
                     // returned both for a match in row 1 and for no match.

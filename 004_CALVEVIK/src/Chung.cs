@@ -142,8 +142,8 @@ namespace CALVEVIK
         {
             var wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             // === THÊM SHEET: 1.GPMB (sau I.TMDT) ===
-            Worksheet ws121 = (Worksheet)Globals.ThisAddIn.Application.Worksheets.Add(After: wb.Worksheets["I.TMDT"]);
-            ws121.Name = "1.GPMB";
+            Worksheet wsGPMB = (Worksheet)Globals.ThisAddIn.Application.Worksheets.Add(After: wb.Worksheets["I.TMDT"]);
+            wsGPMB.Name = "1.GPMB";
         }
         // The sheet an_Sheet hid last; once hidden it can no longer be the active sheet.
         static Worksheet _sheetDaAn;
