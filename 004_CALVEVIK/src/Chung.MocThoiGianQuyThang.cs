@@ -91,7 +91,7 @@ namespace CALVEVIK
                     try
                     {
                         oneCol = rng.Columns[c] as Microsoft.Office.Interop.Excel.Range;
-                        colEntire = oneCol.EntireColumn as Microsoft.Office.Interop.Excel.Range;
+                        colEntire = oneCol.EntireColumn;
 
 
                         // The width is read from the entire column because ColumnWidth applies to

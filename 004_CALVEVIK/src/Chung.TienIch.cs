@@ -262,7 +262,7 @@ namespace CALVEVIK
             switch (windowState)
             {
                 case XlWindowState.xlMinimized:
-                    ShowWindowAsync(hwnd, 9); // Khôi phục từ minimized
+                    ShowWindowAsync(hwnd, SW_RESTORE); // Khôi phục từ minimized
                     break;
                 case XlWindowState.xlMaximized:
                     ShowWindowAsync(hwnd, 3); // Hiển thị cửa sổ đã maximized

@@ -185,7 +185,7 @@ namespace CALVEVIK
             int so_dong_tim_kiem = (int)ws.Cells[so_dong, sttCot].End(XlDirection.xlUp).Row;
             for (int i = 1; i <= so_dong_tim_kiem; i++)
             {
-                Range dong = (Range)ws.Range[nameCot + i.ToString()];
+                Range dong = ws.Range[nameCot + i.ToString()];
                 // Text is the displayed value, so number formatting affects the match.
                 string noi_dung_kiem_tra = dong.Text.ToUpper();
                 ndDau = ndDau.ToUpper();
@@ -206,7 +206,7 @@ namespace CALVEVIK
             int so_dong_tim_kiem = (int)ws.Cells[ws.Rows.Count, sttCot].End(XlDirection.xlUp).Row;
             for (int i = 1; i <= so_dong_tim_kiem; i++)
             {
-                Range dong = (Range)ws.Range[nameCot + i.ToString()];
+                Range dong = ws.Range[nameCot + i.ToString()];
                 // Unlike timDongDau, both sides are trimmed before they are compared.
                 string noi_dung_kiem_tra = (dong.Text ?? "").ToString().Trim().ToUpper();
                 ndDau = ndDau.Trim().ToUpper();
@@ -231,7 +231,7 @@ namespace CALVEVIK
             int so_dong_tim_kiem = (int)ws.Cells[so_dong, sttCot].End(XlDirection.xlUp).Row;
             for (int i = 1; i <= so_dong_tim_kiem; i++)
             {
-                Range dong = (Range)ws.Range[nameCot + i.ToString()];
+                Range dong = ws.Range[nameCot + i.ToString()];
                 string noi_dung_kiem_tra = dong.Text.ToUpper();
                 ndCuoi = ndCuoi.ToUpper();
                 if (noi_dung_kiem_tra == ndCuoi)
