@@ -40,24 +40,24 @@ namespace CALVEVIK
                 ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
                 // Xóa nội dung cũ
-                Range rgCtt = ws.Range[$"B{dongDau}", $"E{dongDau + 700}"];
+                Range rgXoa = ws.Range[$"B{dongDau}", $"E{dongDau + 700}"];
                 // Clears up to 700 rows so a longer, earlier timeline leaves no stale labels or
                 // merges behind.
-                rgCtt.ClearContents();
-                rgCtt.UnMerge();
-                rgCtt.Borders.LineStyle = false;
+                rgXoa.ClearContents();
+                rgXoa.UnMerge();
+                rgXoa.Borders.LineStyle = false;
                 // Deletes the rows below the new timeline, so content further down the sheet moves
                 // up to sit right after the last period row. This must run after the unmerge
                 // above, or merged blocks would span the deleted rows.
                 ws.Rows[$"{dongDau + tongThoiGian}:{dongDau + tongThoiGian + 600}"].Delete();
 
                 //Kẻ khung vào dòng tiền
-                Range rgDstCtt = ws.Range[$"B{dongDau}", $"E{dongDau + tongThoiGian - 1}"];
-                rgDstCtt.Borders.LineStyle = true;
-                rgDstCtt.HorizontalAlignment = XlHAlign.xlHAlignCenter;
-                rgDstCtt.VerticalAlignment = XlVAlign.xlVAlignCenter;
+                Range rgKeKhung = ws.Range[$"B{dongDau}", $"E{dongDau + tongThoiGian - 1}"];
+                rgKeKhung.Borders.LineStyle = true;
+                rgKeKhung.HorizontalAlignment = XlHAlign.xlHAlignCenter;
+                rgKeKhung.VerticalAlignment = XlVAlign.xlVAlignCenter;
                 // Row height is set row by row to a fixed 23 points.
-                foreach (Range r in rgDstCtt.Rows)
+                foreach (Range r in rgKeKhung.Rows)
                 {
                     r.RowHeight = 23;
                 }
@@ -78,7 +78,7 @@ namespace CALVEVIK
                                 arrDataMoc[i, 0] = i + 1;
                                 arrDataMoc[i, 2] = namLapDuAn + i;
                             }
-                            rgDstCtt.Value2 = arrDataMoc;
+                            rgKeKhung.Value2 = arrDataMoc;
                             // The cell keeps a plain number, and the format only prefixes the
                             // label. So 2024 shows as "Năm 2024" but still works as a number in
                             // formulas.
@@ -144,12 +144,12 @@ namespace CALVEVIK
                             // full 4-quarter years plus one trailing partial year.
                             int conLai = tongThoiGian - soQuyNamDau;
 
-                            object[,] MOC_NAM = new object[tongThoiGian, 1];
+                            object[,] MOC_KY = new object[tongThoiGian, 1];
                             for (int i = 0; i < tongThoiGian; i++)
                             {
-                                MOC_NAM[i, 0] = i + 1;
+                                MOC_KY[i, 0] = i + 1;
                             }
-                            ws.Range[$"B{dongDau}", $"B{dongDau + tongThoiGian - 1}"].Value2 = MOC_NAM;
+                            ws.Range[$"B{dongDau}", $"B{dongDau + tongThoiGian - 1}"].Value2 = MOC_KY;
 
                             object[,] MOC_QUY = new object[tongThoiGian, 1];
                             // The quarter label starts at quyLapDuAn and wraps from 4 back to 1 at each
@@ -253,12 +253,12 @@ namespace CALVEVIK
                             int soThangNamDau = 12 - thangLapDuAn + 1; if (soThangNamDau > tongThoiGian) { soThangNamDau = tongThoiGian; }
                             int conLai = tongThoiGian - soThangNamDau;
 
-                            object[,] arrMocNam = new object[tongThoiGian, 1];
+                            object[,] arrMocKy = new object[tongThoiGian, 1];
                             for (int i = 0; i < tongThoiGian; i++)
                             {
-                                arrMocNam[i, 0] = i + 1;
+                                arrMocKy[i, 0] = i + 1;
                             }
-                            ws.Range[$"B{dongDau}", $"B{dongDau + tongThoiGian - 1}"].Value2 = arrMocNam;
+                            ws.Range[$"B{dongDau}", $"B{dongDau + tongThoiGian - 1}"].Value2 = arrMocKy;
 
                             object[,] arrMocThang = new object[tongThoiGian, 1];
                             // The month label starts at thangLapDuAn and wraps from 12 back to 1.
