@@ -11,7 +11,7 @@ namespace CALVEVIK
     {
         public void danhSoThuTu(int dongDau, int dongCuoi, string tenCotTT, string tenCotCheck)
         {
-            var ws = Globals.ThisAddIn.Application.ActiveWorkbook;
+            var wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Worksheet workSheet = Globals.ThisAddIn.Application.ActiveSheet;
             int i = 0;
             for (int dong = dongDau; dong <= dongCuoi; dong++)
@@ -262,7 +262,7 @@ namespace CALVEVIK
             switch (windowState)
             {
                 case XlWindowState.xlMinimized:
-                    ShowWindowAsync(hwnd, 9); // Khôi phục từ minimized
+                    ShowWindowAsync(hwnd, SW_RESTORE); // Khôi phục từ minimized
                     break;
                 case XlWindowState.xlMaximized:
                     ShowWindowAsync(hwnd, 3); // Hiển thị cửa sổ đã maximized
