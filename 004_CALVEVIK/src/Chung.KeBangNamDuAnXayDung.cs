@@ -195,7 +195,7 @@ namespace CALVEVIK
             rng.Borders[Excel.XlBordersIndex.xlInsideHorizontal].LineStyle = Excel.XlLineStyle.xlDash;
             rng.Borders[Excel.XlBordersIndex.xlInsideHorizontal].Weight = Excel.XlBorderWeight.xlThin;
         }
-        public void themCotSo6GiongCot5(Excel.Worksheet ws, int cot)
+        public void themCotGiongCotTrai(Excel.Worksheet ws, int cot)
         {
             ((Excel.Range)ws.Columns[cot]).Insert( Excel.XlInsertShiftDirection.xlShiftToRight, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);
         }
@@ -312,7 +312,7 @@ namespace CALVEVIK
                         // Each row is inserted below the current last row, copying formatting from
                         // the row above. dongCuoi grows by one each time so the next insert lands
                         // below the new row.
-                        themDongSo6GiongDong5(ws, dongCuoi + 1);
+                        themDongGiongDongTren(ws, dongCuoi + 1);
                         dongCuoi++; // QUAN TRỌNG: update dongCuoi
                     }
                     return;
@@ -340,7 +340,7 @@ namespace CALVEVIK
                     Marshal.ReleaseComObject(deleteRange);
             }
         }
-        public void themDongSo6GiongDong5(Excel.Worksheet ws, int dong)
+        public void themDongGiongDongTren(Excel.Worksheet ws, int dong)
         {
             ((Excel.Range)ws.Rows[dong]).Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);   
         }
