@@ -50,11 +50,11 @@ namespace CALVEVIK
                 _Worksheet tmdt = wB.Sheets[Bien.nameS_TMDT];
                 _Worksheet s_baocao = wB.Sheets[Bien.nameS_BaoCao]; ;
                 _Worksheet s_chiSoGia = wB.Sheets[Bien.nameS_ChiSoGia];
-                int dongDau_data_dsg = 1, cotCanChinh_dsg = 1, cachCanChinh_dsg = 1, dotBD_ThanhToan_dsg = 1, dot_kth_kh_dsg = 1, dotBD_ThucHien_dsg = 1, cach1_dsg = 1, cach2_dsg = 1, cach3_dsg = 1, so_dotnhan_tusx_dsg = 1;
-                truyvan.cacMocThoiGian(ref dongDau_data_dsg, ref cotCanChinh_dsg, ref cachCanChinh_dsg, ref dotBD_ThanhToan_dsg, ref dot_kth_kh_dsg, ref dotBD_ThucHien_dsg, ref cach1_dsg, ref cach2_dsg, ref cach3_dsg, ref so_dotnhan_tusx_dsg);
-                int cotDau_gtxd = truyvan.timDongDauNameSheet(s_xdCongTrinh.Name, "C", 2, "Gxd"), cotCuoi_gtxd = truyvan.timDongCuoiNameSheet(s_xdCongTrinh.Name, "C", 2, "Gtb");
+                int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, tongThoiGian = 1;
+                truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
+                int dongDau_gtxd = truyvan.timDongDauNameSheet(s_xdCongTrinh.Name, "C", 2, "Gxd"), dongCuoi_gtxd = truyvan.timDongCuoiNameSheet(s_xdCongTrinh.Name, "C", 2, "Gtb");
                 int soCongTrinh = 0;
-                for (int i = cotDau_gtxd; i <= cotCuoi_gtxd; i++){
+                for (int i = dongDau_gtxd; i <= dongCuoi_gtxd; i++){
                     if (s_xdCongTrinh.Range["B" + i].Value != null)
                         soCongTrinh++;
                 }
@@ -67,7 +67,7 @@ namespace CALVEVIK
                 // overwrite the Qlda1 marker rows below.
                 truyvan.themXoaSoLuongDong(s_dp, soCongTrinh, dongDau, dongCuoi);
                 int soDongThem = 0;
-                for (int i = cotDau_gtxd; i <= cotCuoi_gtxd; i++){
+                for (int i = dongDau_gtxd; i <= dongCuoi_gtxd; i++){
                     if (s_xdCongTrinh.Range["B" + i].Value != null)
                     {
                         // Cell links rather than copied values keep work names and costs in step
@@ -86,8 +86,8 @@ namespace CALVEVIK
                 int cotCuoi_bangnam_dp1 = truyvan.timCotTheoNoiDungNameSheet(s_dp.Name, 1, "Ccuoi");
                 // Last year column is derived from the period count, not from the Ccuoi marker,
                 // because the marker moves once columns are added or removed.
-                int cotCuoi = cotDau_bangnam_dp1 + so_dotnhan_tusx_dsg - 1;
-                truyvan.themXoaSoLuongCot(s_dp, so_dotnhan_tusx_dsg, cotDau_bangnam_dp1, cotCuoi_bangnam_dp1);
+                int cotCuoi = cotDau_bangnam_dp1 + tongThoiGian - 1;
+                truyvan.themXoaSoLuongCot(s_dp, tongThoiGian, cotDau_bangnam_dp1, cotCuoi_bangnam_dp1);
                 truyvan.keBangNamDuAnNgang(s_dp, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi);
                 // The number format covers one row more than the formulas fill, so the row below
                 // the spread block is formatted as well.
@@ -101,8 +101,8 @@ namespace CALVEVIK
                 Microsoft.Office.Interop.Excel.Range rng = s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1) + (dongDau_bangnam_dp1 + 4), Chung.chuCaiTenCotExcel(cotCuoi) + (dongDau_bangnam_dp1 + 4 + soCongTrinh + 4)];
                 // One header row plus one row per work plus four fixed rows; the same count bounds
                 // the SUM loop and rng, and all three must stay equal.
-                object[,] formulas = new object[1 + soCongTrinh + 4, so_dotnhan_tusx_dsg];
-                for (int j = 0; j < so_dotnhan_tusx_dsg; j++)
+                object[,] formulas = new object[1 + soCongTrinh + 4, tongThoiGian];
+                for (int j = 0; j < tongThoiGian; j++)
                 {
                     for (int i = 0; i < 1 + soCongTrinh + 4; i++)
                     {
@@ -118,17 +118,17 @@ namespace CALVEVIK
                 rng.Formula = formulas;
                 Chung.AutoMoRongCotExcel(s_dp, Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1), Chung.chuCaiTenCotExcel(cotCuoi), dongDau_bangnam_dp1, dongDau_bangnam_dp1 + 4 + soCongTrinh + 5);
                 s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1) + (dongDau_bangnam_dp1 + 2), Chung.chuCaiTenCotExcel(cotCuoi) + (dongDau_bangnam_dp1 + 4 + soCongTrinh + 5)].Columns.AutoFit();
-                // Columns from the period count given by the three cach values plus five onward
+                // Columns from the period count given by timeFS_DenCB, timeCB and timeXD plus five onward
                 // are hidden; this relies on the timeline values read above. When the periods end
                 // before that column there is nothing to hide.
-                if (cotDau_bangnam_dp1 + cach1_dsg + cach2_dsg + cach3_dsg + 5 <= cotCuoi)
-                    s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1 + cach1_dsg + cach2_dsg + cach3_dsg + 5) + dongDau_bangnam_dp1, Chung.chuCaiTenCotExcel(cotCuoi) + dongDau_bangnam_dp1].Columns.Hidden = true;
-                string cotCanChinh1 = "I"; int cachCanChinh1 = 6;
+                if (cotDau_bangnam_dp1 + timeFS_DenCB + timeCB + timeXD + 5 <= cotCuoi)
+                    s_dp.Range[Chung.chuCaiTenCotExcel(cotDau_bangnam_dp1 + timeFS_DenCB + timeCB + timeXD + 5) + dongDau_bangnam_dp1, Chung.chuCaiTenCotExcel(cotCuoi) + dongDau_bangnam_dp1].Columns.Hidden = true;
+                string cotTMDT1 = "I"; int cotVlookup1 = 6;
                 int dongDauDG1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "BVat_") + 1, dongGpmb1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Gpmb2") + 1, dongQlda1 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Qlda2") - 1;
-                tinhChiPhiDuPhong1(cotCanChinh1, cachCanChinh1, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi, dongDauDG1, soCongTrinh, dongGpmb1, dongQlda1);
-                string cotCanChinh2 = "J"; int cachCanChinh2 = 7;
+                tinhChiPhiDuPhong1(cotTMDT1, cotVlookup1, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi, dongDauDG1, soCongTrinh, dongGpmb1, dongQlda1);
+                string cotTMDT2 = "J"; int cotVlookup2 = 7;
                 int dongDauDG2 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "BVat") + 1, dongGpmb2 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Gpmb3") + 1, dongQlda2 = truyvan.timDong_TheoNoiDungCot(s_dp, 1, "Qlda3") - 1;
-                tinhChiPhiDuPhong1(cotCanChinh2, cachCanChinh2, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi, dongDauDG2, soCongTrinh, dongGpmb2, dongQlda2);
+                tinhChiPhiDuPhong1(cotTMDT2, cotVlookup2, dongDau_bangnam_dp1, cotDau_bangnam_dp1, cotCuoi, dongDauDG2, soCongTrinh, dongGpmb2, dongQlda2);
             }
             catch (Exception ex)
             {

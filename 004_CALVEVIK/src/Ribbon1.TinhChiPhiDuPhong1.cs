@@ -16,15 +16,15 @@ namespace CALVEVIK
         /// </summary>
         private void tinhChiPhiDuPhong1(string cotTMDT_TruocVAT, int cotVlookup, int dongKeBang, int cotDauKeBang, int cotCuoi, int dongKeBang2, int demHMXD, int dongDauHM2, int dongCuoiHM2)
         {
-            Workbook thuChung = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Microsoft.Office.Interop.Excel.Worksheet swThongtin = thuChung.Sheets[Bien.nameS_thongTin] as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Worksheet swDuPhong = thuChung.Sheets[Bien.nameS_DuPhong] as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Worksheet swXD = thuChung.Sheets[Bien.nameS_XD] as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Worksheet swTMDT = thuChung.Sheets[Bien.nameS_TMDT] as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Worksheet swBaocao = thuChung.Sheets[Bien.nameS_BaoCao] as Microsoft.Office.Interop.Excel.Worksheet;
-            Microsoft.Office.Interop.Excel.Worksheet swChiSoGia = thuChung.Sheets[Bien.nameS_ChiSoGia] as Microsoft.Office.Interop.Excel.Worksheet;
-            int moc1 = 1, moc2 = 1, moc3 = 1, moc4 = 1, moc5 = 1, moc6 = 1, moc7 = 1, moc8 = 1, moc9 = 1, moc10 = 1;
-            truyvan.cacMocThoiGian(ref moc1, ref moc2, ref moc3, ref moc4, ref moc5, ref moc6, ref moc7, ref moc8, ref moc9, ref moc10);
+            Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
+            Microsoft.Office.Interop.Excel.Worksheet swThongtin = wb.Sheets[Bien.nameS_thongTin] as Microsoft.Office.Interop.Excel.Worksheet;
+            Microsoft.Office.Interop.Excel.Worksheet swDuPhong = wb.Sheets[Bien.nameS_DuPhong] as Microsoft.Office.Interop.Excel.Worksheet;
+            Microsoft.Office.Interop.Excel.Worksheet swXD = wb.Sheets[Bien.nameS_XD] as Microsoft.Office.Interop.Excel.Worksheet;
+            Microsoft.Office.Interop.Excel.Worksheet swTMDT = wb.Sheets[Bien.nameS_TMDT] as Microsoft.Office.Interop.Excel.Worksheet;
+            Microsoft.Office.Interop.Excel.Worksheet swBaocao = wb.Sheets[Bien.nameS_BaoCao] as Microsoft.Office.Interop.Excel.Worksheet;
+            Microsoft.Office.Interop.Excel.Worksheet swChiSoGia = wb.Sheets[Bien.nameS_ChiSoGia] as Microsoft.Office.Interop.Excel.Worksheet;
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, tongThoiGian = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             int dongDauGxd = truyvan.timDongDauNameSheet(swXD.Name, "C", 2, "Gxd");
             int dongCuoiGtb = truyvan.timDongCuoiNameSheet(swXD.Name, "C", 2, "Gtb");
             //Thêm xoa số lượng hàng có gtxd>0
@@ -42,13 +42,13 @@ namespace CALVEVIK
                     count++;
                 }
             }
-            Microsoft.Office.Interop.Excel.Range rgKeBang2VungNhoKeBang1MoRong = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + dongKeBang.ToString(), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang + 3).ToString()];
+            Microsoft.Office.Interop.Excel.Range rgTieuDeKeBang1 = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + dongKeBang.ToString(), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang + 3).ToString()];
             Microsoft.Office.Interop.Excel.Range rgKeBang2 = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + dongKeBang2.ToString(), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 3).ToString()];
             // The four header rows of the first table are copied, so the second table gets the
             // year row that the escalation formulas read.
-            rgKeBang2VungNhoKeBang1MoRong.Copy(rgKeBang2);
+            rgTieuDeKeBang1.Copy(rgKeBang2);
             swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4).ToString(), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 9).ToString()].NumberFormat = "#,##0;(#,##0);\"-\"";//thêm dòng dạy '-', dạy (), dạy dấu .
-            Microsoft.Office.Interop.Excel.Range Cotcannp = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4).ToString(), Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4 + demHMXD + 9).ToString()];    //cột GTDT
+            Microsoft.Office.Interop.Excel.Range rgCotGTDT = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4).ToString(), Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4 + demHMXD + 9).ToString()];    //cột GTDT
             // This gives demHMXD + 10 rows, matching the range from dongKeBang2+4 down to
             // dongKeBang2+4+demHMXD+9. Index demHMXD+8 is never set, so that cell of the column is
             // cleared.
@@ -57,7 +57,7 @@ namespace CALVEVIK
             int dongGxd = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gxd");
             int dongGtb = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gtb");
             int dongGqlda = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gqlda");
-            int dongGothue = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gtv");
+            int dongGtv = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gtv");
             int dongGk = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gk");
             int dongGdp = truyvan.timDong_TheoNoiDungCot(swTMDT, 1, "Gdp");
             int dongCsg = truyvan.timDong_TheoNoiDungCot(swChiSoGia, 1, "Csg");
@@ -71,7 +71,7 @@ namespace CALVEVIK
                                           + string.Format("VLOOKUP(D{0},{1}!D{2}:K{3},{4},FALSE)", (dongKeBang2 + 4 + i), swTMDT.Name, dongGtb + 1, dongGqlda - 1, cotVlookup);
             }
             array[demHMXD + 1, 0] = "='" + swTMDT.Name + "'!" + cotTMDT_TruocVAT + dongGqlda;
-            array[demHMXD + 2, 0] = "='" + swTMDT.Name + "'!" + cotTMDT_TruocVAT + dongGothue;
+            array[demHMXD + 2, 0] = "='" + swTMDT.Name + "'!" + cotTMDT_TruocVAT + dongGtv;
             // This sums the rows from just below Gk down to three rows above Gdp.
             array[demHMXD + 3, 0] = "=sum('" + swTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongGk + 1) + ":" + cotTMDT_TruocVAT + (dongGdp - 3) + ")";
             array[demHMXD + 4, 0] = "='" + swTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongGdp - 2);
@@ -79,12 +79,12 @@ namespace CALVEVIK
             array[demHMXD + 6, 0] = "='" + swTMDT.Name + "'!E" + (dongGdp + 1);
             array[demHMXD + 7, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 7) + ":" + Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 7) + ")";
             array[demHMXD + 9, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 9) + ":" + Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 9) + ")";
-            Cotcannp.Formula = array;
-            Microsoft.Office.Interop.Excel.Range rgCotDau2VungNhoKetCotCuoi = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 9)];
-            // The width comes from moc10. If it is smaller than the span cotDauKeBang..cotCuoi,
+            rgCotGTDT.Formula = array;
+            Microsoft.Office.Interop.Excel.Range rgDuLieuKeBang2 = swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 9)];
+            // The width comes from tongThoiGian. If it is smaller than the span cotDauKeBang..cotCuoi,
             // Excel fills the extra columns with #N/A.
-            object[,] array2 = new object[1 + demHMXD + 4 + 5, moc10];
-            for (int j = 0; j < moc10; j++)
+            object[,] array2 = new object[1 + demHMXD + 4 + 5, tongThoiGian];
+            for (int j = 0; j < tongThoiGian; j++)
             {
                 array2[0, j] = "=" + Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4) + "*" + Chung.chuCaiTenCotExcel(cotDauKeBang + j) + (dongKeBang + 4);
                 for (int i = 1; i <= demHMXD; i++)
@@ -116,7 +116,7 @@ namespace CALVEVIK
                 // array and array2.
                 array2[demHMXD + 9, j] = "=(" + Chung.chuCaiTenCotExcel(cotDauKeBang + j) + (dongKeBang2 + 4 + demHMXD + 5) + "+" + Chung.chuCaiTenCotExcel(cotDauKeBang + j) + (dongKeBang2 + 4 + demHMXD + 7) + ")*" + Chung.chuCaiTenCotExcel(cotDauKeBang + j) + (dongKeBang2 + 4 + demHMXD + 5 + 3);
             }
-            rgCotDau2VungNhoKetCotCuoi.Formula = array2;
+            rgDuLieuKeBang2.Formula = array2;
             // The rate rows (offsets demHMXD+6 and +8) use two decimals, because whole-number
             // format would show them as 0.
             swDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4 + demHMXD + 4 + 2), Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 4 + 2)].NumberFormat = "#,##0.00;(#,##0.00);\"-\"";//thêm dòng dạy '-', dạy (), dạy dấu .
