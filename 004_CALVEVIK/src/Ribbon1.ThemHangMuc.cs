@@ -19,7 +19,7 @@ namespace CALVEVIK
             try
             {
                 var excel = Globals.ThisAddIn.Application;
-                var worksheet = excel.ActiveWorkbook;
+                var workbook = excel.ActiveWorkbook;
                 Excel.Worksheet activeWorksheet = Globals.ThisAddIn.Application.ActiveSheet;
                 if (activeWorksheet.Name == Bien.nameS_XD) // Bảng tính giá XD
                 {
@@ -28,7 +28,7 @@ namespace CALVEVIK
                     var Dong_ChiPhiXD = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gxd") + 1;
                     var Dong_ChiPhiTB = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtb") - 1;
                     truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtb");
-                    var Dong_ChiPhiHT2TT = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtc") - 1;
+                    var Dong_TruocGtc = truyvan.timDong_TheoNoiDungCot(activeWorksheet, 1, "Gtc") - 1;
 
                     var RangeActive = Globals.ThisAddIn.Application.ActiveCell;
                     var Dong_HienTai = RangeActive.Row;
@@ -38,7 +38,7 @@ namespace CALVEVIK
                     Excel.Range HangMucMoi_Excel = activeWorksheet.Rows[RangeActive.Row + 1];
 
                     // Lấy ví trí Dòng cuối của mục Gtc
-                    int Dong_HangMucCuoi = activeWorksheet.Cells[Dong_ChiPhiHT2TT + 1, 4].End[Excel.XlDirection.xlUp].Row;
+                    int Dong_HangMucCuoi = activeWorksheet.Cells[Dong_TruocGtc + 1, 4].End[Excel.XlDirection.xlUp].Row;
                     Excel.Range DongSauHangMucCuoi = activeWorksheet.Rows[Dong_HangMucCuoi + 2];
 
                     if (Dong_HienTai >= Dong_ChiPhiXD && Dong_HienTai <= Dong_ChiPhiTB)
@@ -71,24 +71,24 @@ namespace CALVEVIK
                         HangMucMoi_Excel = activeWorksheet.Rows[Dong_HangMucCuoi_New + 1];
 
                         // Đếm số hạng mục từ đầu mục Xây dựng đến dòng hiện tại
-                        int love = 0;
+                        int soHangMuc = 0;
                         // The count includes the current row, so the new number is one more than
                         // the numbered rows up to and including the cursor. Example: with items 1
                         // and 2 above it, the current row becomes 3 and "HM 3".
-                        for (int i_TB = Dong_XaydungDau; i_TB <= currentRow; i_TB++)
+                        for (int i_XD = Dong_XaydungDau; i_XD <= currentRow; i_XD++)
                         {
-                            if ((activeWorksheet.Cells[i_TB, 2] as Excel.Range).Value != null)
+                            if ((activeWorksheet.Cells[i_XD, 2] as Excel.Range).Value != null)
                             {
-                                love++;
+                                soHangMuc++;
                             }
                         }
-                        activeWorksheet.Cells[currentRow, 3].Value = "HM " + (love + 1).ToString();
-                        activeWorksheet.Cells[currentRow, 2].Value = love + 1;
+                        activeWorksheet.Cells[currentRow, 3].Value = "HM " + (soHangMuc + 1).ToString();
+                        activeWorksheet.Cells[currentRow, 2].Value = soHangMuc + 1;
                         activeWorksheet.Cells[currentRow, 4].Value = "Nhập tên công trình/hạng mục ...";
-                        string beginCol = Chung.chuCaiTenCot_TheoNoiDungCell(activeWorksheet, 1, "15");
+                        string endCol = Chung.chuCaiTenCot_TheoNoiDungCell(activeWorksheet, 1, "15");
 
                         // Set cell style
-                        Excel.Range rangeHangMuc = activeWorksheet.Range["B" + currentRow.ToString(), beginCol + currentRow.ToString()];
+                        Excel.Range rangeHangMuc = activeWorksheet.Range["B" + currentRow.ToString(), endCol + currentRow.ToString()];
                         rangeHangMuc.Font.Bold = true;
                         rangeHangMuc.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
 
@@ -111,7 +111,7 @@ namespace CALVEVIK
                         activeWorksheet.Cells[Dong_HangMucMoi_TB, 2].Value = "=B" + currentRow.ToString();
                         activeWorksheet.Cells[Dong_HangMucMoi_TB, 4].Value = "=D" + currentRow.ToString();
 
-                        Excel.Range rangeHangMuc_TB = activeWorksheet.Range["B" + Dong_HangMucMoi_TB.ToString(), beginCol + Dong_HangMucMoi_TB.ToString()];
+                        Excel.Range rangeHangMuc_TB = activeWorksheet.Range["B" + Dong_HangMucMoi_TB.ToString(), endCol + Dong_HangMucMoi_TB.ToString()];
                         rangeHangMuc_TB.Font.Bold = true;
                         rangeHangMuc_TB.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
                     }
@@ -152,10 +152,10 @@ namespace CALVEVIK
                         activeWorksheet.Cells[Dong_HienTai, 3].Value = "HM " + (TongHangmuc + 1).ToString();
                         activeWorksheet.Cells[Dong_HienTai, 2].Value = TongHangmuc + 1;
                         activeWorksheet.Cells[Dong_HienTai, 4].Value = "Nhập tên công trình/hạng mục ...";
-                        string beginCol = Chung.chuCaiTenCot_TheoNoiDungCell(activeWorksheet, 1, "15");
+                        string endCol = Chung.chuCaiTenCot_TheoNoiDungCell(activeWorksheet, 1, "15");
 
                         // Set cell style
-                        Excel.Range rangeHangMuc = activeWorksheet.Range["B" + Dong_HienTai.ToString(), beginCol + Dong_HienTai.ToString()];
+                        Excel.Range rangeHangMuc = activeWorksheet.Range["B" + Dong_HienTai.ToString(), endCol + Dong_HienTai.ToString()];
                         rangeHangMuc.Font.Bold = true;
                         rangeHangMuc.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
                     }
