@@ -22,21 +22,21 @@ namespace CALVEVIK
 
             // Numbering restarts at 1 on every run, so headings stay numbered 1, 2, 3... after
             // rows are inserted or deleted.
-            int DemSoHangMuc2 = 0;
+            int DemSoHangMuc = 0;
             for (int i = GXD; i <= GTB; i++)
             {
-                Excel.Range range = wsKhoiLuongXayDung.Range[$"B{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsKhoiLuongXayDung.Range[$"B{i.ToString()}"];
                 // Any non-blank text in column B marks a row as a work-item heading. Column B is
                 // then overwritten with the sequence number, so the same row is still treated as a
                 // heading on the next run.
                 if (range.Text != "")
                 {
                     // them stt vao
-                    DemSoHangMuc2 += 1;
+                    DemSoHangMuc += 1;
                     // This pass must finish before the subtotal pass below, because that pass
                     // finds headings by the "HM n" text written here into column C.
-                    wsKhoiLuongXayDung.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc2.ToString();
-                    wsKhoiLuongXayDung.Range[$"B{i.ToString()}"].Value = DemSoHangMuc2;
+                    wsKhoiLuongXayDung.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc.ToString();
+                    wsKhoiLuongXayDung.Range[$"B{i.ToString()}"].Value = DemSoHangMuc;
                 }
             }
 
@@ -51,7 +51,7 @@ namespace CALVEVIK
             // That is where the closing check for the last group looks.
             for (int i = GXD; i <= GTB + 1; i++)
             {
-                Excel.Range range = wsKhoiLuongXayDung.Range[$"C{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsKhoiLuongXayDung.Range[$"C{i.ToString()}"];
                 string text = range.Text;
                 text = text.ToUpper();
                 // The check is case-insensitive and matches "HM" anywhere in column C, so any
@@ -139,18 +139,18 @@ namespace CALVEVIK
             int GTB = truyvan.timDong_TheoNoiDungCot(wsKhoiLuongThietBi, 1, "Gtb") + 1;
             int GTC = truyvan.timDong_TheoNoiDungCot(wsKhoiLuongThietBi, 1, "Gtc") - 1;
 
-            int DemSoHangMuc3 = 0;
+            int DemSoHangMuc = 0;
             // The renumbering starts again at 1 for this section, independent of the building
             // section.
             for (int i = GTB; i <= GTC; i++)
             {
-                Excel.Range range = wsKhoiLuongThietBi.Range[$"B{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsKhoiLuongThietBi.Range[$"B{i.ToString()}"];
                 if (range.Text != "")
                 {
                     // them stt vao
-                    DemSoHangMuc3 += 1;
-                    wsKhoiLuongThietBi.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc3.ToString();
-                    wsKhoiLuongThietBi.Range[$"B{i.ToString()}"].Value = DemSoHangMuc3;
+                    DemSoHangMuc += 1;
+                    wsKhoiLuongThietBi.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc.ToString();
+                    wsKhoiLuongThietBi.Range[$"B{i.ToString()}"].Value = DemSoHangMuc;
                 }
             }
             List<string> row_KLVL = new List<string>();
@@ -167,7 +167,7 @@ namespace CALVEVIK
             // row after the range.
             for (int i = GTB; i <= GTC + 1; i++)
             {
-                Excel.Range range = wsKhoiLuongThietBi.Range[$"C{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsKhoiLuongThietBi.Range[$"C{i.ToString()}"];
                 string text = range.Text;
                 text = text.ToUpper();
                 if (text.Contains("HM"))
@@ -247,16 +247,16 @@ namespace CALVEVIK
             int GTC = truyvan.timDong_TheoNoiDungCot(wsChiDinhKhoiLuong, 1, "Gtc") - 1;
 
             // Headings are renumbered from 1 in this section too.
-            int DemSoHangMuc5 = 0;
+            int DemSoHangMuc = 0;
             for (int i = Gdtxd; i <= GTC; i++)
             {
-                Excel.Range range = wsChiDinhKhoiLuong.Range[$"B{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsChiDinhKhoiLuong.Range[$"B{i.ToString()}"];
                 if (range.Text != "")
                 {
                     // them stt vao
-                    DemSoHangMuc5 += 1;
-                    wsChiDinhKhoiLuong.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc5.ToString();
-                    wsChiDinhKhoiLuong.Range[$"B{i.ToString()}"].Value = DemSoHangMuc5;
+                    DemSoHangMuc += 1;
+                    wsChiDinhKhoiLuong.Range[$"C{i.ToString()}"].Value = "HM " + DemSoHangMuc.ToString();
+                    wsChiDinhKhoiLuong.Range[$"B{i.ToString()}"].Value = DemSoHangMuc;
                 }
             }
 
@@ -274,7 +274,7 @@ namespace CALVEVIK
             // row.
             for (int i = Gdtxd; i <= GTC + 1; i++)
             {
-                Excel.Range range = wsChiDinhKhoiLuong.Range[$"C{i.ToString()}"] as Excel.Range;
+                Excel.Range range = wsChiDinhKhoiLuong.Range[$"C{i.ToString()}"];
                 string text = range.Text;
                 text = text.ToUpper();
                 if (text.Contains("HM"))
