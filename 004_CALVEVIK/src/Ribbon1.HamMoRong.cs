@@ -30,13 +30,13 @@ namespace CALVEVIK
 					string cot="C";
 					string oDauDTxd="Gxd";
                     string oCuoiTxd = "Gtc";
-                    int row1 =2;
+                    int sttCot =2;
 					
-                    int ohCuoi = truyvan.timDongDau(cot,row1,oDauDTxd); //  tìm dòng bắt đầu dự toán XD trước
-                    int ohDau = truyvan.timDongCuoi(cot,row1,oCuoiTxd);  ;//  tìm dòng kết thúc dự toán XD trước
-                    int dongg = cl.Row; // dòng vừa chọn
+                    int dongDauDuToan = truyvan.timDongDau(cot,sttCot,oDauDTxd); //  tìm dòng bắt đầu dự toán XD trước
+                    int dongCuoiDuToan = truyvan.timDongCuoi(cot,sttCot,oCuoiTxd);  ;//  tìm dòng kết thúc dự toán XD trước
+                    int dongChon = cl.Row; // dòng vừa chọn
 
-                    if (cl.Row >= ohCuoi && cl.Row <= ohDau)
+                    if (cl.Row >= dongDauDuToan && cl.Row <= dongCuoiDuToan)
                     {
 						if(shHamMoRong.Visible != Excel.XlSheetVisibility.xlSheetVisible) { // khi sheet được ẩn
 							shHamMoRong.Visible=Excel.XlSheetVisibility.xlSheetVisible;
@@ -45,30 +45,30 @@ namespace CALVEVIK
                         // Searching up from the last sheet row finds the last used row of column
                         // D. The new table starts on the next row, so repeated runs stack tables
                         // without overwriting earlier ones.
-                        int lastRow4 = shHamMoRong.Range["D:D"].Rows.Count; // tìm dòng cuối cùng của cột D của sheet HamMR
-                        int lastRow = shHamMoRong.Cells[lastRow4, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối cùng trong cột D có nội dung 
+                        int dongCuoiSheet = shHamMoRong.Range["D:D"].Rows.Count; // tìm dòng cuối cùng của cột D của sheet HamMR
+                        int lastRow = shHamMoRong.Cells[dongCuoiSheet, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối cùng trong cột D có nội dung 
                         Excel.Range cl2 = shHamMoRong.Range["B" + (lastRow + 1)]; // tạo ô cột B dòng cuối cùng sau dòng vừa tìm được = dòng vừa tìm được + 1
 						int oBD =cl2.Row; // dòng đầu tạo bên sheet HamMR
 						
 						//---------     tìm dòng cuối của bảng dự toán công trình     ------------
-						int lastRow0=1;
-                        int lastRow1=dongg;// dòng hạng mục vừa chọn trên shCongTrinh
+						int dongHangMuc=1;
+                        int dongHamMR=dongChon;// dòng hạng mục vừa chọn trên shCongTrinh
 
                         // Walks up from the selected row to the nearest row with a value in column
                         // B. That row's C and D are linked into the table header. If none is found
-                        // down to the block start, lastRow0 stays 1 and the user is told to create
+                        // down to the block start, dongHangMuc stays 1 and the user is told to create
                         // an item first.
-                        for (int o=dongg; o>=ohCuoi; o--) // 15-5-2025: tìm dòng bắt đầu bảng các hạng mục
+                        for (int o=dongChon; o>=dongDauDuToan; o--) // 15-5-2025: tìm dòng bắt đầu bảng các hạng mục
 						{
 							if(shCongTrinh.Range["B"+o].Value2!=null){
-								lastRow0= o;
+								dongHangMuc= o;
 								break;
 							}
 						}
 						
-						if(lastRow0>1){ // Nêu đã có dữ liệu => điền dữ liệu
-							cl2.get_Offset(0,1).Value="='"+Bien.nameS_XD+"'!C"+lastRow0;
-							cl2.get_Offset(0,2).Value="='"+Bien.nameS_XD+"'!D"+lastRow0;
+						if(dongHangMuc>1){ // Nêu đã có dữ liệu => điền dữ liệu
+							cl2.get_Offset(0,1).Value="='"+Bien.nameS_XD+"'!C"+dongHangMuc;
+							cl2.get_Offset(0,2).Value="='"+Bien.nameS_XD+"'!D"+dongHangMuc;
 							// Amount in column K of the header row is (F+1·H+4 − F+2·H+5) / F+3 ·
 							// F+8, with each term read from the parameter rows below. IFERROR
 							// turns an empty floor area in F+3 (division by zero) into 0 instead
@@ -143,15 +143,15 @@ namespace CALVEVIK
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.ThemeColor = Excel.XlThemeColor.xlThemeColorAccent5;
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.TintAndShade =0.4;
 							
-                            int lastRow2 = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtb");// 15-5-2025: tìm dòng kết thúc hạng mục cuối cùng của Dự toán
+                            int dongCuoiHM = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtb");// 15-5-2025: tìm dòng kết thúc hạng mục cuối cùng của Dự toán
 							
 							
-                            Excel.Range  r= shCongTrinh.Rows[lastRow1] as Excel.Range; // hạng mục vừa chọn
+                            Excel.Range  r= shCongTrinh.Rows[dongHamMR] as Excel.Range; // hạng mục vừa chọn
 
 							// When the selected row is the last item row, a row is inserted above
 							// it first. This keeps the new item from replacing the closing row.
-							// After the insert, lastRow1 points to the new blank row.
-							if (lastRow1 == lastRow2) {
+							// After the insert, dongHamMR points to the new blank row.
+							if (dongHamMR == dongCuoiHM) {
 								r.Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);
 							}
 							
@@ -164,36 +164,36 @@ namespace CALVEVIK
 							string khamthem= truyvan.timDiaChiCell(shCongTrinh,1,"Dnhay",1,"15");
 							string kHes= truyvan.timDiaChiCell(shCongTrinh,1,"Dnhay",1,"13");
 							
-							shCongTrinh.Range["C"+lastRow1].Value="HamMR";
-							shCongTrinh.Range["D"+lastRow1].Value="Hầm mở rộng";
-							shCongTrinh.Range["G"+lastRow1].Formula="='"+Bien.nameS_HamMR+"'!K"+(lastRow+1)+"*"+khamthem;
-							shCongTrinh.Range["H"+lastRow1].Formula= "="+kkv;
-							shCongTrinh.Range["I"+lastRow1].Formula="="+ktg;
-							string kof =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"12");
-							string kxdtd =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"13");
-							string kgtxl =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"14");
+							shCongTrinh.Range["C"+dongHamMR].Value="HamMR";
+							shCongTrinh.Range["D"+dongHamMR].Value="Hầm mở rộng";
+							shCongTrinh.Range["G"+dongHamMR].Formula="='"+Bien.nameS_HamMR+"'!K"+(lastRow+1)+"*"+khamthem;
+							shCongTrinh.Range["H"+dongHamMR].Formula= "="+kkv;
+							shCongTrinh.Range["I"+dongHamMR].Formula="="+ktg;
+							string cotTruocThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"12");
+							string cotThueVAT =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"13");
+							string cotSauThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"14");
 							
 							// The amount is quantity F times every factor in G through J. The
 							// pre-tax value is that amount divided by (1 + VAT), and the tax is
 							// the pre-tax value times VAT.
-							shCongTrinh.Range[kgtxl+lastRow1].Value= "=F"+lastRow1+"*PRODUCT(G"+lastRow1+":J"+lastRow1+")";
-							shCongTrinh.Range[kof+lastRow1].Value= "="+kgtxl+lastRow1+"/(1+"+vat+")";
-							shCongTrinh.Range[kxdtd+lastRow1].Value= "="+kof+lastRow1+"*"+vat;
+							shCongTrinh.Range[cotSauThue+dongHamMR].Value= "=F"+dongHamMR+"*PRODUCT(G"+dongHamMR+":J"+dongHamMR+")";
+							shCongTrinh.Range[cotTruocThue+dongHamMR].Value= "="+cotSauThue+dongHamMR+"/(1+"+vat+")";
+							shCongTrinh.Range[cotThueVAT+dongHamMR].Value= "="+cotTruocThue+dongHamMR+"*"+vat;
 							
-                            int lastRow3 = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtc");// 15-5-2025: tìm dòng cuối cùng hạng mục Dự toán
+                            int dongCuoiGtc = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtc");// 15-5-2025: tìm dòng cuối cùng hạng mục Dự toán
 							
 							// Searching up in column D from the closing row finds the last filled
 							// estimate row. The linked line goes right below it, and a row is
 							// inserted when that would land on the last row before the closing
 							// row or on the closing row itself.
-							int o1= shCongTrinh.Cells[lastRow3+1,4].End[Excel.XlDirection.xlUp].Row;// tìm dòng cuối của dự toán
+							int o1= shCongTrinh.Cells[dongCuoiGtc+1,4].End[Excel.XlDirection.xlUp].Row;// tìm dòng cuối của dự toán
 							Excel.Range r1 = shCongTrinh.Rows[o1+1] as Excel.Range;  // tạo dòng bổ sung 
 
 							// AutoFit is applied to the ten rows starting at oBD, with 20 as the
 							// minimum height.
 							truyvan.ChieuCaoDong_AutoFitToiThieu(shHamMoRong,oBD,oBD+9,20);
 							
-							if (o1 >= (lastRow3-1)) {
+							if (o1 >= (dongCuoiGtc-1)) {
 								r1.Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);// đó là dòng cuối 
 							}
 							
@@ -201,17 +201,17 @@ namespace CALVEVIK
 							shCongTrinh.Range["C"+(o1+1)].Value="HamMR";
 							// The extra line mirrors D, E and F of the item row just written. G
 							// then takes the second amount, from column L of the table header.
-							// Because the insert at 158 comes after lastRow1 was written, lastRow1
+							// Because the r1 insert above comes after dongHamMR was written, dongHamMR
 							// is still valid only when o1+1 lies below it.
-							shCongTrinh.Range["D"+(o1+1)].Value="='"+Bien.nameS_XD+"'!D"+lastRow1;
-							shCongTrinh.Range["E"+(o1+1)].Value="='"+Bien.nameS_XD+"'!E"+lastRow1;
-							shCongTrinh.Range["F"+(o1+1)].Value="='"+Bien.nameS_XD+"'!F"+lastRow1;
+							shCongTrinh.Range["D"+(o1+1)].Value="='"+Bien.nameS_XD+"'!D"+dongHamMR;
+							shCongTrinh.Range["E"+(o1+1)].Value="='"+Bien.nameS_XD+"'!E"+dongHamMR;
+							shCongTrinh.Range["F"+(o1+1)].Value="='"+Bien.nameS_XD+"'!F"+dongHamMR;
 							shCongTrinh.Range["G"+(o1+1)].Formula="='"+Bien.nameS_HamMR+"'!L"+(lastRow+1)+"*"+khamthem;
 
 							// cập nhật giá trị của cột đơn giá VL, nhân công, máy
-							shCongTrinh.Range[kgtxl+(o1+1)].Value= "=F"+(o1+1)+"*G"+(o1+1);
-							shCongTrinh.Range[kof+(o1+1)].Value= "="+kgtxl+(o1+1)+"/(1+"+vat+")";
-							shCongTrinh.Range[kxdtd+(o1+1)].Value= "="+kof+(o1+1)+"*"+vat;
+							shCongTrinh.Range[cotSauThue+(o1+1)].Value= "=F"+(o1+1)+"*G"+(o1+1);
+							shCongTrinh.Range[cotTruocThue+(o1+1)].Value= "="+cotSauThue+(o1+1)+"/(1+"+vat+")";
+							shCongTrinh.Range[cotThueVAT+(o1+1)].Value= "="+cotTruocThue+(o1+1)+"*"+vat;
 
 							// The inserts above can leave the new lines outside the item
 							// subtotals, so both sections are rebuilt, as adding an item does.
@@ -234,38 +234,38 @@ namespace CALVEVIK
 					Excel.Range cl=Globals.ThisAddIn.Application.ActiveCell;
 					string oDauDTxd="Gdtxd";
                     string oCuoiTxd = "Gtc";
-                    int row1 =2;
+                    int sttCot =2;
 					
-                    int ohCuoi = truyvan.timDongDau("C",row1,oDauDTxd); //  tìm dòng bắt đầu dự toán XD trước
-                    int ohDau = truyvan.timDongCuoi("C",row1,oCuoiTxd) ;//  tìm dòng kết thúc dự toán XD trước
-                    int dongg = cl.Row; // dòng vừa chọn
+                    int dongDauDuToan = truyvan.timDongDau("C",sttCot,oDauDTxd); //  tìm dòng bắt đầu dự toán XD trước
+                    int dongCuoiDuToan = truyvan.timDongCuoi("C",sttCot,oCuoiTxd) ;//  tìm dòng kết thúc dự toán XD trước
+                    int dongChon = cl.Row; // dòng vừa chọn
 
-                    if (cl.Row >= ohCuoi && cl.Row <= ohDau)
+                    if (cl.Row >= dongDauDuToan && cl.Row <= dongCuoiDuToan)
                     {
 						if(shHamMoRong.Visible != Excel.XlSheetVisibility.xlSheetVisible) { // khi sheet được ẩn
 							shHamMoRong.Visible=Excel.XlSheetVisibility.xlSheetVisible;
 						}
 						
-                        int lastRow4 = shHamMoRong.Range["D:D"].Rows.Count; // tìm dòng cuối cùng của cột D của sheet HamMR
-                        int lastRow = shHamMoRong.Cells[lastRow4, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối cùng trong cột D có nội dung 
+                        int dongCuoiSheet = shHamMoRong.Range["D:D"].Rows.Count; // tìm dòng cuối cùng của cột D của sheet HamMR
+                        int lastRow = shHamMoRong.Cells[dongCuoiSheet, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối cùng trong cột D có nội dung 
                         Excel.Range cl2 = shHamMoRong.Range["B" + (lastRow + 1)]; // tạo ô cột B dòng cuối cùng sau dòng vừa tìm được = dòng vừa tìm được + 1
 						int oBD =cl2.Row; // dòng đầu tạo bên sheet HamMR
 						
 						//---------     tìm dòng cuối của bảng dự toán công trình     ------------
-						int lastRow0=1;
-                        int lastRow1=dongg;// dòng hạng mục vừa chọn trên shCongTrinh_
+						int dongHangMuc=1;
+                        int dongHamMR=dongChon;// dòng hạng mục vừa chọn trên shCongTrinh_
 
-                        for (int o=dongg; o>=ohCuoi; o--) // 15-5-2025: tìm dòng bắt đầu bảng các hạng mục
+                        for (int o=dongChon; o>=dongDauDuToan; o--) // 15-5-2025: tìm dòng bắt đầu bảng các hạng mục
 						{
 							if(shCongTrinh_.Range["B"+o].Value2!=null){
-								lastRow0= o;
+								dongHangMuc= o;
 								break;
 							}
 						}
 						
-						if(lastRow0>1){ // Nêu đã có dữ liệu => điền dữ liệu
-							cl2.get_Offset(0,1).Value="='"+Bien.nameS_XD_+"'!C"+lastRow0;
-							cl2.get_Offset(0,2).Value="='"+Bien.nameS_XD_+"'!D"+lastRow0;
+						if(dongHangMuc>1){ // Nêu đã có dữ liệu => điền dữ liệu
+							cl2.get_Offset(0,1).Value="='"+Bien.nameS_XD_+"'!C"+dongHangMuc;
+							cl2.get_Offset(0,2).Value="='"+Bien.nameS_XD_+"'!D"+dongHangMuc;
 							// This sheet has a single amount column: J of the header row, computed
 							// from G instead of H/I.
 							cl2.get_Offset(0,8).Value="=IFERROR((F"+(oBD+1)+"*G"+(oBD+4)+"-F"+(oBD+2)+"* G"+(oBD+5)+")/F"+(oBD+3)+"*F"+(oBD+8)+", 0)"; // sửa lỗi chia 0
@@ -326,40 +326,40 @@ namespace CALVEVIK
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.TintAndShade =0.4;
 							
 							
-                            int lastRow2 = truyvan.timDongCuoiNameSheet(Bien.nameS_XD_, "C", 2, "Gtc");// 15-5-2025: tìm dòng kết thúc hạng mục cuối cùng của Dự toán
+                            int dongCuoiHM = truyvan.timDongCuoiNameSheet(Bien.nameS_XD_, "C", 2, "Gtc");// 15-5-2025: tìm dòng kết thúc hạng mục cuối cùng của Dự toán
 
 							string kkv= truyvan.timDiaChiCell(shCongTrinh_,1,"Kkv",1,"8");
 							string ktg= truyvan.timDiaChiCell(shCongTrinh_,1,"Ktg",1,"15");
 							string vat= truyvan.timDiaChiCell(shCongTrinh_,1,"Vat",1,"14");
 							string khamthem= truyvan.timDiaChiCell(shCongTrinh_,1,"Dnhay",1,"15");
 							string kHes= truyvan.timDiaChiCell(shCongTrinh_,1,"Dnhay",1,"13");
-							string kof =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"12");
-							string kxdtd =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"13");
-							string kgtxl =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"14");
+							string cotTruocThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"12");
+							string cotThueVAT =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"13");
+							string cotSauThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"14");
 
-                            Excel.Range  r= shCongTrinh_.Rows[dongg] as Excel.Range; // hạng mục vừa chọn
-							// On this sheet the item row always uses the selected row dongg. When
+                            Excel.Range  r= shCongTrinh_.Rows[dongChon] as Excel.Range; // hạng mục vừa chọn
+							// On this sheet the item row always uses the selected row dongChon. When
 							// that row is the closing row, a row is inserted and the selected
 							// index now refers to the new blank row. The amount formulas are
 							// written here and again just below.
-							if (lastRow1 == lastRow2) {
+							if (dongHamMR == dongCuoiHM) {
 								r.Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromLeftOrAbove);
 								
-								shCongTrinh_.Range[kgtxl+dongg].Value= "=F"+dongg+"*PRODUCT(G"+dongg+":J"+dongg+")";
-								shCongTrinh_.Range[kof+dongg].Value= "="+kgtxl+dongg+"/(1+"+vat+")";
-								shCongTrinh_.Range[kxdtd+dongg].Value= "="+kof+dongg+"*"+vat;
+								shCongTrinh_.Range[cotSauThue+dongChon].Value= "=F"+dongChon+"*PRODUCT(G"+dongChon+":J"+dongChon+")";
+								shCongTrinh_.Range[cotTruocThue+dongChon].Value= "="+cotSauThue+dongChon+"/(1+"+vat+")";
+								shCongTrinh_.Range[cotThueVAT+dongChon].Value= "="+cotTruocThue+dongChon+"*"+vat;
 							}
 							
-							shCongTrinh_.Range["C"+dongg].Value="HamMR";
-							shCongTrinh_.Range["D"+dongg].Value="Hầm mở rộng";
+							shCongTrinh_.Range["C"+dongChon].Value="HamMR";
+							shCongTrinh_.Range["D"+dongChon].Value="Hầm mở rộng";
 							// G reads column J, the single amount this variant writes.
-							shCongTrinh_.Range["G"+dongg].Formula="='"+Bien.nameS_HamMR+"'!J"+(lastRow+1)+"*"+khamthem;
-							shCongTrinh_.Range["H"+dongg].Formula= "="+kkv;
-							shCongTrinh_.Range["I"+dongg].Formula="="+ktg;
+							shCongTrinh_.Range["G"+dongChon].Formula="='"+Bien.nameS_HamMR+"'!J"+(lastRow+1)+"*"+khamthem;
+							shCongTrinh_.Range["H"+dongChon].Formula= "="+kkv;
+							shCongTrinh_.Range["I"+dongChon].Formula="="+ktg;
 							
-							shCongTrinh_.Range[kgtxl+dongg].Value= "=F"+dongg+"*PRODUCT(G"+dongg+":J"+dongg+")";
-							shCongTrinh_.Range[kof+dongg].Value= "="+kgtxl+dongg+"/(1+"+vat+")";
-							shCongTrinh_.Range[kxdtd+dongg].Value= "="+kof+dongg+"*"+vat;
+							shCongTrinh_.Range[cotSauThue+dongChon].Value= "=F"+dongChon+"*PRODUCT(G"+dongChon+":J"+dongChon+")";
+							shCongTrinh_.Range[cotTruocThue+dongChon].Value= "="+cotSauThue+dongChon+"/(1+"+vat+")";
+							shCongTrinh_.Range[cotThueVAT+dongChon].Value= "="+cotTruocThue+dongChon+"*"+vat;
 							
                             shHamMoRong.Activate();	
 						}
