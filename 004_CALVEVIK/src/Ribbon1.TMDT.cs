@@ -21,11 +21,11 @@ namespace CALVEVIK
                 // finally block, even when an error occurs.
                 truyvan.offScr();
                 Excel.Workbook thisWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
-                Worksheet ws1 = thisWorkbook.Sheets[Bien.nameS_XD] as Worksheet;
-                Worksheet ws1_1 = thisWorkbook.Sheets[Bien.nameS_XD_] as Worksheet;
-                Worksheet ws2 = thisWorkbook.Sheets[Bien.nameS_TMDT] as Worksheet;
-                Worksheet ws2_2 = thisWorkbook.Sheets[Bien.nameS_TMDT_] as Worksheet;
-                Worksheet wsNd = thisWorkbook.Sheets[Bien.nameS_thongTin] as Worksheet;
+                Worksheet wsXD = thisWorkbook.Sheets[Bien.nameS_XD] as Worksheet;
+                Worksheet wsXD_ = thisWorkbook.Sheets[Bien.nameS_XD_] as Worksheet;
+                Worksheet wsTMDT = thisWorkbook.Sheets[Bien.nameS_TMDT] as Worksheet;
+                Worksheet wsTMDT_ = thisWorkbook.Sheets[Bien.nameS_TMDT_] as Worksheet;
+                Worksheet wsThongTin = thisWorkbook.Sheets[Bien.nameS_thongTin] as Worksheet;
                 Worksheet wsNoiSuy = thisWorkbook.Sheets[Bien.nameS_noiSuy] as Worksheet;
                 Worksheet wsGPMB = thisWorkbook.Sheets[Bien.nameS_GPMB] as Worksheet;
                 Worksheet wsThuyetMinh = thisWorkbook.Sheets[Bien.nameS_ThuyetMinh] as Worksheet;
@@ -35,51 +35,51 @@ namespace CALVEVIK
                 // changes nothing.
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    if (ws2.Visible != XlSheetVisibility.xlSheetVisible)
+                    if (wsTMDT.Visible != XlSheetVisibility.xlSheetVisible)
                     {
-                        ws2.Visible = XlSheetVisibility.xlSheetVisible;
+                        wsTMDT.Visible = XlSheetVisibility.xlSheetVisible;
                     }
-                    if (ws2_2.Visible == XlSheetVisibility.xlSheetVisible)
+                    if (wsTMDT_.Visible == XlSheetVisibility.xlSheetVisible)
                     {
-                        ws2_2.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                        wsTMDT_.Visible = XlSheetVisibility.xlSheetVeryHidden;
                     }
-                    int dong_Dv_Bang2_ = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gbt");
-                    int dong5_sheetGPMB_2 = truyvan.timDongDauNameSheet(Bien.nameS_GPMB, "B", 2, "Gbt");
-                    ws2.Cells[dong_Dv_Bang2_ - 1, "J"] = 0;
-                    ws2.Cells[dong_Dv_Bang2_ - 1, "K"].Formula = "=I" + (dong_Dv_Bang2_ - 1) + "+J" + (dong_Dv_Bang2_ - 1) + "";
+                    int dongDauGbt = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gbt");
+                    int dongDauGbt_GPMB = truyvan.timDongDauNameSheet(Bien.nameS_GPMB, "B", 2, "Gbt");
+                    wsTMDT.Cells[dongDauGbt - 1, "J"] = 0;
+                    wsTMDT.Cells[dongDauGbt - 1, "K"].Formula = "=I" + (dongDauGbt - 1) + "+J" + (dongDauGbt - 1) + "";
 
                     int dongDauTenXD = truyvan.timDongDauNameSheet(Bien.nameS_XD, "C", 3, "Gxd");
                     int dongCuoiTenXD = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 3, "Gtb");
-                    int dongCuoiTenXD__ = 0;
+                    int soHangMucXD = 0;
                     // The loop counts only the rows with a non-empty column B in the source range.
                     // This count drives both the resizing and the writes.
                     if (dongDauTenXD > 0 && dongCuoiTenXD >= dongDauTenXD)
                     {
                         for (int i = dongDauTenXD; i <= dongCuoiTenXD; i++)
                         {
-                            if (ws1.Cells[i, "B"].Value != null)
+                            if (wsXD.Cells[i, "B"].Value != null)
                             {
-                                dongCuoiTenXD__++;
+                                soHangMucXD++;
                             }
                         };
                     };
 
                     int dongTenXD_Tam = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gxd");
                     int dongTenXD_Tam2 = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
-                    if (dongCuoiTenXD__ > 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) > dongCuoiTenXD__)
+                    if (soHangMucXD > 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) > soHangMucXD)
                     {
                         // The block keeps exactly one row per source item. For example, a block
                         // spanning rows 10 to 14 (5 rows) with 3 source items deletes rows 13:14,
                         // so rows 10 to 12 remain.
-                        ws2.Rows[(dongTenXD_Tam + dongCuoiTenXD__) + ":" + dongTenXD_Tam2, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
+                        wsTMDT.Rows[(dongTenXD_Tam + soHangMucXD) + ":" + dongTenXD_Tam2, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
                     }
-                    else if ((dongCuoiTenXD__ > 0) && (dongTenXD_Tam2 - dongTenXD_Tam) >= 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) < dongCuoiTenXD__)
+                    else if ((soHangMucXD > 0) && (dongTenXD_Tam2 - dongTenXD_Tam) >= 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) < soHangMucXD)
                     {
                         // Rows are inserted just below the block's last row, so the block grows by
                         // the shortfall. For example, a block spanning rows 10 to 11 (2 rows) with
                         // 5 source items inserts rows 12:14. When the sizes already match, neither
                         // branch runs.
-                        ws2.Rows[(dongTenXD_Tam2 + 1) + ":" + (dongTenXD_Tam2 + dongCuoiTenXD__ - ((dongTenXD_Tam2 - dongTenXD_Tam) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
+                        wsTMDT.Rows[(dongTenXD_Tam2 + 1) + ":" + (dongTenXD_Tam2 + soHangMucXD - ((dongTenXD_Tam2 - dongTenXD_Tam) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
                     }
 
                     // The boundaries are looked up again because the delete or insert above has
@@ -89,14 +89,14 @@ namespace CALVEVIK
 
                     // These are the source-sheet columns whose row-1 headers read "12", "13" and
                     // "14". They feed target columns I, J and K.
-                    string chuCot1 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1, 1, "12");
-                    string chuCot2 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1, 1, "13");
-                    string chuCot3 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1, 1, "14");
+                    string chuCot1 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD, 1, "12");
+                    string chuCot2 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD, 1, "13");
+                    string chuCot3 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD, 1, "14");
 
                     // Rows are written only when the block has room for every counted item.
                     // Otherwise the block is left as it was, but its subtotal is still rewritten
                     // below.
-                    if (dongCuoiTenXD__ > 0 && dongTenXD_Tam2_ >= dongTenXD_Tam_ && dongCuoiTenXD >= dongDauTenXD && dongCuoiTenXD__ <= (dongTenXD_Tam2_ - dongTenXD_Tam_ + 1))
+                    if (soHangMucXD > 0 && dongTenXD_Tam2_ >= dongTenXD_Tam_ && dongCuoiTenXD >= dongDauTenXD && soHangMucXD <= (dongTenXD_Tam2_ - dongTenXD_Tam_ + 1))
                     {
                         int k = 0;
                         // Source rows with an empty column B are skipped, and k counts only the
@@ -104,40 +104,40 @@ namespace CALVEVIK
                         // source has gaps.
                         for (int i = dongDauTenXD; i <= dongCuoiTenXD; i++)
                         {
-                            if (ws1.Cells[i, "B"].Value != null)
+                            if (wsXD.Cells[i, "B"].Value != null)
                             {
                                 k = k + 1;
-                                ws2.Range["B" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!B" + i + "";
+                                wsTMDT.Range["B" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!B" + i + "";
                                 // Columns C and D are crossed on purpose. Target C links to source
                                 // D, and target D links to source C.
-                                ws2.Range["C" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!D" + i + "";
-                                ws2.Range["D" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!C" + i + "";
-                                ws2.Range["E" + (dongTenXD_Tam + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
-                                ws2.Range["I" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot1 + "" + i + "";
-                                ws2.Range["J" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot2 + "" + i + "";
-                                ws2.Range["K" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot3 + "" + i + "";
+                                wsTMDT.Range["C" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!D" + i + "";
+                                wsTMDT.Range["D" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!C" + i + "";
+                                wsTMDT.Range["E" + (dongTenXD_Tam + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
+                                wsTMDT.Range["I" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot1 + "" + i + "";
+                                wsTMDT.Range["J" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot2 + "" + i + "";
+                                wsTMDT.Range["K" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot3 + "" + i + "";
                             }
                         }
                     };
 
                     // Each block's subtotal sits on the row just above the block's first row. It
                     // sums the resized block in I, J and K.
-                    ws2.Range["I" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(I" + dongTenXD_Tam_ + ":I" + dongTenXD_Tam2_ + ")";
-                    ws2.Range["J" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam_ + ":J" + dongTenXD_Tam2_ + ")";
-                    ws2.Range["K" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_ + ":K" + dongTenXD_Tam2_ + ")";
+                    wsTMDT.Range["I" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(I" + dongTenXD_Tam_ + ":I" + dongTenXD_Tam2_ + ")";
+                    wsTMDT.Range["J" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam_ + ":J" + dongTenXD_Tam2_ + ")";
+                    wsTMDT.Range["K" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_ + ":K" + dongTenXD_Tam2_ + ")";
                     int dongDauTenTB = truyvan.timDongDauNameSheet(Bien.nameS_XD, "C", 3, "Gtb");
                     int dongCuoiTenTB = truyvan.timDongCuoiNameSheet(Bien.nameS_XD, "C", 3, "Gtc");
 
                     // The equipment items are counted the same way: an equipment item deleted on
                     // its own leaves fewer of them than construction items.
-                    int dongCuoiTenTB__ = 0;
+                    int soHangMucTB = 0;
                     if (dongDauTenTB > 0 && dongCuoiTenTB >= dongDauTenTB)
                     {
                         for (int i = dongDauTenTB; i <= dongCuoiTenTB; i++)
                         {
-                            if (ws1.Cells[i, "B"].Value != null)
+                            if (wsXD.Cells[i, "B"].Value != null)
                             {
-                                dongCuoiTenTB__++;
+                                soHangMucTB++;
                             }
                         };
                     };
@@ -145,43 +145,43 @@ namespace CALVEVIK
                     int dong1TenTB_Bang2_ = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
                     int dongCuoiTenTB_Bang2_ = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
                     // The equipment block is resized to the equipment item count.
-                    if (dongCuoiTenTB__ > 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) > dongCuoiTenTB__)
+                    if (soHangMucTB > 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) > soHangMucTB)
                     {
-                        ws2.Rows[(dong1TenTB_Bang2_ + dongCuoiTenTB__) + ":" + dongCuoiTenTB_Bang2_, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
+                        wsTMDT.Rows[(dong1TenTB_Bang2_ + soHangMucTB) + ":" + dongCuoiTenTB_Bang2_, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
                     }
-                    else if ((dongCuoiTenTB__ > 0) && (dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) >= 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) < dongCuoiTenTB__)
+                    else if ((soHangMucTB > 0) && (dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) >= 0 && ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1) < soHangMucTB)
                     {
-                        ws2.Rows[(dongCuoiTenTB_Bang2_ + 1) + ":" + (dongCuoiTenTB_Bang2_ + dongCuoiTenTB__ - ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
+                        wsTMDT.Rows[(dongCuoiTenTB_Bang2_ + 1) + ":" + (dongCuoiTenTB_Bang2_ + soHangMucTB - ((dongCuoiTenTB_Bang2_ - dong1TenTB_Bang2_) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
                     }
 
                     // The boundaries are found again after resizing, for the same reason as the
                     // construction block.
-                    int dongTenXD_Tam_2_ = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
-                    int dongTenXD_Tam2_2 = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
+                    int dongDauTB_Bang2 = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtb");
+                    int dongCuoiTB_Bang2 = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
 
                     // The guard and the loop walk the equipment range found between "Gtb" and
                     // "Gtc" in the source sheet. The writes start at the block's first row.
-                    if (dongCuoiTenTB__ > 0 && dongTenXD_Tam2_2 >= dongTenXD_Tam_2_ && dongCuoiTenTB >= dongDauTenTB && dongCuoiTenTB__ <= (dongTenXD_Tam2_2 - dongTenXD_Tam_2_ + 1))
+                    if (soHangMucTB > 0 && dongCuoiTB_Bang2 >= dongDauTB_Bang2 && dongCuoiTenTB >= dongDauTenTB && soHangMucTB <= (dongCuoiTB_Bang2 - dongDauTB_Bang2 + 1))
                     {
                         int k = 0;
                         for (int i = dongDauTenTB; i <= dongCuoiTenTB; i++)
                         {
-                            if (ws1.Cells[i, "B"].Value != null)
+                            if (wsXD.Cells[i, "B"].Value != null)
                             {
                                 k = k + 1;
-                                ws2.Range["B" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!B" + i + "";
-                                ws2.Range["C" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!D" + i + "";
-                                ws2.Range["D" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!C" + i + "";
-                                ws2.Range["E" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
-                                ws2.Range["I" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot1 + "" + i + "";
-                                ws2.Range["J" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot2 + "" + i + "";
-                                ws2.Range["K" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + ws1.Name + "'!" + chuCot3 + "" + i + "";
+                                wsTMDT.Range["B" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!B" + i + "";
+                                wsTMDT.Range["C" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!D" + i + "";
+                                wsTMDT.Range["D" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD + "'!C" + i + "";
+                                wsTMDT.Range["E" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
+                                wsTMDT.Range["I" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot1 + "" + i + "";
+                                wsTMDT.Range["J" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot2 + "" + i + "";
+                                wsTMDT.Range["K" + (dong1TenTB_Bang2_ + k - 1), Type.Missing].Formula = "='" + wsXD.Name + "'!" + chuCot3 + "" + i + "";
                             }
                         }
                     };
-                    ws2.Range["I" + (dongTenXD_Tam_2_ - 1), Type.Missing].Formula = "=sum(I" + dongTenXD_Tam_2_ + ":I" + dongTenXD_Tam2_2 + ")";
-                    ws2.Range["J" + (dongTenXD_Tam_2_ - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam_2_ + ":J" + dongTenXD_Tam2_2 + ")";
-                    ws2.Range["K" + (dongTenXD_Tam_2_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_2_ + ":K" + dongTenXD_Tam2_2 + ")";
+                    wsTMDT.Range["I" + (dongDauTB_Bang2 - 1), Type.Missing].Formula = "=sum(I" + dongDauTB_Bang2 + ":I" + dongCuoiTB_Bang2 + ")";
+                    wsTMDT.Range["J" + (dongDauTB_Bang2 - 1), Type.Missing].Formula = "=sum(J" + dongDauTB_Bang2 + ":J" + dongCuoiTB_Bang2 + ")";
+                    wsTMDT.Range["K" + (dongDauTB_Bang2 - 1), Type.Missing].Formula = "=sum(K" + dongDauTB_Bang2 + ":K" + dongCuoiTB_Bang2 + ")";
 
                     //---noi suy
                     if (wsNoiSuy.Visible != XlSheetVisibility.xlSheetVisible)
@@ -205,140 +205,140 @@ namespace CALVEVIK
                     // The unit cell is found by the header "Dvi" on row 1. Each interpolation row
                     // multiplies a group subtotal by this unit and divides by 1,000,000,000. For
                     // example, with a unit of 1, a subtotal of 2,500,000,000 gives 2.5.
-                    string chu_Dv_noiSuy_bang5 = truyvan.timDiaChiCell(ws2, 1, "Dvi", 1, "11");
+                    string chu_Dv_noiSuy_bang5 = truyvan.timDiaChiCell(wsTMDT, 1, "Dvi", 1, "11");
                     // D3 to D9 take the subtotal rows that sit one row above each group's first
                     // row, in fixed order. They must be written after all resizing so the rows are
                     // final.
-                    wsNoiSuy.Range["D3", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dong_Dv_Bang2_ - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D4", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dongTenXD_Tam_ - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D5", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dongTenXD_Tam_2_ - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D6", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dung1_QLDA - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D7", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dung1_TV - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D8", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dung1_KH - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
-                    wsNoiSuy.Range["D9", Type.Missing].Formula = "='" + ws2.Name + "'!I" + (dung1_DP - 1) + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D3", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dongDauGbt - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D4", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dongTenXD_Tam_ - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D5", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dongDauTB_Bang2 - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D6", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dung1_QLDA - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D7", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dung1_TV - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D8", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dung1_KH - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
+                    wsNoiSuy.Range["D9", Type.Missing].Formula = "='" + wsTMDT.Name + "'!I" + (dung1_DP - 1) + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + "/1000000000";
 
-                    string chu_Lct_noiSuy_bang5 = truyvan.timDiaChiCell(ws2, 1, "Lct", 1, "5");
-                    string chu_Cct_noiSuy_bang5 = truyvan.timDiaChiCell(ws2, 1, "Cct", 1, "5");
-                    string chu_Vat_noiSuy_bang5 = truyvan.timDiaChiCell(ws2, 1, "Vat", 1, "5");
+                    string chu_Lct_noiSuy_bang5 = truyvan.timDiaChiCell(wsTMDT, 1, "Lct", 1, "5");
+                    string chu_Cct_noiSuy_bang5 = truyvan.timDiaChiCell(wsTMDT, 1, "Cct", 1, "5");
+                    string chu_Vat_noiSuy_bang5 = truyvan.timDiaChiCell(wsTMDT, 1, "Vat", 1, "5");
 
                     // The first project management row is rebuilt every time the button is
                     // clicked. Its label in column D is the group code above it joined with its
                     // item number.
-                    ws2.Range["B" + dung1_QLDA, Type.Missing].Value = "1";
-                    ws2.Range["C" + dung1_QLDA, Type.Missing].Value = "Chi phí Quản lý dự án của Chủ đầu tư";
-                    ws2.Range["D" + dung1_QLDA, Type.Missing].Formula = "=D$" + (dung1_QLDA - 1) + "&B" + dung1_QLDA + "";
+                    wsTMDT.Range["B" + dung1_QLDA, Type.Missing].Value = "1";
+                    wsTMDT.Range["C" + dung1_QLDA, Type.Missing].Value = "Chi phí Quản lý dự án của Chủ đầu tư";
+                    wsTMDT.Range["D" + dung1_QLDA, Type.Missing].Formula = "=D$" + (dung1_QLDA - 1) + "&B" + dung1_QLDA + "";
                     // The leading apostrophe keeps the formula text as a label instead of letting
                     // it be evaluated.
-                    ws2.Range["E" + dung1_QLDA, Type.Missing].Value = "'=(Gxd+Gtb)*K*Kđc";
-                    ws2.Range["F" + dung1_QLDA, Type.Missing].Value = "=I" + (dongTenXD_Tam_ - 1) + "+I" + (dongTenXD_Tam_2_ - 1) + "";
+                    wsTMDT.Range["E" + dung1_QLDA, Type.Missing].Value = "'=(Gxd+Gtb)*K*Kđc";
+                    wsTMDT.Range["F" + dung1_QLDA, Type.Missing].Value = "=I" + (dongTenXD_Tam_ - 1) + "+I" + (dongDauTB_Bang2 - 1) + "";
                     // The rate is looked up in the workbook name QLDA by the value in the "Lct"
                     // cell, and the table returns a percentage, hence the division by 100.
-                    ws2.Range["G" + dung1_QLDA, Type.Missing].Formula = "=VLOOKUP(" + chu_Lct_noiSuy_bang5 + ",QLDA,2,FALSE)/100";
+                    wsTMDT.Range["G" + dung1_QLDA, Type.Missing].Formula = "=VLOOKUP(" + chu_Lct_noiSuy_bang5 + ",QLDA,2,FALSE)/100";
                     // The amount before VAT is recovered from the total in K. For example, with K
                     // = 110 and a VAT rate of 0.1, I = 100 and J = 10.
-                    ws2.Range["I" + dung1_QLDA, Type.Missing].Formula = "=K" + dung1_QLDA + "/(1+" + chu_Vat_noiSuy_bang5 + ")";
-                    ws2.Range["J" + dung1_QLDA, Type.Missing].Formula = "=I" + dung1_QLDA + "*" + chu_Vat_noiSuy_bang5 + "";
-                    ws2.Range["K" + dung1_QLDA, Type.Missing].Formula = "=product(F" + dung1_QLDA + ":H" + dung1_QLDA + ")";
-                    ws2.Range["I" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(I" + dung1_QLDA + ":I" + dung2_QLDA + ")";
-                    ws2.Range["J" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(J" + dung1_QLDA + ":J" + dung2_QLDA + ")";
-                    ws2.Range["K" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(K" + dung1_QLDA + ":K" + dung2_QLDA + ")";
+                    wsTMDT.Range["I" + dung1_QLDA, Type.Missing].Formula = "=K" + dung1_QLDA + "/(1+" + chu_Vat_noiSuy_bang5 + ")";
+                    wsTMDT.Range["J" + dung1_QLDA, Type.Missing].Formula = "=I" + dung1_QLDA + "*" + chu_Vat_noiSuy_bang5 + "";
+                    wsTMDT.Range["K" + dung1_QLDA, Type.Missing].Formula = "=product(F" + dung1_QLDA + ":H" + dung1_QLDA + ")";
+                    wsTMDT.Range["I" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(I" + dung1_QLDA + ":I" + dung2_QLDA + ")";
+                    wsTMDT.Range["J" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(J" + dung1_QLDA + ":J" + dung2_QLDA + ")";
+                    wsTMDT.Range["K" + (dung1_QLDA - 1), Type.Missing].Formula = "=sum(K" + dung1_QLDA + ":K" + dung2_QLDA + ")";
 
-                    ws2.Range["I" + (dung1_TV - 1), Type.Missing].Formula = "=sum(I" + dung1_TV + ":I" + dung2_TV + ")";
-                    ws2.Range["J" + (dung1_TV - 1), Type.Missing].Formula = "=sum(J" + dung1_TV + ":J" + dung2_TV + ")";
-                    ws2.Range["K" + (dung1_TV - 1), Type.Missing].Formula = "=sum(K" + dung1_TV + ":K" + dung2_TV + ")";
-                    ws2.Range["I" + (dung1_KH - 1), Type.Missing].Formula = "=sum(I" + dung1_KH + ":I" + dung2_KH + ")";
-                    ws2.Range["J" + (dung1_KH - 1), Type.Missing].Formula = "=sum(J" + dung1_KH + ":J" + dung2_KH + ")";
-                    ws2.Range["K" + (dung1_KH - 1), Type.Missing].Formula = "=sum(K" + dung1_KH + ":K" + dung2_KH + ")";
+                    wsTMDT.Range["I" + (dung1_TV - 1), Type.Missing].Formula = "=sum(I" + dung1_TV + ":I" + dung2_TV + ")";
+                    wsTMDT.Range["J" + (dung1_TV - 1), Type.Missing].Formula = "=sum(J" + dung1_TV + ":J" + dung2_TV + ")";
+                    wsTMDT.Range["K" + (dung1_TV - 1), Type.Missing].Formula = "=sum(K" + dung1_TV + ":K" + dung2_TV + ")";
+                    wsTMDT.Range["I" + (dung1_KH - 1), Type.Missing].Formula = "=sum(I" + dung1_KH + ":I" + dung2_KH + ")";
+                    wsTMDT.Range["J" + (dung1_KH - 1), Type.Missing].Formula = "=sum(J" + dung1_KH + ":J" + dung2_KH + ")";
+                    wsTMDT.Range["K" + (dung1_KH - 1), Type.Missing].Formula = "=sum(K" + dung1_KH + ":K" + dung2_KH + ")";
                     // The explanatory note row and the table row are both found by the marker
                     // "Vtm" in column 1. The result is rounded to thousands with the -3 argument.
                     int sttTho_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
-                    int sttTho_bang2 = truyvan.timDong_TheoNoiDungCot(ws2, 1, "Vtm");
-                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + ws2.Name + "'!K" + sttTho_bang2 + "*'" + ws2.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
-                    ws2.Activate();
+                    int sttTho_bang2 = truyvan.timDong_TheoNoiDungCot(wsTMDT, 1, "Vtm");
+                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT.Name + "'!K" + sttTho_bang2 + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
+                    wsTMDT.Activate();
 
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    if (ws2_2.Visible != XlSheetVisibility.xlSheetVisible)
+                    if (wsTMDT_.Visible != XlSheetVisibility.xlSheetVisible)
                     {
-                        ws2_2.Visible = XlSheetVisibility.xlSheetVisible;
+                        wsTMDT_.Visible = XlSheetVisibility.xlSheetVisible;
                     }
 
-                    if (ws2.Visible == XlSheetVisibility.xlSheetVisible)
+                    if (wsTMDT.Visible == XlSheetVisibility.xlSheetVisible)
                     {
-                        ws2.Visible = XlSheetVisibility.xlSheetVeryHidden;
+                        wsTMDT.Visible = XlSheetVisibility.xlSheetVeryHidden;
                     }
-                    int dong5_sheetGPMB = truyvan.timDongDauNameSheet(Bien.nameS_GPMB, "B", 2, "Gbt");
-                    int dong_Dv_Bang2 = truyvan.timDongDauNameSheet(Bien.nameS_TMDT_, "D", 4, "Gbt");
-                    ws2_2.Range["J" + (dong_Dv_Bang2 - 1), Type.Missing].Value = 0;
-                    ws2_2.Range["K" + (dong_Dv_Bang2 - 1), Type.Missing].Formula = "=I" + (dong_Dv_Bang2 - 1) + "+J" + (dong_Dv_Bang2 - 1) + "";
+                    int dongDauGbt_GPMB = truyvan.timDongDauNameSheet(Bien.nameS_GPMB, "B", 2, "Gbt");
+                    int dongDauGbt = truyvan.timDongDauNameSheet(Bien.nameS_TMDT_, "D", 4, "Gbt");
+                    wsTMDT_.Range["J" + (dongDauGbt - 1), Type.Missing].Value = 0;
+                    wsTMDT_.Range["K" + (dongDauGbt - 1), Type.Missing].Formula = "=I" + (dongDauGbt - 1) + "+J" + (dongDauGbt - 1) + "";
 
                     // In mode 2 the construction block runs from "Gdtxd" to the row before the
                     // "Gtc" marker in the source. The target block ends at "Gkbs".
                     int dongDauTenXD = truyvan.timDongDauNameSheet(Bien.nameS_XD_, "C", 3, "Gdtxd");
                     int dongCuoiTenXD = truyvan.timDongCuoiNameSheet(Bien.nameS_XD_, "C", 3, "Gtc");
-                    int dongCuoiTenXD__ = 0;
+                    int soHangMucXD = 0;
                     if (dongDauTenXD > 0 && dongCuoiTenXD >= dongDauTenXD)
                     {
                         for (int i = dongDauTenXD; i <= dongCuoiTenXD; i++)
                         {
-                            if (ws1_1.Cells[i, "B"].Value != null)
+                            if (wsXD_.Cells[i, "B"].Value != null)
                             {
-                                dongCuoiTenXD__++;
+                                soHangMucXD++;
                             }
                         };
                     };
 
                     int dongTenXD_Tam = truyvan.timDongDauNameSheet(Bien.nameS_TMDT_, "D", 4, "Gdtxd");
                     int dongTenXD_Tam2 = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT_, "D", 4, "Gkbs");
-                    if (dongCuoiTenXD__ > 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) > dongCuoiTenXD__)
+                    if (soHangMucXD > 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) > soHangMucXD)
                     {
-                        ws2_2.Rows[(dongTenXD_Tam + dongCuoiTenXD__) + ":" + dongTenXD_Tam2, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
+                        wsTMDT_.Rows[(dongTenXD_Tam + soHangMucXD) + ":" + dongTenXD_Tam2, Type.Missing].Delete(XlDeleteShiftDirection.xlShiftUp);
                     }
-                    else if ((dongCuoiTenXD__ > 0) && (dongTenXD_Tam2 - dongTenXD_Tam) >= 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) < dongCuoiTenXD__)
+                    else if ((soHangMucXD > 0) && (dongTenXD_Tam2 - dongTenXD_Tam) >= 0 && ((dongTenXD_Tam2 - dongTenXD_Tam) + 1) < soHangMucXD)
                     {
-                        ws2_2.Rows[(dongTenXD_Tam2 + 1) + ":" + (dongTenXD_Tam2 + dongCuoiTenXD__ - ((dongTenXD_Tam2 - dongTenXD_Tam) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
+                        wsTMDT_.Rows[(dongTenXD_Tam2 + 1) + ":" + (dongTenXD_Tam2 + soHangMucXD - ((dongTenXD_Tam2 - dongTenXD_Tam) + 1)), Type.Missing].Insert(XlInsertShiftDirection.xlShiftDown);
                     }
 
                     // The boundaries are searched again after resizing, because the insert or
                     // delete has moved the "Gkbs" marker.
-                    int dongTenXD_Tam22 = truyvan.timDongDauNameSheet(Bien.nameS_TMDT_, "D", 4, "Gdtxd");
-                    int dongTenXD_Tam222 = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT_, "D", 4, "Gkbs");
+                    int dongTenXD_Tam_ = truyvan.timDongDauNameSheet(Bien.nameS_TMDT_, "D", 4, "Gdtxd");
+                    int dongTenXD_Tam2_ = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT_, "D", 4, "Gkbs");
 
-                    string chuCot1 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1_1, 1, "12");
-                    string chuCot2 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1_1, 1, "13");
-                    string chuCot3 = Chung.chuCaiTenCot_TheoNoiDungCell(ws1_1, 1, "14");
+                    string chuCot1 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD_, 1, "12");
+                    string chuCot2 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD_, 1, "13");
+                    string chuCot3 = Chung.chuCaiTenCot_TheoNoiDungCell(wsXD_, 1, "14");
 
-                    if (dongCuoiTenXD__ > 0 && dongTenXD_Tam222 >= dongTenXD_Tam22 && dongCuoiTenXD >= dongDauTenXD && dongCuoiTenXD__ <= (dongTenXD_Tam222 - dongTenXD_Tam22 + 1))
+                    if (soHangMucXD > 0 && dongTenXD_Tam2_ >= dongTenXD_Tam_ && dongCuoiTenXD >= dongDauTenXD && soHangMucXD <= (dongTenXD_Tam2_ - dongTenXD_Tam_ + 1))
                     {
                         int k = 0;
                         for (int i = dongDauTenXD; i <= dongCuoiTenXD; i++)
                         {
-                            if (ws1_1.Cells[i, "B"].Value != null)
+                            if (wsXD_.Cells[i, "B"].Value != null)
                             {
                                 k = k + 1;
-                                ws2_2.Range["B" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!B" + i + "";
-                                ws2_2.Range["C" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!D" + i + "";
-                                ws2_2.Range["D" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!C" + i + "";
-                                ws2_2.Range["E" + (dongTenXD_Tam + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
-                                ws2_2.Range["I" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot1 + "" + i + "";
-                                ws2_2.Range["J" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot2 + "" + i + "";
-                                ws2_2.Range["K" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot3 + "" + i + "";
+                                wsTMDT_.Range["B" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!B" + i + "";
+                                wsTMDT_.Range["C" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!D" + i + "";
+                                wsTMDT_.Range["D" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!C" + i + "";
+                                wsTMDT_.Range["E" + (dongTenXD_Tam + k - 1), Type.Missing].Value = "Bảng tính chi tiết số 2";
+                                wsTMDT_.Range["I" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot1 + "" + i + "";
+                                wsTMDT_.Range["J" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot2 + "" + i + "";
+                                wsTMDT_.Range["K" + (dongTenXD_Tam + k - 1), Type.Missing].Formula = "='" + Bien.nameS_XD_ + "'!" + chuCot3 + "" + i + "";
                             }
                         }
                     };
-                    ws2_2.Range["I" + (dongTenXD_Tam22 - 1), Type.Missing].Formula = "=sum(I" + dongTenXD_Tam22 + ":I" + dongTenXD_Tam222 + ")";
-                    ws2_2.Range["J" + (dongTenXD_Tam22 - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam22 + ":J" + dongTenXD_Tam222 + ")";
-                    ws2_2.Range["K" + (dongTenXD_Tam22 - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam22 + ":K" + dongTenXD_Tam222 + ")";
+                    wsTMDT_.Range["I" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(I" + dongTenXD_Tam_ + ":I" + dongTenXD_Tam2_ + ")";
+                    wsTMDT_.Range["J" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam_ + ":J" + dongTenXD_Tam2_ + ")";
+                    wsTMDT_.Range["K" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_ + ":K" + dongTenXD_Tam2_ + ")";
 
                     int sttTho_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
-                    int sttTho_bang2_2 = truyvan.timDong_TheoNoiDungCot(ws2_2, 1, "Vtm");
+                    int sttTho_bang2_2 = truyvan.timDong_TheoNoiDungCot(wsTMDT_, 1, "Vtm");
                     // The note's total is multiplied by column K of the row marked "Vat". The cell
                     // address is turned into A1 text so it can be embedded in the formula.
-                    int dong_thang_dv_2 = truyvan.timDong_TheoNoiDungCot(ws2_2, 1, "Vat");
-                    string gia_tri_VAT = ws2_2.Range["K" + dong_thang_dv_2, Type.Missing].get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing).ToString();
-                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + ws2_2.Name + "'!K" + sttTho_bang2_2 + "*'" + ws2_2.Name + "'!" + gia_tri_VAT + ",-3)";
-                    ws2_2.Activate();
+                    int dongVat = truyvan.timDong_TheoNoiDungCot(wsTMDT_, 1, "Vat");
+                    string gia_tri_VAT = wsTMDT_.Range["K" + dongVat, Type.Missing].get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing).ToString();
+                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT_.Name + "'!K" + sttTho_bang2_2 + "*'" + wsTMDT_.Name + "'!" + gia_tri_VAT + ",-3)";
+                    wsTMDT_.Activate();
                 }
 
 
