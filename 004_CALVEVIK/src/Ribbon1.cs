@@ -246,15 +246,15 @@ namespace CALVEVIK
         //================================================================
         private void btn_thongTinDuDan_Click(object sender, RibbonControlEventArgs e)
         {
-            var wb = Globals.ThisAddIn.Application;
+            var app = Globals.ThisAddIn.Application;
             var addIn = Globals.ThisAddIn;
 
             // A new FormManager is built the first time, and again whenever the active workbook
             // differs from the one it was built for, so forms always bind to the current workbook.
-            if (addIn.FormManager == null || addIn.WorkbookA != wb.ActiveWorkbook)
+            if (addIn.FormManager == null || addIn.WorkbookA != app.ActiveWorkbook)
             {
-                addIn.WorkbookA = wb.ActiveWorkbook;
-                addIn.FormManager = new FormManager(wb, addIn.WorkbookA);
+                addIn.WorkbookA = app.ActiveWorkbook;
+                addIn.FormManager = new FormManager(app, addIn.WorkbookA);
             }
 
             addIn.FormManager.ShowForm(new frmThongTinDuAn());
@@ -314,10 +314,10 @@ namespace CALVEVIK
                 if (ws.Visible == Excel.XlSheetVisibility.xlSheetVisible && !ws.Name.Equals(Bien.nameS_MucLuc, StringComparison.OrdinalIgnoreCase))
                 {
                     // Lấy ô trên sheet Mucluc
-                    Excel.Range stt = wsMucLuc.Cells[startRow, 4];
+                    Excel.Range oLienKet = wsMucLuc.Cells[startRow, 4];
                     // The sheet name is quoted in the sub-address so that names containing spaces
                     // or punctuation still resolve, for example 'Chi phi XD'!A1.
-                    wsMucLuc.Hyperlinks.Add(stt, "", "'" + ws.Name + "'!A1", "Chuyển đến sheet " + ws.Name, ws.Name);
+                    wsMucLuc.Hyperlinks.Add(oLienKet, "", "'" + ws.Name + "'!A1", "Chuyển đến sheet " + ws.Name, ws.Name);
 
                     // Lấy giá trị ô A1 của sheet
                     var a1Value = ws.Range["A1"].Value2;
@@ -350,10 +350,10 @@ namespace CALVEVIK
 
         private void button2_Click(object sender, RibbonControlEventArgs e)
         {
-            frm_chonLoaiCongTrinhChinh frmPPlapTMDT = new frm_chonLoaiCongTrinhChinh();
+            frm_chonLoaiCongTrinhChinh frmChonLoaiCongTrinhChinh = new frm_chonLoaiCongTrinhChinh();
 
             IntPtr handle = new IntPtr(Globals.ThisAddIn.Application.Hwnd);
-            frmPPlapTMDT.Show(new NativeWindowWrapper(handle));
+            frmChonLoaiCongTrinhChinh.Show(new NativeWindowWrapper(handle));
         }
         
         /// <summary>
@@ -381,12 +381,12 @@ namespace CALVEVIK
 
 
                 // Tìm ô chứa "Ggpmb" trong worksheet wsGPMB
-                string diaChiCellKetQuabThdR3 = truyvan.timDiaChiCell(wsGPMB, 1, "Gbt", 1, "Ggpmb");
+                string diaChiCellGPMB = truyvan.timDiaChiCell(wsGPMB, 1, "Gbt", 1, "Ggpmb");
 
                 // Tìm ô chứa ký tự "9" trong worksheet wsTMDT
                 string diaChiCellTMDT = truyvan.timDiaChiCell(wsTMDT, 1, "Gbt", 1, "9");
 
-                // Tìm ô chứa ký tự "9" trong worksheet wsTMDT
+                // Tìm ô chứa ký tự "9" trong worksheet wsTMDT_
                 string diaChiCellTMDT_ = truyvan.timDiaChiCell(wsTMDT_, 1, "Gbt", 1, "9");
                 // Chọn địa chỉ theo mực đích của user
 
@@ -395,14 +395,14 @@ namespace CALVEVIK
                     case 1:
                         {
                             // Cập nhật công thức vào ô tìm được
-                            wsTMDT.Range[diaChiCellTMDT].Formula = "='" + wsGPMB.Name + "'!" + diaChiCellKetQuabThdR3;
+                            wsTMDT.Range[diaChiCellTMDT].Formula = "='" + wsGPMB.Name + "'!" + diaChiCellGPMB;
                             wsTMDT_.Range[diaChiCellTMDT_].Value = "0";
                         }
                         break;
                     case 2:
                         {
                             // Cập nhật công thức vào ô tìm được
-                            wsTMDT_.Range[diaChiCellTMDT_].Formula = "='" + wsGPMB.Name + "'!" + diaChiCellKetQuabThdR3;
+                            wsTMDT_.Range[diaChiCellTMDT_].Formula = "='" + wsGPMB.Name + "'!" + diaChiCellGPMB;
                             wsTMDT.Range[diaChiCellTMDT].Value = "0";
                         }
                         break;
