@@ -251,9 +251,9 @@ namespace CALVEVIK
                     wsTMDT.Range["K" + (dung1_KH - 1), Type.Missing].Formula = "=sum(K" + dung1_KH + ":K" + dung2_KH + ")";
                     // The explanatory note row and the table row are both found by the marker
                     // "Vtm" in column 1. The result is rounded to thousands with the -3 argument.
-                    int sttTho_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
-                    int sttTho_bang2 = truyvan.timDong_TheoNoiDungCot(wsTMDT, 1, "Vtm");
-                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT.Name + "'!K" + sttTho_bang2 + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
+                    int dongVtm_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
+                    int dongVtm_bang2 = truyvan.timDong_TheoNoiDungCot(wsTMDT, 1, "Vtm");
+                    wsThuyetMinh.Range["C" + dongVtm_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT.Name + "'!K" + dongVtm_bang2 + "*'" + wsTMDT.Name + "'!" + chu_Dv_noiSuy_bang5 + ",-3)";
                     wsTMDT.Activate();
 
                 }
@@ -331,13 +331,13 @@ namespace CALVEVIK
                     wsTMDT_.Range["J" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(J" + dongTenXD_Tam_ + ":J" + dongTenXD_Tam2_ + ")";
                     wsTMDT_.Range["K" + (dongTenXD_Tam_ - 1), Type.Missing].Formula = "=sum(K" + dongTenXD_Tam_ + ":K" + dongTenXD_Tam2_ + ")";
 
-                    int sttTho_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
-                    int sttTho_bang2_2 = truyvan.timDong_TheoNoiDungCot(wsTMDT_, 1, "Vtm");
+                    int dongVtm_thuyetMinh = truyvan.timDong_TheoNoiDungCot(wsThuyetMinh, 1, "Vtm");
+                    int dongVtm_bang2_2 = truyvan.timDong_TheoNoiDungCot(wsTMDT_, 1, "Vtm");
                     // The note's total is multiplied by column K of the row marked "Vat". The cell
                     // address is turned into A1 text so it can be embedded in the formula.
                     int dongVat = truyvan.timDong_TheoNoiDungCot(wsTMDT_, 1, "Vat");
                     string gia_tri_VAT = wsTMDT_.Range["K" + dongVat, Type.Missing].get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing).ToString();
-                    wsThuyetMinh.Range["C" + sttTho_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT_.Name + "'!K" + sttTho_bang2_2 + "*'" + wsTMDT_.Name + "'!" + gia_tri_VAT + ",-3)";
+                    wsThuyetMinh.Range["C" + dongVtm_thuyetMinh, Type.Missing].Formula = "=round('" + wsTMDT_.Name + "'!K" + dongVtm_bang2_2 + "*'" + wsTMDT_.Name + "'!" + gia_tri_VAT + ",-3)";
                     wsTMDT_.Activate();
                 }
 
