@@ -15,10 +15,10 @@ namespace CALVEVIK
             Range acCell = Globals.ThisAddIn.Application.ActiveCell;
             Worksheet sht_TT = wb.Sheets[Bien.nameS_thongTin];
             // phan lap bang cps
-            int cBd = 1, cKh = 1, cSl = 1, cTh = 1, cQl = 1, cDt = 1, cConn = 1, cBh = 1, cKHL = 1, cGheoH = 1;
-            // cKh, cBd and cSl take the periods before operation (study to preparation, preparation,
-            // construction) and cDt the number of period columns; the range sizes below depend on them.
-            truyvan.cacMocThoiGian(ref cTh, ref cQl, ref cConn, ref cBh, ref cKHL, ref cGheoH, ref cKh, ref cBd, ref cSl, ref cDt);
+            int timeCB = 1, timeFS_DenCB = 1, timeXD = 1, namLapDuAn = 1, quyLapDuAn = 1, tongThoiGian = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1;
+            // timeFS_DenCB, timeCB and timeXD take the periods before operation (study to preparation, preparation,
+            // construction) and tongThoiGian the number of period columns; the range sizes below depend on them.
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
 
             int bangSX = truyvan.timDong_TheoNoiDungCot(ws, 1, Bien.TieuChiSX.cpsxNhap);
@@ -47,59 +47,57 @@ namespace CALVEVIK
                     ws.Rows[$"{dr}:{dr}"].Insert();
                 }
 
-                Worksheet sht_KH = ws;
-
                 string c1 = $"D{dr}", cColtyle = Chung.chuCaiTenCotExcel(dau_cSL - 1);
-                Range range = sht_KH.Range[$"{c1}", $"{cColtyle + (dr + 1)}"];
+                Range range = ws.Range[$"{c1}", $"{cColtyle + (dr + 1)}"];
 
                 // The label area runs from column D to the column just before dau_cSL. With
                 // dau_cSL = 10 that is D..I, six columns, which is dau_cSL - 1 - 3 = 6, so the
                 // array fits the range exactly.
                 object[,] oKH = new object[2, dau_cSL - 1 - 3];
-                Range range_ = sht_KH.Range[$"{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{dr}", $"{Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr + 1)}"];
-                // The formula array holds cDt columns, one for each period column from dau_cSL + 1
+                Range range_ = ws.Range[$"{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{dr}", $"{Chung.chuCaiTenCotExcel(cuoi_cTyle) + (dr + 1)}"];
+                // The formula array holds tongThoiGian columns, one for each period column from dau_cSL + 1
                 // (dau_cSL holds the row totals) to cuoi_cTyle.
-                object[,] odt = new object[2, cDt];
+                object[,] odt = new object[2, tongThoiGian];
 
                 // phan truy xuat dieu kien tinh % KH BH QL
 
                 Worksheet sPhanBo2 = wb.Sheets[Bien.nameS_PBCPSP2] as Worksheet;
-                int cDaunn = truyvan.timDong_TheoNoiDungCot(sPhanBo2, 1, Bien.TieuChiSX.hQuaKD);
-                int cDautr = truyvan.timCotTheoNoiDungNameSheet(sPhanBo2.Name, 1, Bien.PTTieuChi.Cdau) + 1;
+                int dongDoanhThu = truyvan.timDong_TheoNoiDungCot(sPhanBo2, 1, Bien.TieuChiSX.hQuaKD);
+                int cotDauDoanhThu = truyvan.timCotTheoNoiDungNameSheet(sPhanBo2.Name, 1, Bien.PTTieuChi.Cdau) + 1;
 
                 Worksheet sPhanBo3 = wb.Sheets[Bien.nameS_PBCPSP1] as Worksheet;
-                // This row and column are looked up on sPhanBo2 using the same keys as cDaunn and
-                // cDautr, so they hold the same values. The case 2 cross-sheet link reads them as
+                // This row and column are looked up on sPhanBo2 using the same keys as dongDoanhThu and
+                // cotDauDoanhThu, so they hold the same values. The case 2 cross-sheet link reads them as
                 // a position on sPhanBo3.
-                int dCDTtrp = truyvan.timDong_TheoNoiDungCot(sPhanBo2, 1, Bien.TieuChiSX.hQuaKD);
-                int dCTDtlp = truyvan.timCotTheoNoiDungNameSheet(sPhanBo2.Name, 1, Bien.PTTieuChi.Cdau) + 1;
+                int dongDoanhThu2 = truyvan.timDong_TheoNoiDungCot(sPhanBo2, 1, Bien.TieuChiSX.hQuaKD);
+                int cotDauDoanhThu2 = truyvan.timCotTheoNoiDungNameSheet(sPhanBo2.Name, 1, Bien.PTTieuChi.Cdau) + 1;
 
-                int dr_ , dc_, cDauUp, cCuoiUp;
+                int dongHM, cotTongHM;
 
                 Worksheet sPhanBoHM = null;
-                dr_ = 1;
-                dc_ = 1;
+                dongHM = 1;
+                cotTongHM = 1;
 
                 // sPhanBoHM is set only for methods 1 and 2. With any other value it stays null,
                 // and case 3 then reads its Name when dataLoai_CPhi_doanhThu(3) is false.
                 if (Bien.loaiPP_TMDT() == 1)
                 {
                     sPhanBoHM = wb.Sheets[Bien.nameS_PhanBoHM] as Worksheet;
-                    dr_ = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
-                    dc_ = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
+                    dongHM = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
+                    cotTongHM = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
 
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
                     sPhanBoHM = wb.Sheets[Bien.nameS_PhanBoHM_] as Worksheet;
-                    dr_ = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
-                    dc_ = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
+                    dongHM = truyvan.timDong_TheoNoiDungCot(sPhanBoHM, 1, Bien.TieuChiSX.hheMua);
+                    cotTongHM = truyvan.timCotTheoNoiDungNameSheet(sPhanBoHM.Name, 1, Bien.PTTieuChi.Ctong);
                 }
 
                 Worksheet sPhanBo_Khac_ = wb.Sheets[Bien.nameS_PBCPSP] as Worksheet;
-                int dr_1 = truyvan.timDong_TheoNoiDungCot(sPhanBo_Khac_, 1, Bien.TieuChiSX.cpKhac);
-                int dCDau = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Cdau);
-                int dCuoi = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Ccuoi);
+                int dongCPKhac = truyvan.timDong_TheoNoiDungCot(sPhanBo_Khac_, 1, Bien.TieuChiSX.cpKhac);
+                int cotDauCPKhac = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Cdau);
+                int cotCuoiCPKhac = truyvan.timCotTheoNoiDungNameSheet(sPhanBo_Khac_.Name, 1, Bien.PTTieuChi.Ccuoi);
 
                 int loaiPP_tc = Bien.PP_tinhChiPhi();
 
@@ -153,30 +151,30 @@ namespace CALVEVIK
                         }
 
 
-                        for (int x = 0; x <  cDt; x++) // phan hang moi ngang
+                        for (int x = 0; x <  tongThoiGian; x++) // phan hang moi ngang
                         {
                             if (acCell.Worksheet.Name == Bien.nameS_CPSX)
                             {
-                                // On the production sheet, the first cKh + cBd + cSl period
+                                // On the production sheet, the first timeFS_DenCB + timeCB + timeXD period
                                 // columns stay blank. Formulas start only after those leading
                                 // periods.
-                                if (x >= (cKh + cBd + cSl))
+                                if (x >= (timeFS_DenCB + timeCB + timeXD))
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
                                         // The base amount in column dau_cSL-3 is scaled by the
-                                        // value in C of row dCDTtrp and grown by (1 + rate). The
+                                        // value in C of row dongDoanhThu2 and grown by (1 + rate). The
                                         // exponent is the period index in the header row bangSX-1
                                         // minus the first-period index, and the result is
                                         // multiplied by the helper row. With rate 5% and a gap of
                                         // 2 periods, the factor is 1.05^2 = 1.1025.
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + cKh + cBd + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + timeFS_DenCB + timeCB + timeXD)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
                                         // This is the same growth formula without the column C
                                         // factor, used for the second block (below cpsc_DauDM).
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + cKh + cBd + cSl)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1 + timeFS_DenCB + timeCB + timeXD)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
                                     }
                                     odt[1, x] = "";
                                 }
@@ -192,7 +190,7 @@ namespace CALVEVIK
                                 {
                                     // On the sales sheet no leading periods are skipped: the
                                     // growth counts from the first period column.
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}*(1+{Chung.chuCaiTenCotExcel(dau_cSL - 2)}{dr})^({Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{bangSX - 1}-{Chung.chuCaiTenCotExcel(dau_cSL + 1)}{bangSX - 1})*{Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}";
 
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
@@ -244,18 +242,18 @@ namespace CALVEVIK
                         {
                             range.Value = oKH;
                         }
-                        for (int x = 0; x < cDt; x++)
+                        for (int x = 0; x < tongThoiGian; x++)
                         {
                             if (acCell.Worksheet.Name == Bien.nameS_CPSX)
                             {
-                                if (x >= (cKh + cBd + cSl))
+                                if (x >= (timeFS_DenCB + timeCB + timeXD))
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
                                         // Formula for this method: helper row times the percentage
-                                        // in column dau_cSL-3, times the C{dCDTtrp} factor for the
+                                        // in column dau_cSL-3, times the C{dongDoanhThu2} factor for the
                                         // first block only.
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
@@ -265,7 +263,7 @@ namespace CALVEVIK
                                     // sheet, unless that revenue type is flagged. In that case it
                                     // stays empty for the user to fill in.
                                     if (!Bien.dataLoai_CPhi_doanhThu(2))
-                                        odt[1, x] = $"='{sPhanBo2.Name}'!{Chung.chuCaiTenCotExcel(cDautr + x)}{cDaunn}";
+                                        odt[1, x] = $"='{sPhanBo2.Name}'!{Chung.chuCaiTenCotExcel(cotDauDoanhThu + x)}{dongDoanhThu}";
                                     else
                                         odt[1, x] = "";
                                 }
@@ -279,7 +277,7 @@ namespace CALVEVIK
                             {
                                 if (dr > duPhong_DauDM && dr < bangBH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}";
 
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
@@ -287,7 +285,7 @@ namespace CALVEVIK
                                     odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr + 1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}";
                                 }
                                 if (!Bien.dataLoai_CPhi_doanhThu(1))
-                                    odt[1, x] = $"='{sPhanBo3.Name}'!{Chung.chuCaiTenCotExcel(dCTDtlp + x)}{dCDTtrp}";
+                                    odt[1, x] = $"='{sPhanBo3.Name}'!{Chung.chuCaiTenCotExcel(cotDauDoanhThu2 + x)}{dongDoanhThu2}";
                                 else
                                 {
                                     odt[1, x] = "";
@@ -332,15 +330,15 @@ namespace CALVEVIK
                         {
                             range.Value = oKH;
                         }
-                        for (int x = 0; x < cDt; x++)
+                        for (int x = 0; x < tongThoiGian; x++)
                         {
                             if (acCell.Worksheet.Name == Bien.nameS_CPSX)
                             {
-                                if (x >= (cKh + cBd + cSl))
+                                if (x >= (timeFS_DenCB + timeCB + timeXD))
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
@@ -351,11 +349,11 @@ namespace CALVEVIK
                                     // instead to the other-costs row, taking the first column for
                                     // production and the last column for sales.
                                     if (!Bien.dataLoai_CPhi_doanhThu(3))
-                                        odt[1, x] = $"='{sPhanBoHM.Name}'!{Chung.chuCaiTenCotExcel(dc_)}{dr_}";
+                                        odt[1, x] = $"='{sPhanBoHM.Name}'!{Chung.chuCaiTenCotExcel(cotTongHM)}{dongHM}";
                                     else if (acCell.Worksheet.Name == Bien.nameS_CPSX)
-                                        odt[1, x] = $"='{sPhanBo_Khac_.Name}'!{Chung.chuCaiTenCotExcel(dCDau)}{dr_1}";
+                                        odt[1, x] = $"='{sPhanBo_Khac_.Name}'!{Chung.chuCaiTenCotExcel(cotDauCPKhac)}{dongCPKhac}";
                                     else if (acCell.Worksheet.Name == Bien.nameS_CPBH)
-                                        odt[1, x] = $"='{sPhanBo_Khac_.Name}'!{Chung.chuCaiTenCotExcel(dCuoi)}{dr_1}";
+                                        odt[1, x] = $"='{sPhanBo_Khac_.Name}'!{Chung.chuCaiTenCotExcel(cotCuoiCPKhac)}{dongCPKhac}";
                                 }
                                 else
                                 {
@@ -406,15 +404,15 @@ namespace CALVEVIK
                         {
                             range.Value = oKH;
                         }
-                        for (int x = 0; x < cDt; x++)
+                        for (int x = 0; x < tongThoiGian; x++)
                         {
                             if (acCell.Worksheet.Name == Bien.nameS_CPSX)
                             {
-                                if (x >= (cKh + cBd + cSl))
+                                if (x >= (timeFS_DenCB + timeCB + timeXD))
                                 {
                                     if (dr > duPhong_DauDM && dr < bangBH)
                                     {
-                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                        odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}";
                                     }
                                     else if (dr > cpsc_DauDM && dr < bangKH)
                                     {
@@ -432,7 +430,7 @@ namespace CALVEVIK
                             {
                                 if (dr > duPhong_DauDM && dr < bangBH)
                                 {
-                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dCDTtrp}";
+                                    odt[0, x] = $"={Chung.chuCaiTenCotExcel(dau_cSL + 1 + x)}{dr+1}*{Chung.chuCaiTenCotExcel(dau_cSL - 3)}{dr}*C{dongDoanhThu2}";
                                 }
                                 else if (dr > cpsc_DauDM && dr < bangKH)
                                 {
