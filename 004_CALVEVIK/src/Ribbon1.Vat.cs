@@ -13,19 +13,19 @@ namespace CALVEVIK
         {
             Microsoft.Office.Interop.Excel.Workbook WorkB = Globals.ThisAddIn.Application.ActiveWorkbook;
             Microsoft.Office.Interop.Excel.Worksheet thongTin = WorkB.Sheets[Bien.nameS_thongTin];
-            int tuoi_vat = 1, tuoi_TKVon = 1, tuoi_TKKH = 1, tuoi_km = 1, nam_g_vat = 1, nam_g_TKVon = 1, nam_g_TKKH = 1, nam_g_km = 1, soThangTheoTungNam = 1, ngayBatDauKTNH = 1;
-            truyvan.cacMocThoiGian(ref ngayBatDauKTNH, ref tuoi_TKVon, ref tuoi_TKKH, ref tuoi_km, ref nam_g_vat, ref nam_g_TKVon, ref nam_g_TKKH, ref nam_g_km, ref soThangTheoTungNam, ref tuoi_vat);
+            int tongThoiGian = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, namLapDuAn = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             // Rows are located by marker text in column 1, so the markers BvatB, BvatE, Vra, Vvao
             // and Vra_vao must exist on the sheet.
             int Bvat = truyvan.timDong_TheoNoiDungCot(ws, 1, "BvatB") + 1;
             int BvatE = truyvan.timDong_TheoNoiDungCot(ws, 1, "BvatE");
             int batDauVat = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
             int ketThuc = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");
-            int ketThucVat = batDauVat + tuoi_vat - 1;
+            int ketThucVat = batDauVat + tongThoiGian - 1;
 
             // The year columns are resized first, so every column letter built below points at the
             // new layout.
-            truyvan.themXoaSoLuongCot(ws, tuoi_vat, batDauVat, ketThuc);
+            truyvan.themXoaSoLuongCot(ws, tongThoiGian, batDauVat, ketThuc);
             truyvan.keBangNamDuAnNgang(ws, Bvat, batDauVat, ketThucVat);
 
             // tìm hàng xác định VAT ra, VAT vào
@@ -68,17 +68,17 @@ namespace CALVEVIK
             int cpbh2 = truyvan.timCotTheoNoiDungNameSheet(cpbh.Name, 1, "Cdau") + 1;
 
             // The first column, batDauVat - 1, holds the totals, and year k sits in column
-            // batDauVat + k - 1. Each array is 1 + tuoi_vat wide so it matches this range exactly.
+            // batDauVat + k - 1. Each array is 1 + tongThoiGian wide so it matches this range exactly.
             Excel.Range dk = ws.Range[Chung.chuCaiTenCotExcel(batDauVat - 1) + vra.ToString(), Chung.chuCaiTenCotExcel(ketThucVat) + (vra + 1).ToString()];
-            object[,] arrdk = new object[2, 1 + tuoi_vat];
+            object[,] arrdk = new object[2, 1 + tongThoiGian];
 
             Excel.Range dk2 = ws.Range[Chung.chuCaiTenCotExcel(batDauVat - 1) + vvao.ToString(), Chung.chuCaiTenCotExcel(ketThucVat) + (vvao + 2).ToString()];
-            object[,] arrdk2 = new object[3, 1 + tuoi_vat];
+            object[,] arrdk2 = new object[3, 1 + tongThoiGian];
 
             Excel.Range dk3 = ws.Range[Chung.chuCaiTenCotExcel(batDauVat - 1) + vra_vao.ToString(), Chung.chuCaiTenCotExcel(ketThucVat) + (vra_vao + 2).ToString()];
-            object[,] arrdk3 = new object[3, 1 + tuoi_vat];
+            object[,] arrdk3 = new object[3, 1 + tongThoiGian];
 
-            for (int i = 0; i <= tuoi_vat; i++)
+            for (int i = 0; i <= tongThoiGian; i++)
             {
                 // The heading row of each block sums the detail rows under it, up to the row
                 // before the next marker. Rows added between the markers are picked up without
