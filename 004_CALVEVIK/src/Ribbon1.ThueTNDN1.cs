@@ -14,27 +14,27 @@ namespace CALVEVIK
         public void resetThueTNDN1(Worksheet ws)
         {
             Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
-            int thoigian, namthanhlap, namKhaiThacDuAn, namPhatTrienDuAn, namKDDauTienDuAn, namTKhaiDLapDauTien, thang, quy, nam, tongSoNam;
-            thoigian = namthanhlap = namKhaiThacDuAn = namPhatTrienDuAn = namKDDauTienDuAn = namTKhaiDLapDauTien = thang = quy = nam = tongSoNam = 1;
+            int namLapDuAn, quyLapDuAn, thangLapDuAn, namCB, quyChuanBi, thangChuanBi, timeFS_DenCB, timeCB, timeXD, tongThoiGian;
+            namLapDuAn = quyLapDuAn = thangLapDuAn = namCB = quyChuanBi = thangChuanBi = timeFS_DenCB = timeCB = timeXD = tongThoiGian = 1;
 
             // Every period value starts at 1 so that anything cacMocThoiGian leaves unset still
             // gives usable column arithmetic.
-            truyvan.cacMocThoiGian(ref thoigian, ref namthanhlap, ref namKhaiThacDuAn, ref namPhatTrienDuAn, ref namKDDauTienDuAn, ref namTKhaiDLapDauTien, ref thang, ref quy, ref nam, ref tongSoNam);
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             int dongBatDauKeBang = truyvan.timDong_TheoNoiDungCot(ws, 1, "Btndn1B") + 1;
             int c1 = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
             // One column per period: c1 is the column after the "Cdau" marker, so 10 periods
             // starting at column 6 end at column 15.
-            int cn = c1 + tongSoNam - 1;
+            int cn = c1 + tongThoiGian - 1;
             truyvan.keBangNamDuAnNgang(ws, dongBatDauKeBang, c1, cn);
 
             int thapdoanhthu = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnhap1");
-            int tpln = truyvan.timDong_TheoNoiDungCot(ws, 1, "Cphi1");
+            int dongChiPhi = truyvan.timDong_TheoNoiDungCot(ws, 1, "Cphi1");
             int dongTN_CT = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnct1");
 
             // Tạo các biến thao tác mảng
             object[,] A1 = new object[dongTN_CT - thapdoanhthu + 1 + 5, 1];
-            // Eight formula rows, from the revenue row downward, written in one block at line 116.
-            object[,] B1 = new object[8, tongSoNam];
+            // Eight formula rows, from the revenue row downward, written in one block further down.
+            object[,] B1 = new object[8, tongThoiGian];
 
             Worksheet ws2 = wb.Sheets[Bien.nameS_DoanhThu1] as Worksheet;
             int doanhThuThietLap = truyvan.timDong_TheoNoiDungCot(ws2, 1, "D-vat");
@@ -46,7 +46,7 @@ namespace CALVEVIK
 
             int dongCPSP_XD = 1, cotPBHM = 1;
             Worksheet ws3 = null;
-            // ws3 is only assigned for allocation methods 1 and 2. Line 90 reads ws3.Name, so it
+            // ws3 is only assigned for allocation methods 1 and 2. The roPhu formula reads ws3.Name, so it
             // relies on loaiDoanhThu() == 1 coming together with one of these methods.
             if (Bien.loaiPP_TMDT() == 1) // Chi phí phân bổ tỉ lệ
             {
@@ -80,23 +80,23 @@ namespace CALVEVIK
             int dongNamDB = truyvan.timDong_TheoNoiDungCot(ws6, 1, "Hnam");
 
             // Column c1-1 holds the totals across all periods for each row, written as a single
-            // column block at line 115.
+            // column block further down.
             A1[0, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + thapdoanhthu + ":" + Chung.chuCaiTenCotExcel(cn) + thapdoanhthu + ")";
             A1[1, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu + 1) + ")";
-            A1[2, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + tpln + ":" + Chung.chuCaiTenCotExcel(cn) + tpln + ")";
-            A1[3, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (tpln + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (tpln + 1) + ")";
-            A1[4, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (tpln + 2) + ":" + Chung.chuCaiTenCotExcel(cn) + (tpln + 2) + ")";
+            A1[2, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + dongChiPhi + ":" + Chung.chuCaiTenCotExcel(cn) + dongChiPhi + ")";
+            A1[3, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 1) + ")";
+            A1[4, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 2) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 2) + ")";
             A1[5, 0] = "='" + ws6.Name + "'!" + Chung.chuCaiTenCotExcel(cotDatDauTien_TienDat) + dongDienTichDat;
-            A1[6, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (tpln + 4) + ":" + Chung.chuCaiTenCotExcel(cn) + (tpln + 4) + ")";
-            A1[7, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (tpln + 5) + ":" + Chung.chuCaiTenCotExcel(cn) + (tpln + 5) + ")";
+            A1[6, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 4) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 4) + ")";
+            A1[7, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 5) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 5) + ")";
 
             string roPhu, roChuyenKyTruoc, roQuarterChuyenKyTruoc;
             // roPhu (c1-4), roChuyenKyTruoc (c1-2) and roQuarterChuyenKyTruoc (c1-2, one row
             // lower) are fixed input cells to the left of the period columns. The per-period
             // formulas below refer to them.
-            roPhu = Chung.chuCaiTenCotExcel(c1 - 4) + (tpln + 2);
-            roChuyenKyTruoc = Chung.chuCaiTenCotExcel(c1 - 2) + (tpln + 2);
-            roQuarterChuyenKyTruoc = Chung.chuCaiTenCotExcel(c1 - 2) + (tpln + 3);
+            roPhu = Chung.chuCaiTenCotExcel(c1 - 4) + (dongChiPhi + 2);
+            roChuyenKyTruoc = Chung.chuCaiTenCotExcel(c1 - 2) + (dongChiPhi + 2);
+            roQuarterChuyenKyTruoc = Chung.chuCaiTenCotExcel(c1 - 2) + (dongChiPhi + 3);
 
             if (Bien.loaiDoanhThu() == 1)
             {
@@ -108,25 +108,25 @@ namespace CALVEVIK
             }
 
             //Dòng "Doanh thu" thiết lập
-            for (int i = 0; i < tongSoNam; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
-                B1[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (tpln - 1) + ")";
+                B1[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi - 1) + ")";
 
                 B1[1, i] = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cdDoanhThu1 + i) + doanhThuThietLap;
-                B1[2, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (tpln + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTN_CT - 1) + ")";
+                B1[2, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTN_CT - 1) + ")";
                 B1[3, i] = "='" + ws4.Name + "'!" + Chung.chuCaiTenCotExcel(cd_CPSX + i) + dongCPSX;
 
-                // Row 4 is filled only from column offset thang+quy+nam onward. Its IF returns 0
+                // Row 4 is filled only from column offset timeFS_DenCB+timeCB+timeXD onward. Its IF returns 0
                 // once the period count, measured from that start column, goes past
                 // roChuyenKyTruoc; until then it spreads roPhu evenly.
-                if (i >= thang + quy + nam)
+                if (i >= timeFS_DenCB + timeCB + timeXD)
                 {
-                    B1[4, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + "-" + Chung.chuCaiTenCotExcel(c1 + thang + quy + nam) + (thapdoanhthu - 1) + "+1>" + roChuyenKyTruoc + ",0," + roPhu + "/" + roChuyenKyTruoc + ")";
+                    B1[4, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + "-" + Chung.chuCaiTenCotExcel(c1 + timeFS_DenCB + timeCB + timeXD) + (thapdoanhthu - 1) + "+1>" + roChuyenKyTruoc + ",0," + roPhu + "/" + roChuyenKyTruoc + ")";
                 }
 
                 // From the period held in roQuarterChuyenKyTruoc onward, the c1-1 total is spread
                 // evenly over that period and the ones that remain, up to and including the last.
-                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (tpln + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu - 1) + "-" + roQuarterChuyenKyTruoc + "+1),0)";
+                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (dongChiPhi + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu - 1) + "-" + roQuarterChuyenKyTruoc + "+1),0)";
                 B1[6, i] = "='" + ws6.Name + "'!" + Chung.chuCaiTenCotExcel(cotDatDauTien_TienDat + 2 + i) + dongNamDB;
                 // An empty string clears the eighth row instead of leaving an old formula behind.
                 B1[7, i] = "";
@@ -146,16 +146,16 @@ namespace CALVEVIK
             switch (Bien.loaiThoiGian())//Lấy danh sách kỳ tính toán được kết chuyển
             {
                 case 1://Năm
-                    kyTinhToan = tongSoNam;
-                    for (int i = 0; i < tongSoNam; i++)
+                    kyTinhToan = tongThoiGian;
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
                         mangKyKC.Add(i);
                     }
                     break;
                 case 2://Quý
-                    for (int i = 0; i < tongSoNam; i++)
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
-                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 4 || i == tongSoNam - 1)
+                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 4 || i == tongThoiGian - 1)
                         {
                             kyTinhToan++;
                             mangKyKC.Add(i);
@@ -163,9 +163,9 @@ namespace CALVEVIK
                     }
                     break;
                 case 3://tháng
-                    for (int i = 0; i < tongSoNam; i++)
+                    for (int i = 0; i < tongThoiGian; i++)
                     {
-                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 12 || i == tongSoNam - 1)
+                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 12 || i == tongThoiGian - 1)
                         {
                             kyTinhToan++;
                             mangKyKC.Add(i);
@@ -178,7 +178,7 @@ namespace CALVEVIK
             if (kyTinhToan == 0)
             {
                 kyTinhToan = 1;
-                mangKyKC.Add(tongSoNam - 1);
+                mangKyKC.Add(tongThoiGian - 1);
             }
             int dongKetChuyenLo = truyvan.timDong_TheoNoiDungCot(ws, 1, "Kcll1");
             int dongTongNguon_TrongThapKC = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tntt1");
@@ -212,25 +212,25 @@ namespace CALVEVIK
             RDong.Formula = A3;
 
             //tìm điều kiện số năm được chia lợi nhuận
-            int namKhongDuocCIV = 0;
+            int soKyChuyenLoToiDa = 0;
             // The loss carry-forward limit in periods: 5 years, or 20 quarters, or 60 months. Any
             // other time type leaves it at 0, which makes every later carry-forward cell blank.
             switch (Bien.loaiThoiGian())
             {
                 case 1:
-                    namKhongDuocCIV = 5; // 5 năm Thương mại dịch vụ
+                    soKyChuyenLoToiDa = 5; // 5 năm Thương mại dịch vụ
                     break;
                 case 2:
-                    namKhongDuocCIV = 20; // 20 quý Thương mại dịch vụ
+                    soKyChuyenLoToiDa = 20; // 20 quý Thương mại dịch vụ
                     break;
                 case 3:
-                    namKhongDuocCIV = 60; // 60 tháng Thương mại dịch vụ
+                    soKyChuyenLoToiDa = 60; // 60 tháng Thương mại dịch vụ
                     break;
             }
             //Đoạn tạo số liệu số kỳ lỗ
             Range RSoKyNamLo = ws.Range[Chung.chuCaiTenCotExcel(c1) + dongTN_CT, Chung.chuCaiTenCotExcel(cn) + dongKetChuyenLo];
-            object[,] A4 = new object[2, tongSoNam];
-            for (int i = 0; i < tongSoNam; i++)
+            object[,] A4 = new object[2, tongThoiGian];
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 A4[0, i] = "";
                 A4[1, i] = "";
@@ -241,12 +241,12 @@ namespace CALVEVIK
                     // carry-forward cells in that column. All other columns stay blank.
                     if (i == mangKyKC[j] && j == 0)
                     {
-                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1) + (tpln) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (tpln) + ")";
+                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
                         A4[1, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongKetChuyenLo + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTongNguon_TrongThapKC - 1) + ")";
                     }
                     else if (i == mangKyKC[j] && j > 0)
                     {
-                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (tpln) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (tpln) + ")";
+                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
                         A4[1, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongKetChuyenLo + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTongNguon_TrongThapKC - 1) + ")";
                     }
                 }
@@ -256,43 +256,43 @@ namespace CALVEVIK
 
             //Đoạn tạo số liệu kết chuyển lỗ
             Range RSoKyNamLoKC = ws.Range[Chung.chuCaiTenCotExcel(c1) + (dongKetChuyenLo + 1), Chung.chuCaiTenCotExcel(cn) + (dongTongNguon_TrongThapKC - 1)];
-            object[,] A5 = new object[kyTinhToan, tongSoNam];
+            object[,] A5 = new object[kyTinhToan, tongThoiGian];
             // The cells in row thapdoanhthu-1 and in column E are read as numbers. Because of
             // that, the header and E values written above must already be in the sheet.
-            for (int j = 0; j < tongSoNam; j++)
+            for (int j = 0; j < tongThoiGian; j++)
             {
-                string bo = (Chung.chuCaiTenCotExcel(c1 + j) + (thapdoanhthu - 1));
-                int boRow = Convert.ToInt32(ws.Range[bo].Value2);
-                string dep = (Chung.chuCaiTenCotExcel(c1 + j) + (dongTN_CT));
+                string oSoKy = (Chung.chuCaiTenCotExcel(c1 + j) + (thapdoanhthu - 1));
+                int soKy = Convert.ToInt32(ws.Range[oSoKy].Value2);
+                string oThuNhap = (Chung.chuCaiTenCotExcel(c1 + j) + (dongTN_CT));
 
                 for (int i = 0; i < kyTinhToan; i++)
                 {
                     A5[i, j] = "";
-                    var ngan = "E" + (dongKetChuyenLo + 1 + i);
-                    int nganRow = Convert.ToInt32(ws.Range[ngan].Value2);
+                    var oKyKC = "E" + (dongKetChuyenLo + 1 + i);
+                    int kyKC = Convert.ToInt32(ws.Range[oKyKC].Value2);
 
-                    string bonBon = (Chung.chuCaiTenCotExcel(c1 - 1) + (dongKetChuyenLo + 1 + i));
-                    string dauDau = (Chung.chuCaiTenCotExcel(c1) + (dongKetChuyenLo + 1 + i));
+                    string oLoKyKC = (Chung.chuCaiTenCotExcel(c1 - 1) + (dongKetChuyenLo + 1 + i));
+                    string oDauKyKC = (Chung.chuCaiTenCotExcel(c1) + (dongKetChuyenLo + 1 + i));
                     // A close-out period i can only feed a later close-out column j. It also has
-                    // to lie within namKhongDuocCIV periods before it, counted by header value.
+                    // to lie within soKyChuyenLoToiDa periods before it, counted by header value.
                     if (j > i && mangKyKC.Contains(j)) //mảng KyKC là chứa j để giảm sai sót giả định số năm miễn thuế
                     {
                         // Only a loss (c1-1 value not above 0) is carried, and only while taxable
                         // income in column j is not negative. Each cell offsets what is left of
                         // that loss after earlier columns, capped at the income. Example: a loss
                         // of -100 against income of 30 gives -30.
-                        if (boRow > nganRow && boRow - nganRow <= namKhongDuocCIV && i == 0)
+                        if (soKy > kyKC && soKy - kyKC <= soKyChuyenLoToiDa && i == 0)
                         {
-                            A5[i, j] = "=IF(" + bonBon + ">0,0,IF(" + dep + "<0,0,IF(ABS(" + bonBon + "-SUM(" + dauDau + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))>" + dep + ",-(" + dep + ")," + bonBon + "-SUM(" + dauDau + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))))";
+                            A5[i, j] = "=IF(" + oLoKyKC + ">0,0,IF(" + oThuNhap + "<0,0,IF(ABS(" + oLoKyKC + "-SUM(" + oDauKyKC + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))>" + oThuNhap + ",-(" + oThuNhap + ")," + oLoKyKC + "-SUM(" + oDauKyKC + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))))";
                         }
-                        else if (boRow > nganRow && boRow - nganRow <= namKhongDuocCIV && i > 0)
+                        else if (soKy > kyKC && soKy - kyKC <= soKyChuyenLoToiDa && i > 0)
                         {
                             // For later losses, the income cap is widened by the offsets already
                             // taken in this column by earlier carry rows, so a single period's
                             // income is never used twice.
-                            A5[i, j] = "=IF(" + bonBon + ">0,0,IF(" + dep + "<0,0,IF(ABS(" + bonBon + "-SUM(" + dauDau + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))>" + dep + "+SUM(" + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1) + ':' + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1 + i - 1) + "),-(" + dep + "+SUM(" + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1) + ':' + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1 + i - 1) + ")),";
+                            A5[i, j] = "=IF(" + oLoKyKC + ">0,0,IF(" + oThuNhap + "<0,0,IF(ABS(" + oLoKyKC + "-SUM(" + oDauKyKC + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))>" + oThuNhap + "+SUM(" + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1) + ':' + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1 + i - 1) + "),-(" + oThuNhap + "+SUM(" + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1) + ':' + Chung.chuCaiTenCotExcel(c1 + j) + (dongKetChuyenLo + 1 + i - 1) + ")),";
 
-                            A5[i, j] += bonBon + "-SUM(" + dauDau + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))))";
+                            A5[i, j] += oLoKyKC + "-SUM(" + oDauKyKC + ":" + Chung.chuCaiTenCotExcel(c1 + j - 1) + (dongKetChuyenLo + 1 + i) + "))))";
                         }
                     }
                 }
@@ -304,8 +304,8 @@ namespace CALVEVIK
 
             //Đoạn 3
             Range R3 = ws.Range[Chung.chuCaiTenCotExcel(c1) + dongTongNguon_TrongThapKC, Chung.chuCaiTenCotExcel(cn) + (dongTongNguon_TrongThapKC + 3)];
-            object[,] B3 = new object[4, tongSoNam];
-            for (int i = 0; i < tongSoNam; i++)
+            object[,] B3 = new object[4, tongThoiGian];
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 B3[0, i] = "";
                 B3[1, i] = "";
