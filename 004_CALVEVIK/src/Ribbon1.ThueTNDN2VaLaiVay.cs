@@ -20,40 +20,40 @@ namespace CALVEVIK
         public void resetThueTNDN2(Excel.Worksheet ws)
         {
             Excel.Workbook WB = Globals.ThisAddIn.Application.ActiveWorkbook;
-            int batDau_thu_MocThanhToan = 1, batDau_vonTuCoDonViHTrienKhai = 1, batDau_freeLand = 1, batDau_chiPhiSanXuatKinhDoanh = 1, batDau_chiPhiBanHang = 1, batDau_chiPhiQuanLyDN = 1, batDau_chiPhiTaiChinh = 1, batDau_thoiGianDieuChinh_ngang = 1, batDau_chiPhiKhac = 1, batDau_thoiGianThucHien = 1;
-            truyvan.cacMocThoiGian(ref batDau_thu_MocThanhToan, ref batDau_vonTuCoDonViHTrienKhai, ref batDau_chiPhiQuanLyDN, ref batDau_chiPhiTaiChinh, ref batDau_chiPhiKhac, ref batDau_thoiGianThucHien, ref batDau_freeLand, ref batDau_chiPhiSanXuatKinhDoanh, ref batDau_chiPhiBanHang, ref batDau_thoiGianDieuChinh_ngang);
+            int namLapDuAn = 1, quyLapDuAn = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, thangLapDuAn = 1, namCB = 1, tongThoiGian = 1, quyChuanBi = 1, thangChuanBi = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             // The header row for the tax years lies one row below the "Btndn2B" marker in column
             // 1.
             int dongTieuDeNamTinhThue = truyvan.timDong_TheoNoiDungCot(ws, 1, "Btndn2B") + 1;
             int cotBatDauTinhTNDN_TungNam = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
-            // The year band spans batDau_thoiGianDieuChinh_ngang columns starting one right of the
+            // The year band spans tongThoiGian columns starting one right of the
             // "Cdau" marker; with a start column of 5 and 8 years it ends at column 12.
-            int cotKetThucTinhTNDN = cotBatDauTinhTNDN_TungNam + batDau_thoiGianDieuChinh_ngang - 1;
+            int cotKetThucTinhTNDN = cotBatDauTinhTNDN_TungNam + tongThoiGian - 1;
             truyvan.keBangNamDuAnNgang(ws, dongTieuDeNamTinhThue, cotBatDauTinhTNDN_TungNam, cotKetThucTinhTNDN);
-            int dongTongDoanhThuNhapThue = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnhap"), dongTongGiaVon = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnct"), dongTongChiPhi = truyvan.timDong_TheoNoiDungCot(ws, 1, "Cphi");
+            int dongTongDoanhThuNhapThue = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnhap"), dongTN_CT = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnct"), dongTongChiPhi = truyvan.timDong_TheoNoiDungCot(ws, 1, "Cphi");
 
             Excel.Worksheet wsTmp = WB.Sheets[Bien.nameS_DoanhThu1] as Excel.Worksheet;
-            int dongVatTuLuy_DT_Sh1 = truyvan.timDong_TheoNoiDungCot(wsTmp, 1, "Vat");
-            int nameS_cotChuaDulieu_s = truyvan.timCotTheoNoiDungNameSheet(wsTmp.Name, 1, "Cdau");
+            int dongVat_DT1 = truyvan.timDong_TheoNoiDungCot(wsTmp, 1, "Vat");
+            int cotChuaDuLieu_DT1 = truyvan.timCotTheoNoiDungNameSheet(wsTmp.Name, 1, "Cdau");
 
             wsTmp = WB.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
-            int dongVatTuLuy_DT_Sh2 = truyvan.timDong_TheoNoiDungCot(wsTmp, 1, "D-vat");
-            int nameS_cotChuaDulieu_1 = truyvan.timCotTheoNoiDungNameSheet(wsTmp.Name, 1, "Cdau") + 1;
+            int dongDoanhThu_DT2 = truyvan.timDong_TheoNoiDungCot(wsTmp, 1, "D-vat");
+            int cotChuaDuLieu_DT2 = truyvan.timCotTheoNoiDungNameSheet(wsTmp.Name, 1, "Cdau") + 1;
             Excel.Worksheet wsTmp6 = WB.Sheets[Bien.nameS_VonDTXD] as Excel.Worksheet;
-            int dongVatTuLuy_XD_Sh2tnd = truyvan.timDong_TheoNoiDungCot(wsTmp6, 1, "Vvat_");
-            int cotLayDu_XD_Sh2tnd = truyvan.timCotTheoNoiDungNameSheet(wsTmp6.Name, 1, "Cdau");
+            int dongVonXD = truyvan.timDong_TheoNoiDungCot(wsTmp6, 1, "Vvat_");
+            int cotVonXD = truyvan.timCotTheoNoiDungNameSheet(wsTmp6.Name, 1, "Cdau");
             Excel.Worksheet wsTmp6_ = WB.Sheets[Bien.nameS_VonDTXD_] as Excel.Worksheet;
-            int dongVatTuLuy_XD_Sh2tnd_ = truyvan.timDong_TheoNoiDungCot(wsTmp6_, 1, "Vvat_");
+            int dongVonXD_ = truyvan.timDong_TheoNoiDungCot(wsTmp6_, 1, "Vvat_");
 
-            int cotLayDu_XD_Sh2tnd_ = truyvan.timCotTheoNoiDungNameSheet(wsTmp6_.Name, 1, "Cdau");
+            int cotVonXD_ = truyvan.timCotTheoNoiDungNameSheet(wsTmp6_.Name, 1, "Cdau");
             Excel.Worksheet wsTmp4 = WB.Sheets[Bien.nameS_PBCPSP] as Excel.Worksheet;
-            int dongVatTuLuy2 = truyvan.timDong_TheoNoiDungCot(wsTmp4, 1, "Gpbxd"), dongVatTuLuy2_ = truyvan.timDong_TheoNoiDungCot(wsTmp4, 1, "Gpbdat");
+            int dongGiaTri_XD = truyvan.timDong_TheoNoiDungCot(wsTmp4, 1, "Gpbxd"), dongGiaTri_Dat = truyvan.timDong_TheoNoiDungCot(wsTmp4, 1, "Gpbdat");
             int cotLayDu2 = truyvan.timCotTheoNoiDungNameSheet(wsTmp4.Name, 1, "Ccuoi1"), cotLayDu2_ = truyvan.timCotTheoNoiDungNameSheet(wsTmp4.Name, 1, "Ccuoi1");
             Excel.Worksheet wsTmp3 = WB.Sheets[Bien.nameS_CPSX] as Excel.Worksheet;
             truyvan.timDong_TheoNoiDungCot(wsTmp3, 1, "CP-vat");
             truyvan.timCotTheoNoiDungNameSheet(wsTmp3.Name, 1, "Cdau");
             Excel.Worksheet wsTmp8 = WB.Sheets[Bien.nameS_CPBH] as Excel.Worksheet;
-            int dongVatTuLuy_CP_Sh8 = truyvan.timDong_TheoNoiDungCot(wsTmp8, 1, "CP-vat");
+            int dongCPBH = truyvan.timDong_TheoNoiDungCot(wsTmp8, 1, "CP-vat");
             int cotLayDu_CP_Sh8 = truyvan.timCotTheoNoiDungNameSheet(wsTmp8.Name, 1, "Cdau") + 1;
             Excel.Worksheet wsTmp9 = WB.Sheets[Bien.nameS_TienDat] as Excel.Worksheet;
 
@@ -63,22 +63,22 @@ namespace CALVEVIK
 
             // The total column is the one just left of the first year column, and it receives a
             // single column of formulas.
-            Excel.Range range = ((Excel._Worksheet)ws).Range[Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongDoanhThuNhapThue, Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + 5).ToString()];
+            Excel.Range range = ((Excel._Worksheet)ws).Range[Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongDoanhThuNhapThue, Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 5).ToString()];
             // Column array of 17 rows, one per block row from the "Tnhap" row through "Tnct" row +
             // 5, so range and array line up only if "Tnct" sits 11 rows below "Tnhap"; indexes 0
             // to 11 are filled and the remaining slots stay null.
-            object[,] giaTri = new object[dongTongGiaVon - dongTongDoanhThuNhapThue + 1 + 5, 1];
+            object[,] giaTri = new object[dongTN_CT - dongTongDoanhThuNhapThue + 1 + 5, 1];
             giaTri[0, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + dongTongDoanhThuNhapThue + ":" + Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + dongTongDoanhThuNhapThue + ")";//c6
             giaTri[1, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + (dongTongDoanhThuNhapThue + 1) + ":" + Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTongDoanhThuNhapThue + 1) + ")";//c7
             // Sums the total column over the cost rows lying strictly between the "Cphi" row and
             // the "Tnct" row.
-            giaTri[2, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon - 1) + ")";//c8
+            giaTri[2, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT - 1) + ")";//c8
             // Slot 3 stays empty when loaiDoanhThu() is neither 2 nor 3, so that cell gets no
             // formula.
             if (Bien.loaiDoanhThu() == 2)
                 giaTri[3, 0] = "='" + wsTmp9.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDuLieu_TienDat_Sh9) + M1LAN_Sh9;//c9
             else if (Bien.loaiDoanhThu() == 3)
-                giaTri[3, 0] = "='" + wsTmp4.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu2) + dongVatTuLuy2_;//c9
+                giaTri[3, 0] = "='" + wsTmp4.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu2) + dongGiaTri_Dat;//c9
 
 
             // Construction cost is taken from the VonDTXD or VonDTXD_ sheet depending on
@@ -88,31 +88,31 @@ namespace CALVEVIK
             {
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    giaTri[4, 0] = "='" + wsTmp6.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu_XD_Sh2tnd) + dongVatTuLuy_XD_Sh2tnd; //c10
+                    giaTri[4, 0] = "='" + wsTmp6.Name + "'!" + Chung.chuCaiTenCotExcel(cotVonXD) + dongVonXD; //c10
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    giaTri[4, 0] = "='" + wsTmp6_.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu_XD_Sh2tnd_) + dongVatTuLuy_XD_Sh2tnd_; //c10
+                    giaTri[4, 0] = "='" + wsTmp6_.Name + "'!" + Chung.chuCaiTenCotExcel(cotVonXD_) + dongVonXD_; //c10
                 }
             }
             else if (Bien.loaiDoanhThu() == 3)
             {
                 // cotLayDu2 and cotLayDu2_ are both found from "Ccuoi1", so slots 3 and 4 read the
                 // same column of the allocation sheet.
-                giaTri[4, 0] = "='" + wsTmp4.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu2_) + dongVatTuLuy2;
+                giaTri[4, 0] = "='" + wsTmp4.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu2_) + dongGiaTri_XD;
             }
             // Reads two columns left of the column after the "Cdau" marker on the selling-cost
             // sheet, which is one column left of that marker.
-            giaTri[5, 0] = "='" + wsTmp8.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu_CP_Sh8 - 2) + dongVatTuLuy_CP_Sh8;//c11
+            giaTri[5, 0] = "='" + wsTmp8.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu_CP_Sh8 - 2) + dongCPBH;//c11
             giaTri[6, 0] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongDoanhThuNhapThue + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongChiPhi;//c12
             giaTri[7, 0] = "=0";//13
             // A negative taxable total gives zero tax; otherwise the total is multiplied by the
             // rate held two columns left of the first year, one row lower.
-            giaTri[8, 0] = "=if(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongGiaVon + "<0,0," + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongGiaVon + "*" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 2) + (dongTongGiaVon + 1) + ")";//c14
-            giaTri[9, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + (dongTongGiaVon + 3) + ":" + Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTongGiaVon + 3) + ")";//c15
+            giaTri[8, 0] = "=if(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTN_CT + "<0,0," + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTN_CT + "*" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 2) + (dongTN_CT + 1) + ")";//c14
+            giaTri[9, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + (dongTN_CT + 3) + ":" + Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTN_CT + 3) + ")";//c15
             // Clamps the difference between rows "Tnct"+2 and "Tnct"+3 at zero.
-            giaTri[10, 0] = "=if(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + +2) + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + 3) + "<0,0," + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + +2) + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + 3) + ")";//c16
-            giaTri[11, 0] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTongGiaVon + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + 2);//c17
+            giaTri[10, 0] = "=if(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 2) + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 3) + "<0,0," + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 2) + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 3) + ")";//c16
+            giaTri[11, 0] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + dongTN_CT + "-" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 2);//c17
             range.Formula = giaTri;
 
 
@@ -121,24 +121,24 @@ namespace CALVEVIK
             Excel.Range range2 = ((Excel._Worksheet)ws).Range[Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + dongTongDoanhThuNhapThue, Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTongDoanhThuNhapThue + 1)];//c6:c7
             // One column per adjusted year; row 0 holds the yearly revenue sum and row 1 holds the
             // link to the second revenue sheet.
-            object[,] giaTri2 = new object[2, batDau_thoiGianDieuChinh_ngang];
-            Excel.Range range3 = ((Excel._Worksheet)ws).Range[Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + (dongTongGiaVon + 2), Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTongGiaVon + 4)];//c16:c18
-            object[,] giaTri3 = new object[3, batDau_thoiGianDieuChinh_ngang];
-            for (int i = 0; i < batDau_thoiGianDieuChinh_ngang; i++)
+            object[,] giaTri2 = new object[2, tongThoiGian];
+            Excel.Range range3 = ((Excel._Worksheet)ws).Range[Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam) + (dongTN_CT + 2), Chung.chuCaiTenCotExcel(cotKetThucTinhTNDN) + (dongTN_CT + 4)];//c16:c18
+            object[,] giaTri3 = new object[3, tongThoiGian];
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 giaTri2[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTongDoanhThuNhapThue + 1) + ":" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTongChiPhi - 1) + ")";//c6
                 // wsTmp was reassigned to the DoanhThu2 sheet before this, so the link points
                 // there, using the column found after that sheet's "Cdau" marker.
-                giaTri2[1, i] = "='" + wsTmp.Name + "'!" + Chung.chuCaiTenCotExcel(nameS_cotChuaDulieu_1 + i) + dongVatTuLuy_DT_Sh2;
+                giaTri2[1, i] = "='" + wsTmp.Name + "'!" + Chung.chuCaiTenCotExcel(cotChuaDuLieu_DT2 + i) + dongDoanhThu_DT2;
 
-                giaTri3[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTongGiaVon + 3) + ":" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTongGiaVon + 4) + ")";//c16
+                giaTri3[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTN_CT + 3) + ":" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + (dongTN_CT + 4) + ")";//c16
                 // Each year's entry in this row is 1% of that year's value in the "Tnhap" row.
                 giaTri3[1, i] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam + i) + dongTongDoanhThuNhapThue + "*1%";//c17
                 // The total from the column left of the band is placed in a single year only, at
                 // the offset equal to the sum of these three start values; in every other year
                 // this cell is left null.
-                if (i == (batDau_freeLand + batDau_chiPhiSanXuatKinhDoanh + batDau_chiPhiBanHang))
-                    giaTri3[2, i] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTongGiaVon + 4);
+                if (i == (timeFS_DenCB + timeCB + timeXD))
+                    giaTri3[2, i] = "=" + Chung.chuCaiTenCotExcel(cotBatDauTinhTNDN_TungNam - 1) + (dongTN_CT + 4);
             }
             // The formulas are written as whole arrays in one Formula assignment per range instead
             // of cell by cell.
