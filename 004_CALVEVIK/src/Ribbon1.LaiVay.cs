@@ -13,7 +13,7 @@ namespace CALVEVIK
     public partial class Ribbon1 : RibbonBase
     {
         /// <summary>
-        /// Rebuilds every formula on the loan-interest sheet for the current timeline length kh1,
+        /// Rebuilds every formula on the loan-interest sheet for the current timeline length tongThoiGian,
         /// then links the interest total into the investment sheets and the tax sheet. It works by
         /// marker text in column 1 (BlvB, Tvon, Vcsh, Lvay, Cbtn, Kntn, BlvE), so those markers
         /// must stay in that order on the sheet.
@@ -23,25 +23,25 @@ namespace CALVEVIK
             Excel.Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Excel.Worksheet s_BaoCao = wb.Sheets[Bien.nameS_BaoCao] as Excel.Worksheet;
             Excel.Worksheet sLaiVay = wb.Sheets[Bien.nameS_LaiVay] as Excel.Worksheet;
-            int kh0 = 1, nam0 = 1, qy0 = 1, thang0 = 1, ngay0 = 1, ngay1 = 1, kn0 = 1, qn0 = 1, mn0 = 1, kh1 = 1;
-            // Every timeline bound starts at 1 and is then filled by cacMocThoiGian. kh1 is the
-            // number of period columns, and kn0 + qn0 + mn0 is the number of leading periods
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, tongThoiGian = 1;
+            // Every timeline bound starts at 1 and is then filled by cacMocThoiGian. tongThoiGian is the
+            // number of period columns, and timeFS_DenCB + timeCB + timeXD is the number of leading periods
             // treated as construction.
-            truyvan.cacMocThoiGian(ref kh0, ref nam0, ref qy0, ref thang0, ref ngay0, ref ngay1, ref kn0, ref qn0, ref mn0, ref kh1);
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             int BlvB = truyvan.timDong_TheoNoiDungCot(sLaiVay, 1, "BlvB") + 1;
             int cDau = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Cdau") + 1;
             int cCuoi = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Ccuoi");
-            int cDau1 = cDau + kh1 - 1;
+            int cDau1 = cDau + tongThoiGian - 1;
             // The column count is adjusted and the header redrawn before the row and column maps
             // are built, because adding or removing columns moves the markers the maps record.
-            truyvan.themXoaSoLuongCot(sLaiVay, kh1, cDau, cCuoi);
+            truyvan.themXoaSoLuongCot(sLaiVay, tongThoiGian, cDau, cCuoi);
             truyvan.keBangNamDuAnNgang(sLaiVay, BlvB, cDau, cDau1);
             Dictionary<string, int> mapDong = Chung.taoMapDong(sLaiVay, 1);
             Dictionary<string, int> mapCot = Chung.taoMapCot(sLaiVay, 1);
             int tdBLVB = Chung.getDong(mapDong, "BlvB"), tdTvon = Chung.getDong(mapDong, "Tvon"), tdVcsh = Chung.getDong(mapDong, "Vcsh"), tdTntk = Chung.getDong(mapDong, "Tntk"), tdLvay = Chung.getDong(mapDong, "Lvay"), tdCbtn = Chung.getDong(mapDong, "Cbtn"), tdKntn = Chung.getDong(mapDong, "Kntn"), tdBlvE = Chung.getDong(mapDong, "BlvE");
             // Period columns start one column to the right of the Cdau marker. With Cdau in column
-            // 5 and kh1 = 12, the periods span columns 6 to 17.
-            int tcCdau = Chung.getCot(mapCot, "Cdau") + 1, tcCcuoi = tcCdau + kh1 - 1;
+            // 5 and tongThoiGian = 12, the periods span columns 6 to 17.
+            int tcCdau = Chung.getCot(mapCot, "Cdau") + 1, tcCcuoi = tcCdau + tongThoiGian - 1;
             //=========================================
             //I. Báo cáo lãi vay
             //1. Ngân hàng
@@ -72,7 +72,7 @@ namespace CALVEVIK
             // Row offsets within this block are fixed relative to Tvon. The code assumes Vcsh =
             // Tvon + 5, Lvay = Tvon + 9 and Cbtn = Tvon + 15, so that offsets 0 to 14 line up with
             // those rows.
-            object[,] l11 = new object[tdCbtn - tdTvon, kh1];
+            object[,] l11 = new object[tdCbtn - tdTvon, tongThoiGian];
             //Cac Dong Va Cot Sheet 
             Excel.Worksheet s_TienDat = wb.Sheets[Bien.nameS_TienDat] as Excel.Worksheet;
             Dictionary<string, int> mapDongTienDat = Chung.taoMapDong(s_TienDat, 1), mapCotTienDat = Chung.taoMapCot(s_TienDat, 1);
@@ -115,7 +115,7 @@ namespace CALVEVIK
             // This is the rate cell times cell C of the BlvB marker row (C3, the sensitivity
             // multiplier), and it is shared by every interest formula below.
             string tapHop = Chung.chuCaiTenCotExcel(tcCdau - 2) + tdLvay.ToString() + "*" + sBTC;
-            for (int i = 0; i < kh1; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // The total-capital row sums the rows between Tvon and Vcsh in the same period
                 // column.
@@ -176,7 +176,7 @@ namespace CALVEVIK
                 // Periods inside the construction window put interest in offset 9, which is
                 // capitalized. Later periods put it in offset 10. The two are never both filled
                 // for the same column.
-                if (i < (kn0 + qn0 + mn0))
+                if (i < (timeFS_DenCB + timeCB + timeXD))
                 {
                     l11[9, i] = "=" + Chung.chuCaiTenCotExcel(tcCdau + i) + tdLvay.ToString();
                     l11[10, i] = "";
@@ -215,7 +215,7 @@ namespace CALVEVIK
             }
             rKntn.Formula = lKntn;
             Excel.Range rCbtn = sLaiVay.Range[Chung.chuCaiTenCotExcel(tcCdau) + tdKntn.ToString(), Chung.chuCaiTenCotExcel(tcCcuoi) + tdBlvE.ToString()];
-            object[,] lCbtn = new object[tdBlvE - tdKntn + 1, kh1];
+            object[,] lCbtn = new object[tdBlvE - tdKntn + 1, tongThoiGian];
             Excel.Worksheet s_dThu1 = wb.Sheets[Bien.nameS_DoanhThu1] as Excel.Worksheet;
             int td_dthu1 = truyvan.timDong_TheoNoiDungCot(s_dThu1, 1, "D+vat"), tc_dthu1 = truyvan.timCotTheoNoiDungNameSheet(s_dThu1.Name, 1, "Cdau") + 1;
             Excel.Worksheet s_dThu2 = wb.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
@@ -244,7 +244,7 @@ namespace CALVEVIK
                     td_Tncthue = truyvan.timDong_TheoNoiDungCot(s_vat, 1, "Ttndn");
                     break;
             }
-            for (int i = 0; i < kh1; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // Funds available is the sum of the rows from Kntn + 1 to BlvE - 3.
                 lCbtn[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(tcCdau + i) + (tdKntn + 1) + ":" + Chung.chuCaiTenCotExcel(tcCdau + i) + (tdBlvE - 3) + ")";
@@ -315,8 +315,8 @@ namespace CALVEVIK
             if (Bien.loaiDoanhThu() != 2)
             {
                 Excel.Range rTnct = s_vatLai.Range[Chung.chuCaiTenCotExcel(tcCdau) + td_tncTuoc2.ToString(), Chung.chuCaiTenCotExcel(tcCcuoi) + td_tncTuoc2.ToString()];
-                object[,] lTnct = new object[1, kh1];
-                for (int i = 0; i < kh1; i++)
+                object[,] lTnct = new object[1, tongThoiGian];
+                for (int i = 0; i < tongThoiGian; i++)
                 {
                     lTnct[0, i] = "='" + sLaiVay.Name + "'!" + Chung.chuCaiTenCotExcel(tcCdau + i) + (tdLvay + 2);
                 }
@@ -331,8 +331,8 @@ namespace CALVEVIK
         {
             Excel.Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Excel.Worksheet sLaiVay = wb.Sheets[Bien.nameS_LaiVay] as Excel.Worksheet;
-            int kh0 = 1, nam0 = 1, qy0 = 1, thang0 = 1, ngay0 = 1, ngay1 = 1, kn0 = 1, qn0 = 1, mn0 = 1, kh1 = 1;
-            truyvan.cacMocThoiGian(ref kh0, ref nam0, ref qy0, ref thang0, ref ngay0, ref ngay1, ref kn0, ref qn0, ref mn0, ref kh1);
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1, timeXD = 1, tongThoiGian = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             Excel.Worksheet sTmdt = null;
             // tim sheet TMĐT
             if (Bien.loaiPP_TMDT() == 1)
@@ -357,8 +357,8 @@ namespace CALVEVIK
 
             // xoa lãi vay tai thang TH
             int td = truyvan.timDong_TheoNoiDungCot(sLaiVay, 1, "Lvay");
-            int cDaulaiVay = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Cdau") + 1, cCuoilaiVay = cDaulaiVay + kh1 - 1;
-            // Only the kh1 period columns of the Lvay row are cleared. The total column and the
+            int cDaulaiVay = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Cdau") + 1, cCuoilaiVay = cDaulaiVay + tongThoiGian - 1;
+            // Only the tongThoiGian period columns of the Lvay row are cleared. The total column and the
             // scalar inputs are kept.
             sLaiVay.Range[Chung.chuCaiTenCotExcel(cDaulaiVay) + td.ToString(), Chung.chuCaiTenCotExcel(cCuoilaiVay) + td.ToString()].ClearContents();
         }
