@@ -20,20 +20,20 @@ namespace CALVEVIK
             Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Worksheet ws_DongTien = wb.Sheets[Bien.nameS_DongTien] as Worksheet;
             Worksheet ws_BaoCao = wb.Sheets[Bien.nameS_BaoCao] as Worksheet;
-            int dong_Gon1_BatDau = 1;
-            int _1_GOC = 1;
-            int _1_NAM = 1;
-            int _1_QUY = 1;
-            int _1_THANG = 1;
-            int _1_TIEN_DO = 1;
-            int _1_ntk = 1;
-            int _1_tg_from_yyyyMM = 1;
-            int _1_tg_dong_bang_haiNha = 1;
-            int soLuongThoiGian = 1;
-            // Every _1_ value is seeded with 1 and then overwritten by reference; soLuongThoiGian
+            int namLapDuAn = 1;
+            int quyLapDuAn = 1;
+            int thangLapDuAn = 1;
+            int namCB = 1;
+            int quyChuanBi = 1;
+            int thangChuanBi = 1;
+            int timeFS_DenCB = 1;
+            int timeCB = 1;
+            int timeXD = 1;
+            int tongThoiGian = 1;
+            // Every period value is seeded with 1 and then overwritten by reference; tongThoiGian
             // is the number of period columns and sizes every array below, so a zero here would
             // give empty arrays and a last column left of the first.
-            truyvan.cacMocThoiGian(ref dong_Gon1_BatDau, ref _1_GOC, ref _1_NAM, ref _1_QUY, ref _1_THANG, ref _1_TIEN_DO, ref _1_ntk, ref _1_tg_from_yyyyMM, ref _1_tg_dong_bang_haiNha, ref soLuongThoiGian);
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
             // Calculation starts on the row after the marker row in column 1; the period columns
             // begin one column right of the Cdau marker, so cot_Dau - 1 holds row totals, cot_Dau
             // - 2 the rate unit and cot_Dau - 3 the discount rate.
@@ -42,10 +42,10 @@ namespace CALVEVIK
             int cot_Cuoi = truyvan.timCotTheoNoiDungNameSheet(ws_DongTien.Name, 1, "Ccuoi");
             // The last period column is inclusive, e.g. cot_Dau = 5 with 12 periods gives columns
             // 5 to 16.
-            int cot_ThoiGian_Cuoi = cot_Dau + soLuongThoiGian - 1;
+            int cot_ThoiGian_Cuoi = cot_Dau + tongThoiGian - 1;
             // The column count is adjusted before any row is looked up, so every address built
-            // afterwards assumes the sheet already has exactly soLuongThoiGian period columns.
-            truyvan.themXoaSoLuongCot(ws_DongTien, soLuongThoiGian, cot_Dau, cot_Cuoi);
+            // afterwards assumes the sheet already has exactly tongThoiGian period columns.
+            truyvan.themXoaSoLuongCot(ws_DongTien, tongThoiGian, cot_Dau, cot_Cuoi);
             truyvan.keBangNamDuAnNgang(ws_DongTien, dong_BatDau_TinhToan, cot_Dau, cot_ThoiGian_Cuoi);
             int dong_Thu1 = truyvan.timDong_TheoNoiDungCot(ws_DongTien, 1, "Dthu1");
             int dong_Chi1 = truyvan.timDong_TheoNoiDungCot(ws_DongTien, 1, "Dchi1");
@@ -79,23 +79,23 @@ namespace CALVEVIK
             string o_DonViTySuat = Chung.chuCaiTenCotExcel(cot_Dau - 2) + (dong_QuyetToan + 1).ToString();
 
             int Rxuatckhoan_DuAn = truyvan.timDong_TheoNoiDungCot(ws_BaoCao, 1, "Xuatck");
-            int Rgiatri_DuAn = truyvan.timCotTheoNoiDungNameSheet(ws_BaoCao.Name, 1, "Giatri1");
+            int Cgiatri_DuAn = truyvan.timCotTheoNoiDungNameSheet(ws_BaoCao.Name, 1, "Giatri1");
             // The annual rate from the report sheet is divided by 4 or 12 so it matches the period
             // length, e.g. 12%/yr becomes 1% per month. Any other loaiThoiGian value leaves the
             // rate cell untouched.
             if (Bien.loaiThoiGian() == 1)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/năm";
             }
             else if (Bien.loaiThoiGian() == 2)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/quý";
             }
             else if (Bien.loaiThoiGian() == 3)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/tháng";
             }
 
@@ -103,20 +103,20 @@ namespace CALVEVIK
             // index 0..12 maps one to one onto those sheet rows, so the row layout of the template
             // must match the indexes used below.
             Range rgHoanGiai_d_bang_noiDung = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu1.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
-            object[,] rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu1 + 1, soLuongThoiGian];
+            object[,] rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu1 + 1, tongThoiGian];
 
             // One row below the four summary rows holds, per period, the fractional period in
             // which cumulative discounted flow turns positive; its maximum becomes the payback
             // figure.
             Range rg_dong20 = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
-            object[,] rg_dong20_NoiDung = new object[1, soLuongThoiGian];
-            Worksheet ws_DothuBHXH = wb.Sheets[Bien.nameS_DoanhThu1] as Worksheet;
-            int rBHXH_huong100 = truyvan.timDong_TheoNoiDungCot(ws_DothuBHXH, 1, "D+vat");
-            int cot_dauDuLieu_BHXH = truyvan.timCotTheoNoiDungNameSheet(ws_DothuBHXH.Name, 1, "Cdau") + 1;
+            object[,] rg_dong20_NoiDung = new object[1, tongThoiGian];
+            Worksheet ws_DoanhThu1 = wb.Sheets[Bien.nameS_DoanhThu1] as Worksheet;
+            int rDoanhThu1 = truyvan.timDong_TheoNoiDungCot(ws_DoanhThu1, 1, "D+vat");
+            int cot_dauDuLieu_DoanhThu1 = truyvan.timCotTheoNoiDungNameSheet(ws_DoanhThu1.Name, 1, "Cdau") + 1;
 
-            Worksheet ws_DothuVov = wb.Sheets[Bien.nameS_DoanhThu2] as Worksheet;
-            int rDoanhVov_huong100 = truyvan.timDong_TheoNoiDungCot(ws_DothuVov, 1, "D+vat");
-            int cot_dauDuLieu_Vonvay = truyvan.timCotTheoNoiDungNameSheet(ws_DothuVov.Name, 1, "Cdau") + 1;
+            Worksheet ws_DoanhThu2 = wb.Sheets[Bien.nameS_DoanhThu2] as Worksheet;
+            int rDoanhThu2 = truyvan.timDong_TheoNoiDungCot(ws_DoanhThu2, 1, "D+vat");
+            int cot_dauDuLieu_DoanhThu2 = truyvan.timCotTheoNoiDungNameSheet(ws_DoanhThu2.Name, 1, "Cdau") + 1;
 
             Worksheet ws_TienDat = wb.Sheets[Bien.nameS_TienDat] as Worksheet;
             // The paid-in land row is taken one row above its marker.
@@ -138,7 +138,7 @@ namespace CALVEVIK
             int rTraCPBH_tuphan_bien = truyvan.timDong_TheoNoiDungCot(ws_TraCPBH, 1, "Bcpsxend");
             int cot_dauDuLieu_TraCPBH = truyvan.timCotTheoNoiDungNameSheet(ws_TraCPBH.Name, 1, "Cdau") + 1;
 
-            for (int i = 0; i < soLuongThoiGian; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // Row 0 sums a single cell, the row just below revenue.
                 rgHoanGiai1_d_bang_noiDung[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 + 1).ToString() + ":" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 + 1).ToString() + ")";
@@ -147,13 +147,13 @@ namespace CALVEVIK
                 switch (Bien.loaiDoanhThu())
                 {
                     case 1:
-                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DothuBHXH.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_BHXH + i) + rBHXH_huong100.ToString();
+                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DoanhThu1.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_DoanhThu1 + i) + rDoanhThu1.ToString();
                         break;
                     case 2:
-                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DothuVov.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_Vonvay + i) + rDoanhVov_huong100.ToString();
+                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DoanhThu2.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_DoanhThu2 + i) + rDoanhThu2.ToString();
                         break;
                     case 3:
-                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DothuBHXH.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_BHXH + i) + rBHXH_huong100.ToString() + "+'" + ws_DothuVov.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_Vonvay + i) + rDoanhVov_huong100.ToString();
+                        rgHoanGiai1_d_bang_noiDung[1, i] = "='" + ws_DoanhThu1.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_DoanhThu1 + i) + rDoanhThu1.ToString() + "+'" + ws_DoanhThu2.Name + "'!" + Chung.chuCaiTenCotExcel(cot_dauDuLieu_DoanhThu2 + i) + rDoanhThu2.ToString();
                         break;
                 }
 
@@ -201,7 +201,7 @@ namespace CALVEVIK
                 rgHoanGiai1_d_bang_noiDung[12, i] = "=SUM(" + Chung.chuCaiTenCotExcel(cot_Dau) + (dong_HoanGiai1 + 3).ToString() + ":" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_HoanGiai1 + 3).ToString() + ")";
 
                 //Tính Hoàn giải cuối ky
-                if (i == soLuongThoiGian - 1)
+                if (i == tongThoiGian - 1)
                 {
                     // The last period has no following column to compare with, so it is fixed to
                     // 0.
@@ -212,10 +212,10 @@ namespace CALVEVIK
                     // Payback is only computed where this period's cumulative is not positive and
                     // the next one is not negative, i.e. at the sign change. The fraction adds
                     // |cumulative now| divided by the next period's discounted net flow to the
-                    // elapsed periods since the base column cot_Dau + _1_ntk + _1_tg_from_yyyyMM -
+                    // elapsed periods since the base column cot_Dau + timeFS_DenCB + timeCB -
                     // 1. E.g. cumulative -40, next discounted flow 100, 3 periods elapsed gives 3
                     // + 1 + 0.4 = 4.4. IFERROR turns a zero divisor into 0.
-                    rg_dong20_NoiDung[0, i] = "=IFERROR(IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + ">0,0,IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 1).ToString() + "<0,0," + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 - 2).ToString() + "-" + Chung.chuCaiTenCotExcel(cot_Dau + _1_ntk + _1_tg_from_yyyyMM - 1) + (dong_Thu1 - 2).ToString() + "+1+ABS(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + "/" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 2).ToString() + "))),0)";
+                    rg_dong20_NoiDung[0, i] = "=IFERROR(IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + ">0,0,IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 1).ToString() + "<0,0," + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 - 2).ToString() + "-" + Chung.chuCaiTenCotExcel(cot_Dau + timeFS_DenCB + timeCB - 1) + (dong_Thu1 - 2).ToString() + "+1+ABS(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + "/" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 2).ToString() + "))),0)";
                 }
             }
 
@@ -282,34 +282,34 @@ namespace CALVEVIK
             // The loan table discounts with a different report row than the base table, so its NPV
             // and IRR use their own rate.
             Rxuatckhoan_DuAn = truyvan.timDong_TheoNoiDungCot(ws_BaoCao, 1, "Rcsh");
-            Rgiatri_DuAn = truyvan.timCotTheoNoiDungNameSheet(ws_BaoCao.Name, 1, "Giatri1");
+            Cgiatri_DuAn = truyvan.timCotTheoNoiDungNameSheet(ws_BaoCao.Name, 1, "Giatri1");
             if (Bien.loaiThoiGian() == 1)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/năm";
             }
             else if (Bien.loaiThoiGian() == 2)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/quý";
             }
             else if (Bien.loaiThoiGian() == 3)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Rgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
+                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
                 ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/tháng";
             }
 
             rgHoanGiai_d_bang_noiDung = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu2.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
-            rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu2 + 1, soLuongThoiGian];
+            rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu2 + 1, tongThoiGian];
 
             rg_dong20 = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
-            rg_dong20_NoiDung = new object[1, soLuongThoiGian];
+            rg_dong20_NoiDung = new object[1, tongThoiGian];
             Worksheet ws_LaiVay = wb.Sheets[Bien.nameS_LaiVay] as Worksheet;
             int rLV_laivay = truyvan.timDong_TheoNoiDungCot(ws_LaiVay, 1, "Vvay");
             int cot_dauDuLieu_LaiVay = truyvan.timCotTheoNoiDungNameSheet(ws_LaiVay.Name, 1, "Cdau") + 1;
             int rLV_tientracuoiky = truyvan.timDong_TheoNoiDungCot(ws_LaiVay, 1, "Tntk");
 
-            for (int i = 0; i < soLuongThoiGian; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // Loan-table revenue is the sum of its own sub-lines, rows 1 and 2 below: base
                 // revenue plus the loan amount.
@@ -333,13 +333,13 @@ namespace CALVEVIK
 
                 rgHoanGiai1_d_bang_noiDung[11, i] = "=SUM(" + Chung.chuCaiTenCotExcel(cot_Dau) + (dong_HoanGiai1 + 3).ToString() + ":" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_HoanGiai1 + 3).ToString() + ")";
 
-                if (i == soLuongThoiGian - 1)
+                if (i == tongThoiGian - 1)
                 {
                     rg_dong20_NoiDung[0, i] = @"=0";
                 }
                 else
                 {
-                    rg_dong20_NoiDung[0, i] = "=IFERROR(IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + ">0,0,IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 1).ToString() + "<0,0," + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 - 2).ToString() + "-" + Chung.chuCaiTenCotExcel(cot_Dau + _1_ntk + _1_tg_from_yyyyMM - 1) + (dong_Thu1 - 2).ToString() + "+1+ABS(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + "/" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 2).ToString() + "))),0)";
+                    rg_dong20_NoiDung[0, i] = "=IFERROR(IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + ">0,0,IF(" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 1).ToString() + "<0,0," + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_Thu1 - 2).ToString() + "-" + Chung.chuCaiTenCotExcel(cot_Dau + timeFS_DenCB + timeCB - 1) + (dong_Thu1 - 2).ToString() + "+1+ABS(" + Chung.chuCaiTenCotExcel(cot_Dau + i) + (dong_QuyetToan - 1).ToString() + "/" + Chung.chuCaiTenCotExcel(cot_Dau + i + 1) + (dong_QuyetToan - 2).ToString() + "))),0)";
                 }
             }
 
