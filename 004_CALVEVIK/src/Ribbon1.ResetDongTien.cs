@@ -55,7 +55,7 @@ namespace CALVEVIK
             // Row totals span from the revenue row down to three rows below the Hgia1 marker,
             // covering the discounted rows that the NPV-style ratio further down reads at Hgia1 +
             // 1 and + 2.
-            Range rgt = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + dong_Thu1.ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_HoanGiai1 + 3).ToString()];
+            Range rgt = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + dong_Thu1.ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_HoanGiai1 + 3).ToString()];
             object[,] f_bang_giatri_formula;
             f_bang_giatri_formula = new object[dong_HoanGiai1 + 3 - dong_Thu1 + 1, 1];
             for (int i = 0; i < dong_HoanGiai1 + 3 - dong_Thu1 + 1; i++)
@@ -85,30 +85,30 @@ namespace CALVEVIK
             // rate cell untouched.
             if (Bien.loaiThoiGian() == 1)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/năm";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
+                ws_DongTien.Range[o_DonViTySuat].Value = "/năm";
             }
             else if (Bien.loaiThoiGian() == 2)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/quý";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
+                ws_DongTien.Range[o_DonViTySuat].Value = "/quý";
             }
             else if (Bien.loaiThoiGian() == 3)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/tháng";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
+                ws_DongTien.Range[o_DonViTySuat].Value = "/tháng";
             }
 
             // This block runs from the revenue row to the row just above Hqtc1, and its array
             // index 0..12 maps one to one onto those sheet rows, so the row layout of the template
             // must match the indexes used below.
-            Range rgHoanGiai_d_bang_noiDung = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu1.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
+            Range rgHoanGiai_d_bang_noiDung = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu1.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
             object[,] rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu1 + 1, tongThoiGian];
 
             // One row below the four summary rows holds, per period, the fractional period in
             // which cumulative discounted flow turns positive; its maximum becomes the payback
             // figure.
-            Range rg_dong20 = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
+            Range rg_dong20 = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
             object[,] rg_dong20_NoiDung = new object[1, tongThoiGian];
             Worksheet ws_DoanhThu1 = wb.Sheets[Bien.nameS_DoanhThu1] as Worksheet;
             int rDoanhThu1 = truyvan.timDong_TheoNoiDungCot(ws_DoanhThu1, 1, "D+vat");
@@ -222,7 +222,7 @@ namespace CALVEVIK
             rgHoanGiai_d_bang_noiDung.Formula = rgHoanGiai1_d_bang_noiDung;
             rg_dong20.Formula = rg_dong20_NoiDung;
 
-            Range rg_dong21_noiDung_dongQuyetToan = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 1).ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()];
+            Range rg_dong21_noiDung_dongQuyetToan = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 1).ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()];
             object[,] rg_dong21_noiDung_dongQuyetToan_ = new object[4, 1];
             // NPV discounts from the second period onward, so the first period's net flow is added
             // undiscounted, matching the discounted rows above.
@@ -247,7 +247,7 @@ namespace CALVEVIK
                     break;
             }
 
-            ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()].NumberFormat = "#.#0\" năm\"";
+            ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()].NumberFormat = "#.#0\" năm\"";
             rg_dong21_noiDung_dongQuyetToan.Formula = rg_dong21_noiDung_dongQuyetToan_;
 
             // The second table reuses the same variables; dong_Thu1 and dong_Chi1 still point at
@@ -261,7 +261,7 @@ namespace CALVEVIK
             dong_HoanGiai1 = truyvan.timDong_TheoNoiDungCot(ws_DongTien, 1, "Hgia2");
             dong_QuyetToan = truyvan.timDong_TheoNoiDungCot(ws_DongTien, 1, "Hqtc2");
 
-            rgt = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + dong_Thu2.ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_HoanGiai1 + 3).ToString()];
+            rgt = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + dong_Thu2.ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_HoanGiai1 + 3).ToString()];
             f_bang_giatri_formula = new object[dong_HoanGiai1 + 3 - dong_Thu2 + 1, 1];
             for (int i = 0; i < dong_HoanGiai1 + 3 - dong_Thu2 + 1; i++)
             {
@@ -285,24 +285,24 @@ namespace CALVEVIK
             Cgiatri_DuAn = truyvan.timCotTheoNoiDungNameSheet(ws_BaoCao.Name, 1, "Giatri1");
             if (Bien.loaiThoiGian() == 1)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/năm";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString();
+                ws_DongTien.Range[o_DonViTySuat].Value = "/năm";
             }
             else if (Bien.loaiThoiGian() == 2)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/quý";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/4";
+                ws_DongTien.Range[o_DonViTySuat].Value = "/quý";
             }
             else if (Bien.loaiThoiGian() == 3)
             {
-                ((Worksheet)ws_DongTien).Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
-                ((Worksheet)ws_DongTien).Range[o_DonViTySuat].Value = "/tháng";
+                ws_DongTien.Range[o_TySuatChietKhau].Formula = "='" + ws_BaoCao.Name + "'!" + Chung.chuCaiTenCotExcel(Cgiatri_DuAn) + Rxuatckhoan_DuAn.ToString() + "/12";
+                ws_DongTien.Range[o_DonViTySuat].Value = "/tháng";
             }
 
-            rgHoanGiai_d_bang_noiDung = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu2.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
+            rgHoanGiai_d_bang_noiDung = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thu2.ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan - 1).ToString()];
             rgHoanGiai1_d_bang_noiDung = new object[(dong_QuyetToan - 1) - dong_Thu2 + 1, tongThoiGian];
 
-            rg_dong20 = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
+            rg_dong20 = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString(), Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString()];
             rg_dong20_NoiDung = new object[1, tongThoiGian];
             Worksheet ws_LaiVay = wb.Sheets[Bien.nameS_LaiVay] as Worksheet;
             int rLV_laivay = truyvan.timDong_TheoNoiDungCot(ws_LaiVay, 1, "Vvay");
@@ -346,7 +346,7 @@ namespace CALVEVIK
             rgHoanGiai_d_bang_noiDung.Formula = rgHoanGiai1_d_bang_noiDung;
             rg_dong20.Formula = rg_dong20_NoiDung;
 
-            rg_dong21_noiDung_dongQuyetToan = ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 1).ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()];
+            rg_dong21_noiDung_dongQuyetToan = ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 1).ToString(), Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()];
             rg_dong21_noiDung_dongQuyetToan_ = new object[4, 1];
             rg_dong21_noiDung_dongQuyetToan_[0, 0] = "=NPV(" + o_TySuatChietKhau + "," + Chung.chuCaiTenCotExcel(cot_Dau + 1) + dong_Thuan1.ToString() + ":" + Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + dong_Thuan1.ToString() + ")+" + Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thuan1.ToString();
             rg_dong21_noiDung_dongQuyetToan_[1, 0] = "=iferror(IRR(" + Chung.chuCaiTenCotExcel(cot_Dau) + dong_Thuan1.ToString() + ":" + Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + dong_Thuan1.ToString() + "),0)";
@@ -363,7 +363,7 @@ namespace CALVEVIK
                     rg_dong21_noiDung_dongQuyetToan_[3, 0] = "=Max(" + Chung.chuCaiTenCotExcel(cot_Dau) + (dong_QuyetToan + 4).ToString() + ":" + Chung.chuCaiTenCotExcel(cot_ThoiGian_Cuoi) + (dong_QuyetToan + 4).ToString() + ")/12";
                     break;
             }
-            ((Worksheet)ws_DongTien).Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()].NumberFormat = "#.#0\" năm\"";
+            ws_DongTien.Range[Chung.chuCaiTenCotExcel(cot_Dau - 1) + (dong_QuyetToan + 4).ToString()].NumberFormat = "#.#0\" năm\"";
             rg_dong21_noiDung_dongQuyetToan.Formula = rg_dong21_noiDung_dongQuyetToan_;
             // A full recalculation is forced so the payback and IRR values are current before
             // columns are auto-fitted to their widths.
