@@ -19,32 +19,32 @@ namespace CALVEVIK
             try
             {
                 truyvan.offScr();
-                Excel.Workbook ws = Globals.ThisAddIn.Application.ActiveWorkbook;
+                Excel.Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
 
-                Excel.Worksheet sT = ws.Sheets[Bien.nameS_thongTin];
+                Excel.Worksheet sT = wb.Sheets[Bien.nameS_thongTin];
 
-                Excel.Worksheet sp = ws.Sheets[Bien.nameS_PBCPSP2] as Excel.Worksheet;
+                Excel.Worksheet sp = wb.Sheets[Bien.nameS_PBCPSP2] as Excel.Worksheet;
 
-                Excel.Worksheet dt = ws.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
+                Excel.Worksheet dt = wb.Sheets[Bien.nameS_DoanhThu2] as Excel.Worksheet;
 
                 int dtct = truyvan.timDong_TheoNoiDungCot(dt, 1, "Dtct");
                 int dvat = truyvan.timDong_TheoNoiDungCot(dt, 1, "D-vat");
-                int soChu_tieuDe = 0;
+                int soSanPham = 0;
                 // Counts the product rows between the Dtct and D-vat markers by nonblank text in
                 // column C. This count sets how many product columns the sheet gets.
                 for (int i = dtct + 1; i <= dvat - 1; i++)
                 {
                     if (dt.Range["C" + i, Type.Missing].Text != "")
                     {
-                        ++soChu_tieuDe;
+                        ++soSanPham;
                     }
                 }
 
                 // Even with no products, one column is kept so the span cSP..ccuoi is never empty
                 // and the formulas below stay well formed.
-                if (soChu_tieuDe == 0)
+                if (soSanPham == 0)
                 {
-                    soChu_tieuDe = 1;
+                    soSanPham = 1;
                 }
            
                 int cSP = truyvan.timCotTheoNoiDungNameSheet(sp.Name, 1, "Ctong") + 1;
@@ -53,24 +53,24 @@ namespace CALVEVIK
                 // When the sheet holds a single product column and more are needed, a column is
                 // inserted after it. Ccuoi is looked up again because the insert shifts that
                 // marker one column right.
-                if (soChu_tieuDe > 1 && cDSP == cSP)
+                if (soSanPham > 1 && cDSP == cSP)
                 {
                     sp.Columns[cDSP + 1].Insert();
                 }
                 // And back: themXoaSoLuongCot keeps both end columns of the block, so a block of
                 // several columns is brought down to the single product column here.
-                else if (soChu_tieuDe == 1 && cDSP > cSP)
+                else if (soSanPham == 1 && cDSP > cSP)
                 {
                     sp.Range[sp.Columns[cSP + 1], sp.Columns[cDSP]].Delete();
                 }
 
                 cDSP = truyvan.timCotTheoNoiDungNameSheet(sp.Name, 1, "Ccuoi") - 1;
 
-                truyvan.themXoaSoLuongCot(sp, soChu_tieuDe, cSP, cDSP);
+                truyvan.themXoaSoLuongCot(sp, soSanPham, cSP, cDSP);
 
                 // Last product column. For example, cSP = 7 (G) with 3 products gives ccuoi = 9
                 // (I), and the row totals go in column 10.
-                int ccuoi = cSP + soChu_tieuDe - 1;
+                int ccuoi = cSP + soSanPham - 1;
 
                 int dDSP = truyvan.timDong_TheoNoiDungCot(sp, 1, "Dsp");
                 int demCot = 0;
@@ -89,7 +89,7 @@ namespace CALVEVIK
 
                 Excel.Range r = sp.Range[(Chung.chuCaiTenCotExcel(cSP) + (dDSP - 1)), (Chung.chuCaiTenCotExcel(ccuoi) + (dDSP - 1))];
                 truyvan.centerAcrossSelectionRange(r);
-                sp.Range[(Chung.chuCaiTenCotExcel(cSP) + (dDSP - 1)), (Chung.chuCaiTenCotExcel(cSP + soChu_tieuDe - 1) + (dDSP + 1))].Borders.LineStyle = true;
+                sp.Range[(Chung.chuCaiTenCotExcel(cSP) + (dDSP - 1)), (Chung.chuCaiTenCotExcel(cSP + soSanPham - 1) + (dDSP + 1))].Borders.LineStyle = true;
 
 
 
@@ -101,7 +101,7 @@ namespace CALVEVIK
 
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    Excel.Worksheet sPBHM = ws.Sheets[Bien.nameS_PhanBoHM] as Excel.Worksheet;
+                    Excel.Worksheet sPBHM = wb.Sheets[Bien.nameS_PhanBoHM] as Excel.Worksheet;
                     int cSHM = truyvan.timCotTheoNoiDungNameSheet(sPBHM.Name, 1, "Ctong") + 1;
                     int cDSHM = truyvan.timCotTheoNoiDungNameSheet(sPBHM.Name, 1, "Ccuoi") - 1;
                     int dTieuDe_PBHM = truyvan.timDong_TheoNoiDungCot(sPBHM, 1, "Dhm");
@@ -118,7 +118,7 @@ namespace CALVEVIK
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    Excel.Worksheet sPBHM_ = ws.Sheets[Bien.nameS_PhanBoHM_] as Excel.Worksheet;
+                    Excel.Worksheet sPBHM_ = wb.Sheets[Bien.nameS_PhanBoHM_] as Excel.Worksheet;
                     int cSHM = truyvan.timCotTheoNoiDungNameSheet(sPBHM_.Name, 1, "Ctong") + 1;
                     int cDSHM = truyvan.timCotTheoNoiDungNameSheet(sPBHM_.Name, 1, "Ccuoi") - 1;
                     int dTieuDe_PBHM = truyvan.timDong_TheoNoiDungCot(sPBHM_, 1, "Dhm");
@@ -154,7 +154,7 @@ namespace CALVEVIK
                     if (sp.Range["C" + i, Type.Missing].Value2 != null )
                     {
         
-                        for (int l = 0; l < soChu_tieuDe; l++)
+                        for (int l = 0; l < soSanPham; l++)
                         {   
                    
                             sp.Range["G" + (i - 1), "G" + i].Copy(sp.Range[Chung.chuCaiTenCotExcel(cSP + l) + (i - 1),
@@ -173,7 +173,7 @@ namespace CALVEVIK
 
                 int dGcuoi = truyvan.timDong_TheoNoiDungCot(sp, 1, "Gcuoi");
 
-                Excel.Worksheet sTDat = ws.Sheets[Bien.nameS_TienDat] as Excel.Worksheet;
+                Excel.Worksheet sTDat = wb.Sheets[Bien.nameS_TienDat] as Excel.Worksheet;
                 int cTDau = truyvan.timCotTheoNoiDungNameSheet(sTDat.Name, 1, "Cdau") - 1;
                 int dMotLan = truyvan.timDong_TheoNoiDungCot(sTDat, 1, "Motlan");
                 int dHangNam = truyvan.timDong_TheoNoiDungCot(sTDat, 1, "Hnam");
@@ -206,7 +206,7 @@ namespace CALVEVIK
                     if (sp.Range["C" + i, Type.Missing].Value2 != null )
                     {
 
-                        for (int l = 0; l < soChu_tieuDe; l++)
+                        for (int l = 0; l < soSanPham; l++)
                         {   
 
                             sp.Range["G" + (i - 1), "G" + i].Copy(sp.Range[Chung.chuCaiTenCotExcel(cSP + l) + (i - 1),
