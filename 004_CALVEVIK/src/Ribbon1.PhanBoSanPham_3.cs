@@ -33,7 +33,7 @@ namespace CALVEVIK
 					Excel.Range idxRange = null;
 					try
 					{
-						idxRange = (Excel.Range)sheet1.Range["C" + r.ToString()];
+						idxRange = sheet1.Range["C" + r.ToString()];
 						// Only rows strictly between the "Dtct" and "D-vat" marker rows are
 						// counted, and only if column C shows text.
 						if (idxRange.Text !="")
@@ -123,7 +123,7 @@ namespace CALVEVIK
 					Excel.Range idxRange = null;
 					try
 					{
-						idxRange = (Excel.Range)sheet2.Range["C" + r2.ToString()];
+						idxRange = sheet2.Range["C" + r2.ToString()];
 						if (idxRange.Text != "")
 						{
 							soSanPham2++;
