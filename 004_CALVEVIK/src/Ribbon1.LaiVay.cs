@@ -31,11 +31,11 @@ namespace CALVEVIK
             int BlvB = truyvan.timDong_TheoNoiDungCot(sLaiVay, 1, "BlvB") + 1;
             int cDau = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Cdau") + 1;
             int cCuoi = truyvan.timCotTheoNoiDungNameSheet(sLaiVay.Name, 1, "Ccuoi");
-            int cDau1 = cDau + tongThoiGian - 1;
+            int cCuoiMoi = cDau + tongThoiGian - 1;
             // The column count is adjusted and the header redrawn before the row and column maps
             // are built, because adding or removing columns moves the markers the maps record.
             truyvan.themXoaSoLuongCot(sLaiVay, tongThoiGian, cDau, cCuoi);
-            truyvan.keBangNamDuAnNgang(sLaiVay, BlvB, cDau, cDau1);
+            truyvan.keBangNamDuAnNgang(sLaiVay, BlvB, cDau, cCuoiMoi);
             Dictionary<string, int> mapDong = Chung.taoMapDong(sLaiVay, 1);
             Dictionary<string, int> mapCot = Chung.taoMapCot(sLaiVay, 1);
             int tdBLVB = Chung.getDong(mapDong, "BlvB"), tdTvon = Chung.getDong(mapDong, "Tvon"), tdVcsh = Chung.getDong(mapDong, "Vcsh"), tdTntk = Chung.getDong(mapDong, "Tntk"), tdLvay = Chung.getDong(mapDong, "Lvay"), tdCbtn = Chung.getDong(mapDong, "Cbtn"), tdKntn = Chung.getDong(mapDong, "Kntn"), tdBlvE = Chung.getDong(mapDong, "BlvE");
