@@ -136,51 +136,51 @@ namespace CALVEVIK
         public void anHienNhomCotTheoSheet(List<string> nhomTimeLine, bool anCot)
         {
             Microsoft.Office.Interop.Excel.Workbook oBook = Globals.ThisAddIn.Application.ActiveWorkbook;
-            int moc01, moc02, moc03, moc04, moc05, moc06, moc07, moc08, moc09, mocCot10;
-            moc01 = moc02 = moc03 = moc04 = moc05 = moc06 = moc07 = moc08 = moc09 = mocCot10 = 1;
+            int namLapDuAn, quyLapDuAn, thangLapDuAn, namCB, quyChuanBi, thangChuanBi, timeFS_DenCB, timeCB, timeXD, tongThoiGian;
+            namLapDuAn = quyLapDuAn = thangLapDuAn = namCB = quyChuanBi = thangChuanBi = timeFS_DenCB = timeCB = timeXD = tongThoiGian = 1;
 
-            // All markers start at 1 and are then filled by cacMocThoiGian; only moc07, moc08 and
-            // moc09 are used here.
-            truyvan.cacMocThoiGian(ref moc01, ref moc02, ref moc03, ref moc04, ref moc05, ref moc06, ref moc07, ref moc08, ref moc09, ref mocCot10);
+            // All markers start at 1 and are then filled by cacMocThoiGian; only timeFS_DenCB, timeCB and
+            // timeXD are used here.
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
             string errorNhomSheets = "";
 
-            foreach (var listsheetAn in nhomTimeLine)
+            foreach (var tenSheet in nhomTimeLine)
             {
                 try
                 {
-                    if (string.IsNullOrWhiteSpace(listsheetAn))
+                    if (string.IsNullOrWhiteSpace(tenSheet))
                     {
                         errorNhomSheets += "Tên sheet bị rỗng.\n";
                         continue;
                     }
 
-                    Microsoft.Office.Interop.Excel.Worksheet wb = oBook.Worksheets[listsheetAn];
+                    Microsoft.Office.Interop.Excel.Worksheet ws = oBook.Worksheets[tenSheet];
 
-                    int cotDauAn = truyvan.timCotTheoNoiDungNameSheet(wb.Name, 1, "Cdau");
+                    int cotDauAn = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau");
                     // The last column to hide is the one just before the Ccuoi marker, so the
                     // marker column itself stays visible.
-                    int cotCuoiAn = truyvan.timCotTheoNoiDungNameSheet(wb.Name, 1, "Ccuoi") - 1;
+                    int cotCuoiAn = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi") - 1;
 
                     // A non-positive result is treated as a missing marker; after the minus one, a
                     // Ccuoi in column 1 also lands here.
                     if (cotDauAn <= 0 || cotCuoiAn <= 0)
                     {
-                        errorNhomSheets += "Sheet " + listsheetAn + ": không tìm thấy Cdau hoặc Ccuoi.\n";
+                        errorNhomSheets += "Sheet " + tenSheet + ": không tìm thấy Cdau hoặc Ccuoi.\n";
                         continue;
                     }
 
-                    // Columns up to moc07 + moc08 + moc09 + timeKthacHienThi past Cdau stay
+                    // Columns up to timeFS_DenCB + timeCB + timeXD + timeKthacHienThi past Cdau stay
                     // visible; for example Cdau in column 5 with 2, 3, 4 and 1 starts hiding at
                     // column 15.
-                    int cotDau = cotDauAn + moc07 + moc08 + moc09 + Bien.timeKthacHienThi;
+                    int cotDau = cotDauAn + timeFS_DenCB + timeCB + timeXD + Bien.timeKthacHienThi;
                     int cotCuoi = cotCuoiAn;
 
                     // If the visible span already reaches Ccuoi there is nothing to hide, and the
                     // sheet is reported rather than given a reversed range.
                     if (cotDau > cotCuoi)
                     {
-                        errorNhomSheets += "Sheet " + listsheetAn + ": cotDauAn > cotCuoiAn.\n";
+                        errorNhomSheets += "Sheet " + tenSheet + ": cotDauAn > cotCuoiAn.\n";
                         continue;
                     }
 
@@ -189,11 +189,11 @@ namespace CALVEVIK
 
                     // The range is built from column letters, such as "O:Z", and is hidden or
                     // shown as a whole.
-                    wb.Columns[cotAn1 + ":" + cotAn2].Hidden = anCot;
+                    ws.Columns[cotAn1 + ":" + cotAn2].Hidden = anCot;
                 }
                 catch (Exception ex)
                 {
-                    errorNhomSheets += "Sheet " + listsheetAn + ": " + ex.Message + "\n";
+                    errorNhomSheets += "Sheet " + tenSheet + ": " + ex.Message + "\n";
                 }
             }
 
