@@ -76,23 +76,23 @@ namespace CALVEVIK
                 truyvan.offScr();
                 Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 Microsoft.Office.Interop.Excel.Worksheet sheet_thongTin = workbook.Sheets[Bien.nameS_thongTin] as Microsoft.Office.Interop.Excel.Worksheet;
-                Microsoft.Office.Interop.Excel.Worksheet sheet_ChiPhi = workbook.Sheets[Bien.nameS_DoanhThu1] as Microsoft.Office.Interop.Excel.Worksheet;
-                Microsoft.Office.Interop.Excel.Worksheet sheet_ChiPhi2 = workbook.Sheets[Bien.nameS_DoanhThu2] as Microsoft.Office.Interop.Excel.Worksheet;
+                Microsoft.Office.Interop.Excel.Worksheet sheet_DoanhThu1 = workbook.Sheets[Bien.nameS_DoanhThu1] as Microsoft.Office.Interop.Excel.Worksheet;
+                Microsoft.Office.Interop.Excel.Worksheet sheet_DoanhThu2 = workbook.Sheets[Bien.nameS_DoanhThu2] as Microsoft.Office.Interop.Excel.Worksheet;
 
-                int o_Ksd = 1;
-                int o_Nh = 1;
-                int o_Kh = 1;
-                int o_Kd = 1;
-                int o_Kdc = 1;
-                int o_Ktc = 1;
-                int o_Th = 1;
-                int o_Tt = 1;
-                int o_Nctt = 1;
-                int o_ctnovonhom = 1;
+                int namLapDuAn = 1;
+                int quyLapDuAn = 1;
+                int thangLapDuAn = 1;
+                int namCB = 1;
+                int quyChuanBi = 1;
+                int thangChuanBi = 1;
+                int timeFS_DenCB = 1;
+                int timeCB = 1;
+                int timeXD = 1;
+                int tongThoiGian = 1;
 
-                truyvan.cacMocThoiGian(ref o_Ksd, ref o_Nh, ref o_Kh
-                    , ref o_Kd, ref o_Kdc, ref o_Ktc
-                    , ref o_Th, ref o_Tt, ref o_Nctt, ref o_ctnovonhom
+                truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn
+                    , ref namCB, ref quyChuanBi, ref thangChuanBi
+                    , ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian
                     );
 
                 // Saving uses the same 1/2/3 codes. With neither box checked nothing is written,
@@ -128,54 +128,54 @@ namespace CALVEVIK
                 {
                     // chuyen den sheet
                     case 1:
-                        resetDoanhThu1(sheet_ChiPhi);
+                        resetDoanhThu1(sheet_DoanhThu1);
                         // The sheet is rebuilt before it is shown. A very hidden sheet cannot be
                         // unhidden from Excel's own menus.
-                        if (sheet_ChiPhi.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (sheet_DoanhThu1.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
                         {
-                            sheet_ChiPhi.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
+                            sheet_DoanhThu1.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
                         }
 
-                        if (sheet_ChiPhi2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
+                        if (sheet_DoanhThu2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
                         {
                             // Only a visible sheet is switched. One that is merely hidden stays as
                             // it is.
-                            sheet_ChiPhi2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden;
+                            sheet_DoanhThu2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden;
                         }
-                        sheet_ChiPhi.Activate();
+                        sheet_DoanhThu1.Activate();
                         break;
 
                     // chuyen den sheet
                     case 2:
-                        resetDoanhThu1(sheet_ChiPhi2);
-                        if (sheet_ChiPhi2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        resetDoanhThu1(sheet_DoanhThu2);
+                        if (sheet_DoanhThu2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
                         {
-                            sheet_ChiPhi2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
+                            sheet_DoanhThu2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
                         }
 
-                        if (sheet_ChiPhi.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
+                        if (sheet_DoanhThu1.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible)
                         {
-                            sheet_ChiPhi.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden;
+                            sheet_DoanhThu1.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden;
                         }
 
-                        sheet_ChiPhi2.Activate();
+                        sheet_DoanhThu2.Activate();
 
                         break;
                     case 3:
                         // Both sheets are rebuilt, and the second one ends up active.
-                        resetDoanhThu1(sheet_ChiPhi);
-                        resetDoanhThu1(sheet_ChiPhi2);
-                        if (sheet_ChiPhi.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        resetDoanhThu1(sheet_DoanhThu1);
+                        resetDoanhThu1(sheet_DoanhThu2);
+                        if (sheet_DoanhThu1.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
                         {
-                            sheet_ChiPhi.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
+                            sheet_DoanhThu1.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
                         }
 
-                        if (sheet_ChiPhi2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
+                        if (sheet_DoanhThu2.Visible == Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVeryHidden)
                         {
-                            sheet_ChiPhi2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
+                            sheet_DoanhThu2.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetVisible;
                         }
 
-                        sheet_ChiPhi2.Activate();
+                        sheet_DoanhThu2.Activate();
                         break;
                 }
 
@@ -200,27 +200,27 @@ namespace CALVEVIK
 
         /// <summary>
         /// Rows and columns are found from the marker texts "Bdt", "Cdau" and "Ccuoi" rather than
-        /// fixed addresses. The year columns are adjusted to o_ctnovonhom, and then the formulas
+        /// fixed addresses. The year columns are adjusted to tongThoiGian, and then the formulas
         /// are rewritten.
         /// </summary>
         private void resetDoanhThu1(Microsoft.Office.Interop.Excel.Worksheet ws)
         {
             Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
             Microsoft.Office.Interop.Excel.Worksheet sheet_thongTin = workbook.Sheets[Bien.nameS_thongTin] as Microsoft.Office.Interop.Excel.Worksheet;
-            int o_Ksd = 1;
-            int o_Nh = 1;
-            int o_Kh = 1;
-            int o_Kd = 1;
-            int o_Kdc = 1;
-            int o_Ktc = 1;
-            int o_Th = 1;
-            int o_Tt = 1;
-            int o_Nctt = 1;
-            int o_ctnovonhom = 1;
+            int namLapDuAn = 1;
+            int quyLapDuAn = 1;
+            int thangLapDuAn = 1;
+            int namCB = 1;
+            int quyChuanBi = 1;
+            int thangChuanBi = 1;
+            int timeFS_DenCB = 1;
+            int timeCB = 1;
+            int timeXD = 1;
+            int tongThoiGian = 1;
 
-            truyvan.cacMocThoiGian(ref o_Ksd, ref o_Nh, ref o_Kh
-                , ref o_Kd, ref o_Kdc, ref o_Ktc
-                , ref o_Th, ref o_Tt, ref o_Nctt, ref o_ctnovonhom
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn
+                , ref namCB, ref quyChuanBi, ref thangChuanBi
+                , ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian
                 );
 
             // Here dong_bdt is the row below the Bdt marker. resetCongThucDoanhThu uses the marker
@@ -228,39 +228,39 @@ namespace CALVEVIK
             int dong_bdt = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bdt") + 1;
             int cot_Cdau = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
             int cot_Ccuoi = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");
-            // This is the last year column. Example: a Cdau marker in column 10 and o_ctnovonhom =
+            // This is the last year column. Example: a Cdau marker in column 10 and tongThoiGian =
             // 5 give cot_Cdau = 11 and cot_Cendt = 15.
-            int cot_Cendt = cot_Cdau + o_ctnovonhom - 1;
-            truyvan.themXoaSoLuongCot(ws, o_ctnovonhom, cot_Cdau, cot_Ccuoi);
+            int cot_Cendt = cot_Cdau + tongThoiGian - 1;
+            truyvan.themXoaSoLuongCot(ws, tongThoiGian, cot_Cdau, cot_Ccuoi);
             truyvan.keBangNamDuAnNgang(ws, dong_bdt, cot_Cdau, cot_Cendt);
 
             // Formulas are written last, after the column count has changed, because they address
-            // exactly o_ctnovonhom columns from cot_Cdau.
+            // exactly tongThoiGian columns from cot_Cdau.
             resetCongThucDoanhThu(ws);
         }
 
         /// <summary>
-        /// Writes formulas across o_ctnovonhom year columns from cot_Cdau. Every sheet gets the
+        /// Writes formulas across tongThoiGian year columns from cot_Cdau. Every sheet gets the
         /// three VAT rows, and only the two named revenue sheets get their own detail rows.
-        /// o_ctnovonhom must be at least 1 for the ranges below to match their arrays.
+        /// tongThoiGian must be at least 1 for the ranges below to match their arrays.
         /// </summary>
         public void resetCongThucDoanhThu(Microsoft.Office.Interop.Excel.Worksheet ws)
         {
             Microsoft.Office.Interop.Excel.Workbook workbook = Globals.ThisAddIn.Application.ActiveWorkbook;
-            int o_Ksd = 1;
-            int o_Nh = 1;
-            int o_Kh = 1;
-            int o_Kd = 1;
-            int o_Kdc = 1;
-            int o_Ktc = 1;
-            int o_Th = 1;
-            int o_Tt = 1;
-            int o_Nctt = 1;
-            int o_ctnovonhom = 1;
+            int namLapDuAn = 1;
+            int quyLapDuAn = 1;
+            int thangLapDuAn = 1;
+            int namCB = 1;
+            int quyChuanBi = 1;
+            int thangChuanBi = 1;
+            int timeFS_DenCB = 1;
+            int timeCB = 1;
+            int timeXD = 1;
+            int tongThoiGian = 1;
 
-            truyvan.cacMocThoiGian(ref o_Ksd, ref o_Nh, ref o_Kh
-                , ref o_Kd, ref o_Kdc, ref o_Ktc
-                , ref o_Th, ref o_Tt, ref o_Nctt, ref o_ctnovonhom
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn
+                , ref namCB, ref quyChuanBi, ref thangChuanBi
+                , ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian
                 );
 
             // tính giá trị mặc định của dòng và cột
@@ -274,14 +274,14 @@ namespace CALVEVIK
             // This is three rows from the D-vat row, one column per year: the sum, the VAT, and
             // the sum plus VAT.
             Microsoft.Office.Interop.Excel.Range cellcc = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dvat).ToString()
-                , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dvat + 2).ToString()
+                , (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dvat + 2).ToString()
                 ];
 
-            // The array must have the same shape as the range, 3 rows by o_ctnovonhom columns,
+            // The array must have the same shape as the range, 3 rows by tongThoiGian columns,
             // because one Formula assignment fills the whole block in a single interop call.
-            object[,] ccArray = new object[3, o_ctnovonhom];
+            object[,] ccArray = new object[3, tongThoiGian];
 
-            for (int i = 0; i < o_ctnovonhom; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // Sums only detail rows whose column C is positive. Example: dong_Dtct = 20,
                 // dong_Dvat = 30 and first year column K give =SUMIF(C21:C29,">0",K21:K29).
@@ -318,17 +318,17 @@ namespace CALVEVIK
                     + "$C$" + (dong_bdt).ToString()
                     ;
                 Microsoft.Office.Interop.Excel.Range cell = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
-                    , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 4).ToString()
+                    , (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 4).ToString()
                     ];
 
-                object[,] cArray = new object[4, o_ctnovonhom];
+                object[,] cArray = new object[4, tongThoiGian];
 
-                for (int i = 0; i < o_ctnovonhom; i++)
+                for (int i = 0; i < tongThoiGian; i++)
                 {
-                    // The first o_Th + o_Tt + o_Nctt year columns are cleared, and formulas start
+                    // The first timeFS_DenCB + timeCB + timeXD year columns are cleared, and formulas start
                     // after them. Example: 2 + 1 + 1 leaves indexes 0 to 3 blank and starts at
                     // index 4.
-                    if (i < o_Th + o_Tt + o_Nctt)
+                    if (i < timeFS_DenCB + timeCB + timeXD)
                     {
                         cArray[0, i] = "";
                         cArray[1, i] = "";
@@ -368,38 +368,38 @@ namespace CALVEVIK
                 ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau - 2)) + (dong_Dtct + 2).ToString(), Type.Missing].Formula = "=sum("
                     + (Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 2).ToString()
                     + ":"
-                    + (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 2).ToString()
+                    + (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 2).ToString()
                     + ")"
                     ;
 
                 ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau - 2)) + (dong_Dtct + 3).ToString(), Type.Missing].Formula = "=sum("
                     + (Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 3).ToString()
                     + ":"
-                    + (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 3).ToString()
+                    + (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 3).ToString()
                     + ")"
                     ;
 
                 ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau - 2)) + (dong_Dtct + 4).ToString(), Type.Missing].Formula = "=sum("
                     + (Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 4).ToString()
                     + ":"
-                    + (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 4).ToString()
+                    + (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 4).ToString()
                     + ")"
                     ;
 
 
                 Microsoft.Office.Interop.Excel.Range cellcc2 = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 1).ToString()
-                    , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 1).ToString()
+                    , (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 1).ToString()
                     ];
 
-                object[,] ccArray2 = new object[1, o_ctnovonhom];
+                object[,] ccArray2 = new object[1, tongThoiGian];
 
                 Microsoft.Office.Interop.Excel.Range cellc = ws.Range[(Chung.chuCaiTenCotExcel(cot_Cdau)) + (dong_Dtct + 3).ToString()
-                    , (Chung.chuCaiTenCotExcel(cot_Cdau + o_ctnovonhom - 1)) + (dong_Dtct + 3).ToString()
+                    , (Chung.chuCaiTenCotExcel(cot_Cdau + tongThoiGian - 1)) + (dong_Dtct + 3).ToString()
                     ];
 
-                object[,] cArray = new object[1, o_ctnovonhom];
+                object[,] cArray = new object[1, tongThoiGian];
 
-                for (int i = 0; i < o_ctnovonhom; i++)
+                for (int i = 0; i < tongThoiGian; i++)
                 {
                     // The first column has no earlier percentages, so it is just its value times
                     // its percentage.
