@@ -52,7 +52,7 @@ namespace CALVEVIK
             this.btn_dongY.TabIndex = 4;
             this.btn_dongY.Text = "Đồng ý";
             this.btn_dongY.UseVisualStyleBackColor = false;
-            this.btn_dongY.Click += new System.EventHandler(this.btn_dongY_Click_1);
+            this.btn_dongY.Click += new System.EventHandler(this.btn_dongY_Click);
             // 
             // btn_Thoat
             // 

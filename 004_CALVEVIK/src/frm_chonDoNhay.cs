@@ -16,7 +16,7 @@ namespace CALVEVIK
             InitializeComponent();
         }
 
-        private void btn_dongY_Click_1(object sender, EventArgs e)
+        private void btn_dongY_Click(object sender, EventArgs e)
         {
             try
             {
@@ -36,21 +36,21 @@ namespace CALVEVIK
 
                 // These lookups must match those in chonYeuTo_PhantichDoNhay, because the two
                 // chosen factor sheets now point at these same cells.
-                string cellNamDX = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay1", 1, "Ccuoi");
-                string cellSLGV = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay2", 1, "Giatri2");
+                string cellDoNhay1 = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay1", 1, "Ccuoi");
+                string cellDoNhay2 = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay2", 1, "Giatri2");
 
-                Range oNamDX = wsBaoCao.Range[cellNamDX];
-                Range oSLGV = wsBaoCao.Range[cellSLGV];
+                Range oDoNhay1 = wsBaoCao.Range[cellDoNhay1];
+                Range oDoNhay2 = wsBaoCao.Range[cellDoNhay2];
 
-                Range vung1 = wsBaoCao.Range[truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong1", 1, "Giatri6"), truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong2", 1, "Ccuoi")];
-                Range vung2 = wsBaoCao.Range[truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay2", 1, "Giatri4"), truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong2", 1, "Ccuoi")];
+                Range vungBang = wsBaoCao.Range[truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong1", 1, "Giatri6"), truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong2", 1, "Ccuoi")];
+                Range vungKetQua = wsBaoCao.Range[truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dnhay2", 1, "Giatri4"), truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1, "Dong2", 1, "Ccuoi")];
 
                 // The form is closed and Excel shown again before the table is drawn.
                 this.Close();
                 /// trả lại excel lên
                 truyvan.HienExcelKhiDongWinform();
                 /// tiến hành vẽ bảng độ nhạy
-                Globals.Ribbons.Ribbon1.doNhayNew(wsBaoCao, vung1, oNamDX, oSLGV, vung2);
+                Globals.Ribbons.Ribbon1.doNhayNew(wsBaoCao, vungBang, oDoNhay1, oDoNhay2, vungKetQua);
             }
             catch (Exception ex)
             {
@@ -107,12 +107,12 @@ namespace CALVEVIK
             // xác định vị trí cột
             int soCotCCuoi = truyvan.timCotTheoNoiDungNameSheet(wsBaoCao.Name, 1, "Ccuoi");
 
-            string cellNamDX = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1,
+            string cellDoNhay1 = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1,
                 "Dnhay1",
                 1,
                 "Ccuoi");
 
-            string cellSLGV = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1,
+            string cellDoNhay2 = truyvan.timDiaChiCell(wsBaoCao, soCotCCuoi + 1,
                 "Dnhay2",
                 1,
                 "Giatri2");
@@ -145,7 +145,7 @@ namespace CALVEVIK
                 wb,
                 wsBaoCao,
                 cb1,
-                cellNamDX,
+                cellDoNhay1,
                 cellTenYeuTo1,
                 true
             );
@@ -155,7 +155,7 @@ namespace CALVEVIK
                 wb,
                 wsBaoCao,
                 cb2,
-                cellSLGV,
+                cellDoNhay2,
                 cellTenYeuTo2,
                 true
             );
