@@ -65,7 +65,7 @@ namespace CALVEVIK
             btn_dongY.TabIndex = 4;
             btn_dongY.Text = "Đồng ý";
             btn_dongY.UseVisualStyleBackColor = false;
-            btn_dongY.Click += btn_dongY_Click_1;
+            btn_dongY.Click += btn_dongY_Click;
             // 
             // btn_Thoat
             // 
@@ -79,7 +79,7 @@ namespace CALVEVIK
             btn_Thoat.TabIndex = 5;
             btn_Thoat.Text = "Hủy";
             btn_Thoat.UseVisualStyleBackColor = false;
-            btn_Thoat.Click += btn_Thoat_Click_1;
+            btn_Thoat.Click += btn_Thoat_Click;
             // 
             // groupBox5
             // 

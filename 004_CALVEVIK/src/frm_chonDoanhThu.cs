@@ -69,7 +69,7 @@ namespace CALVEVIK
             }
         }
 
-        private void btn_dongY_Click_1(object sender, EventArgs e)
+        private void btn_dongY_Click(object sender, EventArgs e)
         {
             try
             {
@@ -457,7 +457,7 @@ namespace CALVEVIK
             }
             //end
         }
-        private void btn_Thoat_Click_1(object sender, EventArgs e)
+        private void btn_Thoat_Click(object sender, EventArgs e)
         {
             Close();
         }
