@@ -86,14 +86,14 @@ namespace CALVEVIK
 
         private void btn_dongY_Click(object sender, EventArgs e)
         {
-            int check;
+            int tt;
             try
             {
                 foreach (DataGridViewRow row in dgv_chiPhiKhac.Rows)
                 {
                     Microsoft.Office.Interop.Excel.Workbook excelWorkbook = Globals.ThisAddIn.Application.ActiveWorkbook;
                     Microsoft.Office.Interop.Excel.Worksheet excelSheet = Globals.ThisAddIn.Application.ActiveSheet;
-                    Microsoft.Office.Interop.Excel.Worksheet wl = excelWorkbook.Sheets[Bien.nameS_noiSuy] as Microsoft.Office.Interop.Excel.Worksheet;
+                    Microsoft.Office.Interop.Excel.Worksheet wsNoiSuy = excelWorkbook.Sheets[Bien.nameS_noiSuy] as Microsoft.Office.Interop.Excel.Worksheet;
                     Microsoft.Office.Interop.Excel.Range activeCell = Globals.ThisAddIn.Application.ActiveCell;
                     int row1 = activeCell.Row;
 
@@ -174,17 +174,17 @@ namespace CALVEVIK
                             string diaChi_Vat = truyvan.timDiaChiCell(excelSheet, 1, "Vat", 1, "5");
                             // Column M holds the grid's TT value. An integer 1 to 8 selects table
                             // K.n, and any other value leaves G, I, J and L as they were.
-                            if (Int32.TryParse(Convert.ToString(activeCell.get_Offset(-1, 11).Value), out check))
+                            if (Int32.TryParse(Convert.ToString(activeCell.get_Offset(-1, 11).Value), out tt))
                             {
-                                switch (check)
+                                switch (tt)
                                 {
                                     case 1:
                                         // Cases 1, 7 and 8 link G to the first data row, column 2,
-                                        // of the table on the wl sheet, divided by 100. Column 5
+                                        // of the table on the wsNoiSuy sheet, divided by 100. Column 5
                                         // is copied into L as a fixed value, not a formula.
-                                        Excel.ListObject lo = wl.ListObjects["K.1"];
+                                        Excel.ListObject lo = wsNoiSuy.ListObjects["K.1"];
                                         string diaChiFrom = lo.DataBodyRange.Cells[1, 2].Address;
-                                        activeCell.get_Offset(-1, 5).Formula = "='" + wl.Name + "'!" + diaChiFrom + "/ 100";
+                                        activeCell.get_Offset(-1, 5).Formula = "='" + wsNoiSuy.Name + "'!" + diaChiFrom + "/ 100";
                                         activeCell.get_Offset(-1, 10).Value = lo.DataBodyRange.Cells[1, 5].Value;
                                         activeCell.get_Offset(-1, 7).set_Value(Type.Missing, "=if(product(F" + (row1 - 1) + ":H" + (row1 - 1) + ")>150,150,if(product(F" + (row1 - 1) + ":H" + (row1 - 1) + ")<0.5,0.5,product(F" + (row1 - 1) + ":H" + (row1 - 1) + ")))");
                                         activeCell.get_Offset(-1, 8).set_Value(Type.Missing, 0);
@@ -223,17 +223,17 @@ namespace CALVEVIK
                                         activeCell.get_Offset(-1, 8).set_Value(Type.Missing, 0);
                                         break;
                                     case 7:
-                                        Excel.ListObject lo7 = wl.ListObjects["K.7"];
+                                        Excel.ListObject lo7 = wsNoiSuy.ListObjects["K.7"];
                                         string diaChiFrom7 = lo7.DataBodyRange.Cells[1, 2].Address;
-                                        activeCell.get_Offset(-1, 5).Formula = "='" + wl.Name + "'!" + diaChiFrom7 + "/ 100";
+                                        activeCell.get_Offset(-1, 5).Formula = "='" + wsNoiSuy.Name + "'!" + diaChiFrom7 + "/ 100";
                                         activeCell.get_Offset(-1, 10).set_Value(Type.Missing, lo7.DataBodyRange.Cells[1, 5].Value);
                                         activeCell.get_Offset(-1, 7).set_Value(Type.Missing, "=product(f" + (row1 - 1) + ":H" + (row1 - 1) + ")");
                                         activeCell.get_Offset(-1, 8).set_Value(Type.Missing, "=I" + (row1 - 1) + "*" + diaChi_Vat + "");
                                         break;
                                     case 8:
-                                        Excel.ListObject lo8 = wl.ListObjects["K.8"];
+                                        Excel.ListObject lo8 = wsNoiSuy.ListObjects["K.8"];
                                         string diaChiFrom8 = lo8.DataBodyRange.Cells[1, 2].Address;
-                                        activeCell.get_Offset(-1, 5).Formula = "='" + wl.Name + "'!" + diaChiFrom8 + "/ 100";
+                                        activeCell.get_Offset(-1, 5).Formula = "='" + wsNoiSuy.Name + "'!" + diaChiFrom8 + "/ 100";
                                         activeCell.get_Offset(-1, 10).Value = lo8.DataBodyRange.Cells[1, 5].Value;
                                         activeCell.get_Offset(-1, 7).set_Value(Type.Missing, "=product(f" + (row1 - 1) + ":H" + (row1 - 1) + ")");
                                         activeCell.get_Offset(-1, 8).set_Value(Type.Missing, "=I" + (row1 - 1) + "*" + diaChi_Vat + "");
@@ -261,14 +261,14 @@ namespace CALVEVIK
                         // The row just above Gdp is renumbered to one past the highest number in
                         // the block.
                         excelSheet.Range["B" + (rowcTMDT - 1), Type.Missing].Formula = "=max(B" + rowdTMDT + ":B" + (rowcTMDT - 2) + ")+1";
-                        Excel.Range excel = excelSheet.Range["B" + (row1 - 1) + ":L" + (row1 - 1), Type.Missing];
-                        excel.WrapText = true;
-                        excel.EntireRow.AutoFit();
+                        Excel.Range rngDong = excelSheet.Range["B" + (row1 - 1) + ":L" + (row1 - 1), Type.Missing];
+                        rngDong.WrapText = true;
+                        rngDong.EntireRow.AutoFit();
                         // AutoFit can shrink a short row, so the height is kept at a minimum of
                         // 22.
-                        if ((double)excel.EntireRow.RowHeight < 22)
+                        if ((double)rngDong.EntireRow.RowHeight < 22)
                         {
-                            excel.EntireRow.RowHeight = 22;
+                            rngDong.EntireRow.RowHeight = 22;
                         }
                         break;
                     }

@@ -185,12 +185,12 @@ namespace CALVEVIK
                     ws.Range["L" + dong, Type.Missing].Value2 = row.Cells["vanBan"].Value;
                     ws.Range["M" + dong, Type.Missing].Value2 = row.Cells["TT"].Value;
 
-                    Excel.Range excel = ws.Range["B" + dong + ":L" + dong, Type.Missing];
-                    excel.WrapText = true;
-                    excel.EntireRow.AutoFit();
-                    if ((double)excel.EntireRow.RowHeight < 22)
+                    Excel.Range rngDong = ws.Range["B" + dong + ":L" + dong, Type.Missing];
+                    rngDong.WrapText = true;
+                    rngDong.EntireRow.AutoFit();
+                    if ((double)rngDong.EntireRow.RowHeight < 22)
                     {
-                        excel.EntireRow.RowHeight = 22;
+                        rngDong.EntireRow.RowHeight = 22;
                     }
                     break;
                 }
@@ -220,16 +220,16 @@ namespace CALVEVIK
         /// 8 link the first data row of the table K.n, TT 2 looks up Cct in K.2, TT 3 to 6 look up
         /// Lct in K.n. Any other TT gives null and G is left for the user.
         /// </summary>
-        private string congThucTyLe(Excel.Worksheet ws, Excel.Worksheet wl, int tt)
+        private string congThucTyLe(Excel.Worksheet ws, Excel.Worksheet wsNoiSuy, int tt)
         {
             switch (tt)
             {
                 case 1:
                 case 7:
                 case 8:
-                    Excel.ListObject lo = wl.ListObjects["K." + tt];
+                    Excel.ListObject lo = wsNoiSuy.ListObjects["K." + tt];
                     string diaChiFrom = lo.DataBodyRange.Cells[1, 2].Address;
-                    return "='" + wl.Name + "'!" + diaChiFrom + "/ 100";
+                    return "='" + wsNoiSuy.Name + "'!" + diaChiFrom + "/ 100";
                 case 2:
                     return "=VLOOKUP(" + truyvan.timDiaChiCell(ws, 1, "Cct", 1, "9") + ",K.2,2,FALSE)/100";
                 case 3:
