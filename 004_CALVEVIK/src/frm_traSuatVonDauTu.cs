@@ -14,7 +14,7 @@ namespace CALVEVIK
         public frm_traSuatVonDauTu()
         {
             InitializeComponent();
-            dgv_suatVDT.MouseWheel += DataGridView1_MouseWheel;
+            dgv_suatVDT.MouseWheel += dgv_suatVDT_MouseWheel;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace CALVEVIK
         /// Each wheel notch scrolls a fixed number of rows, whatever the size of e.Delta. The first
         /// visible row is clamped to the range 0 to RowCount - 1.
         /// </summary>
-        private void DataGridView1_MouseWheel(object sender, MouseEventArgs e)
+        private void dgv_suatVDT_MouseWheel(object sender, MouseEventArgs e)
         {
             if (dgv_suatVDT.RowCount == 0)
             {
@@ -239,11 +239,11 @@ namespace CALVEVIK
                     if (wsCurrent.Name == Bien.nameS_XD)
                     {
 
-                        int dongDauTenCot = chung.timDongDau("C", 2, "Gxd");
-                        int dongCuoiTenCot = chung.timDongCuoi("C", 2, "Gtb");
+                        int dongDauKhoi = chung.timDongDau("C", 2, "Gxd");
+                        int dongCuoiKhoi = chung.timDongCuoi("C", 2, "Gtb");
 
-                        var o_k = chung.timDiaChiCell(wsCurrent, 1, "Kkv", 1, "8");
-                        var o_l = chung.timDiaChiCell(wsCurrent, 1, "Ktg", 1, "15");
+                        var o_kkv = chung.timDiaChiCell(wsCurrent, 1, "Kkv", 1, "8");
+                        var o_ktg = chung.timDiaChiCell(wsCurrent, 1, "Ktg", 1, "15");
                         var o_vat = chung.timDiaChiCell(wsCurrent, 1, "Vat", 1, "14");
 
                         var o_hsDnhay = chung.timDiaChiCell(wsCurrent, 1, "Dnhay", 1, "15"); //hệ số điều chỉnh độ nhầy
@@ -259,11 +259,11 @@ namespace CALVEVIK
                         var o_SVDT_chuaHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "14");
                         var o_SVDT_sauHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "15");
 
-                        // For example, with Gxd at row 10 and Gtb at row 20, dongDauTenCot is 11
-                        // and dongCuoiTenCot 19, so active rows 12 to 20 pass, as in SheetChange. At
+                        // For example, with Gxd at row 10 and Gtb at row 20, dongDauKhoi is 11
+                        // and dongCuoiKhoi 19, so active rows 12 to 20 pass, as in SheetChange. At
                         // row 20 the target row is 19, the last row above Gtb, which takes the insert
                         // branch.
-                        if (dong - 1 >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
+                        if (dong - 1 >= dongDauKhoi && dong - 1 <= dongCuoiKhoi)
                         {
                             // Điều chỉnh cho SVDT Xây dựng (xd)
                             wsCurrent.Range[o_SVDT_chuaHSDN + (dong - 1), Type.Missing].set_Value(Type.Missing, "=F" + (dong - 1) + "*PRODUCT(G" + (dong - 1) + ":J" + (dong - 1) + ")");
@@ -281,7 +281,7 @@ namespace CALVEVIK
                             // Inserting at dong pushes the Gtb row down. rCell moves down with
                             // it, so the offsets switch from -1 to -2 to reach the typed row, and
                             // a free row stays below it inside the block.
-                            if (dong - 1 == dongCuoiTenCot)
+                            if (dong - 1 == dongCuoiKhoi)
                             {
                                 wsCurrent.Rows[dong].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
                                 rCell.get_Offset(-2, 1).set_Value(Type.Missing, dataGridViewRow.Cells[2].Value);
@@ -293,8 +293,8 @@ namespace CALVEVIK
                                 // as they are, so they must be valid cell references.
                                 rCell.get_Offset(-2, 5).set_Value(Type.Missing, "=" + dataGridViewRow.Cells[6].Value?.ToString() + "*" + o_hsDnhay + "/" + o_heSoDoNhay);
 
-                                rCell.get_Offset(-2, 6).set_Value(Type.Missing, "=" + o_k);
-                                rCell.get_Offset(-2, 7).set_Value(Type.Missing, "=" + o_l);
+                                rCell.get_Offset(-2, 6).set_Value(Type.Missing, "=" + o_kkv);
+                                rCell.get_Offset(-2, 7).set_Value(Type.Missing, "=" + o_ktg);
                                 rCell.get_Offset(-2, 0).Value2 = "";
 
                             }
@@ -306,8 +306,8 @@ namespace CALVEVIK
                                 rCell.get_Offset(-1, 3).Value2 = dataGridViewRow.Cells[4].Value;
                                 rCell.get_Offset(-1, 5).set_Value(Type.Missing, "=" + dataGridViewRow.Cells[6].Value?.ToString() + "*" + o_hsDnhay + "/" + o_heSoDoNhay);
 
-                                rCell.get_Offset(-1, 6).set_Value(Type.Missing, "=" + o_k);
-                                rCell.get_Offset(-1, 7).set_Value(Type.Missing, "=" + o_l);
+                                rCell.get_Offset(-1, 6).set_Value(Type.Missing, "=" + o_kkv);
+                                rCell.get_Offset(-1, 7).set_Value(Type.Missing, "=" + o_ktg);
                                 rCell.get_Offset(-1, 0).Value2 = "";
                             }
                         }
@@ -323,7 +323,7 @@ namespace CALVEVIK
                         // Xác định hàng mục 
                         try
                         {
-                            rangeTemp2 = wsCurrent.Range["C" + dongDauTenCot + ":C" + (dong - 1) + "", Type.Missing];
+                            rangeTemp2 = wsCurrent.Range["C" + dongDauKhoi + ":C" + (dong - 1) + "", Type.Missing];
                             var valuesheet = rangeTemp2.Value2 as Object[,];
                             if (valuesheet != null)
                             {
@@ -597,11 +597,11 @@ namespace CALVEVIK
                     else if (wsCurrent.Name == Bien.nameS_XD_)
                     {
 
-                        int dongDauTenCot = chung.timDongDau("C", 2, "Gdtxd");
-                        int dongCuoiTenCot = chung.timDongCuoi("C", 2, "Gtc");
+                        int dongDauKhoi = chung.timDongDau("C", 2, "Gdtxd");
+                        int dongCuoiKhoi = chung.timDongCuoi("C", 2, "Gtc");
 
-                        var o_k = chung.timDiaChiCell(wsCurrent, 1, "Kkv", 1, "8");
-                        var o_l = chung.timDiaChiCell(wsCurrent, 1, "Ktg", 1, "15");
+                        var o_kkv = chung.timDiaChiCell(wsCurrent, 1, "Kkv", 1, "8");
+                        var o_ktg = chung.timDiaChiCell(wsCurrent, 1, "Ktg", 1, "15");
                         var o_vat = chung.timDiaChiCell(wsCurrent, 1, "Vat", 1, "14");
 
                         var o_hsDnhay = chung.timDiaChiCell(wsCurrent, 1, "Dnhay", 1, "15"); //hệ số điều chỉnh độ nhầy
@@ -615,7 +615,7 @@ namespace CALVEVIK
                         var o_SVDT_chuaHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "14");
                         var o_SVDT_sauHSDN = Chung.chuCaiTenCot_TheoNoiDungCell(wsCurrent, 1, "15");
 
-                        if (dong - 1 >= dongDauTenCot && dong - 1 <= dongCuoiTenCot)
+                        if (dong - 1 >= dongDauKhoi && dong - 1 <= dongCuoiKhoi)
                         {
                             // Điều chỉnh cho SVDT Xây dựng (xd)
                             wsCurrent.Range[o_SVDT_chuaHSDN + (dong - 1), Type.Missing].set_Value(Type.Missing, "=F" + (dong - 1) + "*PRODUCT(G" + (dong - 1) + ":J" + (dong - 1) + ")");
@@ -629,7 +629,7 @@ namespace CALVEVIK
 
                             // Same layout as the XD sheet, but the rate comes from suatVDT (cell
                             // 5), the bounds are Gdtxd..Gtc, and no equipment row is written.
-                            if (dong - 1 == dongCuoiTenCot)
+                            if (dong - 1 == dongCuoiKhoi)
                             {
                                 wsCurrent.Rows[dong].Insert(Excel.XlInsertShiftDirection.xlShiftDown, Excel.XlInsertFormatOrigin.xlFormatFromRightOrBelow);
                                 rCell.get_Offset(-2, 1).set_Value(Type.Missing, dataGridViewRow.Cells[2].Value);
@@ -638,8 +638,8 @@ namespace CALVEVIK
                                 rCell.get_Offset(-2, 3).Value2 = dataGridViewRow.Cells[4].Value;
                                 rCell.get_Offset(-2, 5).set_Value(Type.Missing, "=" + dataGridViewRow.Cells[5].Value?.ToString() + "*" + o_hsDnhay + "/" + o_heSoDoNhay);
 
-                                rCell.get_Offset(-2, 6).set_Value(Type.Missing, "=" + o_k);
-                                rCell.get_Offset(-2, 7).set_Value(Type.Missing, "=" + o_l);
+                                rCell.get_Offset(-2, 6).set_Value(Type.Missing, "=" + o_kkv);
+                                rCell.get_Offset(-2, 7).set_Value(Type.Missing, "=" + o_ktg);
                                 rCell.get_Offset(-2, 0).Value2 = "";
 
                             }
@@ -651,8 +651,8 @@ namespace CALVEVIK
                                 rCell.get_Offset(-1, 3).Value2 = dataGridViewRow.Cells[4].Value;
                                 rCell.get_Offset(-1, 5).set_Value(Type.Missing, "=" + dataGridViewRow.Cells[5].Value?.ToString() + "*" + o_hsDnhay + "/" + o_heSoDoNhay);
 
-                                rCell.get_Offset(-1, 6).set_Value(Type.Missing, "=" + o_k);
-                                rCell.get_Offset(-1, 7).set_Value(Type.Missing, "=" + o_l);
+                                rCell.get_Offset(-1, 6).set_Value(Type.Missing, "=" + o_kkv);
+                                rCell.get_Offset(-1, 7).set_Value(Type.Missing, "=" + o_ktg);
                                 rCell.get_Offset(-1, 0).Value2 = "";
                             }
 
@@ -680,20 +680,20 @@ namespace CALVEVIK
             string kiemTra = Convert.ToString(wsTT.Range["C22", Type.Missing].Value2).Trim();
             if (kiemTra == "1")
             {
-                int dongDauNangLuc = chung.timDongDauNameSheet(Bien.nameS_XD, "C", 2, "Gxd");
-                int dongCuoiNangLuc = chung.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtc");
+                int dongDauBang = chung.timDongDauNameSheet(Bien.nameS_XD, "C", 2, "Gxd");
+                int dongCuoiBang = chung.timDongCuoiNameSheet(Bien.nameS_XD, "C", 2, "Gtc");
 
                 // The fit starts six rows above the first header row so that the rows above it are
                 // included. The header must therefore sit at row 7 or lower for the address to be
                 // valid.
-                wsXD.Range["E" + (dongDauNangLuc - 6) + ":M" + (dongCuoiNangLuc) + "", Type.Missing].Columns.AutoFit();
+                wsXD.Range["E" + (dongDauBang - 6) + ":M" + (dongCuoiBang) + "", Type.Missing].Columns.AutoFit();
             }
             else if (kiemTra == "2")
             {
-                int dongDauNangLuc = chung.timDongDauNameSheet(Bien.nameS_XD_, "C", 2, "Gdtxd");
-                int dongCuoiNangLuc = chung.timDongCuoiNameSheet(Bien.nameS_XD_, "C", 2, "Gtc");
+                int dongDauBang = chung.timDongDauNameSheet(Bien.nameS_XD_, "C", 2, "Gdtxd");
+                int dongCuoiBang = chung.timDongCuoiNameSheet(Bien.nameS_XD_, "C", 2, "Gtc");
 
-                wsXD_.Range["E" + (dongDauNangLuc - 6) + ":M" + (dongCuoiNangLuc) + "", Type.Missing].Columns.AutoFit();
+                wsXD_.Range["E" + (dongDauBang - 6) + ":M" + (dongCuoiBang) + "", Type.Missing].Columns.AutoFit();
             }
 
             // The form closes after applying, whether or not any row was checked or written.
