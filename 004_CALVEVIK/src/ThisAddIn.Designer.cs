@@ -115,22 +115,22 @@ namespace CALVEVIK {
         }
         private void Application_SheetChange(object Sh, Excel.Range Target) {
             Excel.Workbook wbd = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Excel.Worksheet shd = (Excel.Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
-            int OC = Target.Row;
+            Excel.Worksheet ws = (Excel.Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
+            int dongThayDoi = Target.Row;
 
-            if (shd.Name ==Bien.nameS_XD) {
+            if (ws.Name ==Bien.nameS_XD) {
                 if (Target.Column == 2) {
-                    int a = truyvan.timDongDau("C", 2, "Gxd");
-                    int b = truyvan.timDongCuoi("C", 2, "Gtb");
-                    if (Target.Row >= a && Target.Row <= b) {
+                    int dongDau = truyvan.timDongDau("C", 2, "Gxd");
+                    int dongCuoi = truyvan.timDongCuoi("C", 2, "Gtb");
+                    if (Target.Row >= dongDau && Target.Row <= dongCuoi) {
                         if (Target.Text != "" && Target.Text != " " && Target.Value != null) {
-                            Boolean f = false;
-                            for (int i = a; i <= OC; i++) {
-                                if (Convert.ToString((object)shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
-                                    f = true;
+                            Boolean coHangMuc = false;
+                            for (int i = dongDau; i <= dongThayDoi; i++) {
+                                if (Convert.ToString((object)ws.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
+                                    coHangMuc = true;
                                 }
                             }
-                            if (!f) {
+                            if (!coHangMuc) {
                                 System.Windows.Forms.MessageBox.Show($@"Bạn cần phải thêm hạng mục công trình trước, sau đó mới tra suất vốn cho hạng mục công trình này", $@"Thông báo");
                                 return;
                             }
@@ -150,12 +150,12 @@ namespace CALVEVIK {
                             }
                         }
                     }
-            } else if (shd.Name == Bien.nameS_TMDT) {
+            } else if (ws.Name == Bien.nameS_TMDT) {
                 if(Target.Column == 2) {
-                    int aa = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
-                    int bb = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gtv");
+                    int dongDauQlda = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gqlda");
+                    int dongCuoiQlda = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gtv");
 
-                    if (aa > 1 && Target.Row >= aa && Target.Row <= bb) {
+                    if (dongDauQlda > 1 && Target.Row >= dongDauQlda && Target.Row <= dongCuoiQlda) {
                         if (Target.Text != "" && !int.TryParse(Target.Text.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.CurrentCulture, out int nS)) {
                             ma = Target.Text;
                             Excel.Application varApp = Globals.ThisAddIn.Application;
@@ -170,12 +170,12 @@ namespace CALVEVIK {
                             return;
                         } 
                     } else {
-                        int ee = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtv");
-                        int ff = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gk");
-                        int cc = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gk");
-                        int dd = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gdp");
+                        int dongDauTv = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gtv");
+                        int dongCuoiTv = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gk");
+                        int dongDauKhac = truyvan.timDongDauNameSheet(Bien.nameS_TMDT, "D", 4, "Gk");
+                        int dongCuoiKhac = truyvan.timDongCuoiNameSheet(Bien.nameS_TMDT, "D", 4, "Gdp");
 
-                        if (ee > 1 && Target.Row >= ee && Target.Row <= ff) {
+                        if (dongDauTv > 1 && Target.Row >= dongDauTv && Target.Row <= dongCuoiTv) {
                             if (Target.Text != "" && !int.TryParse(Target.Text.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.CurrentCulture, out int nS)) {
                                 ma = Target.Text;
                                 Excel.Application varApp = Globals.ThisAddIn.Application;
@@ -189,7 +189,7 @@ namespace CALVEVIK {
                                 manager.FormManager.ShowForm(form);
                                 return;
                             }
-                        } else if (cc > 1 && Target.Row >= cc && Target.Row <= dd - 2) {
+                        } else if (dongDauKhac > 1 && Target.Row >= dongDauKhac && Target.Row <= dongCuoiKhac - 2) {
                             if (Target.Text != "" && !int.TryParse(Target.Text.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.CurrentCulture, out int nS)) {
                                 ma = Target.Text;
                                 Excel.Application varApp = Globals.ThisAddIn.Application;
@@ -206,18 +206,18 @@ namespace CALVEVIK {
                         }
                     }
                 }
-            } else if (shd.Name == Bien.nameS_HamMR) {
-                int dongmv = shd.Range["D:D"].Rows.Count;
-                int lastRow = shd.Cells[dongmv, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối
+            } else if (ws.Name == Bien.nameS_HamMR) {
+                int soDong = ws.Range["D:D"].Rows.Count;
+                int lastRow = ws.Cells[soDong, 4].End[Excel.XlDirection.xlUp].Row; // tìm dòng cuối
 
                 if (Target.Column == 2) {
-                    string a11 = "B";
-                    string a12 = "STT";
-                    int a13 = 2;
-                    int a = truyvan.timDongDau(a11, a13, a12);
+                    string tenCot = "B";
+                    string noiDung = "STT";
+                    int sttCot = 2;
+                    int dongDau = truyvan.timDongDau(tenCot, sttCot, noiDung);
 
-                    int b = lastRow; // tìm dòng cuối
-                    if (Target.Row >= a + 2 && Target.Row <= b + 20) {
+                    int dongCuoi = lastRow; // tìm dòng cuối
+                    if (Target.Row >= dongDau + 2 && Target.Row <= dongCuoi + 20) {
                         if (Target.Text != "" && Target.Text != "TT" && Target != null) {
                             ma = Target.Text;
                             Excel.Application varApp = Globals.ThisAddIn.Application;
@@ -233,19 +233,19 @@ namespace CALVEVIK {
                         }
                     }
                 }
-            } else if (shd.Name == Bien.nameS_XD_) {
+            } else if (ws.Name == Bien.nameS_XD_) {
                 if (Target.Column == 2) {
-                    int a = truyvan.timDongDau("C", 2, "Gdtxd");
-                    int b = truyvan.timDongCuoi("C", 2, "Gtc");
-                    if (Target.Row >= a && Target.Row <= b) {
+                    int dongDau = truyvan.timDongDau("C", 2, "Gdtxd");
+                    int dongCuoi = truyvan.timDongCuoi("C", 2, "Gtc");
+                    if (Target.Row >= dongDau && Target.Row <= dongCuoi) {
                         if (Target.Text != "" && Target.Text != " " && Target.Value != null) {
-                            Boolean f = false;
-                            for (int i = a; i <= OC; i++) {
-                                if (Convert.ToString((object)shd.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
-                                    f = true;
+                            Boolean coHangMuc = false;
+                            for (int i = dongDau; i <= dongThayDoi; i++) {
+                                if (Convert.ToString((object)ws.Range[$"C{i}"].Value2).ToString().Contains("HM")) {
+                                    coHangMuc = true;
                                 }
                             }
-                            if (!f) {
+                            if (!coHangMuc) {
                                 System.Windows.Forms.MessageBox.Show($@"Bạn cần phải thêm hạng mục công trình trước, sau đó mới tra suất vốn cho hạng mục công trình này", $@"Thông báo");
                                 return;
                             }
