@@ -14,7 +14,7 @@ namespace CALVEVIK
             this.tab1 = this.Factory.CreateRibbonTab();
             this.group1 = this.Factory.CreateRibbonGroup();
             this.mnu_thongTin = this.Factory.CreateRibbonMenu();
-            this.button1 = this.Factory.CreateRibbonButton();
+            this.btn_phienBan = this.Factory.CreateRibbonButton();
             this.btn_dangKyThongTinKhach = this.Factory.CreateRibbonButton();
             this.btn_kichHoatKhoaCung = this.Factory.CreateRibbonButton();
             this.btn_lienHe = this.Factory.CreateRibbonButton();
@@ -24,7 +24,7 @@ namespace CALVEVIK
             this.btn_thongTinDuDan = this.Factory.CreateRibbonButton();
             this.group2 = this.Factory.CreateRibbonGroup();
             this.btn_PPlapTMDT = this.Factory.CreateRibbonButton();
-            this.button2 = this.Factory.CreateRibbonButton();
+            this.btn_loaiCongTrinhChinh = this.Factory.CreateRibbonButton();
             this.menu1 = this.Factory.CreateRibbonMenu();
             this.btn_1GPMB = this.Factory.CreateRibbonButton();
             this.btn_xayDungThietBi = this.Factory.CreateRibbonButton();
@@ -99,19 +99,19 @@ namespace CALVEVIK
             // 
             this.mnu_thongTin.ControlSize = Microsoft.Office.Core.RibbonControlSize.RibbonControlSizeLarge;
             resources.ApplyResources(this.mnu_thongTin, "mnu_thongTin");
-            this.mnu_thongTin.Items.Add(this.button1);
+            this.mnu_thongTin.Items.Add(this.btn_phienBan);
             this.mnu_thongTin.Items.Add(this.btn_dangKyThongTinKhach);
             this.mnu_thongTin.Items.Add(this.btn_kichHoatKhoaCung);
             this.mnu_thongTin.Items.Add(this.btn_lienHe);
             this.mnu_thongTin.Name = "mnu_thongTin";
             this.mnu_thongTin.ShowImage = true;
             // 
-            // button1
+            // btn_phienBan
             // 
-            resources.ApplyResources(this.button1, "button1");
-            this.button1.Name = "button1";
-            this.button1.ShowImage = true;
-            this.button1.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button1_Click);
+            resources.ApplyResources(this.btn_phienBan, "button1");
+            this.btn_phienBan.Name = "button1";
+            this.btn_phienBan.ShowImage = true;
+            this.btn_phienBan.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_phienBan_Click);
             // 
             // btn_dangKyThongTinKhach
             // 
@@ -166,7 +166,7 @@ namespace CALVEVIK
             // group2
             // 
             this.group2.Items.Add(this.btn_PPlapTMDT);
-            this.group2.Items.Add(this.button2);
+            this.group2.Items.Add(this.btn_loaiCongTrinhChinh);
             this.group2.Items.Add(this.menu1);
             this.group2.Items.Add(this.separator1);
             this.group2.Items.Add(this.menu8);
@@ -190,12 +190,12 @@ namespace CALVEVIK
             this.btn_PPlapTMDT.ShowImage = true;
             this.btn_PPlapTMDT.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_PPlapTMDT_Click);
             // 
-            // button2
+            // btn_loaiCongTrinhChinh
             // 
-            resources.ApplyResources(this.button2, "button2");
-            this.button2.Name = "button2";
-            this.button2.ShowImage = true;
-            this.button2.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button2_Click);
+            resources.ApplyResources(this.btn_loaiCongTrinhChinh, "button2");
+            this.btn_loaiCongTrinhChinh.Name = "button2";
+            this.btn_loaiCongTrinhChinh.ShowImage = true;
+            this.btn_loaiCongTrinhChinh.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button2_Click);
             // 
             // menu1
             // 
@@ -610,12 +610,12 @@ namespace CALVEVIK
         internal Microsoft.Office.Tools.Ribbon.RibbonMenu menu7;
         internal Microsoft.Office.Tools.Ribbon.RibbonMenu menu9;
         internal Microsoft.Office.Tools.Ribbon.RibbonMenu mnu_thongTin;
-        internal Microsoft.Office.Tools.Ribbon.RibbonButton button1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btn_phienBan;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
         internal Microsoft.Office.Tools.Ribbon.RibbonMenu menu_hangMuc;
         internal Microsoft.Office.Tools.Ribbon.RibbonButton btn_MucLuc;
         internal Microsoft.Office.Tools.Ribbon.RibbonMenu menu2;
-        internal Microsoft.Office.Tools.Ribbon.RibbonButton button2;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btn_loaiCongTrinhChinh;
         internal Microsoft.Office.Tools.Ribbon.RibbonSeparator separator4;
         internal Microsoft.Office.Tools.Ribbon.RibbonButton btn_AnHienCotTimline;
     }

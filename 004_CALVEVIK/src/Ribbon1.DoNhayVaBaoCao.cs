@@ -450,7 +450,7 @@ namespace CALVEVIK
             }
         }
 
-        private void button1_Click(object sender, RibbonControlEventArgs e)
+        private void btn_phienBan_Click(object sender, RibbonControlEventArgs e)
         {
             try
             {
