@@ -339,42 +339,42 @@ namespace CALVEVIK
                 // always turns it back on, even after an error.
                 truyvan.offScr();
                 Microsoft.Office.Interop.Excel.Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
-                Worksheet ws1 = wb.Sheets[Bien.nameS_BaoCao] as Worksheet;
-                Worksheet ws2 = wb.Sheets[Bien.nameS_DongTien] as Worksheet;
+                Worksheet wsBaoCao = wb.Sheets[Bien.nameS_BaoCao] as Worksheet;
+                Worksheet wsDongTien = wb.Sheets[Bien.nameS_DongTien] as Worksheet;
 
-                int cotDauDongTien = truyvan.timCotTheoNoiDungNameSheet(ws2.Name, 1, "Cdau");
-                int dongHqtc1 = truyvan.timDong_TheoNoiDungCot(ws2, 1, "Hqtc1");
-                int dongHqtc2 = truyvan.timDong_TheoNoiDungCot(ws2, 1, "Hqtc2");
+                int cotDauDongTien = truyvan.timCotTheoNoiDungNameSheet(wsDongTien.Name, 1, "Cdau");
+                int dongHqtc1 = truyvan.timDong_TheoNoiDungCot(wsDongTien, 1, "Hqtc1");
+                int dongHqtc2 = truyvan.timDong_TheoNoiDungCot(wsDongTien, 1, "Hqtc2");
 
-                int cotVung = truyvan.timCotTheoNoiDungNameSheet(ws1.Name, 1, "Giatri3");
-                int cotCuoi = truyvan.timCotTheoNoiDungNameSheet(ws1.Name, 1, "Ccuoi");
+                int cotVung = truyvan.timCotTheoNoiDungNameSheet(wsBaoCao.Name, 1, "Giatri3");
+                int cotCuoi = truyvan.timCotTheoNoiDungNameSheet(wsBaoCao.Name, 1, "Ccuoi");
 
                 // Tổng mức đầu tư
-                Range rng = ws1.Range[truyvan.timDiaChiCell(ws1, cotCuoi + 1, "Tmdt", 1, "Giatri3")];
+                Range rng = wsBaoCao.Range[truyvan.timDiaChiCell(wsBaoCao, cotCuoi + 1, "Tmdt", 1, "Giatri3")];
 
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    Worksheet ws3 = wb.Sheets[Bien.nameS_TMDT] as Worksheet;
+                    Worksheet wsTMDT = wb.Sheets[Bien.nameS_TMDT] as Worksheet;
                     // The source cells hold amounts that are divided by 1000 in the report. The
                     // Tmdt cell stays empty when loaiPP_TMDT returns a value other than 1 or 2.
-                    rng.Formula = "='" + ws3.Name + "'!" + truyvan.timDiaChiCell(ws3, 1, "Vtm", 1, "11") + "/1000";
+                    rng.Formula = "='" + wsTMDT.Name + "'!" + truyvan.timDiaChiCell(wsTMDT, 1, "Vtm", 1, "11") + "/1000";
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    Worksheet ws3 = wb.Sheets[Bien.nameS_TMDT_] as Worksheet;
-                    rng.Formula = "='" + ws3.Name + "'!" + truyvan.timDiaChiCell(ws3, 1, "Vtm", 1, "11") + "/1000";
+                    Worksheet wsTMDT = wb.Sheets[Bien.nameS_TMDT_] as Worksheet;
+                    rng.Formula = "='" + wsTMDT.Name + "'!" + truyvan.timDiaChiCell(wsTMDT, 1, "Vtm", 1, "11") + "/1000";
                 }
 
                 // Tiền đất
-                Worksheet ws4 = wb.Sheets[Bien.nameS_TienDat] as Worksheet;
+                Worksheet wsTienDat = wb.Sheets[Bien.nameS_TienDat] as Worksheet;
                 // Every report cell is placed as a fixed row offset from the Tmdt cell, so the
                 // report layout must keep these spacings: 1 for land cost, 5 to 8 for construction
                 // revenue and 10 to 13 for equipment revenue.
-                rng.get_Offset(1, 0).Formula = "='" + ws4.Name + "'!" + truyvan.timDiaChiCell(ws4, 1, "Motlan", 1, "Ttien") + "/1000";
+                rng.get_Offset(1, 0).Formula = "='" + wsTienDat.Name + "'!" + truyvan.timDiaChiCell(wsTienDat, 1, "Motlan", 1, "Ttien") + "/1000";
 
                 // Doanh thu xây dựng (kèm SDDG)
-                rng.get_Offset(5, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 1).ToString() + "/1000";
-                rng.get_Offset(6, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 2).ToString();
+                rng.get_Offset(5, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 1).ToString() + "/1000";
+                rng.get_Offset(6, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 2).ToString();
                 if (Bien.loaiThoiGian() == 1)
                 {
                     // The leading apostrophe keeps Excel from reading the unit label as a formula
@@ -389,12 +389,12 @@ namespace CALVEVIK
                 {
                     rng.get_Offset(6, 1).Value2 = "'/tháng";
                 }
-                rng.get_Offset(7, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 3).ToString();
-                rng.get_Offset(8, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 4).ToString();
+                rng.get_Offset(7, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 3).ToString();
+                rng.get_Offset(8, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc1 + 4).ToString();
 
                 // Doanh thu thiết bị (đã thuế)
-                rng.get_Offset(10, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 1).ToString() + "/1000";
-                rng.get_Offset(11, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 2).ToString();
+                rng.get_Offset(10, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 1).ToString() + "/1000";
+                rng.get_Offset(11, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 2).ToString();
                 if (Bien.loaiThoiGian() == 1)
                 {
                     rng.get_Offset(11, 1).Value2 = "'/năm";
@@ -407,37 +407,37 @@ namespace CALVEVIK
                 {
                     rng.get_Offset(11, 1).Value2 = "'/tháng";
                 }
-                rng.get_Offset(12, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 3).ToString();
-                rng.get_Offset(13, 0).Formula = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 4).ToString();
+                rng.get_Offset(12, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 3).ToString();
+                rng.get_Offset(13, 0).Formula = "='" + wsDongTien.Name + "'!" + Chung.chuCaiTenCotExcel(cotDauDongTien) + (dongHqtc2 + 4).ToString();
 
-                Worksheet ws5 = wb.Sheets[Bien.nameS_ThuyetMinh] as Worksheet;
+                Worksheet wsThuyetMinh = wb.Sheets[Bien.nameS_ThuyetMinh] as Worksheet;
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    Worksheet ws6 = wb.Sheets[Bien.nameS_TMDT] as Worksheet;
-                    string ch1 = truyvan.timDiaChiCell(ws5, 1, "Vtm", 1, "CotVtm");
-                    string ch2 = truyvan.timDiaChiCell(ws6, 1, "Vtm", 1, "11");
-                    string ch3 = truyvan.timDiaChiCell(ws6, 1, "Dvi", 1, "11");
-                    string ch4 = truyvan.timDiaChiCell(ws5, 1, "DocSo", 1, "CotVtm");
+                    Worksheet wsTMDT = wb.Sheets[Bien.nameS_TMDT] as Worksheet;
+                    string ch1 = truyvan.timDiaChiCell(wsThuyetMinh, 1, "Vtm", 1, "CotVtm");
+                    string ch2 = truyvan.timDiaChiCell(wsTMDT, 1, "Vtm", 1, "11");
+                    string ch3 = truyvan.timDiaChiCell(wsTMDT, 1, "Dvi", 1, "11");
+                    string ch4 = truyvan.timDiaChiCell(wsThuyetMinh, 1, "DocSo", 1, "CotVtm");
                     // ROUND with -3 rounds to the nearest thousand, so 1234567 becomes 1235000
                     // before it is read in words.
-                    ws5.Range[ch1].Formula = "=ROUND(" + ws6.Name + "!" + ch2 + "*" + ws6.Name + "!" + ch3 + ",-3)";
+                    wsThuyetMinh.Range[ch1].Formula = "=ROUND(" + wsTMDT.Name + "!" + ch2 + "*" + wsTMDT.Name + "!" + ch3 + ",-3)";
                     // The rounded total must be calculated before it is spelt out, because
                     // DocTienBangChu reads Value2 from the cell.
-                    ws5.Calculate();
-                    ws5.Range[ch4].Value = DocTienBangChu(ws5, ws5.Range[ch1], false, true);
+                    wsThuyetMinh.Calculate();
+                    wsThuyetMinh.Range[ch4].Value = DocTienBangChu(wsThuyetMinh, wsThuyetMinh.Range[ch1], false, true);
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    Worksheet ws6 = wb.Sheets[Bien.nameS_TMDT_] as Worksheet;
-                    string ch1 = truyvan.timDiaChiCell(ws5, 1, "Vtm", 1, "CotVtm");
-                    string ch2 = truyvan.timDiaChiCell(ws6, 1, "Vtm", 1, "11");
-                    string ch3 = truyvan.timDiaChiCell(ws6, 1, "Vat", 1, "11");
-                    string ch4 = truyvan.timDiaChiCell(ws5, 1, "DocSo", 1, "CotVtm");
-                    ws5.Range[ch1].Formula = "=ROUND(" + ws6.Name + "!" + ch2 + "*" + ws6.Name + "!" + ch3 + ",-3)";
-                    ws5.Calculate();
-                    ws5.Range[ch4].Value = DocTienBangChu(ws5, ws5.Range[ch1], false, true);
+                    Worksheet wsTMDT = wb.Sheets[Bien.nameS_TMDT_] as Worksheet;
+                    string ch1 = truyvan.timDiaChiCell(wsThuyetMinh, 1, "Vtm", 1, "CotVtm");
+                    string ch2 = truyvan.timDiaChiCell(wsTMDT, 1, "Vtm", 1, "11");
+                    string ch3 = truyvan.timDiaChiCell(wsTMDT, 1, "Vat", 1, "11");
+                    string ch4 = truyvan.timDiaChiCell(wsThuyetMinh, 1, "DocSo", 1, "CotVtm");
+                    wsThuyetMinh.Range[ch1].Formula = "=ROUND(" + wsTMDT.Name + "!" + ch2 + "*" + wsTMDT.Name + "!" + ch3 + ",-3)";
+                    wsThuyetMinh.Calculate();
+                    wsThuyetMinh.Range[ch4].Value = DocTienBangChu(wsThuyetMinh, wsThuyetMinh.Range[ch1], false, true);
                 }
-                ws1.Activate();
+                wsBaoCao.Activate();
             }
             catch (Exception ex)
             {
