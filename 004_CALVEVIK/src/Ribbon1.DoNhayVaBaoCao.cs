@@ -80,11 +80,8 @@ namespace CALVEVIK
 
         public static string DocTienBangChu(Worksheet ws, Range rngGiaTri, bool vietHoaToanBo = false, bool themChuChan = true)
         {
-            // --- Guard tất cả || bằng bitwise | ---
-
-            // chuẩn guard
             object v = rngGiaTri?.Value2;
-            // Uses a non-short-circuit | on purpose, as the comment above says. A null range has
+            // Uses a non-short-circuit | on purpose, as the comment beside it says. A null range has
             // already made v null through ?., so returning early on either test is enough.
             if (rngGiaTri == null | v == null)   // dùng |, KHÔNG dùng ||
                 return "";
