@@ -195,7 +195,7 @@ namespace CALVEVIK
             resources.ApplyResources(this.btn_loaiCongTrinhChinh, "button2");
             this.btn_loaiCongTrinhChinh.Name = "button2";
             this.btn_loaiCongTrinhChinh.ShowImage = true;
-            this.btn_loaiCongTrinhChinh.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.button2_Click);
+            this.btn_loaiCongTrinhChinh.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_loaiCongTrinhChinh_Click);
             // 
             // menu1
             // 

@@ -348,7 +348,7 @@ namespace CALVEVIK
             frmPPlapTMDT.Show(new NativeWindowWrapper(handle));
         }
 
-        private void button2_Click(object sender, RibbonControlEventArgs e)
+        private void btn_loaiCongTrinhChinh_Click(object sender, RibbonControlEventArgs e)
         {
             frm_chonLoaiCongTrinhChinh frmChonLoaiCongTrinhChinh = new frm_chonLoaiCongTrinhChinh();
 
