@@ -53,7 +53,7 @@ namespace CALVEVIK
         /// <summary>
         /// Hàm chạy độ nhạy bằng 2 biến động
         /// </summary>
-        public void doNhayNew(Worksheet ws,
+        public void chayDoNhay2BienDong(Worksheet ws,
                           Range rngTable,
                           Range rngRowInput,
                           Range rngColInput,

@@ -50,7 +50,7 @@ namespace CALVEVIK
                 /// trả lại excel lên
                 truyvan.HienExcelKhiDongWinform();
                 /// tiến hành vẽ bảng độ nhạy
-                Globals.Ribbons.Ribbon1.doNhayNew(wsBaoCao, vungBang, oDoNhay1, oDoNhay2, vungKetQua);
+                Globals.Ribbons.Ribbon1.chayDoNhay2BienDong(wsBaoCao, vungBang, oDoNhay1, oDoNhay2, vungKetQua);
             }
             catch (Exception ex)
             {
