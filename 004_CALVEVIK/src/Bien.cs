@@ -70,8 +70,8 @@ namespace CALVEVIK
             public const string loai_Bphi_Dphi = "Chi phí ";
             public const string c_ngan_Bphi = "biến đổi";
             public const string c_ngan_Dphi = "cố định";
-            public const string thong_tinNOI_DUNG = "Giá trị";
-            public const string thong_tinDATEN_DUNG = "Hệ số sử dụng";
+            public const string nhanGiaTri = "Giá trị";
+            public const string nhanHeSoSuDung = "Hệ số sử dụng";
             public const string nhanTenDong = "Tỷ lệ";
             public const string doanhThu = "Doanh thu";
             public const string cpdtxd = "Chi phí đầu tư xây dựng";

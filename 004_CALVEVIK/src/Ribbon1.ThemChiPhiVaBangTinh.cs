@@ -126,8 +126,8 @@ namespace CALVEVIK
                             }
                             else if (x == 1)
                             {
-                                oKH[0, x] = $"{Bien.PTTieuChi.thong_tinNOI_DUNG}";
-                                oKH[1, x] = $"{Bien.PTTieuChi.thong_tinDATEN_DUNG}";
+                                oKH[0, x] = $"{Bien.PTTieuChi.nhanGiaTri}";
+                                oKH[1, x] = $"{Bien.PTTieuChi.nhanHeSoSuDung}";
                             }
                             else if (x == 6)
                             {
