@@ -236,7 +236,7 @@ namespace CALVEVIK
             }
         }
 
-        public static int toMauRange_TheoMaMau(string hex)
+        public static int maMauExcel_TheoMaHex(string hex)
         {
             // Expects six hex digits after any '#' is removed. Fewer than six makes Substring
             // throw, and characters after the sixth are ignored. For example, "#FF8000" gives

@@ -138,7 +138,7 @@ namespace CALVEVIK
 							                              Type.Missing, Type.Missing,Type.Missing, Type.Missing, Type.Missing, 
 							                              Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 
 							                              Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, 
-							                              Type.Missing, Type.Missing, Type.Missing).Interior.Color = Chung.toMauRange_TheoMaMau("#E2F0D9");
+							                              Type.Missing, Type.Missing, Type.Missing).Interior.Color = Chung.maMauExcel_TheoMaHex("#E2F0D9");
 
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.ThemeColor = Excel.XlThemeColor.xlThemeColorAccent5;
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.TintAndShade =0.4;
@@ -320,7 +320,7 @@ namespace CALVEVIK
 							                              Type.Missing,Type.Missing,Type.Missing,Type.Missing,Type.Missing,
 							                              Type.Missing,Type.Missing,Type.Missing,Type.Missing,Type.Missing,
 							                              Type.Missing,Type.Missing,Type.Missing,Type.Missing,Type.Missing,
-							                              Type.Missing,Type.Missing,Type.Missing).Interior.Color = Chung.toMauRange_TheoMaMau("#E2F0D9");
+							                              Type.Missing,Type.Missing,Type.Missing).Interior.Color = Chung.maMauExcel_TheoMaHex("#E2F0D9");
 							
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.ThemeColor = Excel.XlThemeColor.xlThemeColorAccent5;
 							shHamMoRong.Range["B"+(oBD+4)+":B"+(oBD+5)].Interior.TintAndShade =0.4;

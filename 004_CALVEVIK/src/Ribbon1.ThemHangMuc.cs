@@ -90,7 +90,7 @@ namespace CALVEVIK
                         // Set cell style
                         Excel.Range rangeHangMuc = activeWorksheet.Range["B" + currentRow.ToString(), endCol + currentRow.ToString()];
                         rangeHangMuc.Font.Bold = true;
-                        rangeHangMuc.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
+                        rangeHangMuc.Interior.Color = Chung.maMauExcel_TheoMaHex("#FBE5D5");
 
                         // When the Gtb section has fewer than two free rows before its end, a row
                         // is inserted first. This keeps the mirrored item inside that section.
@@ -113,7 +113,7 @@ namespace CALVEVIK
 
                         Excel.Range rangeHangMuc_TB = activeWorksheet.Range["B" + Dong_HangMucMoi_TB.ToString(), endCol + Dong_HangMucMoi_TB.ToString()];
                         rangeHangMuc_TB.Font.Bold = true;
-                        rangeHangMuc_TB.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
+                        rangeHangMuc_TB.Interior.Color = Chung.maMauExcel_TheoMaHex("#FBE5D5");
                     }
 
                     // Recalculation runs even when the cursor was outside the block, so the button
@@ -157,7 +157,7 @@ namespace CALVEVIK
                         // Set cell style
                         Excel.Range rangeHangMuc = activeWorksheet.Range["B" + Dong_HienTai.ToString(), endCol + Dong_HienTai.ToString()];
                         rangeHangMuc.Font.Bold = true;
-                        rangeHangMuc.Interior.Color = Chung.toMauRange_TheoMaMau("#FBE5D5");
+                        rangeHangMuc.Interior.Color = Chung.maMauExcel_TheoMaHex("#FBE5D5");
                     }
                     resetBanTinhXayDungThietBi();
                 }
