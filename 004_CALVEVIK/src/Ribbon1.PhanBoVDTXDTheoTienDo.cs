@@ -34,7 +34,7 @@ namespace CALVEVIK
 {
     public partial class Ribbon1
     {
-        //Bước 4. Phân bổ vdt xd theo tiến độ
+        //Phân bổ vdt xd theo tiến độ
         private void tinhChiPhiDuPhong2(string cotTMDT_TruocVAT, int cotVlookup, int dongKeBang, int cotDauKeBang, int cotCuoi, int dongKeBang2, int demHMXD, int dongDauHM2, int dongCuoiHM2)
         {
             // Khai báo các đối tượng Workbook và Worksheet
@@ -47,10 +47,10 @@ namespace CALVEVIK
             Excel.Worksheet shChiSoGia = workbook.Sheets[Bien.nameS_ChiSoGia] as Excel.Worksheet;
 
             // Khởi tạo các thông tin thời gian
-            int namBatDau = 1, namKetThuc = 1, namThang1 = 1, namThang30 = 1, namThang31 = 1, namThang32 = 1,
-                namLap = 1, namLapKT = 1, namCuoi = 1, demNamDuAn = 1;
-            truyvan.cacMocThoiGian(ref namBatDau, ref namKetThuc, ref namThang1, ref namThang30, ref namThang31, ref namThang32,
-                                   ref namLap, ref namLapKT, ref demNamDuAn, ref namCuoi);
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1,
+                timeFS_DenCB = 1, timeCB = 1, tongThoiGian = 1, timeXD = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi,
+                                   ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
             // Xác định phạm vi dòng cần xử lý trong worksheet xây dựng
             int batDauDongXayDung = truyvan.timDongDauNameSheet(shXayDung.Name, "C", 2, "Gdtxd");
@@ -86,37 +86,37 @@ namespace CALVEVIK
                             Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 2 + 5).ToString()].NumberFormat = "#,##0;(#,##0);\"-\"";
 
             // Cập nhật công thức theo hàng
-            Excel.Range range_tuLuat = shDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4).ToString(),
+            Excel.Range range_cotTong = shDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4).ToString(),
                                                         Chung.chuCaiTenCotExcel(cotDauKeBang - 1) + (dongKeBang2 + 4 + demHMXD + 2 + 5).ToString()];
             // There is one formula per row of the block: the Gbt row, the demHMXD item rows, and
-            // seven summary rows. This must stay equal to the row count of range_tuLuat.
-            object[,] mang2_tuLuat = new object[1 + demHMXD + 2 + 5, 1];
+            // seven summary rows. This must stay equal to the row count of range_cotTong.
+            object[,] mang2_cotTong = new object[1 + demHMXD + 2 + 5, 1];
             int dongTMDT_GBT = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gbt");
             int dongTMDT_GXD = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gdtxd");
             int dongTMDT_GKBS = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gkbs");
             int dongTMDT_GDP = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gdp");
             int dongChiSoGia_CSG = truyvan.timDong_TheoNoiDungCot(shChiSoGia, 1, "Csg");
 
-            mang2_tuLuat[0, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + dongTMDT_GBT.ToString();
+            mang2_cotTong[0, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + dongTMDT_GBT.ToString();
             for (int demI = 1; demI <= demHMXD; demI++)
             {
                 // The item code in column D is looked up only between the Gdtxd and Gkbs rows on
                 // the TMDT sheet, so an item placed outside those marker rows returns #N/A.
-                mang2_tuLuat[demI, 0] = string.Format("=VLOOKUP(D{0},{1}!D{2}:K{3},{4},FALSE)",
+                mang2_cotTong[demI, 0] = string.Format("=VLOOKUP(D{0},{1}!D{2}:K{3},{4},FALSE)",
                                                       (dongKeBang2 + 4 + demI).ToString(), shTMDT.Name, dongTMDT_GXD + 1, dongTMDT_GKBS - 1, cotVlookup);
             }
-            mang2_tuLuat[demHMXD + 1, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongTMDT_GKBS + 3).ToString();
-            mang2_tuLuat[demHMXD + 2, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongTMDT_GKBS + 1).ToString();
-            mang2_tuLuat[demHMXD + 3, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 3).ToString() + ":" +
+            mang2_cotTong[demHMXD + 1, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongTMDT_GKBS + 3).ToString();
+            mang2_cotTong[demHMXD + 2, 0] = "='" + shTMDT.Name + "'!" + cotTMDT_TruocVAT + (dongTMDT_GKBS + 1).ToString();
+            mang2_cotTong[demHMXD + 3, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 3).ToString() + ":" +
                                             Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 3).ToString() + ")";
-            mang2_tuLuat[demHMXD + 4, 0] = "='" + shTMDT.Name + "'!E" + (dongTMDT_GDP + 1).ToString();
-            mang2_tuLuat[demHMXD + 5, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 5).ToString() + ":" +
+            mang2_cotTong[demHMXD + 4, 0] = "='" + shTMDT.Name + "'!E" + (dongTMDT_GDP + 1).ToString();
+            mang2_cotTong[demHMXD + 5, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 5).ToString() + ":" +
                                             Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 5).ToString() + ")";
             // Row demHMXD + 6 gets no total and is left empty, so the escalation-factor row keeps
             // only its per-year values.
-            mang2_tuLuat[demHMXD + 7, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 7).ToString() + ":" +
+            mang2_cotTong[demHMXD + 7, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4 + demHMXD + 7).ToString() + ":" +
                                             Chung.chuCaiTenCotExcel(cotCuoi) + (dongKeBang2 + 4 + demHMXD + 7).ToString() + ")";
-            range_tuLuat.Formula = mang2_tuLuat;
+            range_cotTong.Formula = mang2_cotTong;
 
             // Cập nhật công thức theo cột
             Excel.Range range_congThuc = shDuPhong.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongKeBang2 + 4).ToString(),
@@ -124,8 +124,8 @@ namespace CALVEVIK
             // The array has demHMXD + 11 rows, four more than the target range (demHMXD + 8 rows);
             // when an array is assigned to a smaller range, the extra rows are ignored, so only
             // the first demHMXD + 8 rows reach the sheet.
-            object[,] mang2_congThuc = new object[1 + demHMXD + 4 + 2 + 5, namCuoi];
-            for (int demJ = 0; demJ < namCuoi; demJ++)
+            object[,] mang2_congThuc = new object[1 + demHMXD + 4 + 2 + 5, tongThoiGian];
+            for (int demJ = 0; demJ < tongThoiGian; demJ++)
             {
                 // Each year's cost is the item amount in the column left of the table times that
                 // year's schedule share in the matching row of the first table.
@@ -223,19 +223,19 @@ namespace CALVEVIK
                 Excel.Worksheet shTMDT = (Excel.Worksheet)workbook.Sheets[Bien.nameS_TMDT];
                 Excel.Worksheet shVonDTXD = (Excel.Worksheet)workbook.Sheets[Bien.nameS_VonDTXD];
 
-                int namBatDau = 1, namKetThuc = 1, namThang1 = 1, namThang30 = 1, namThang31 = 1, namThang32 = 1,
-                    namLap = 1, namLapKT = 1, namCuoi = 1, demNamDuAn = 1;
-                truyvan.cacMocThoiGian(ref namBatDau, ref namKetThuc, ref namThang1, ref namThang30, ref namThang31, ref namThang32,
-                                       ref namLap, ref namLapKT, ref demNamDuAn, ref namCuoi);
+                int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1,
+                    timeFS_DenCB = 1, timeCB = 1, tongThoiGian = 1, timeXD = 1;
+                truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi,
+                                       ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
                 int dongBatDau = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Bvdt") + 1;
                 int cotBatDau = truyvan.timCotTheoNoiDungNameSheet(shVonDTXD.Name, 1, "Cdau") + 1;
                 int cotKetThuc = truyvan.timCotTheoNoiDungNameSheet(shVonDTXD.Name, 1, "Ccuoi");
                 // This is the last year column, counted from the column after the Cdau marker:
-                // with namCuoi = 5 and cotBatDau = 10, the last column is 14.
-                int cotDangSua = cotBatDau + namCuoi - 1;
-                truyvan.themXoaSoLuongCot(shVonDTXD, namCuoi, cotBatDau, cotKetThuc);
-                truyvan.keBangNamDuAnNgang(shVonDTXD, dongBatDau, cotBatDau, cotDangSua);
+                // with tongThoiGian = 5 and cotBatDau = 10, the last column is 14.
+                int cotCuoiMoi = cotBatDau + tongThoiGian - 1;
+                truyvan.themXoaSoLuongCot(shVonDTXD, tongThoiGian, cotBatDau, cotKetThuc);
+                truyvan.keBangNamDuAnNgang(shVonDTXD, dongBatDau, cotBatDau, cotCuoiMoi);
                 //movePhanBo
                 int batDau = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gxd") + 1;
                 int ketThuc = truyvan.timDong_TheoNoiDungCot(shTMDT, 1, "Gtb") - 1;
@@ -254,40 +254,40 @@ namespace CALVEVIK
                     dem = 1;
                 }
 
-                int dongBatDauQL1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Vvat_");
-                int dongVoLoi1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Gpmb1") + 1;
-                int dongThnChiPhi1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Qlda1") - 1;
-                int dongTuLuat1 = truyvan.timDong_TheoNoiDungCot(shDuPhong, 1, "Gpmb2");
+                int dongDauVon1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Vvat_");
+                int dongDauHM1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Gpmb1") + 1;
+                int dongCuoiHM1 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Qlda1") - 1;
+                int dongGbt_DuPhong1 = truyvan.timDong_TheoNoiDungCot(shDuPhong, 1, "Gpmb2");
                 // The same layout is filled twice: once for the block from the Vvat_ row, driven
                 // by Gpmb2 on the contingency sheet, and once for the block from the Vvat row,
                 // driven by Gpmb3.
-                tinhTienDo_VDTXD1(dem, dongBatDauQL1, cotBatDau, dongTuLuat1, dongVoLoi1, dongThnChiPhi1);
+                tinhTienDo_VDTXD1(dem, dongDauVon1, cotBatDau, dongGbt_DuPhong1, dongDauHM1, dongCuoiHM1);
 
-                int dongBatDauQL2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Vvat");
-                int dongVoLoi2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Gpmb2") + 1;
-                int dongThnChiPhi2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Qlda2") - 1;
-                int dongTuLuat2 = truyvan.timDong_TheoNoiDungCot(shDuPhong, 1, "Gpmb3");
-                tinhTienDo_VDTXD1(dem, dongBatDauQL2, cotBatDau, dongTuLuat2, dongVoLoi2, dongThnChiPhi2);
+                int dongDauVon2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Vvat");
+                int dongDauHM2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Gpmb2") + 1;
+                int dongCuoiHM2 = truyvan.timDong_TheoNoiDungCot(shVonDTXD, 1, "Qlda2") - 1;
+                int dongGbt_DuPhong2 = truyvan.timDong_TheoNoiDungCot(shDuPhong, 1, "Gpmb3");
+                tinhTienDo_VDTXD1(dem, dongDauVon2, cotBatDau, dongGbt_DuPhong2, dongDauHM2, dongCuoiHM2);
 
                 // The row above the first block becomes the sum of both blocks, cell by cell, from
                 // the column left of the first year through the last year.
-                Excel.Range range = shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongBatDauQL1 - 1).ToString(),
-                                                    Chung.chuCaiTenCotExcel(cotBatDau + namCuoi - 1) + (dongBatDauQL1 - 1).ToString()];
-                object[,] mang2 = new object[1, 1 + namCuoi];
-                for (int demJ = 0; demJ < 1 + namCuoi; demJ++)
+                Excel.Range range = shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongDauVon1 - 1).ToString(),
+                                                    Chung.chuCaiTenCotExcel(cotBatDau + tongThoiGian - 1) + (dongDauVon1 - 1).ToString()];
+                object[,] mang2 = new object[1, 1 + tongThoiGian];
+                for (int demJ = 0; demJ < 1 + tongThoiGian; demJ++)
                 {
-                    mang2[0, demJ] = "=" + Chung.chuCaiTenCotExcel(cotBatDau - 1 + demJ) + (dongBatDauQL1).ToString() + "+" + Chung.chuCaiTenCotExcel(cotBatDau - 1 + demJ) + (dongBatDauQL2).ToString();
+                    mang2[0, demJ] = "=" + Chung.chuCaiTenCotExcel(cotBatDau - 1 + demJ) + (dongDauVon1).ToString() + "+" + Chung.chuCaiTenCotExcel(cotBatDau - 1 + demJ) + (dongDauVon2).ToString();
                 }
                 range.Formula = mang2;
 
-                shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongBatDauQL1 - 1).ToString(),
-                                Chung.chuCaiTenCotExcel(cotDangSua) + (dongBatDauQL2 + 1 + dem + 4).ToString()].NumberFormat = "#,##0;(#,##0);\"-\"";
+                shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongDauVon1 - 1).ToString(),
+                                Chung.chuCaiTenCotExcel(cotCuoiMoi) + (dongDauVon2 + 1 + dem + 4).ToString()].NumberFormat = "#,##0;(#,##0);\"-\"";
                 // The last row is taken from the layout: seven header rows, the first block of dem
                 // items plus six rows, then the second block of dem items plus four rows. Row
                 // heights below 20 are raised to 20.
                 truyvan.ChieuCaoDong_AutoFitToiThieu(shVonDTXD, dongBatDau, dongBatDau + 7 + dem + 6 + dem + 4, 20d);
-                shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongBatDauQL1 - 4).ToString(),
-                                Chung.chuCaiTenCotExcel(cotDangSua) + (dongBatDauQL2 + 1 + dem + 4).ToString()].Columns.AutoFit();
+                shVonDTXD.Range[Chung.chuCaiTenCotExcel(cotBatDau - 1) + (dongDauVon1 - 4).ToString(),
+                                Chung.chuCaiTenCotExcel(cotCuoiMoi) + (dongDauVon2 + 1 + dem + 4).ToString()].Columns.AutoFit();
             }
             catch (Exception error)
             {
