@@ -15,10 +15,10 @@ namespace CALVEVIK
             Excel.Worksheet sVDT = (Excel.Worksheet)wbook.Sheets[Bien.nameS_VonDTXD_];
             Excel.Worksheet sTMDT = (Excel.Worksheet)wbook.Sheets[Bien.nameS_TMDT_];
 
-            int vang = 1, ket = 1, tdkh = 1, tdkh_ = 1, luyKe_ = 1, ttth_ = 1, nganXdu = 1, namXdu = 1;
-            int CTDT_gk = 1, CTDT_Thang = 1, CTDT_Quy_Thang = 1, CTDT_Nam = 1, CTDT_LuyKe = 1, neuNonDungCotBatDau = 1;
-            truyvan.cacMocThoiGian(ref vang, ref ket, ref tdkh, ref tdkh_, ref luyKe_, ref ttth_, ref nganXdu,
-                                             ref namXdu, ref CTDT_gk, ref neuNonDungCotBatDau);
+            int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1, timeCB = 1;
+            int timeXD = 1, tongThoiGian = 1;
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB,
+                                             ref timeCB, ref timeXD, ref tongThoiGian);
             truyvan.themXoaSoLuongDong(sVDT, demHMXD, dongDauHM, dongCuoiHM);
 
             int dongdau2 = truyvan.timDongDauNameSheet(sXD.Name, "C", 2, "Gdtxd");
@@ -39,15 +39,15 @@ namespace CALVEVIK
             object[,] d1 = new object[2 + demHMXD + 2, 1];
             for (int i = 0; i < 2 + demHMXD + 2; i++)
             {
-                d1[i, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongDauVon + i) + ":" + Chung.chuCaiTenCotExcel(cotDauKeBang + neuNonDungCotBatDau - 1) + (dongDauVon + i) + ")";
+                d1[i, 0] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang) + (dongDauVon + i) + ":" + Chung.chuCaiTenCotExcel(cotDauKeBang + tongThoiGian - 1) + (dongDauVon + i) + ")";
             }
             r1.Formula = d1;
 
-            Excel.Range r = sVDT.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + dongDauVon, Chung.chuCaiTenCotExcel(cotDauKeBang + neuNonDungCotBatDau - 1) + (dongDauVon + 1 + demHMXD + 2)];
-            object[,] d = new object[2 + demHMXD + 2, neuNonDungCotBatDau];
+            Excel.Range r = sVDT.Range[Chung.chuCaiTenCotExcel(cotDauKeBang) + dongDauVon, Chung.chuCaiTenCotExcel(cotDauKeBang + tongThoiGian - 1) + (dongDauVon + 1 + demHMXD + 2)];
+            object[,] d = new object[2 + demHMXD + 2, tongThoiGian];
 
             int cotDP = truyvan.timCotTheoNoiDungNameSheet(sDP.Name, 1, "Cdau") + 1;
-            for (int i = 0; i < neuNonDungCotBatDau; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             { //duyệt qua các cột
                 //tiền đầu tư theo kế hoạch
                 d[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(cotDauKeBang + i) + (dongDauVon + 1) + ":" + Chung.chuCaiTenCotExcel(cotDauKeBang + i) + (dongDauVon + 1 + demHMXD + 2) + ")";
