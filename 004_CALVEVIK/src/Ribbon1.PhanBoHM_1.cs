@@ -79,7 +79,7 @@ namespace CALVEVIK
                 // TInh toán
                 int dongTinhToan = truyvan.timDong_TheoNoiDungCot(wsPhanBoHM, 1, "Ghm");
                 int dongChPhi = truyvan.timDong_TheoNoiDungCot(wsPhanBoHM, 1, "Gpb");
-                int cotTenHM = truyvan.timCotTheoNoiDungNameSheet(wsVonDTXD.Name, 1, "Cdau");
+                int cotTongVDTXD = truyvan.timCotTheoNoiDungNameSheet(wsVonDTXD.Name, 1, "Cdau");
                 int startDongChPhi = truyvan.timDong_TheoNoiDungCot(wsVonDTXD, 1, "Qlda1"); // nhập liệu chi phí ban đầu
                 int cotTMDT = truyvan.timCotTheoNoiDungNameSheet(wsTMDT.Name, 1, "9");
                 int dongTMDT = truyvan.timDong_TheoNoiDungCot(wsTMDT, 1, "Gdp") - 1;
@@ -99,9 +99,9 @@ namespace CALVEVIK
                 arr[2, 0] = string.Format("=sum({0}{1}:{2}{3})", Chung.chuCaiTenCotExcel(startCot), dongTinhToan + 1
                 , Chung.chuCaiTenCotExcel(startCot + soLuongHM - 1), dongTinhToan + 1);
                 // nối từ sheet Vốn đầu tư XD
-                arr[3, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTenHM), startDongChPhi);
-                arr[4, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTenHM), startDongChPhi + 1);
-                arr[5, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTenHM), startDongChPhi + 2);
+                arr[3, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTongVDTXD), startDongChPhi);
+                arr[4, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTongVDTXD), startDongChPhi + 1);
+                arr[5, 0] = string.Format("='{0}'!{1}{2}", wsVonDTXD.Name, Chung.chuCaiTenCotExcel(cotTongVDTXD), startDongChPhi + 2);
                 // nối từ sheet Tổng mức đầu tư XD
                 arr[6, 0] = string.Format("='{0}'!{1}{2}", wsTMDT.Name, Chung.chuCaiTenCotExcel(cotTMDT), dongTMDT);
                 // clm1
@@ -185,11 +185,11 @@ namespace CALVEVIK
                 // final contents.
                 Chung.AutoMoRongCotExcel(wsPhanBoHM, "E", "Z", 8, 78);
             }
-            catch (Exception a)
+            catch (Exception ex)
             {
                 // Any failure is logged and reported in one box. Changes already made to the sheet
                 // before the failure stay in place.
-                Chung.ghiLoi(a, "CALVEVIK" + System.DateTime.Today.ToShortDateString());
+                Chung.ghiLoi(ex, "CALVEVIK" + System.DateTime.Today.ToShortDateString());
                 System.Windows.Forms.MessageBox.Show("Đã xảy ra lỗi trong quá trình xử lý. Vui lòng liên hệ support.example và gửi file error_log.txt trong thư mục "
                                     + Bien.error_logPath,
                                     "Lỗi",
