@@ -24,11 +24,11 @@ namespace CALVEVIK
 
                     // The allocation items are the non-blank column B rows strictly between the
                     // "Gxd" and "Gtb" markers on the construction sheet.
-                    int dongPBDT1 = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gxd") + 1;
-                    int dongPBDT2 = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gtb") - 1;
+                    int dongDauXD = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gxd") + 1;
+                    int dongCuoiXD = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gtb") - 1;
 
                     int sl_dong_hmpb = 0;
-                    for (int i = dongPBDT1; i <= dongPBDT2; i++)
+                    for (int i = dongDauXD; i <= dongCuoiXD; i++)
                     {
                         Microsoft.Office.Interop.Excel.Range aCell = ws_XD.Range["B" + i.ToString()];
                         if (aCell.Text != "")
@@ -44,51 +44,51 @@ namespace CALVEVIK
                     }
 
                     //Thêm côt
-                    int dong_highlight_end = truyvan.TimDongCuoiTenCot(ws_PB, "E");
+                    int dongCuoi_truocThem = truyvan.TimDongCuoiTenCot(ws_PB, "E");
                     int dong_headername = truyvan.timDong_TheoNoiDungCot(ws_PB, 1, "Gpb");
-                    int cot_name = truyvan.timCotTheoNoiDungNameSheet(ws_PB.Name, 1, "Ctong");
+                    int cot_tong = truyvan.timCotTheoNoiDungNameSheet(ws_PB.Name, 1, "Ctong");
 
                     // The three-row template just below the header is copied to the end of the
-                    // list. Its width is cot_name plus one column per item plus one more.
-                    Microsoft.Office.Interop.Excel.Range source = (Microsoft.Office.Interop.Excel.Range)ws_PB.Range[("C" + (dong_headername + 1)), Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb + 1) + (dong_headername + 3)];
-                    Microsoft.Office.Interop.Excel.Range dest = (Microsoft.Office.Interop.Excel.Range)ws_PB.Range[("C" + (dong_highlight_end + 1)), Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb + 1) + (dong_highlight_end + 3)];
+                    // list. Its width is cot_tong plus one column per item plus one more.
+                    Microsoft.Office.Interop.Excel.Range source = ws_PB.Range[("C" + (dong_headername + 1)), Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb + 1) + (dong_headername + 3)];
+                    Microsoft.Office.Interop.Excel.Range dest = ws_PB.Range[("C" + (dongCuoi_truocThem + 1)), Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb + 1) + (dongCuoi_truocThem + 3)];
                     source.Copy(dest);
                     // Row height has to be set on the destination after the copy. Merged cells in
                     // the source block keep it from being set earlier.
                     dest.RowHeight = 20; //để ở đây mới chỉnh chiều cao dòng EE28:JE30 đc do vùng trên có phần merge
 
                     // The middle row of the new block has its per-item cells cleared. Column
-                    // cot_name itself is left intact.
-                    ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_name + 1) + (dong_highlight_end + 2) + ":" + Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb) + (dong_highlight_end + 2))].ClearContents();
+                    // cot_tong itself is left intact.
+                    ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_tong + 1) + (dongCuoi_truocThem + 2) + ":" + Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb) + (dongCuoi_truocThem + 2))].ClearContents();
 
                     //TimCot
-                    int ct_End = truyvan.TimDongCuoiTenCot(ws_PB, "E");
+                    int dongCuoi_sauThem = truyvan.TimDongCuoiTenCot(ws_PB, "E");
 
-                    string range_forSumif = "$C" + (dong_headername + 1) + ":$C" + ct_End;
+                    string range_forSumif = "$C" + (dong_headername + 1) + ":$C" + dongCuoi_sauThem;
 
-                    // t = 0 writes the total column cot_name, and t = 1 through sl_dong_hmpb write
+                    // t = 0 writes the total column cot_tong, and t = 1 through sl_dong_hmpb write
                     // the item columns. Each header cell sums only the rows whose column C value
                     // is greater than zero.
                     for (int t = 0; t <= sl_dong_hmpb; t = t + 1)
                     {
-                        string range_toSumif = (Chung.chuCaiTenCotExcel(cot_name + t) + (dong_headername + 1) + ":" + Chung.chuCaiTenCotExcel(cot_name + t) + ct_End);
-                        ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_name + t) + dong_headername)].Formula = "=SUMIF(" + range_forSumif + ",\">0\"," + range_toSumif + ")";
+                        string range_toSumif = (Chung.chuCaiTenCotExcel(cot_tong + t) + (dong_headername + 1) + ":" + Chung.chuCaiTenCotExcel(cot_tong + t) + dongCuoi_sauThem);
+                        ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_tong + t) + dong_headername)].Formula = "=SUMIF(" + range_forSumif + ",\">0\"," + range_toSumif + ")";
                     }
 
                     // Sequence numbers are rewritten over the full list, including the three rows
                     // just added.
-                    truyvan.danhSoThuTu(dong_headername + 1, ct_End + 3, "C", "D");
+                    truyvan.danhSoThuTu(dong_headername + 1, dongCuoi_sauThem + 3, "C", "D");
                 }
                 else if (ws.Name == Bien.nameS_PhanBoHM_)
                 {
                     Worksheet ws_PB = wb.Sheets[Bien.nameS_PhanBoHM_] as Worksheet;
                     Worksheet ws_XD = wb.Sheets[Bien.nameS_XD_] as Worksheet;
 
-                    int dongPBDT1 = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gdtxd") + 1;
-                    int dongPBDT2 = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gtc") - 1;
+                    int dongDauXD = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gdtxd") + 1;
+                    int dongCuoiXD = truyvan.timDong_TheoNoiDungCot(ws_XD, 1, "Gtc") - 1;
 
                     int sl_dong_hmpb = 0;
-                    for (int i = dongPBDT1; i <= dongPBDT2; i++)
+                    for (int i = dongDauXD; i <= dongCuoiXD; i++)
                     {
                         Microsoft.Office.Interop.Excel.Range aCell = ws_XD.Range["B" + i.ToString()];
                         if (aCell.Text != "")
@@ -103,30 +103,30 @@ namespace CALVEVIK
 
                     //Thêm cột
                     //TimCot
-                    int ct_End = truyvan.TimDongCuoiTenCot(ws_PB, "E");
+                    int dongCuoi_truocThem = truyvan.TimDongCuoiTenCot(ws_PB, "E");
 
                     int dong_headername = truyvan.timDong_TheoNoiDungCot(ws_PB, 1, "Gpb");
-                    int cot_name = truyvan.timCotTheoNoiDungNameSheet(ws_PB.Name, 1, "Ctong");
+                    int cot_tong = truyvan.timCotTheoNoiDungNameSheet(ws_PB.Name, 1, "Ctong");
 
-                    Microsoft.Office.Interop.Excel.Range source = (Microsoft.Office.Interop.Excel.Range)ws_PB.Range[("C" + (dong_headername + 1)), Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb + 1) + (dong_headername + 3)];
-                    Microsoft.Office.Interop.Excel.Range dest = (Microsoft.Office.Interop.Excel.Range)ws_PB.Range[("C" + (ct_End + 1)), Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb + 1) + (ct_End + 3)];
+                    Microsoft.Office.Interop.Excel.Range source = ws_PB.Range[("C" + (dong_headername + 1)), Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb + 1) + (dong_headername + 3)];
+                    Microsoft.Office.Interop.Excel.Range dest = ws_PB.Range[("C" + (dongCuoi_truocThem + 1)), Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb + 1) + (dongCuoi_truocThem + 3)];
                     source.Copy(dest);
                     dest.RowHeight = 20; //để ở đây mới chỉnh chiều cao dòng EE28:JE30 đc do vùng trên có phần merge
 
-                    ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_name + 1) + (ct_End + 2) + ":" + Chung.chuCaiTenCotExcel(cot_name + sl_dong_hmpb) + (ct_End + 2))].ClearContents();
+                    ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_tong + 1) + (dongCuoi_truocThem + 2) + ":" + Chung.chuCaiTenCotExcel(cot_tong + sl_dong_hmpb) + (dongCuoi_truocThem + 2))].ClearContents();
 
                     //TimCot
-                    int ct_End_phanbo = truyvan.TimDongCuoiTenCot(ws_PB, "E");
+                    int dongCuoi_sauThem = truyvan.TimDongCuoiTenCot(ws_PB, "E");
 
-                    string range_forSumif = "$C" + (dong_headername + 1) + ":$C" + ct_End_phanbo;
+                    string range_forSumif = "$C" + (dong_headername + 1) + ":$C" + dongCuoi_sauThem;
 
                     for (int t = 0; t <= sl_dong_hmpb; t = t + 1)
                     {
-                        string range_toSumif = (Chung.chuCaiTenCotExcel(cot_name + t) + (dong_headername + 1) + ":" + Chung.chuCaiTenCotExcel(cot_name + t) + ct_End_phanbo);
-                        ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_name + t) + dong_headername)].Formula = "=SUMIF(" + range_forSumif + ",\">0\"," + range_toSumif + ")";
+                        string range_toSumif = (Chung.chuCaiTenCotExcel(cot_tong + t) + (dong_headername + 1) + ":" + Chung.chuCaiTenCotExcel(cot_tong + t) + dongCuoi_sauThem);
+                        ws_PB.Range[(Chung.chuCaiTenCotExcel(cot_tong + t) + dong_headername)].Formula = "=SUMIF(" + range_forSumif + ",\">0\"," + range_toSumif + ")";
                     }
 
-                    truyvan.danhSoThuTu(dong_headername + 1, ct_End_phanbo + 3, "C", "D");
+                    truyvan.danhSoThuTu(dong_headername + 1, dongCuoi_sauThem + 3, "C", "D");
                 }
             }
             catch (Exception ex)
@@ -181,32 +181,32 @@ namespace CALVEVIK
                 Worksheet ws_TT = wb.Sheets[Bien.nameS_thongTin] as Worksheet;
                 Worksheet ws_Td = wb.Sheets[Bien.nameS_TienDat] as Worksheet;
 
-                int numYearEval = 1;
-                int startTime = 1;
-                int startTime_HD = 1;
-                int startTime_Ban = 1;
-                int endTime = 1;
-                int time_Post = 1;
+                int tongThoiGian = 1;
+                int namLapDuAn = 1;
+                int quyLapDuAn = 1;
+                int thangLapDuAn = 1;
+                int namCB = 1;
+                int quyChuanBi = 1;
+                int thangChuanBi = 1;
+                int timeFS_DenCB = 1;
+                int timeCB = 1;
                 int timeXD = 1;
-                int time_ThiCong = 1;
-                int time_Canho = 1;
-                int time_Chothue = 1;
 
                 // Each time value starts at 1 so that it holds a usable value if cacMocThoiGian
                 // leaves any of them unchanged.
-                truyvan.cacMocThoiGian(ref startTime, ref startTime_HD, ref startTime_Ban, ref endTime, ref time_Post, ref timeXD, ref time_ThiCong, ref time_Canho, ref time_Chothue, ref numYearEval);
+                truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
-                // Year columns start just right of the "Cdau" marker and run numYearEval columns.
+                // Year columns start just right of the "Cdau" marker and run tongThoiGian columns.
                 // themXoaSoLuongCot receives the current "Ccuoi" marker column so that it can add
                 // or remove columns to match.
                 int start_dong = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Bdat") + 1;
                 int cot_bd_td = truyvan.timCotTheoNoiDungNameSheet(ws_Td.Name, 1, "Cdau") + 1;
-                int cot_kt_dt = truyvan.timCotTheoNoiDungNameSheet(ws_Td.Name, 1, "Ccuoi");
+                int cot_Ccuoi_td = truyvan.timCotTheoNoiDungNameSheet(ws_Td.Name, 1, "Ccuoi");
 
-                int cot_kt_td = cot_bd_td + numYearEval - 1;
+                int cot_kt_td = cot_bd_td + tongThoiGian - 1;
 
                 //Ham xóa cột Ngân sách dư thừa
-                truyvan.themXoaSoLuongCot(ws_Td, numYearEval, cot_bd_td, cot_kt_dt);
+                truyvan.themXoaSoLuongCot(ws_Td, tongThoiGian, cot_bd_td, cot_Ccuoi_td);
 
                 //Kẻ loại ngân sách năm
                 truyvan.keBangNamDuAnNgang(ws_Td, start_dong, cot_bd_td, cot_kt_td);
@@ -215,11 +215,11 @@ namespace CALVEVIK
                 resetCongThucTienDat();
 
                 //Tìm dòng nhập Thời gian nhận KD
-                int dong_namDoanhThu = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Hnam");
-                int dong_dongTienDoanhThu = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gdat");
+                int dong_hangNam = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Hnam");
+                int dong_tongDat = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gdat");
                 int so_hangmuc = 0;
                 // The result of this count is not used afterward in this method.
-                for (int i = (dong_namDoanhThu + 1); i <= (dong_dongTienDoanhThu - 1); i++)
+                for (int i = (dong_hangNam + 1); i <= (dong_tongDat - 1); i++)
                 {
                     if (ws_Td.Range["D" + i.ToString()].Value2 != null)
                     {
@@ -246,24 +246,24 @@ namespace CALVEVIK
             Worksheet ws_VDT = wb.Sheets[Bien.nameS_VonDTXD] as Worksheet;
             Worksheet ws_VDT_ = wb.Sheets[Bien.nameS_VonDTXD_] as Worksheet;
 
-            int numYearEval = 1;
-            int startTime = 1;
-            int startTime_HD = 1;
-            int startTime_Ban = 1;
-            int endTime = 1;
-            int time_Post = 1;
+            int tongThoiGian = 1;
+            int namLapDuAn = 1;
+            int quyLapDuAn = 1;
+            int thangLapDuAn = 1;
+            int namCB = 1;
+            int quyChuanBi = 1;
+            int thangChuanBi = 1;
+            int timeFS_DenCB = 1;
+            int timeCB = 1;
             int timeXD = 1;
-            int time_ThiCong = 1;
-            int time_Canho = 1;
-            int time_Chothue = 1;
 
-            truyvan.cacMocThoiGian(ref startTime, ref startTime_HD, ref startTime_Ban, ref endTime, ref time_Post, ref timeXD, ref time_ThiCong, ref time_Canho, ref time_Chothue, ref numYearEval);
+            truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
 
             int start_dong = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Bdat");
             int cot_bd_td = truyvan.timCotTheoNoiDungNameSheet(ws_Td.Name, 1, "Cdau") + 1;
-            int dong_tuanMot = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Motlan");
-            int dong_namDT = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Hnam");
-            int dong_DT = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gdat");
+            int dong_motLan = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Motlan");
+            int dong_hangNam = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Hnam");
+            int dong_tongDat = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gdat");
 
             //Tìm dòng nhập Thời gian giải ngân
             int dong_nhapGN = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gmg");
@@ -278,80 +278,80 @@ namespace CALVEVIK
             int dong_nopTien = truyvan.timDong_TheoNoiDungCot(ws_Td, 1, "Gthucnop");
 
             // Every row written here spans from five columns left of the first year column to the
-            // last year column, so each formula array is 5 + numYearEval wide. Index 0 is the
+            // last year column, so each formula array is 5 + tongThoiGian wide. Index 0 is the
             // column cot_bd_td - 5, index 3 is cot_bd_td - 2, and index 4 + i is year i. With
             // cot_bd_td = 10 and 3 years, the range runs from column 5 to column 12, which is 8
             // cells.
-            Microsoft.Office.Interop.Excel.Range thoiGianNS = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_tuanMot), (Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_tuanMot)];
-            object[,] arrFormulas_thoiGianNS = new object[1, 5 + numYearEval];
+            Microsoft.Office.Interop.Excel.Range range_motLan = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_motLan), (Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_motLan)];
+            object[,] arrFormulas_motLan = new object[1, 5 + tongThoiGian];
 
-            Microsoft.Office.Interop.Excel.Range ansNamTra = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_namDT), (Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_namDT)];
-            object[,] arrFormulas_ansNamTra = new object[1, 5 + numYearEval];
+            Microsoft.Office.Interop.Excel.Range range_hangNam = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_hangNam), (Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_hangNam)];
+            object[,] arrFormulas_hangNam = new object[1, 5 + tongThoiGian];
 
-            Microsoft.Office.Interop.Excel.Range thoigiaNHANKD = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_DT), (Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_DT)];
-            object[,] arrFormulas_thoigiaNHANKD = new object[1, 5 + numYearEval];
+            Microsoft.Office.Interop.Excel.Range range_tongDat = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_tongDat), (Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_tongDat)];
+            object[,] arrFormulas_tongDat = new object[1, 5 + tongThoiGian];
 
             // This one block covers three rows at once, dong_tt_tienDat through dong_nopTien, to
             // match the 3-row array. That only holds while the payment, compensation and paid-in
             // rows sit next to each other in that order. If they don't, the formulas land on the
             // wrong rows.
-            Microsoft.Office.Interop.Excel.Range dongTienVon = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_tt_tienDat), (Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_nopTien)];
+            Microsoft.Office.Interop.Excel.Range dongTienVon = ws_Td.Range[(Chung.chuCaiTenCotExcel(cot_bd_td - 5) + dong_tt_tienDat), (Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_nopTien)];
             // Array slots that are never assigned stay null. When the array is written to
             // .Formula, those cells get cleared, which wipes any content already in them.
-            object[,] arrFormulas_dongTienVon = new object[3, 5 + numYearEval];
+            object[,] arrFormulas_dongTienVon = new object[3, 5 + tongThoiGian];
 
-            //Tim cot trong sheet doanh thu theo nam
-            int cot_bd_vdt_tn = truyvan.timCotTheoNoiDungNameSheet(ws_VDT.Name, 1, "Cdau") + 1;
-            int dong_bt_tn = truyvan.timDong_TheoNoiDungCot(ws_VDT, 1, "Gpmb1");
+            //Tìm cột đầu và dòng Gpmb1 trong sheet vốn đầu tư XD (cách 1)
+            int cot_bd_vdt1 = truyvan.timCotTheoNoiDungNameSheet(ws_VDT.Name, 1, "Cdau") + 1;
+            int dong_gpmb_vdt1 = truyvan.timDong_TheoNoiDungCot(ws_VDT, 1, "Gpmb1");
 
-            //Tìm cot năm âm lịch
-            int cot_bd_vdt_al = truyvan.timCotTheoNoiDungNameSheet(ws_VDT_.Name, 1, "Cdau") + 1;
-            int dong_dt_al = truyvan.timDong_TheoNoiDungCot(ws_VDT_, 1, "Gpmb1");
+            //Tìm cột đầu và dòng Gpmb1 trong sheet vốn đầu tư XD (cách 2)
+            int cot_bd_vdt2 = truyvan.timCotTheoNoiDungNameSheet(ws_VDT_.Name, 1, "Cdau") + 1;
+            int dong_gpmb_vdt2 = truyvan.timDong_TheoNoiDungCot(ws_VDT_, 1, "Gpmb1");
 
             // Slots 0 and 3 are reassigned on every pass with the same text. Only slot 4 + i
             // changes with the loop.
-            for (int i = 1; i <= numYearEval; i++)
+            for (int i = 1; i <= tongThoiGian; i++)
             {
                 //Tính cột ngân sách
-                arrFormulas_thoiGianNS[0, 0] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_tuanMot + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_namDT - 1) + ")";
+                arrFormulas_motLan[0, 0] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_motLan + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_hangNam - 1) + ")";
 
                 //Tính cột quyết toán
-                arrFormulas_thoiGianNS[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_tuanMot + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_namDT - 1) + ")";
+                arrFormulas_motLan[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_motLan + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_hangNam - 1) + ")";
 
                 //Tính cột dự toán
-                arrFormulas_thoiGianNS[0, (4 + i)] = "=Sum(" + Chung.chuCaiTenCotExcel((cot_bd_td - 1 + i)) + (dong_tuanMot + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_namDT - 1) + ")";
+                arrFormulas_motLan[0, (4 + i)] = "=Sum(" + Chung.chuCaiTenCotExcel((cot_bd_td - 1 + i)) + (dong_motLan + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_hangNam - 1) + ")";
 
                 //Tính cot năm trả
-                arrFormulas_ansNamTra[0, 0] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_namDT + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_DT - 1) + ")";
-                arrFormulas_ansNamTra[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_namDT + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_DT - 1) + ")";
-                arrFormulas_ansNamTra[0, (4 + i)] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_namDT + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_DT - 1) + ")";
+                arrFormulas_hangNam[0, 0] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_hangNam + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 5) + (dong_tongDat - 1) + ")";
+                arrFormulas_hangNam[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_hangNam + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 2) + (dong_tongDat - 1) + ")";
+                arrFormulas_hangNam[0, (4 + i)] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_hangNam + 1) + ":" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + (dong_tongDat - 1) + ")";
 
                 //Tính thời gian nhận kinh doang
-                arrFormulas_thoigiaNHANKD[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_DT + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_DT + ")";
-                arrFormulas_thoigiaNHANKD[0, 4 + i] = "=" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_tuanMot + "+" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_namDT;
+                arrFormulas_tongDat[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_tongDat + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_tongDat + ")";
+                arrFormulas_tongDat[0, 4 + i] = "=" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_motLan + "+" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_hangNam;
 
                 //Nội dung bồi thường
-                arrFormulas_dongTienVon[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_tt_tienDat + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_tt_tienDat + ")";
+                arrFormulas_dongTienVon[0, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_tt_tienDat + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_tt_tienDat + ")";
                 // If loaiPP_TMDT returns a value other than 1 or 2, this cell stays null and gets
                 // cleared when the array is written. The referenced capital value is negated so
                 // that it enters as an outflow.
                 if (Bien.loaiPP_TMDT() == 1)
                 {
-                    arrFormulas_dongTienVon[0, 4 + i] = "='" + ws_VDT.Name + "'!" + Chung.chuCaiTenCotExcel(cot_bd_vdt_tn - 1 + i) + dong_bt_tn + "*(-1)";
+                    arrFormulas_dongTienVon[0, 4 + i] = "='" + ws_VDT.Name + "'!" + Chung.chuCaiTenCotExcel(cot_bd_vdt1 - 1 + i) + dong_gpmb_vdt1 + "*(-1)";
                 }
                 else if (Bien.loaiPP_TMDT() == 2)
                 {
-                    arrFormulas_dongTienVon[0, 4 + i] = "='" + ws_VDT_.Name + "'!" + Chung.chuCaiTenCotExcel(cot_bd_vdt_al - 1 + i) + dong_dt_al + "*(-1)";
+                    arrFormulas_dongTienVon[0, 4 + i] = "='" + ws_VDT_.Name + "'!" + Chung.chuCaiTenCotExcel(cot_bd_vdt2 - 1 + i) + dong_gpmb_vdt2 + "*(-1)";
                 }
 
                 //Nội dung giải ngân
-                arrFormulas_dongTienVon[1, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_nhapBT + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_nhapBT + ")";
+                arrFormulas_dongTienVon[1, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_nhapBT + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_nhapBT + ")";
                 //Nội dung thanh toán tiền đất = (dòng tổng) + dòng giải ngân - chi phí Bồi thường == 0 thì = 0
-                string cotTongCongSheetTDat_test1 = (string.Format("SUM(${0}{1}:{2}{3})", Chung.chuCaiTenCotExcel(cot_bd_td), dong_DT, Chung.chuCaiTenCotExcel(cot_bd_td), dong_tt_tienDat));
+                string tongLuyKe_namDau = (string.Format("SUM(${0}{1}:{2}{3})", Chung.chuCaiTenCotExcel(cot_bd_td), dong_tongDat, Chung.chuCaiTenCotExcel(cot_bd_td), dong_tt_tienDat));
                 // The running total is anchored at the first year column and grows to year i. It
-                // reads rows dong_DT through dong_tt_tienDat. For year 3 with a first year column
-                // of J, the range is $J{dong_DT}:L{dong_tt_tienDat}.
-                string cotTongCongSheetTDat_test2 = (string.Format("SUM(${0}{1}:{2}{3})", Chung.chuCaiTenCotExcel(cot_bd_td), dong_DT, Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i), dong_tt_tienDat));
+                // reads rows dong_tongDat through dong_tt_tienDat. For year 3 with a first year column
+                // of J, the range is $J{dong_tongDat}:L{dong_tt_tienDat}.
+                string tongLuyKe_denNam = (string.Format("SUM(${0}{1}:{2}{3})", Chung.chuCaiTenCotExcel(cot_bd_td), dong_tongDat, Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i), dong_tt_tienDat));
                 // This sums compensation for the years before year i, so it ends at column
                 // cot_bd_td - 2 + i. For i = 1 that column would fall before the start of the
                 // range, so year 1 takes the separate branch below.
@@ -360,14 +360,14 @@ namespace CALVEVIK
                 // cumulative total minus the compensation already posted in earlier years.
                 if (i == 1)
                 {
-                    arrFormulas_dongTienVon[1, 4 + i] = "=IF(" + cotTongCongSheetTDat_test1 + "<0,0," + cotTongCongSheetTDat_test1 + ")";
+                    arrFormulas_dongTienVon[1, 4 + i] = "=IF(" + tongLuyKe_namDau + "<0,0," + tongLuyKe_namDau + ")";
                 }
                 else
                 {
-                    arrFormulas_dongTienVon[1, 4 + i] = "=IF(" + cotTongCongSheetTDat_test2 + "-" + chiPhiBoiThuong + "<0,0," + cotTongCongSheetTDat_test2 + "-" + chiPhiBoiThuong + ")";
+                    arrFormulas_dongTienVon[1, 4 + i] = "=IF(" + tongLuyKe_denNam + "-" + chiPhiBoiThuong + "<0,0," + tongLuyKe_denNam + "-" + chiPhiBoiThuong + ")";
                 }
 
-                arrFormulas_dongTienVon[2, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_nopTien + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + numYearEval - 1) + dong_nopTien + ")";
+                arrFormulas_dongTienVon[2, 3] = "=Sum(" + Chung.chuCaiTenCotExcel(cot_bd_td) + dong_nopTien + ":" + Chung.chuCaiTenCotExcel(cot_bd_td + tongThoiGian - 1) + dong_nopTien + ")";
                 // Paid-in for each year is that year's compensation-row value minus its
                 // payment-row value, read cell by cell in the same column.
                 arrFormulas_dongTienVon[2, 4 + i] = "=" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_nhapBT + "-" + Chung.chuCaiTenCotExcel(cot_bd_td - 1 + i) + dong_tt_tienDat;
@@ -376,9 +376,9 @@ namespace CALVEVIK
             // Each block is written in a single interop call rather than cell by cell. Year
             // columns must already be sized and formatted before this runs, which is why
             // resetTienDat calls it last.
-            thoiGianNS.Formula = arrFormulas_thoiGianNS;
-            ansNamTra.Formula = arrFormulas_ansNamTra;
-            thoigiaNHANKD.Formula = arrFormulas_thoigiaNHANKD;
+            range_motLan.Formula = arrFormulas_motLan;
+            range_hangNam.Formula = arrFormulas_hangNam;
+            range_tongDat.Formula = arrFormulas_tongDat;
             dongTienVon.Formula = arrFormulas_dongTienVon;
         }
     }
