@@ -24,26 +24,26 @@ namespace CALVEVIK
                 {
                     Excel.Range rg = Globals.ThisAddIn.Application.ActiveCell;
                     Excel.Worksheet ws = bk.Sheets[Bien.nameS_thongTin] as Excel.Worksheet;
-                    int byMoc = 1, cbMoc = 1, doMoc = 1, exMoc = 1, ifMoc = 1, inMoc = 1;
-                    int isMoc = 1, onMoc = 1, orMoc = 1, wbMoc = 1;
-                    // The period counts start at 1 and are filled by reference; wbMoc sets how
+                    int namLapDuAn = 1, quyLapDuAn = 1, thangLapDuAn = 1, namCB = 1, quyChuanBi = 1, thangChuanBi = 1;
+                    int timeFS_DenCB = 1, timeCB = 1, timeXD = 1, tongThoiGian = 1;
+                    // The period counts start at 1 and are filled by reference; tongThoiGian sets how
                     // many period columns get a formula.
-                    truyvan.cacMocThoiGian(ref byMoc, ref cbMoc, ref doMoc, ref exMoc, ref ifMoc, ref inMoc, ref isMoc, ref onMoc, ref orMoc, ref wbMoc);
-                    int total_year = Convert.ToInt32(ws.Range["B10"].Value);
+                    truyvan.cacMocThoiGian(ref namLapDuAn, ref quyLapDuAn, ref thangLapDuAn, ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB, ref timeCB, ref timeXD, ref tongThoiGian);
+                    int loaiThoiGian = Convert.ToInt32(ws.Range["B10"].Value);
                     int dongTongTatCaThuaDat = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Bdat");
-                    int cotNam1 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
-                    int cotNam2 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
-                    int cotGach_ket_thuc = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
-                    int lockCotTongDoanhThuThua = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gmg");
-                    int lockCotTyleVATthua = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gbt");
-                    int lockCotTyleTNCNthua = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gcpn");
-                    int lockHieuUngDongBacNoThua = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gthucnop");
-                    int cotNam1_copyCong = cotNam1 + 1;
-                    int cotNam2_copyCong = cotNam2 - 1;
+                    int dongMotLan = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
+                    int dongHangNam = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
+                    int dongGachKetThuc = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
+                    int dong_nhapGN = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gmg");
+                    int dong_tt_tienDat = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gbt");
+                    int dong_nhapBT = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gcpn");
+                    int dong_nopTien = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gthucnop");
+                    int dongDauMotLan = dongMotLan + 1;
+                    int dongCuoiMotLan = dongHangNam - 1;
                     // The one-time block lies strictly between the "Motlan" and "Hnam" marker
                     // rows; the active cell must be inside it, otherwise the yearly block between
                     // "Hnam" and "Gdat" is tried.
-                    if (rg.Row >= cotNam1_copyCong && rg.Row <= cotNam2_copyCong)
+                    if (rg.Row >= dongDauMotLan && rg.Row <= dongCuoiMotLan)
                     {
                         // A placeholder name makes the row non-empty in column E, so the
                         // renumbering loop below counts it as a plot.
@@ -55,7 +55,7 @@ namespace CALVEVIK
                         // Renumbering walks the whole block and counts only rows with a name in
                         // column E, so blank rows keep no number and plots are numbered 1, 2, 3…
                         // in sheet order.
-                        for (int i = cotNam1_copyCong; i <= cotNam2_copyCong; i++)
+                        for (int i = dongDauMotLan; i <= dongCuoiMotLan; i++)
                         {
                             if (sheet.Range["E" + i.ToString()].Value2 != null)
                             {
@@ -67,13 +67,13 @@ namespace CALVEVIK
                         // The "Cdau" marker column is the one before the first period column;
                         // cotdau-1 holds the plot's year and cotdau-2 its amount.
                         int cotdau = truyvan.timCotTheoNoiDungNameSheet(sheet.Name, 1, "Cdau") + 1;
-                        for (int i = 0; i < wbMoc; i++)
+                        for (int i = 0; i < tongThoiGian; i++)
                         {
                             // One-time plot: each period column takes the plot's amount from
                             // column cotdau-2 only when its header value in the row above the
                             // "Motlan" marker equals the plot's year in column cotdau-1, else 0,
                             // so the payment lands in exactly one period.
-                            sheet.Range[Chung.chuCaiTenCotExcel(cotdau + i) + rg.Row.ToString()].Formula = "=IF(" + Chung.chuCaiTenCotExcel(cotdau + i) + (cotNam1 - 1).ToString() + "=" + Chung.chuCaiTenCotExcel(cotdau - 1) + rg.Row.ToString() + ",$" + Chung.chuCaiTenCotExcel(cotdau - 2) + rg.Row.ToString() + ",0)";
+                            sheet.Range[Chung.chuCaiTenCotExcel(cotdau + i) + rg.Row.ToString()].Formula = "=IF(" + Chung.chuCaiTenCotExcel(cotdau + i) + (dongMotLan - 1).ToString() + "=" + Chung.chuCaiTenCotExcel(cotdau - 1) + rg.Row.ToString() + ",$" + Chung.chuCaiTenCotExcel(cotdau - 2) + rg.Row.ToString() + ",0)";
                         }
                         // Runs after the row formulas are written so the land-cost totals include
                         // the new plot.
@@ -81,14 +81,14 @@ namespace CALVEVIK
                     }
                     else
                     {
-                        int cotNam1_copyCong2 = cotNam2 + 1;
-                        int cotNam2_copyCong2 = cotGach_ket_thuc - 1;
-                        if (rg.Row >= cotNam1_copyCong2 && rg.Row <= cotNam2_copyCong2)
+                        int dongDauHangNam = dongHangNam + 1;
+                        int dongCuoiHangNam = dongGachKetThuc - 1;
+                        if (rg.Row >= dongDauHangNam && rg.Row <= dongCuoiHangNam)
                         {
                             sheet.Range["E" + rg.Row.ToString()].Value = "Tên thửa đất ...";
                             sheet.Range["I" + rg.Row.ToString()].Formula = "=PRODUCT(F" + rg.Row.ToString() + ":H" + rg.Row.ToString() + ")*C" + dongTongTatCaThuaDat.ToString();
                             int sttThua = 0;
-                            for (int i = cotNam1_copyCong2; i <= cotNam2_copyCong2; i++)
+                            for (int i = dongDauHangNam; i <= dongCuoiHangNam; i++)
                             {
                                 if (sheet.Range["E" + i.ToString()].Value2 != null)
                                 {
@@ -100,8 +100,8 @@ namespace CALVEVIK
                             int cotdau = truyvan.timCotTheoNoiDungNameSheet(sheet.Name, 1, "Cdau") + 1;
                             int cotTle1 = truyvan.timCotTheoNoiDungNameSheet(sheet.Name, 1, "Tle1");
                             int cotTle2 = truyvan.timCotTheoNoiDungNameSheet(sheet.Name, 1, "Tle2");
-                            string conga = "";
-                            for (int i = 0; i < wbMoc; i++)
+                            string congThuc = "";
+                            for (int i = 0; i < tongThoiGian; i++)
                             {
                                 // Yearly-plot formula: zero for periods before the plot's start
                                 // year in column cotdau-1; otherwise the base amount in column
@@ -109,27 +109,27 @@ namespace CALVEVIK
                                 // the power of the years elapsed since the first period. With Tle2
                                 // = 5% and a period two years after the first, the factor is
                                 // 1.05^2 = 1.1025.
-                                conga = string.Format("=IF({0}{1}<",
-                                    Chung.chuCaiTenCotExcel(cotdau + i), cotNam1 - 1);
-                                conga += string.Format("{0}{1},0,",
+                                congThuc = string.Format("=IF({0}{1}<",
+                                    Chung.chuCaiTenCotExcel(cotdau + i), dongMotLan - 1);
+                                congThuc += string.Format("{0}{1},0,",
                                     Chung.chuCaiTenCotExcel(cotdau - 1), rg.Row);
-                                conga += string.Format("{0}{1}*",
+                                congThuc += string.Format("{0}{1}*",
                                     Chung.chuCaiTenCotExcel(cotdau - 2), rg.Row);
-                                conga += string.Format("{0}{1}*",
+                                congThuc += string.Format("{0}{1}*",
                                     Chung.chuCaiTenCotExcel(cotTle1), dongTongTatCaThuaDat);
-                                conga += string.Format("(1+{0}{1})^",
+                                congThuc += string.Format("(1+{0}{1})^",
                                     Chung.chuCaiTenCotExcel(cotTle2), dongTongTatCaThuaDat);
-                                conga += string.Format("({0}{1}-",
-                                    Chung.chuCaiTenCotExcel(cotdau + i), cotNam1 - 1);
-                                conga += string.Format("{0}{1}))",
-                                        Chung.chuCaiTenCotExcel(cotdau), cotNam1 - 1);
-                                sheet.Range[Chung.chuCaiTenCotExcel(cotdau + i) + rg.Row.ToString()].Formula = conga;
+                                congThuc += string.Format("({0}{1}-",
+                                    Chung.chuCaiTenCotExcel(cotdau + i), dongMotLan - 1);
+                                congThuc += string.Format("{0}{1}))",
+                                        Chung.chuCaiTenCotExcel(cotdau), dongMotLan - 1);
+                                sheet.Range[Chung.chuCaiTenCotExcel(cotdau + i) + rg.Row.ToString()].Formula = congThuc;
                             }
                             resetCongThucTienDat();
-                            // Unhides the total-row columns from the first column past the isMoc,
-                            // onMoc and orMoc periods (offset by 5) up to the last of the wbMoc
+                            // Unhides the total-row columns from the first column past the timeFS_DenCB,
+                            // timeCB and timeXD periods (offset by 5) up to the last of the tongThoiGian
                             // columns, so a yearly plot's payments are visible.
-                            Excel.Range cellRange = sheet.Range[Chung.chuCaiTenCotExcel(cotdau + isMoc + onMoc + orMoc - 1 + 5) + dongTongTatCaThuaDat.ToString(), Chung.chuCaiTenCotExcel(cotdau + wbMoc - 1) + dongTongTatCaThuaDat.ToString()];
+                            Excel.Range cellRange = sheet.Range[Chung.chuCaiTenCotExcel(cotdau + timeFS_DenCB + timeCB + timeXD - 1 + 5) + dongTongTatCaThuaDat.ToString(), Chung.chuCaiTenCotExcel(cotdau + tongThoiGian - 1) + dongTongTatCaThuaDat.ToString()];
                             if (cellRange.EntireColumn.Hidden == true)
                             {
                                 cellRange.EntireColumn.Hidden = false;
@@ -161,26 +161,26 @@ namespace CALVEVIK
                 {
                     Excel.Range rg = Globals.ThisAddIn.Application.ActiveCell;
                     int rgRow = rg.Row;
-                    int cotNam1 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
-                    int cotNam2 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
-                    int cotGach_ket_thuc = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
+                    int dongMotLan = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
+                    int dongHangNam = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
+                    int dongGachKetThuc = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
                     // Strict bounds keep the marker rows themselves from being deleted.
-                    if (rgRow > cotNam1 && rgRow < cotNam2)
+                    if (rgRow > dongMotLan && rgRow < dongHangNam)
                     {
                         // Deleting the row shifts every marker below it up by one, so the markers
                         // are looked up again before renumbering rather than reusing the old row
                         // numbers.
                         sheet.Rows[rgRow].Delete();
-                        int cotNam1_removeRow = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
-                        int cotNam2_removeRow = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
-                        truyvan.danhSoThuTu(cotNam1_removeRow + 1, cotNam2_removeRow - 1, "C", "D");
+                        int dongMotLan_sauXoa = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Motlan");
+                        int dongHangNam_sauXoa = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
+                        truyvan.danhSoThuTu(dongMotLan_sauXoa + 1, dongHangNam_sauXoa - 1, "C", "D");
                     }
-                    else if (rgRow > cotNam2 && rgRow < cotGach_ket_thuc)
+                    else if (rgRow > dongHangNam && rgRow < dongGachKetThuc)
                     {
                         sheet.Rows[rgRow].Delete();
-                        int cotNam2_removeRow2 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
-                        int cotGach_ket_thuc_removeRow2 = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
-                        truyvan.danhSoThuTu(cotNam2_removeRow2 + 1, cotGach_ket_thuc_removeRow2 - 1, "C", "D");
+                        int dongHangNam_sauXoa = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Hnam");
+                        int dongGachKetThuc_sauXoa = truyvan.timDong_TheoNoiDungCot(sheet, 1, "Gdat");
+                        truyvan.danhSoThuTu(dongHangNam_sauXoa + 1, dongGachKetThuc_sauXoa - 1, "C", "D");
                     }
                 }
             }
