@@ -19,20 +19,20 @@ namespace CALVEVIK
                 Worksheet ws = Globals.ThisAddIn.Application.ActiveSheet;
                 if (ws.Name == Bien.nameS_DoanhThu1 || ws.Name == Bien.nameS_DoanhThu2)
                 {
-                    int dongThongTinDuAn = 1,
-                         congNhomSanPhamDongBatDau = 1, dienTichCotCongThuc = 1,
-                         loaiDoanhThuMocThoiGianPhongThu = 1, loaiDoanhThuMocThoiGianBanGiao = 1, loaiDoanhThuMocThoiGianBaoHanh = 1, loaiDoanhThuMocThoiGianThanhToan = 1,
-                         loaiDoanhThuRowDau = 1, loaiDoanhThuColDau = 1,
-                         loaiDoanhThuGiaTriThanhToan = 1;
+                    int namLapDuAn = 1,
+                         quyLapDuAn = 1, thangLapDuAn = 1,
+                         namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1,
+                         timeCB = 1, timeXD = 1,
+                         tongThoiGian = 1;
 
-                    truyvan.cacMocThoiGian(ref dongThongTinDuAn,
-                        ref congNhomSanPhamDongBatDau, ref dienTichCotCongThuc,
-                        ref loaiDoanhThuMocThoiGianPhongThu, ref loaiDoanhThuMocThoiGianBanGiao, ref loaiDoanhThuMocThoiGianBaoHanh, ref loaiDoanhThuMocThoiGianThanhToan,
-                        ref loaiDoanhThuRowDau, ref loaiDoanhThuColDau,
-                        ref loaiDoanhThuGiaTriThanhToan);
+                    truyvan.cacMocThoiGian(ref namLapDuAn,
+                        ref quyLapDuAn, ref thangLapDuAn,
+                        ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB,
+                        ref timeCB, ref timeXD,
+                        ref tongThoiGian);
 
                     int dtct_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "Dtct"), dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
-                    int giaTriThanhToanCol = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
+                    int cotDauThoiGian = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1;
 
 
                     int lastRow = truyvan.TimDongCuoiCoGiaTriTrongVung(ws, "E", dtct_Dong + 1, dvat_Dong - 1);
@@ -44,7 +44,7 @@ namespace CALVEVIK
                     // When only the first product row holds data, nothing is inserted or copied.
                     if (lastRow != dtct_Dong + 1)
                     {
-                        int messRow = 0;
+                        int dongCuoiSPDau = 0;
                        
                         // The scan starts one row below the first product row. The row before the
                         // next numbered cell in column C closes the first product's block.
@@ -52,7 +52,7 @@ namespace CALVEVIK
                         {
                             if (ws.Range["C" + i].Value2 != null)
                             {
-                                messRow = i - 1;
+                                dongCuoiSPDau = i - 1;
                                 break;
                             }
 
@@ -60,26 +60,26 @@ namespace CALVEVIK
                         }
                         // No second numbered row means the whole area down to lastRow is one
                         // block.
-                        if (messRow == 0)
+                        if (dongCuoiSPDau == 0)
                         {
-                            messRow = lastRow;
+                            dongCuoiSPDau = lastRow;
 
                         }
                         // The count is the template block height plus one, e.g. dtct_Dong = 10 and
-                        // messRow = 12 gives 12 - 11 + 1 + 1 = 3 rows, inserted above the D-vat
+                        // dongCuoiSPDau = 12 gives 12 - 11 + 1 + 1 = 3 rows, inserted above the D-vat
                         // marker.
-                        truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(ws, messRow - (dtct_Dong + 1) + 1 + 1, lastRow + 1, dvat_Dong - 1, dvat_Dong, dvat_Dong + 2);
+                        truyvan.themXoaSoLuongDong_PhiaTrenDongCuoi_AnToan(ws, dongCuoiSPDau - (dtct_Dong + 1) + 1 + 1, lastRow + 1, dvat_Dong - 1, dvat_Dong, dvat_Dong + 2);
 
 
                         // The source block runs from the first row under the Dtct marker to
-                        // messRow, across columns C to the last payment-value column.
+                        // dongCuoiSPDau, across columns C to the last period column.
                         Range copySrc = ws.Range["C" + (dtct_Dong + 1).ToString(),
-                           Chung.chuCaiTenCotExcel(giaTriThanhToanCol + loaiDoanhThuGiaTriThanhToan - 1) + messRow.ToString()];
+                           Chung.chuCaiTenCotExcel(cotDauThoiGian + tongThoiGian - 1) + dongCuoiSPDau.ToString()];
                         // The insertion above shifted the D-vat marker down, so its row is looked
                         // up again before the copy destination is built.
                         dvat_Dong = truyvan.timDong_TheoNoiDungCot(ws, 1, "D-vat");
                         Range copyDes = ws.Range["C" + (lastRow + 1).ToString(),
-                            Chung.chuCaiTenCotExcel(giaTriThanhToanCol + loaiDoanhThuGiaTriThanhToan - 1) + (dvat_Dong - 2).ToString()];
+                            Chung.chuCaiTenCotExcel(cotDauThoiGian + tongThoiGian - 1) + (dvat_Dong - 2).ToString()];
 
 
                         copySrc.Copy(copyDes);
@@ -96,8 +96,8 @@ namespace CALVEVIK
                             {
                                 if (ws.Range["C" + i].Value != null)
                                 {
-                                    Range donGia = ws.Range["D" + i];
-                                    donGia.Value = "SP" + ws.Range["C" + i].Text;
+                                    Range oMaSP = ws.Range["D" + i];
+                                    oMaSP.Value = "SP" + ws.Range["C" + i].Text;
                                 }
 
                             }
@@ -110,8 +110,8 @@ namespace CALVEVIK
                             {
                                 if (ws.Range["C" + i].Value != null)
                                 {
-                                    Range donGia = ws.Range["D" + i];
-                                    donGia.Value = "SP.B" + ws.Range["C" + i].Text;
+                                    Range oMaSP = ws.Range["D" + i];
+                                    oMaSP.Value = "SP.B" + ws.Range["C" + i].Text;
                                 }
 
                             }
@@ -294,7 +294,7 @@ namespace CALVEVIK
 
         }
         /// <summary>
-        /// Rebuilds a cost sheet's timeline. It resizes the year columns to the payment-value
+        /// Rebuilds a cost sheet's timeline. It resizes the year columns to the period
         /// count, redraws the year header, then rewrites the subtotal, total, VAT and grand-total
         /// formulas.
         /// </summary>
@@ -303,31 +303,31 @@ namespace CALVEVIK
             Workbook wb = Globals.ThisAddIn.Application.ActiveWorkbook;
             Worksheet wsThongTin = wb.Sheets[Bien.nameS_thongTin];
 
-            int dongThongTinDuAn = 1,
-                         congNhomSanPhamDongBatDau = 1, dienTichCotCongThuc = 1,
-                         loaiDoanhThuMocThoiGianPhongThu = 1, loaiDoanhThuMocThoiGianBanGiao = 1, loaiDoanhThuMocThoiGianBaoHanh = 1, loaiDoanhThuMocThoiGianThanhToan = 1,
-                         loaiDoanhThuRowDau = 1, loaiDoanhThuColDau = 1,
-                         loaiDoanhThuGiaTriThanhToan = 1;
+            int namLapDuAn = 1,
+                         quyLapDuAn = 1, thangLapDuAn = 1,
+                         namCB = 1, quyChuanBi = 1, thangChuanBi = 1, timeFS_DenCB = 1,
+                         timeCB = 1, timeXD = 1,
+                         tongThoiGian = 1;
 
-            truyvan.cacMocThoiGian(ref dongThongTinDuAn,
-                        ref congNhomSanPhamDongBatDau, ref dienTichCotCongThuc,
-                        ref loaiDoanhThuMocThoiGianPhongThu, ref loaiDoanhThuMocThoiGianBanGiao, ref loaiDoanhThuMocThoiGianBaoHanh, ref loaiDoanhThuMocThoiGianThanhToan,
-                        ref loaiDoanhThuRowDau, ref loaiDoanhThuColDau,
-                        ref loaiDoanhThuGiaTriThanhToan);
+            truyvan.cacMocThoiGian(ref namLapDuAn,
+                        ref quyLapDuAn, ref thangLapDuAn,
+                        ref namCB, ref quyChuanBi, ref thangChuanBi, ref timeFS_DenCB,
+                        ref timeCB, ref timeXD,
+                        ref tongThoiGian);
             // Data starts one row below the Bcpsx marker, and the marker row itself is the header
             // row.
             int cpsxRowBatDau = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bcpsx") + 1, cpsxRowKetThuc = truyvan.timDong_TheoNoiDungCot(ws, 1, "Bcpsxend");
 
 
             int colCN = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Cdau") + 1, colCC = truyvan.timCotTheoNoiDungNameSheet(ws.Name, 1, "Ccuoi");
-            // The timeline spans loaiDoanhThuGiaTriThanhToan columns from colCN, e.g. colCN = 5
-            // and 3 values gives columns 5 to 7.
-            int colCuoi = colCN + loaiDoanhThuGiaTriThanhToan - 1;
+            // The timeline spans tongThoiGian columns from colCN, e.g. colCN = 5
+            // and 3 periods gives columns 5 to 7.
+            int colCuoi = colCN + tongThoiGian - 1;
 
             //////////thêm cột///////////
 
             
-            truyvan.themXoaSoLuongCot(ws, loaiDoanhThuGiaTriThanhToan, colCN, colCC);
+            truyvan.themXoaSoLuongCot(ws, tongThoiGian, colCN, colCC);
 
             // The columns are added or removed before the header is drawn, so the header matches
             // the new width.
@@ -346,17 +346,17 @@ namespace CALVEVIK
 
 
             Range cpsx_r1 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_BD, Chung.chuCaiTenCotExcel(colCuoi) + cpsx_BD];
-            object[,] cpsx_r1_s1 = new object[1, loaiDoanhThuGiaTriThanhToan];
+            object[,] cpsx_r1_s1 = new object[1, tongThoiGian];
             Range cpsx_r2 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_DM, Chung.chuCaiTenCotExcel(colCuoi) + cpsx_DM];
-            object[,] cpsx_r2_s1 = new object[1, loaiDoanhThuGiaTriThanhToan];
+            object[,] cpsx_r2_s1 = new object[1, tongThoiGian];
 
             // This block covers three stacked rows starting at CP-vat: before-tax total, VAT, and
             // total with VAT.
             Range cpsx_r3 = ws.Range[Chung.chuCaiTenCotExcel(colCN) + cpsx_ttn, Chung.chuCaiTenCotExcel(colCuoi) + (cpsx_ttn + 2)];
-            object[,] cpsx_r3_s1 = new object[3, loaiDoanhThuGiaTriThanhToan];
+            object[,] cpsx_r3_s1 = new object[3, tongThoiGian];
 
 
-            for (int i = 0; i < loaiDoanhThuGiaTriThanhToan; i++)
+            for (int i = 0; i < tongThoiGian; i++)
             {
                 // The SUMIF counts only rows whose column C is above zero, so numbered cost items
                 // are summed and headers or blank rows are skipped.
@@ -389,18 +389,18 @@ namespace CALVEVIK
             try
             {
 
-                Microsoft.Office.Interop.Excel.Application wbA = Globals.ThisAddIn.Application;
-                ThisAddIn p = Globals.ThisAddIn;
+                Microsoft.Office.Interop.Excel.Application excelApp = Globals.ThisAddIn.Application;
+                ThisAddIn addIn = Globals.ThisAddIn;
 
                 // A new FormManager is made on first use or when the active workbook has changed,
                 // so the form is bound to the workbook in front.
-                if (p.FormManager == null || p.WorkbookA != wbA.ActiveWorkbook)
+                if (addIn.FormManager == null || addIn.WorkbookA != excelApp.ActiveWorkbook)
                 {
-                    p.WorkbookA = wbA.ActiveWorkbook;
-                    p.FormManager = new FormManager(wbA, p.WorkbookA); // Tạo mới FormManager nếu cần
+                    addIn.WorkbookA = excelApp.ActiveWorkbook;
+                    addIn.FormManager = new FormManager(excelApp, addIn.WorkbookA); // Tạo mới FormManager nếu cần
                 }
 
-                p.FormManager.ShowForm(new frm_themChiPhi());
+                addIn.FormManager.ShowForm(new frm_themChiPhi());
             }
             catch (System.Exception ex)
             {
