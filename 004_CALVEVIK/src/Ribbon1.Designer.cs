@@ -320,7 +320,7 @@ namespace CALVEVIK
             resources.ApplyResources(this.btn_themSanPham, "btn_themSanPham");
             this.btn_themSanPham.Name = "btn_themSanPham";
             this.btn_themSanPham.ShowImage = true;
-            this.btn_themSanPham.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_themSanPham_Click_1);
+            this.btn_themSanPham.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_themSanPham_Click);
             // 
             // btn_xoaSanPham
             // 

@@ -8,7 +8,7 @@ namespace CALVEVIK
 {
     public partial class Ribbon1
     {
-        private void btn_themSanPham_Click_1(object sender, RibbonControlEventArgs e)
+        private void btn_themSanPham_Click(object sender, RibbonControlEventArgs e)
         {
             try
             {
