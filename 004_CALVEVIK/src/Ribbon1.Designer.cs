@@ -108,8 +108,8 @@ namespace CALVEVIK
             // 
             // btn_phienBan
             // 
-            resources.ApplyResources(this.btn_phienBan, "button1");
-            this.btn_phienBan.Name = "button1";
+            resources.ApplyResources(this.btn_phienBan, "btn_phienBan");
+            this.btn_phienBan.Name = "btn_phienBan";
             this.btn_phienBan.ShowImage = true;
             this.btn_phienBan.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_phienBan_Click);
             // 
@@ -192,8 +192,8 @@ namespace CALVEVIK
             // 
             // btn_loaiCongTrinhChinh
             // 
-            resources.ApplyResources(this.btn_loaiCongTrinhChinh, "button2");
-            this.btn_loaiCongTrinhChinh.Name = "button2";
+            resources.ApplyResources(this.btn_loaiCongTrinhChinh, "btn_loaiCongTrinhChinh");
+            this.btn_loaiCongTrinhChinh.Name = "btn_loaiCongTrinhChinh";
             this.btn_loaiCongTrinhChinh.ShowImage = true;
             this.btn_loaiCongTrinhChinh.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.btn_loaiCongTrinhChinh_Click);
             // 

@@ -150,7 +150,7 @@ public class JobsAProjectTests
         using (var host = new Host())
         {
             host.NewProject();
-            host.Click("button2");
+            host.Click("btn_loaiCongTrinhChinh");
             var f = host.Form<frm_chonLoaiCongTrinhChinh>();
             F<ComboBox>(f, "cbb_loaiCongTrinh").SelectedIndex = 2;
             var nhom = F<ComboBox>(f, "cbb_nhomCongTrinh");
@@ -168,7 +168,7 @@ public class JobsAProjectTests
 
             // Method 2 (C22) has its own group lists; the saved choices are read back.
             TT(host).Range["C22"].Value2 = 2;
-            host.Click("button2");
+            host.Click("btn_loaiCongTrinhChinh");
             f = host.Form<frm_chonLoaiCongTrinhChinh>();
             Assert.Equal("Cấp I", F<ComboBox>(f, "cbb_capCongTrinh").Text);
             F<ComboBox>(f, "cbb_loaiCongTrinh").SelectedIndex = 2;

@@ -455,14 +455,14 @@ public class JobsDTests
         using (var host = new Host())
         {
             Assert.False(File.Exists(exe));
-            Assert.True(host.Click("button1"));
+            Assert.True(host.Click("btn_phienBan"));
             Assert.Equal("Không tìm thấy file CheckLicenseWF.exe trong thư mục cài đặt TELTAREN-FS.", host.Dialogs.Last());
 
             Directory.CreateDirectory(thuMuc);
             File.Copy(typeof(CheckLicenseWF.Data.QuanLyData).Assembly.Location, exe);
             try
             {
-                Assert.True(host.Click("button1"));
+                Assert.True(host.Click("btn_phienBan"));
                 Assert.Equal("Version hiện tại của phần mềm là: 1.0.0.0", host.Dialogs.Last());
             }
             finally { Directory.Delete(thuMuc, true); }
