@@ -161,12 +161,12 @@ namespace CALVEVIK
 							string kkv= truyvan.timDiaChiCell(shCongTrinh,1,"Kkv",1,"8");
 							string ktg= truyvan.timDiaChiCell(shCongTrinh,1,"Ktg",1,"15");
 							string vat= truyvan.timDiaChiCell(shCongTrinh,1,"Vat",1,"14");
-							string khamthem= truyvan.timDiaChiCell(shCongTrinh,1,"Dnhay",1,"15");
+							string dnhay= truyvan.timDiaChiCell(shCongTrinh,1,"Dnhay",1,"15");
 							string kHes= truyvan.timDiaChiCell(shCongTrinh,1,"Dnhay",1,"13");
 							
 							shCongTrinh.Range["C"+dongHamMR].Value="HamMR";
 							shCongTrinh.Range["D"+dongHamMR].Value="Hầm mở rộng";
-							shCongTrinh.Range["G"+dongHamMR].Formula="='"+Bien.nameS_HamMR+"'!K"+(lastRow+1)+"*"+khamthem;
+							shCongTrinh.Range["G"+dongHamMR].Formula="='"+Bien.nameS_HamMR+"'!K"+(lastRow+1)+"*"+dnhay;
 							shCongTrinh.Range["H"+dongHamMR].Formula= "="+kkv;
 							shCongTrinh.Range["I"+dongHamMR].Formula="="+ktg;
 							string cotTruocThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh,1,"12");
@@ -206,7 +206,7 @@ namespace CALVEVIK
 							shCongTrinh.Range["D"+(o1+1)].Value="='"+Bien.nameS_XD+"'!D"+dongHamMR;
 							shCongTrinh.Range["E"+(o1+1)].Value="='"+Bien.nameS_XD+"'!E"+dongHamMR;
 							shCongTrinh.Range["F"+(o1+1)].Value="='"+Bien.nameS_XD+"'!F"+dongHamMR;
-							shCongTrinh.Range["G"+(o1+1)].Formula="='"+Bien.nameS_HamMR+"'!L"+(lastRow+1)+"*"+khamthem;
+							shCongTrinh.Range["G"+(o1+1)].Formula="='"+Bien.nameS_HamMR+"'!L"+(lastRow+1)+"*"+dnhay;
 
 							// cập nhật giá trị của cột đơn giá VL, nhân công, máy
 							shCongTrinh.Range[cotSauThue+(o1+1)].Value= "=F"+(o1+1)+"*G"+(o1+1);
@@ -331,7 +331,7 @@ namespace CALVEVIK
 							string kkv= truyvan.timDiaChiCell(shCongTrinh_,1,"Kkv",1,"8");
 							string ktg= truyvan.timDiaChiCell(shCongTrinh_,1,"Ktg",1,"15");
 							string vat= truyvan.timDiaChiCell(shCongTrinh_,1,"Vat",1,"14");
-							string khamthem= truyvan.timDiaChiCell(shCongTrinh_,1,"Dnhay",1,"15");
+							string dnhay= truyvan.timDiaChiCell(shCongTrinh_,1,"Dnhay",1,"15");
 							string kHes= truyvan.timDiaChiCell(shCongTrinh_,1,"Dnhay",1,"13");
 							string cotTruocThue =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"12");
 							string cotThueVAT =Chung.chuCaiTenCot_TheoNoiDungCell(shCongTrinh_,1,"13");
@@ -353,7 +353,7 @@ namespace CALVEVIK
 							shCongTrinh_.Range["C"+dongChon].Value="HamMR";
 							shCongTrinh_.Range["D"+dongChon].Value="Hầm mở rộng";
 							// G reads column J, the single amount this variant writes.
-							shCongTrinh_.Range["G"+dongChon].Formula="='"+Bien.nameS_HamMR+"'!J"+(lastRow+1)+"*"+khamthem;
+							shCongTrinh_.Range["G"+dongChon].Formula="='"+Bien.nameS_HamMR+"'!J"+(lastRow+1)+"*"+dnhay;
 							shCongTrinh_.Range["H"+dongChon].Formula= "="+kkv;
 							shCongTrinh_.Range["I"+dongChon].Formula="="+ktg;
 							

@@ -352,8 +352,8 @@ namespace CALVEVIK
                 return;
             }
             // sxoa lãi vay I1
-            int lv1TD = truyvan.timDong_TheoNoiDungCot(sTmdt, 1, "Lvay");
-            sTmdt.Range["I" + lv1TD.ToString()].ClearContents();
+            int dongLvay = truyvan.timDong_TheoNoiDungCot(sTmdt, 1, "Lvay");
+            sTmdt.Range["I" + dongLvay.ToString()].ClearContents();
 
             // xoa lãi vay tai thang TH
             int td = truyvan.timDong_TheoNoiDungCot(sLaiVay, 1, "Lvay");

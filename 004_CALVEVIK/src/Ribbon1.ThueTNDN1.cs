@@ -27,12 +27,12 @@ namespace CALVEVIK
             int cn = c1 + tongThoiGian - 1;
             truyvan.keBangNamDuAnNgang(ws, dongBatDauKeBang, c1, cn);
 
-            int thapdoanhthu = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnhap1");
+            int dongTnhap1 = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnhap1");
             int dongChiPhi = truyvan.timDong_TheoNoiDungCot(ws, 1, "Cphi1");
             int dongTN_CT = truyvan.timDong_TheoNoiDungCot(ws, 1, "Tnct1");
 
             // Tạo các biến thao tác mảng
-            object[,] A1 = new object[dongTN_CT - thapdoanhthu + 1 + 5, 1];
+            object[,] A1 = new object[dongTN_CT - dongTnhap1 + 1 + 5, 1];
             // Eight formula rows, from the revenue row downward, written in one block further down.
             object[,] B1 = new object[8, tongThoiGian];
 
@@ -81,8 +81,8 @@ namespace CALVEVIK
 
             // Column c1-1 holds the totals across all periods for each row, written as a single
             // column block further down.
-            A1[0, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + thapdoanhthu + ":" + Chung.chuCaiTenCotExcel(cn) + thapdoanhthu + ")";
-            A1[1, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu + 1) + ")";
+            A1[0, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + dongTnhap1 + ":" + Chung.chuCaiTenCotExcel(cn) + dongTnhap1 + ")";
+            A1[1, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongTnhap1 + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongTnhap1 + 1) + ")";
             A1[2, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + dongChiPhi + ":" + Chung.chuCaiTenCotExcel(cn) + dongChiPhi + ")";
             A1[3, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 1) + ")";
             A1[4, 0] = "=sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi + 2) + ":" + Chung.chuCaiTenCotExcel(cn) + (dongChiPhi + 2) + ")";
@@ -110,7 +110,7 @@ namespace CALVEVIK
             //Dòng "Doanh thu" thiết lập
             for (int i = 0; i < tongThoiGian; i++)
             {
-                B1[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi - 1) + ")";
+                B1[0, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1 + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi - 1) + ")";
 
                 B1[1, i] = "='" + ws2.Name + "'!" + Chung.chuCaiTenCotExcel(cdDoanhThu1 + i) + doanhThuThietLap;
                 B1[2, i] = "=sum(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTN_CT - 1) + ")";
@@ -121,20 +121,20 @@ namespace CALVEVIK
                 // roChuyenKyTruoc; until then it spreads roPhu evenly.
                 if (i >= timeFS_DenCB + timeCB + timeXD)
                 {
-                    B1[4, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + "-" + Chung.chuCaiTenCotExcel(c1 + timeFS_DenCB + timeCB + timeXD) + (thapdoanhthu - 1) + "+1>" + roChuyenKyTruoc + ",0," + roPhu + "/" + roChuyenKyTruoc + ")";
+                    B1[4, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1 - 1) + "-" + Chung.chuCaiTenCotExcel(c1 + timeFS_DenCB + timeCB + timeXD) + (dongTnhap1 - 1) + "+1>" + roChuyenKyTruoc + ",0," + roPhu + "/" + roChuyenKyTruoc + ")";
                 }
 
                 // From the period held in roQuarterChuyenKyTruoc onward, the c1-1 total is spread
                 // evenly over that period and the ones that remain, up to and including the last.
-                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (dongChiPhi + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu - 1) + "-" + roQuarterChuyenKyTruoc + "+1),0)";
+                B1[5, i] = "=+IF(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1 - 1) + ">=" + roQuarterChuyenKyTruoc + "," + Chung.chuCaiTenCotExcel(c1 - 1) + (dongChiPhi + 3) + "/(" + Chung.chuCaiTenCotExcel(cn) + (dongTnhap1 - 1) + "-" + roQuarterChuyenKyTruoc + "+1),0)";
                 B1[6, i] = "='" + ws6.Name + "'!" + Chung.chuCaiTenCotExcel(cotDatDauTien_TienDat + 2 + i) + dongNamDB;
                 // An empty string clears the eighth row instead of leaving an old formula behind.
                 B1[7, i] = "";
             }
-            // The A1 range covers dongTN_CT+5-thapdoanhthu+1 rows, which matches A1's first
+            // The A1 range covers dongTN_CT+5-dongTnhap1+1 rows, which matches A1's first
             // dimension. Only its first eight entries are set; the rest write blanks.
-            ws.Range[Chung.chuCaiTenCotExcel(c1 - 1) + thapdoanhthu, Chung.chuCaiTenCotExcel(c1 - 1) + (dongTN_CT + 5)].Formula = A1;
-            ws.Range[Chung.chuCaiTenCotExcel(c1) + thapdoanhthu, Chung.chuCaiTenCotExcel(cn) + (thapdoanhthu + 7)].Formula = B1;
+            ws.Range[Chung.chuCaiTenCotExcel(c1 - 1) + dongTnhap1, Chung.chuCaiTenCotExcel(c1 - 1) + (dongTN_CT + 5)].Formula = A1;
+            ws.Range[Chung.chuCaiTenCotExcel(c1) + dongTnhap1, Chung.chuCaiTenCotExcel(cn) + (dongTnhap1 + 7)].Formula = B1;
 
             //Phần mới
             int kyTinhToan = 0;
@@ -155,7 +155,7 @@ namespace CALVEVIK
                 case 2://Quý
                     for (int i = 0; i < tongThoiGian; i++)
                     {
-                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 4 || i == tongThoiGian - 1)
+                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1 - 2)].Value2) == 4 || i == tongThoiGian - 1)
                         {
                             kyTinhToan++;
                             mangKyKC.Add(i);
@@ -165,7 +165,7 @@ namespace CALVEVIK
                 case 3://tháng
                     for (int i = 0; i < tongThoiGian; i++)
                     {
-                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu - 2)].Value2) == 12 || i == tongThoiGian - 1)
+                        if (Convert.ToInt32(ws.Range[Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1 - 2)].Value2) == 12 || i == tongThoiGian - 1)
                         {
                             kyTinhToan++;
                             mangKyKC.Add(i);
@@ -205,8 +205,8 @@ namespace CALVEVIK
                 // Uses the offset in E to look up that period's taxable-income row in the
                 // header-to-income block, so column c1-1 of each carry row holds that period's
                 // result. A miss gives 0.
-                A3[i, 0] = string.Format("=IFERROR(HLOOKUP(E{0},{1}:", (dongKetChuyenLo + 1 + i), Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu - 1)) 
-                    + string.Format("{0},{1},FALSE),0)", Chung.chuCaiTenCotExcel(cn) + (dongTN_CT), ((dongTN_CT) - (thapdoanhthu - 1) + 1));
+                A3[i, 0] = string.Format("=IFERROR(HLOOKUP(E{0},{1}:", (dongKetChuyenLo + 1 + i), Chung.chuCaiTenCotExcel(c1) + (dongTnhap1 - 1)) 
+                    + string.Format("{0},{1},FALSE),0)", Chung.chuCaiTenCotExcel(cn) + (dongTN_CT), ((dongTN_CT) - (dongTnhap1 - 1) + 1));
 
             }
             RDong.Formula = A3;
@@ -241,12 +241,12 @@ namespace CALVEVIK
                     // carry-forward cells in that column. All other columns stay blank.
                     if (i == mangKyKC[j] && j == 0)
                     {
-                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
+                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1) + (dongTnhap1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1) + ")-sum(" + Chung.chuCaiTenCotExcel(c1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
                         A4[1, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongKetChuyenLo + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTongNguon_TrongThapKC - 1) + ")";
                     }
                     else if (i == mangKyKC[j] && j > 0)
                     {
-                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (thapdoanhthu) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (thapdoanhthu) + ")-sum(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
+                        A4[0, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (dongTnhap1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTnhap1) + ")-sum(" + Chung.chuCaiTenCotExcel(c1 + mangKyKC[j - 1] + 1) + (dongChiPhi) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongChiPhi) + ")";
                         A4[1, i] = "=SUM(" + Chung.chuCaiTenCotExcel(c1 + i) + (dongKetChuyenLo + 1) + ":" + Chung.chuCaiTenCotExcel(c1 + i) + (dongTongNguon_TrongThapKC - 1) + ")";
                     }
                 }
@@ -257,11 +257,11 @@ namespace CALVEVIK
             //Đoạn tạo số liệu kết chuyển lỗ
             Range RSoKyNamLoKC = ws.Range[Chung.chuCaiTenCotExcel(c1) + (dongKetChuyenLo + 1), Chung.chuCaiTenCotExcel(cn) + (dongTongNguon_TrongThapKC - 1)];
             object[,] A5 = new object[kyTinhToan, tongThoiGian];
-            // The cells in row thapdoanhthu-1 and in column E are read as numbers. Because of
+            // The cells in row dongTnhap1-1 and in column E are read as numbers. Because of
             // that, the header and E values written above must already be in the sheet.
             for (int j = 0; j < tongThoiGian; j++)
             {
-                string oSoKy = (Chung.chuCaiTenCotExcel(c1 + j) + (thapdoanhthu - 1));
+                string oSoKy = (Chung.chuCaiTenCotExcel(c1 + j) + (dongTnhap1 - 1));
                 int soKy = Convert.ToInt32(ws.Range[oSoKy].Value2);
                 string oThuNhap = (Chung.chuCaiTenCotExcel(c1 + j) + (dongTN_CT));
 

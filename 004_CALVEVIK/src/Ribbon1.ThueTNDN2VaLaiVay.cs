@@ -58,7 +58,7 @@ namespace CALVEVIK
             Excel.Worksheet wsTmp9 = WB.Sheets[Bien.nameS_TienDat] as Excel.Worksheet;
 
 
-            int M1LAN_Sh9 = truyvan.timDong_TheoNoiDungCot(wsTmp9, 1, "Motlan");
+            int dongMotLan_Sh9 = truyvan.timDong_TheoNoiDungCot(wsTmp9, 1, "Motlan");
             int cotLayDuLieu_TienDat_Sh9 = truyvan.timCotTheoNoiDungNameSheet(wsTmp9.Name, 1, "Cdau") - 1;
 
             // The total column is the one just left of the first year column, and it receives a
@@ -76,7 +76,7 @@ namespace CALVEVIK
             // Slot 3 stays empty when loaiDoanhThu() is neither 2 nor 3, so that cell gets no
             // formula.
             if (Bien.loaiDoanhThu() == 2)
-                giaTri[3, 0] = "='" + wsTmp9.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDuLieu_TienDat_Sh9) + M1LAN_Sh9;//c9
+                giaTri[3, 0] = "='" + wsTmp9.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDuLieu_TienDat_Sh9) + dongMotLan_Sh9;//c9
             else if (Bien.loaiDoanhThu() == 3)
                 giaTri[3, 0] = "='" + wsTmp4.Name + "'!" + Chung.chuCaiTenCotExcel(cotLayDu2) + dongGiaTri_Dat;//c9
 
